@@ -65,7 +65,7 @@ namespace solvarix.core.formats.alrinor
                 {   // find data
 
                     // root handling
-                    version = ConvertType.ToDouble(xmldoc.DocumentElement.GetAttribute("version"), 1.2);
+                    version = ConvertType.ToDouble(xmldoc.DocumentElement.GetAttributeNode("version"), 1.2);
                     // GetAttribute gives an empty string, not null, when the attribute is missing,
                     // so Language is never null after a load.
                     language = xmldoc.DocumentElement.GetAttribute("language");
@@ -75,7 +75,7 @@ namespace solvarix.core.formats.alrinor
                     // the clock parts from the other. Milliseconds are dropped. Example: date
                     // 2015-03-07 with time 14:05:09 gives 7 Mar 2015 14:05:09.
                     fileDate = new DateTime(fileDateDay.Year, fileDateDay.Month, fileDateDay.Day, fileDateTime.Hour, fileDateTime.Minute, fileDateTime.Second);
-                    readOnly = ConvertType.ToBool(xmldoc.DocumentElement.GetAttribute("readOnly"));
+                    readOnly = ConvertType.ToBool(xmldoc.DocumentElement.GetAttribute("readOnly"), false);
 
                     // next root level
                     root = xmldoc.DocumentElement;
@@ -225,8 +225,8 @@ namespace solvarix.core.formats.alrinor
 
 
             // A limit that is missing or cannot be read as a number becomes 0.
-            AveragingPosLimit = ConvertType.ToDouble(ConvertType.SaveValue(node.Attributes.GetNamedItem("averagingPosLimit")),0);
-            AveragingHgtLimit = ConvertType.ToDouble(ConvertType.SaveValue(node.Attributes.GetNamedItem("averagingHgtLimit")), 0);
+            AveragingPosLimit = ConvertType.ToDouble(node.Attributes.GetNamedItem("averagingPosLimit"),0);
+            AveragingHgtLimit = ConvertType.ToDouble(node.Attributes.GetNamedItem("averagingHgtLimit"), 0);
 
             // go to next attribute
             for (int i = 0; i < node.ChildNodes.Count; i++)

@@ -173,10 +173,8 @@ namespace solvarix.core.formats.alrinor
         }
         else if (node2.Name == "Projection")
         {
-          // The name is read from the CoordinateSystem element, not from the Projection element;
-          // without it no projection is created.
+          // The name is read from the CoordinateSystem element; it may be empty.
           string name = ConvertType.SaveValue(node.Attributes.GetNamedItem("name"));
-          if (name != "")
           {
             string strProjectionType = "";
             // Only the first child of Projection decides the projection type.
