@@ -251,9 +251,7 @@ namespace PMWDwrap
         // Helpers
         public static string UrlDecode(string text)
         {
-            // '+' is treated as a space before unescaping, as in form encoding. UrlEncode escapes
-            // spaces as %20, so a literal '+' does not round-trip through these two helpers.
-            text = text.Replace("+", " ");
+            // UrlEncode escapes spaces as %20, so a literal '+' stays a '+' here.
             return Uri.UnescapeDataString(text);
         }
         public static string UrlEncode(string text)
