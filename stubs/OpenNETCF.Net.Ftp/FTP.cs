@@ -117,6 +117,7 @@ namespace OpenNETCF.Net.Ftp
                     client.Config.UploadDataType = type;
                     client.Config.DownloadDataType = type;
                     client.Config.ListingDataType = type;
+                    OnResponse(client.Execute(value == FTPTransferType.Binary ? "TYPE I" : "TYPE A"));
                 }
             }
         }
