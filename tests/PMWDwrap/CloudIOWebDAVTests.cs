@@ -107,9 +107,9 @@ namespace Tests.PMWDwrap
 
             downloads.Clear();
             cloud.DownloadFile(cloud.Folder + "none.pdt", local);
-            Assert.Equal(1, downloads.Count);
-            Assert.False(downloads[0].IsComplete);
-            Assert.Contains("404", downloads[0].Exception.Message);
+            PMProgressEventArgs failed = Assert.Single(downloads);
+            Assert.False(failed.IsComplete);
+            Assert.Contains("404", failed.Exception.Message);
             File.Delete(local);
         }
 
