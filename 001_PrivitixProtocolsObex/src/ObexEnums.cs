@@ -276,6 +276,16 @@ namespace Privitix.Protocols.Obex
 		/// Maximum buffer length on connect request and reply in OBEX
 		/// </summary>
 		MAXBUF		=0x32,         /* 50 */    
+		/// <summary>
+		/// The fixed CONNECT fields under the names FileBrowser gives them
+		/// </summary>
+		PRIORITY	= VERSION,
+		WINDOWSIZE	= FLAGS,
+		BUFFERSIZE	= MAXBUF,
+		/// <summary>
+		/// Action Id header in OBEX (one byte value)
+		/// </summary>
+		ACTION_ID	= 0x94,
 
 		/// <summary>
 		/// CONSTANTS and ALL continue the numbering after MAXBUF; these values are compared with
@@ -411,7 +421,16 @@ namespace Privitix.Protocols.Obex
 		/// <summary>
 		/// Session opcode in OBEX.
 		/// </summary>
-		Session				=0x87
+		Session				=0x87,
+		/// <summary>
+		/// Put and Get of a file, queued by FileBrowser.PutFile and GetFile.
+		/// </summary>
+		PushFile			= Put,
+		PullFile			= Get,
+		/// <summary>
+		/// No operation.
+		/// </summary>
+		CodeError			= 0x12
 	}
 
 }

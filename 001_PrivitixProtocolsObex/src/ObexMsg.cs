@@ -413,10 +413,8 @@ namespace Privitix.Protocols.Obex
 									AddHeader(hi, headerData);
 									break;
 								case Header.ACTION_ID:
-									// Only the id byte is counted and no value byte is read, so
-									// the counter and the stream can drift apart for every header
-									// after it.
-									iCounter += 1;
+									bs.ReadOneByte();
+									iCounter += 2;
 									break;
 								default:
 									len = readHeaderLength(bs, iCounter, iMsgSize);

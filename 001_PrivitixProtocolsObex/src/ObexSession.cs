@@ -1,4 +1,5 @@
 using Privitix.BlueTools;
+using Privitix.Protocols.Obex.OBEXService;
 
 
 

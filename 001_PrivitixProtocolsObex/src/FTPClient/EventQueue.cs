@@ -3,7 +3,6 @@ namespace Privitix.Protocols.Obex.FTPClient
 	using System;
 	using System.Collections;
 	using System.Threading;
-	using Privitix.BlueTools;
 
 	/// <summary>
 	/// Used to encapsulate Obex operations since most operations will take a long time.

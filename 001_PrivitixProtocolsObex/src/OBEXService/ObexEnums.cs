@@ -56,6 +56,10 @@ namespace Privitix.Protocols.Obex.OBEXService
 		/// <summary>
 		/// Object Push service type
 		/// </summary>
-		ObexObjectPush	
+		ObexObjectPush,
+		/// <summary>
+		/// The ObexFTP service type
+		/// </summary>
+		ObexFileTransfer = ObexFTP
 	}
 }

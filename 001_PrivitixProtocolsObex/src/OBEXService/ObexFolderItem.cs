@@ -48,17 +48,17 @@ namespace Privitix.Protocols.Obex.OBEXService
 		{
 			get 
 			{ 
-				// Throws if the trimmed path contains no backslash, because LastIndexOf then
-				// returns -1. For example "a\\b" gives "a".
-				return Path.Substring(0, Path.LastIndexOf("\\"));
+				// Throws if the trimmed path contains no separator, because LastIndexOf then
+				// returns -1. For example "a\\b" gives "a" on Windows.
+				return Path.Substring(0, Path.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 			}
 		}
 		public virtual string Path
 		{
 			get 
 			{
-				// Only one trailing backslash is removed, so "C:\\x\\" becomes "C:\\x".
-				if (m_Path.EndsWith("\\"))
+				// Only one trailing separator is removed, so "C:\\x\\" becomes "C:\\x".
+				if (m_Path.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 					return m_Path.Substring(0, m_Path.Length -1);
 				else
 					return m_Path;

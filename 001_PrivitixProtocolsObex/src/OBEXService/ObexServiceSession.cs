@@ -399,13 +399,13 @@ namespace Privitix.Protocols.Obex.OBEXService
                 {
                     case 0:
                         UnicodeEncoding enc = new UnicodeEncoding(true, false);
-                        string s = enc.GetString(name, 0, name.Length - 1);
+                        string s = enc.GetString(name, 0, name.Length - 2);
                         if (!m_isPlainName(s))
                         {
                             m_TxQueue.Add(new ObexMsg(StatusCode.BadRequest));
                             break;
                         }
-                        ObexFolder addFolder = new ObexFolder(s, m_obexSession.CurrentFolder.Path + @"\" + s);
+                        ObexFolder addFolder = new ObexFolder(s, Path.Combine(m_obexSession.CurrentFolder.Path, s));
                         addFolder.ParrentFolder = m_obexSession.CurrentFolder;
                         switch (m_folderCreateRequestHandler(m_obexSession, addFolder))
                         {
@@ -440,13 +440,13 @@ namespace Privitix.Protocols.Obex.OBEXService
                         if (name.Length > 0)
                         {
                             UnicodeEncoding enc2 = new UnicodeEncoding(true, false);
-                            string s2 = enc2.GetString(name, 0, name.Length - 1);
+                            string s2 = enc2.GetString(name, 0, name.Length - 2);
                             if (!m_isPlainName(s2))
                             {
                                 m_TxQueue.Add(new ObexMsg(StatusCode.BadRequest));
                                 break;
                             }
-                            ofRoot = new ObexFolder(s2, m_obexSession.CurrentFolder.Path + @"\" + s2);
+                            ofRoot = new ObexFolder(s2, Path.Combine(m_obexSession.CurrentFolder.Path, s2));
                             ofRoot.ParrentFolder = m_obexSession.CurrentFolder;
                         }
                         else
@@ -599,13 +599,13 @@ namespace Privitix.Protocols.Obex.OBEXService
             {
                 UnicodeEncoding enc = new UnicodeEncoding(true, false);
                 string fileName = enc.GetString(m_currentRxMsg.GetHeader(Header.NAME), 0,
-                    m_currentRxMsg.GetHeader(Header.NAME).Length - 1); //To get rid of 0x00
+                    m_currentRxMsg.GetHeader(Header.NAME).Length - 2); //To get rid of 0x00 0x00
                 if (!m_isPlainName(fileName))
                 {
                     m_TxQueue.Add(new ObexMsg(StatusCode.BadRequest));
                     return;
                 }
-                m_obexFile = new ObexFile(fileName, m_obexSession.CurrentFolder.Path + @"\" + fileName);
+                m_obexFile = new ObexFile(fileName, Path.Combine(m_obexSession.CurrentFolder.Path, fileName));
                 m_obexStream = new ObexStream();
                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.m_IOThreadWrapper), ThreadStateObject.GET);
                 m_packageCount = 0;
@@ -675,7 +675,7 @@ namespace Privitix.Protocols.Obex.OBEXService
             {
                 byte[] name = m_currentRxMsg.GetHeader(Header.NAME);
                 enc = new UnicodeEncoding(true, false);
-                fileName = enc.GetString(name,0, name.Length - 1); //To rid of 0x00
+                fileName = enc.GetString(name,0, name.Length - 2); //To rid of 0x00 0x00
                 if (!m_isPlainName(fileName))
                 {
                     m_TxQueue.Add(new ObexMsg(StatusCode.BadRequest));
@@ -683,12 +683,12 @@ namespace Privitix.Protocols.Obex.OBEXService
                 }
             }
 
-            if (!m_currentRxMsg.HeaderExists(Header.BODY) && m_obexServiceType != ObexServiceType.ObexObjectPush)
+            if (!m_currentRxMsg.HeaderExists(Header.BODY) && m_currentRxMsg.StatusCode == StatusCode.Delete && m_obexServiceType != ObexServiceType.ObexObjectPush)
             {
                 //Delete
                 if (m_deleteRequestHandler != null)
                 {
-                    ObexFolderItem foldrItem = new ObexFolderItem(fileName, m_obexSession.CurrentFolder.Path + @"\" + fileName);
+                    ObexFolderItem foldrItem = new ObexFolderItem(fileName, Path.Combine(m_obexSession.CurrentFolder.Path, fileName));
 
                     switch (m_deleteRequestHandler(m_obexSession, foldrItem))
                     {
@@ -724,7 +724,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                 {
                     m_obexStream = new ObexStream();
                     m_obexStream.IsDone = false;
-                    m_obexFile = new ObexFile(fileName, m_obexSession.CurrentFolder.Path + @"\" + fileName);
+                    m_obexFile = new ObexFile(fileName, Path.Combine(m_obexSession.CurrentFolder.Path, fileName));
                     m_obexFile.Size = len;
                     if (debug)
                     Console.WriteLine("Starting thread");

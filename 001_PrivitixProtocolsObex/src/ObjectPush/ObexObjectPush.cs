@@ -77,7 +77,7 @@ namespace Privitix.Protocols.Obex.ObjectPush
 			// The arguments must stay in the order the FileBrowser expects: the OBEX stream, then
 			// the source stream, then the remote name. The final false means the call returns
 			// without waiting.
-			m_filebrowser.pushCommand(StatusCode.Put, new object[] {streamObex, input, remoteName}, false);
+			m_filebrowser.pushCommand(StatusCode.Push, new object[] {streamObex, input, remoteName}, false);
 		}
 		/// <summary>
 		/// Pushes a file to the target device, and blocks the caller thread until completion.
@@ -86,7 +86,7 @@ namespace Privitix.Protocols.Obex.ObjectPush
 		{
 			// Same arguments as the async version, but true blocks the caller until the put is
 			// finished.
-			m_filebrowser.pushCommand(StatusCode.Put, new object[] {streamObex, input, remoteName}, true);
+			m_filebrowser.pushCommand(StatusCode.Push, new object[] {streamObex, input, remoteName}, true);
 		}
 		/// <summary>
 		/// Aborts a pending operation.
