@@ -92,16 +92,18 @@ namespace Privitix.BlueTools
 
 		private RemoteDevice m_remoteDevice;
 		private ServiceStream m_stream;
+		private Socket m_socket;
 		private bool m_closed = false;
 
 		/// <summary>
-		/// The stream works on its own copy of the socket's descriptor.
+		/// The stream works on its own copy of the socket's descriptor; the socket is kept open
+		/// with the session (closing it shuts the connection down under Mono).
 		/// </summary>
 		internal Session(RemoteDevice remoteDevice, Socket socket)
 		{
 			m_remoteDevice = remoteDevice;
+			m_socket = socket;
 			m_stream = new ServiceStream(Provider_Create(socket.Handle.ToInt32()));
-			socket.Close();
 		}
 
 		public RemoteDevice RemoteDevice
@@ -126,6 +128,7 @@ namespace Privitix.BlueTools
 				return;
 			m_closed = true;
 			m_stream.Close();
+			m_socket.Close();
 		}
 	}
 }
