@@ -18,10 +18,9 @@ namespace Privitix.Protocols.Obex
 		/// </summary>
 		static private System.Threading.TimerCallback m_TimerCallBack = new System.Threading.TimerCallback(m_abortStreamRead);
 		/// <summary>
-		/// This timer is static, so each new reader replaces it. A reader created later takes over
-		/// the timer that earlier readers still call Change on.
+		/// Each reader has its own timer, so a timeout closes only that reader's stream.
 		/// </summary>
-		static private System.Threading.Timer m_TimerAbortTimer = null;
+		private System.Threading.Timer m_TimerAbortTimer = null;
 
 
 		/// <summary>

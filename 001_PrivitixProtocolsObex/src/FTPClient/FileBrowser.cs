@@ -2122,7 +2122,7 @@ namespace Privitix.Protocols.Obex.FTPClient
                                         UInt16 headerLength = 
                                             reader.readBigEndianUInt16();
                                         reader.ReadByteArray(m_payloadLength(headerLength, 3));
-                                        bytesRead += (UInt16)(headerLength + 2);
+                                        bytesRead += (UInt16)(headerLength - 1);
 
                                         break;
                                     }
@@ -3307,7 +3307,8 @@ namespace Privitix.Protocols.Obex.FTPClient
                     ObexMsg getPacket = 
                         new ObexMsg(StatusCode.GetPath);
  
-                    getPacket.AddHeader(Header.CONNID, this.m_byteArrayConnID);
+                    if (this.m_byteArrayConnID != null)
+                        getPacket.AddHeader(Header.CONNID, this.m_byteArrayConnID);
                     getPacket.AddHeader(Header.NAME, abytesFilename);
 
                     // Send get packet.
@@ -3602,7 +3603,7 @@ namespace Privitix.Protocols.Obex.FTPClient
 
                 case ErrorCode.AlreadyCopying:
                 {
-                    OnError(ErrorCode.AlreadyConnected, 
+                    OnError(ErrorCode.AlreadyCopying, 
                         "A copy operation is already running.", 
                         exc);
                     break;
@@ -3696,7 +3697,7 @@ namespace Privitix.Protocols.Obex.FTPClient
 
                 case ErrorCode.NotImplemented:
                 {
-                    OnError(ErrorCode.NotFound, 
+                    OnError(ErrorCode.NotImplemented, 
                         "Requested feature is not implemented on the Obex server running on the remote device.", 
                         exc);
                     break;
