@@ -47,6 +47,7 @@ namespace Privitix.Protocols.Obex.OBEXService
         private Session m_session = null;
         private ObexSession m_obexSession = null;
         private ObexStream m_obexStream;
+        private ManualResetEvent m_putDone = new ManualResetEvent(true);
         private RemoteDevice m_remoteDevice = null;
 
         private ObexServiceType m_obexServiceType;
@@ -726,6 +727,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                     m_obexStream.IsDone = false;
                     m_obexFile = new ObexFile(fileName, Path.Combine(m_obexSession.CurrentFolder.Path, fileName));
                     m_obexFile.Size = len;
+                    m_putDone.Reset();
                     if (debug)
                     Console.WriteLine("Starting thread");
                     ThreadPool.QueueUserWorkItem(new WaitCallback(this.m_IOThreadWrapper), 
@@ -745,6 +747,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                 if (m_currentRxMsg.StatusCode == StatusCode.Delete)
                 {
                     m_obexStream.CloseStream();
+                    m_putDone.WaitOne(10000);   // the file is written before the final answer
                     m_packageCount = 0;
                     ObexMsg ok = new ObexMsg(StatusCode.OkFinal);
                     m_TxQueue.Add(ok);
@@ -802,6 +805,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                             m_obexStream.CloseStream();
                             break;
                     }                 
+                    m_putDone.Set();
                 }
 
                 else if (state.Equals(ThreadStateObject.GET))
