@@ -11,7 +11,7 @@ namespace DalroRo
     /// Declared but not used in the code shown here.
     /// </summary>
     const int CS_DROPSHADOW = 0x00020000;
-    public enum SpinnerType { lightblue, darkyellow };
+    public enum SpinnerType { lightblue, darkyellow, fixedmessage };
 
     /// <summary>
     /// The single shared box that the static Start, Stop and Update methods act on. Only one can be

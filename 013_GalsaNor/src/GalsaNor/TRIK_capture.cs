@@ -78,54 +78,36 @@ namespace GalsaNor
         }
         internal static void Snapshot(string fileName, Rectangle rectangle)
         {
-            // A zero window handle gives the DC of the whole screen. It is released with the same
-            // zero handle after the using blocks end.
-            IntPtr hDC = GetDC(IntPtr.Zero);
-            using (Bitmap myBitmap = new Bitmap(rectangle.Width, rectangle.Height))
+            using (Bitmap myBitmap = CopyScreen(IntPtr.Zero, rectangle, rectangle.Left, rectangle.Top))
             {
-                using (Graphics g = Graphics.FromHdc(hDC))
-                {
-                    using (Graphics gx = Graphics.FromImage(myBitmap))
-                    {
-                        BitBlt(gx.GetHdc(), 0, 0, rectangle.Width, rectangle.Height,
-                            g.GetHdc(), rectangle.Left, rectangle.Top, (uint)SRCCOPY);
-                        myBitmap.Save(fileName, System.Drawing.Imaging.ImageFormat.Bmp);
-
-                    }
-                }
+                myBitmap.Save(fileName, System.Drawing.Imaging.ImageFormat.Bmp);
             }
-            ReleaseDC(IntPtr.Zero, hDC);
+        }
+        /// <summary>
+        /// Copies w x h pixels of the screen, starting at (x, y) of the window hWnd (of the whole
+        /// screen for a zero handle), into a new bitmap. The desktop has no window DCs to blit
+        /// from, so Graphics.CopyFromScreen does the copy.
+        /// </summary>
+        private static Bitmap CopyScreen(IntPtr hWnd, Rectangle rect, int x, int y)
+        {
+            Point origin = new Point(x, y);
+            Control c = hWnd == IntPtr.Zero ? null : Control.FromHandle(hWnd);
+            if (c != null) origin = c.PointToScreen(origin);
+            Bitmap bmp = new Bitmap(rect.Width, rect.Height);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.CopyFromScreen(origin, Point.Empty, rect.Size);
+            }
+            return bmp;
         }
         internal static Bitmap ScreenCapture(string filename, IntPtr hWnd, Rectangle rect)
         {
             try
             {
-                IntPtr _hDc;
-                IntPtr _hdcMemory;
-                IntPtr hbmScreen;
-                _hDc = GetDC(hWnd);
-                _hdcMemory = CreateCompatibleDC(_hDc);
-                // A zero handle here means the bitmap could not be created. All three capture
-                // methods then return null.
-                hbmScreen = CreateCompatibleBitmap(_hDc, rect.Width, rect.Height);
-                if (hbmScreen != IntPtr.Zero)
-                {
-                    IntPtr obj = SelectObject(_hdcMemory, hbmScreen);
-                    // The source origin is 0,0, not rect.X and rect.Y. Only the size of rect is
-                    // used.
-                    BitBlt(_hdcMemory, 0, 0, rect.Width, rect.Height, _hDc, 0, 0, (uint)SRCCOPY);
-                    // The original bitmap is selected back before DeleteDC, so hbmScreen is no
-                    // longer in a DC when it is converted and deleted.
-                    SelectObject(_hdcMemory, obj);
-                    DeleteDC(_hdcMemory);
-                    ReleaseDC(hWnd, _hDc);
-                    // FromHbitmap builds a managed copy, so the GDI bitmap can be deleted right
-                    // after.
-                    Bitmap bmp = System.Drawing.Image.FromHbitmap(hbmScreen);
-                    DeleteObject(hbmScreen);
-                    bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp);
-                    return bmp;
-                }
+                // The source origin is 0,0, not rect.X and rect.Y. Only the size of rect is used.
+                Bitmap bmp = CopyScreen(hWnd, rect, 0, 0);
+                bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp);
+                return bmp;
             }
             catch { }
             // Any exception, including one from Save, ends here as a null result.
@@ -134,47 +116,14 @@ namespace GalsaNor
         }
         internal static Bitmap ScreenCapturePNG(string filename, IntPtr hWnd, Rectangle rect)
         {
-            IntPtr _hDc;
-            IntPtr _hdcMemory;
-            IntPtr hbmScreen;
-            _hDc = GetDC(hWnd);
-            _hdcMemory = CreateCompatibleDC(_hDc);
-            hbmScreen = CreateCompatibleBitmap(_hDc, rect.Width, rect.Height);
-            if (hbmScreen != IntPtr.Zero)
-            {
-                IntPtr obj = SelectObject(_hdcMemory, hbmScreen);
-                BitBlt(_hdcMemory, 0, 0, rect.Width, rect.Height, _hDc, 0, 0, (uint)SRCCOPY);
-                SelectObject(_hdcMemory, obj);
-                DeleteDC(_hdcMemory);
-                ReleaseDC(hWnd, _hDc);
-                Bitmap bmp = System.Drawing.Image.FromHbitmap(hbmScreen);
-                DeleteObject(hbmScreen);
-                bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Png);
-                return bmp;
-            }
-            return null;
+            Bitmap bmp = CopyScreen(hWnd, rect, 0, 0);
+            bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Png);
+            return bmp;
         }
         internal static Bitmap ScreenAreaCapture(IntPtr hWnd, Rectangle rect)
         {
-            IntPtr _hDc;
-            IntPtr _hdcMemory;
-            IntPtr hbmScreen;
-            _hDc = GetDC(hWnd);
-            _hdcMemory = CreateCompatibleDC(_hDc);
-            hbmScreen = CreateCompatibleBitmap(_hDc, rect.Width, rect.Height);
-            if (hbmScreen != IntPtr.Zero)
-            {
-                IntPtr obj = SelectObject(_hdcMemory, hbmScreen);
-                // Unlike ScreenCapture, the copy starts at rect.X and rect.Y in the window.
-                BitBlt(_hdcMemory, 0, 0, rect.Width, rect.Height, _hDc, rect.X, rect.Y, (uint)SRCCOPY);
-                SelectObject(_hdcMemory, obj);
-                DeleteDC(_hdcMemory);
-                ReleaseDC(hWnd, _hDc);
-                Bitmap bmp = System.Drawing.Image.FromHbitmap(hbmScreen);
-                DeleteObject(hbmScreen);
-                return bmp;
-            }
-            return null;
+            // Unlike ScreenCapture, the copy starts at rect.X and rect.Y in the window.
+            return CopyScreen(hWnd, rect, rect.X, rect.Y);
         }
         /// <summary>
         /// The caller must hand the returned DC back through ReleaseControlDC with the same
@@ -182,11 +131,19 @@ namespace GalsaNor
         /// </summary>
         internal static IntPtr GetControlDC(Control c)
         {
-            return GetDC(c.Handle);
+            // The DC is that of the control's managed Graphics (Graphics.FromHdc takes it back).
+            Graphics g = c.CreateGraphics();
+            IntPtr hDC = g.GetHdc();
+            lock (controlGraphics) { controlGraphics[hDC] = g; }
+            return hDC;
         }
         internal static void ReleaseControlDC(Control c, IntPtr hDC)
         {
-            ReleaseDC(c.Handle, hDC);
+            Graphics g;
+            lock (controlGraphics) { if (!controlGraphics.TryGetValue(hDC, out g)) return; controlGraphics.Remove(hDC); }
+            g.ReleaseHdc(hDC);
+            g.Dispose();
         }
+        private static readonly System.Collections.Generic.Dictionary<IntPtr, Graphics> controlGraphics = new System.Collections.Generic.Dictionary<IntPtr, Graphics>();
     }
 }
