@@ -143,9 +143,9 @@ namespace DalroRo
                 // widest 100 and parent 240 give 230 < 240, so the next control goes at x 130.
                 if(x + c.Width + tilemargin2 + maxwidth >= parentwidth)
                 { 
-                    // maxheight is never reset, so each row step uses the tallest control placed
-                    // so far.
+                    // Each row steps by its own tallest control.
                     y = y + maxheight + tilemargin2;
+                    maxheight = 0;
                     x = tilemargin;
                 }     
                 else x = x + c.Width  +tilemargin2;

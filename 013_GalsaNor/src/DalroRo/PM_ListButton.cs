@@ -64,12 +64,12 @@ namespace DalroRo
         {
           switch (stage)
           {
-            // Each step disposes the current Font before replacing it.
-            case 0: { Font.Dispose(); Font = new Font("Tahoma", 14, FontStyle.Regular); break; }
-            case 1: { Font.Dispose(); Font = new Font("Tahoma", 12, FontStyle.Regular); break; }
-            case 2: { Font.Dispose(); Font = new Font("Tahoma", 10, FontStyle.Regular); break; }
-            case 3: { Font.Dispose(); Font = new Font("Tahoma", 9, FontStyle.Regular); break; }
-            default: { Font.Dispose(); Font = new Font("Tahoma", 8, FontStyle.Regular); done = true; break; }
+            // The font replaced is not disposed: it may be the parent's, shared with other controls.
+            case 0: { Font = new Font("Tahoma", 14, FontStyle.Regular); break; }
+            case 1: { Font = new Font("Tahoma", 12, FontStyle.Regular); break; }
+            case 2: { Font = new Font("Tahoma", 10, FontStyle.Regular); break; }
+            case 3: { Font = new Font("Tahoma", 9, FontStyle.Regular); break; }
+            default: { Font = new Font("Tahoma", 8, FontStyle.Regular); done = true; break; }
           }
           p = ggg.MeasureString(biggest, Font);
           if ((p.Width < Width) && (p.Height < Height)) done = true;
@@ -218,14 +218,14 @@ namespace DalroRo
       {
         return;
       }
-      // With a single section the picker is skipped and that section is chosen at once. The index
-      // passed on is 0, not the section's ID.
+      // With a single section the picker is skipped and that section is chosen at once, by its
+      // ID as a choice in the list would be.
       if (sections.Count == 1)
       {
         ForeColor = textcolour;
         Text = sections[0].Name;
-        SelectedIndex = 0;  // Always 0
-        SendPM_ListButtonEvent(0, sections[0].Name);
+        SelectedIndex = sections[0].ID;
+        SendPM_ListButtonEvent(sections[0].ID, sections[0].Name);
       }
       else
         if (sections.Count > 1)

@@ -449,6 +449,7 @@ namespace GalsaNor
             tsizx = textsize.Width;
             if (tsizx > maxtextwid) tsizx = maxtextwid;
             tsizy = textsize.Height;
+            int imagewidth = image != null ? image.Width : (icon != null ? icon.Width : 0);
 
             switch (image_placement)
             {
@@ -456,7 +457,7 @@ namespace GalsaNor
                 {
                     // Text starts after margin, image and margin. Margin 3 with a 16-wide image
                     // gives x = 22, and the text fills to the right margin.
-                    posx = contentmargin + contentmargin + image.Width;
+                    posx = contentmargin + contentmargin + imagewidth;
                     posy = (Height - tsizy) / 2;
                     tsizx = Width - contentmargin - posx;
 
@@ -465,7 +466,7 @@ namespace GalsaNor
                         // Centring is used only if the text fits with an image width kept free on
                         // both sides, so it cannot overlap the image. Width 100, margin 3 and a
                         // 16-wide image leave 62.
-                        float checkwid = Width - contentmargin - contentmargin - image.Width-image.Width;
+                        float checkwid = Width - contentmargin - contentmargin - imagewidth-imagewidth;
                         if (checkwid >= textsize.Width)
                         {
                             posx = (Width - textsize.Width) / 2f;
@@ -480,11 +481,11 @@ namespace GalsaNor
                     posy = (Height - tsizy) / 2;
                     // Text runs from the left margin up to a margin, the image and another margin
                     // at the right edge.
-                    tsizx = Width - contentmargin - contentmargin - contentmargin-image.Width;
+                    tsizx = Width - contentmargin - contentmargin - contentmargin-imagewidth;
 
                     if (textcentre)
                     {
-                        float checkwid = Width - contentmargin - contentmargin - image.Width - image.Width;
+                        float checkwid = Width - contentmargin - contentmargin - imagewidth - imagewidth;
                         if (checkwid >= textsize.Width)
                         {
                             posx = (Width - textsize.Width) / 2f;

@@ -351,7 +351,7 @@ namespace GalsaNor
 
 		private void SOL_Decal_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			if(enabled)
+			if(Enabled)
 			{
 				// The timer lifts the pressed look 700 ms after a press even if the release never
 				// arrives; turning click suppression on stops it from starting.

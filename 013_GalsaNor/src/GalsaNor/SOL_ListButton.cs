@@ -54,7 +54,8 @@ namespace GalsaNor
 
 		/// <summary>
 		/// Tries Tahoma at 14, 12, 10 and 9 points until the longest item fits the button, falling
-		/// back to 8 points. Each earlier font is disposed before it is replaced.
+		/// back to 8 points. The font replaced is not disposed: it may be the parent's, shared with other
+		/// controls.
 		/// </summary>
 		public void DoAutoFont(System.Drawing.Graphics ggg) {
 			// Starts at one space, so only an item longer than one character replaces it.
@@ -71,23 +72,18 @@ namespace GalsaNor
 				while (!done) {
 					switch (step) {
 						case 0:
-							this.Font.Dispose();
 							this.Font = new System.Drawing.Font("Tahoma", 14f, FontStyle.Regular);
 							break;
 						case 1:
-							this.Font.Dispose();
 							this.Font = new System.Drawing.Font("Tahoma", 12f, FontStyle.Regular);
 							break;
 						case 2:
-							this.Font.Dispose();
 							this.Font = new System.Drawing.Font("Tahoma", 10f, FontStyle.Regular);
 							break;
 						case 3:
-							this.Font.Dispose();
 							this.Font = new System.Drawing.Font("Tahoma", 9f, FontStyle.Regular);
 							break;
 						default:
-							this.Font.Dispose();
 							this.Font = new System.Drawing.Font("Tahoma", 8f, FontStyle.Regular);
 							done = true;
 							break;

@@ -274,9 +274,10 @@ namespace GalsaNor
 					}
 				}
 			}
-		    // For a long line, the bounding box is covered by two half-size rectangles along its
-		    // diagonal. For example, a line from (0,0) to (100,40) gives r1=(0,0,50,20) and
-		    // r2=(50,20,50,20), so children near the other corners are not touched.
+		    // For a long line, the bounding box is covered by two half-size rectangles along the
+		    // diagonal the line runs on. For example, a line from (0,0) to (100,40) gives
+		    // r1=(0,0,51,21) and r2=(50,20,51,21), and one from (0,40) to (100,0) gives
+		    // r1=(0,20,51,21) and r2=(50,0,51,21), so children near the other corners are not touched.
 		    int minx, maxx, miny, maxy;
 			minx=x0<x1?x0:x1;
 			maxx=x0<x1?x1:x0;
@@ -286,12 +287,13 @@ namespace GalsaNor
 			int deltay=maxy-miny;
 			int halfx=deltax/2;
 			int halfy=deltay/2;
-			// Lines no more than 3 pixels across in both directions use one rectangle at half the
-			// box size. For example, deltas of 3 give a 1x1 rectangle at the minimum corner.
+			bool antidiagonal=(x1-x0)*(y1-y0)<0;
+			// Lines no more than 3 pixels across in both directions use one rectangle, the whole
+			// box.
 			if(deltax>3 || deltay>3)
 			{
-				Rectangle r1=new Rectangle(minx,miny,halfx,halfy);
-				Rectangle r2=new Rectangle(minx+halfx,miny+halfy,halfx,halfy);
+				Rectangle r1=new Rectangle(minx,antidiagonal?miny+halfy:miny,halfx+1,halfy+1);
+				Rectangle r2=new Rectangle(minx+halfx,antidiagonal?miny:miny+halfy,halfx+1,halfy+1);
 				foreach(Control c in this.Controls)
 				{
 					if((string)c.Tag=="SOL_CBUTTON")
@@ -316,7 +318,7 @@ namespace GalsaNor
 			}
 			else
 			{
-				Rectangle r=new Rectangle(minx,miny,halfx,halfy);
+				Rectangle r=new Rectangle(minx,miny,deltax+1,deltay+1);
 				foreach(Control c in this.Controls)
 				{
 					if((string)c.Tag=="SOL_CBUTTON")
@@ -546,8 +548,7 @@ namespace GalsaNor
 
 		/// <summary>
 		/// A length over half a button's height is cut to half that height. For example, 30 on a
-		/// 40-high button becomes 20. The cut value is kept for the buttons that come after it in
-		/// the loop.
+		/// 40-high button becomes 20. The cut applies to that button only.
 		/// </summary>
 		public void SetChildrenSculptLen(int len)
 	    {
@@ -558,11 +559,12 @@ namespace GalsaNor
 		     		ROOT_ClearButton b=(ROOT_ClearButton)c;
 		     		if(b.RespondGroupChange)
 		     		{
-		     			if(len+len>b.Height)
+		     			int blen=len;
+		     			if(blen+blen>b.Height)
 		     			{
-		     				len=b.Height/2;
+		     				blen=b.Height/2;
 		     			}
-		     			b.SculptLength= len;
+		     			b.SculptLength= blen;
 		     		}
 		     	}
 		     }

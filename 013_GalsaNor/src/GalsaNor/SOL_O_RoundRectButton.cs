@@ -20,6 +20,14 @@ namespace GalsaNor
 
     private System.ComponentModel.IContainer components;
 
+    /// <summary>
+    /// ButtonFunction value of a button with no special function.
+    /// </summary>
+    public static class FuncType
+    {
+      public const int NONE = 0;
+    }
+
     public SOL_O_RoundRectButton()
     {
       InitializeComponent();

@@ -67,7 +67,7 @@ namespace GalsaNor
 
 			// we need to pad it out, as (int) cuts the floating point.
 
-			h = System.Math.Round(h +0.5f);
+			h = System.Math.Floor(h +0.5f);
 
 			return (int)h;
 		}
@@ -80,7 +80,7 @@ namespace GalsaNor
 			w *= multipliers.Width;
 
 			// we need to pad it out, as (int) cuts the floating point.
-			w = System.Math.Round(w +0.5f);
+			w = System.Math.Floor(w +0.5f);
 
 			return (int)w;
 		}

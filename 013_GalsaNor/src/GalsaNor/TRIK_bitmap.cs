@@ -165,7 +165,7 @@ namespace GalsaNor
             if (dy == 0)//Horizontal line -no need to draw left/right pixels.
             {
                 curtemp = x1;
-                for (; curtemp < x2; curtemp++) SetPixel(curtemp, y1, c, xor);
+                for (; curtemp <= x2; curtemp++) SetPixel(curtemp, y1, c, xor);
                 UnlockImage();
                 return;
             }
@@ -303,7 +303,7 @@ namespace GalsaNor
             if (dy == 0)
             {
                 curtemp = x1;
-                for (; curtemp < x2; curtemp++) SetPixel(curtemp, y1, c, false);
+                for (; curtemp <= x2; curtemp++) SetPixel(curtemp, y1, c, false);
                 return;
             }
             // Every branch returns, so only one octant case runs per call.

@@ -199,10 +199,11 @@ namespace GalsaNor
         }
         public void SendMouseDownUp(IntPtr handle, int XX, int YY)
         {
+            IntPtr point = (IntPtr)((YY << 16) | (XX & 0xFFFF));
             // WM_LBUTTONDOWN
-            TRIK_Unmanaged.SendMessage(handle, 0x0201, IntPtr.Zero, IntPtr.Zero);
+            TRIK_Unmanaged.SendMessage(handle, 0x0201, IntPtr.Zero, point);
             // WM_LBUTTONUP
-            TRIK_Unmanaged.SendMessage(handle, 0x0202, IntPtr.Zero, IntPtr.Zero);
+            TRIK_Unmanaged.SendMessage(handle, 0x0202, IntPtr.Zero, point);
         }
 
      }

@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+using System.ComponentModel;
+
+namespace GalsaNor
+{
+	/// <summary>
+	/// Base of the modal pop-ups (pickers) of the map: presented in a band of the main panel
+	/// (topref to bottomref, set by the derived constructor) and holding the stylus until Finish.
+	/// </summary>
+	[DesignTimeVisible(false)]
+	public class SOL_ModalSelector : ROOT_Selector
+	{
+		protected int topref = -1;
+		protected int bottomref = -1;
+
+		/// <summary>
+		/// Centres the pop-up across the panel and, vertically, in the band topref..bottomref
+		/// (clamped at the top) or on the whole panel when no band is set (topref below 0, or
+		/// bottomref not below topref); then adds it to the panel on top and captures the stylus.
+		/// </summary>
+		public void PresentGeneral(SOL_MainPanel MainPanel, Control Creator)
+		{
+			if (topref >= 0 && bottomref > topref)
+			{
+				Top = topref + (bottomref - topref - Height) / 2;
+				if (Top < 0) Top = 0;
+			}
+			else Top = (MainPanel.Height - Height) / 2;
+			Left = (MainPanel.Width - Width) / 2;
+			base.Present(MainPanel, Creator);
+			Capture = true;
+		}
+	}
+}
