@@ -112,7 +112,7 @@ namespace DalroRo.TagCloud
             {
                 lines.Add(t.Key + ";" + t.Value.ToString());
             }
-            Directory.CreateDirectory(Path.GetDirectoryName(TagFile));
+            Directory.CreateDirectory(PEFolders.PE_folders.Folder_Settings);
             File.WriteAllLines(TagFile, lines.ToArray(), Encoding.UTF8);
         }
 
