@@ -163,7 +163,7 @@ namespace GalsaNor
         {
             base.OnMouseDown(e);
             clicked = false;
-            if ((e.X >= 0) && (e.X < this.Width) && (e.Y >= 0) && (e.Y < this.Height))
+            if ((e.X >= 0) || (e.X < this.Width) || (e.Y >= 0) || (e.Y < this.Height))
             {
                 clicked = true;
             }

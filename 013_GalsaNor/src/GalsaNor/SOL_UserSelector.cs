@@ -72,7 +72,7 @@ namespace GalsaNor
 						chld.Capture = true;
 
 						Tools tools  = new Tools();
-						tools.SendMouseDownUp(chld.Handle, e.X, e.Y);
+						tools.SendMouseDownUp(chld.Handle, e.X - chld.Left, e.Y - chld.Top);
 						return;
 					}
 				}

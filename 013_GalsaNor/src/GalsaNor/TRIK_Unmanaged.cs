@@ -83,7 +83,7 @@ namespace GalsaNor
 
 
         [DllImport("coredll.dll")]
-        private static extern Boolean GetSystemPowerStatusEx(ref SYSTEM_POWER_STATUS_EX pStatus, bool fUpdate); 
+        private static extern Boolean GetSystemPowerStatusEx([In, Out] SYSTEM_POWER_STATUS_EX pStatus, bool fUpdate); 
         public enum ACLineStatus : byte 
         { AC_LINE_OFFLINE = 0, AC_LINE_ONLINE = 1, AC_LINE_BACKUP_POWER = 2, AC_LINE_UNKNOWN = 3 }
         public enum BatteryFlag : byte
@@ -96,7 +96,7 @@ namespace GalsaNor
             BATTERY_FLAG_UNKNOWN = 5
         }
         /// <summary>
-        /// A class, so passing it by ref marshals a pointer to a pointer.
+        /// A class, so passing it by value ([In, Out]) marshals a pointer to the structure.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         internal class SYSTEM_POWER_STATUS_EX
@@ -190,7 +190,7 @@ namespace GalsaNor
         {
 
             SYSTEM_POWER_STATUS_EX ps = new SYSTEM_POWER_STATUS_EX();
-            GetSystemPowerStatusEx(ref ps, true); 
+            GetSystemPowerStatusEx(ps, true); 
             return ps.BackupBatteryLifePercent;
 
         } 
