@@ -47,7 +47,7 @@ namespace Tests.CE
             using (Form f = ShowForm(Color.White))
             {
                 SOL_MainPanel panel = new SOL_MainPanel();
-                panel.Bounds = new Rectangle(0, 0, 200, 120);
+                panel.Bounds = new Rectangle(30, 25, 200, 120);
                 f.Controls.Add(panel);
                 Application.DoEvents();
                 Thread.Sleep(200);
@@ -55,7 +55,7 @@ namespace Tests.CE
                 // Only the buffer changes: no paint message is handled before the screen is read.
                 panel.bitmapgraphics.Clear(Color.FromArgb(200, 30, 40));
                 panel.RefreshQuick(false);
-                Color c = ScreenPixel(panel, 100, 60);
+                Color c = ScreenPixel(panel, 2, 2);
                 Assert.Equal(Color.FromArgb(200, 30, 40).ToArgb(), c.ToArgb());
             }
         }

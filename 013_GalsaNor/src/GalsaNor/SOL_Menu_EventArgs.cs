@@ -11,14 +11,3 @@ namespace GalsaNor
 		}
 	}
 }
-
-namespace PflCanvas
-{
-	/// <summary>
-	/// The old home of the canvas controls, still named in using directives. It holds no type
-	/// today; this marker only keeps the namespace.
-	/// </summary>
-	internal static class NamespaceMarker
-	{
-	}
-}
