@@ -93,6 +93,8 @@ namespace PenmapStart
                         cloudIO = new CloudIORAPI(); break;
                     case CloudMode.CLOUD_ANDROID:
                         cloudIO = new CloudIOANDROID(); break;
+                    case CloudMode.BrimetoMobile:
+                        cloudIO = new CloudIOBrimetoMobile(); break;
                     default:
                         cloudIO = null;
                         break;
