@@ -216,6 +216,7 @@ namespace PenmapStart
 			this.LB_SyncItems.SnapBackFactor = 0.6F;
 			this.LB_SyncItems.TabIndex = 9;
 			this.LB_SyncItems.UnselectEnabled = true;
+			this.LB_SyncItems.ListItemClicked += new DalroRo.ListItemClickedHandler(this.LB_SyncItems_ListItemClicked);
 			// 
 			// BT_Next
 			// 

@@ -380,6 +380,7 @@ namespace PenmapStart
 			}
 			else
 			{
+				StarterConfig.MainForm.SynchronizationDone -= OnMapPackSyncDone;
 					EnableButtons(true);
 					return true;
 			}
@@ -449,6 +450,7 @@ namespace PenmapStart
 			}
 			else
 			{
+				StarterConfig.MainForm.SynchronizationDone -= OnTemplatesSyncDone;
 				//done
 				if (CB_BackgroundMaps.Checked)
 				{
@@ -531,6 +533,7 @@ namespace PenmapStart
 			}
 			else
 			{
+				StarterConfig.MainForm.SynchronizationDone -= OnBackgroundMapsSyncDone;
 				//done
 				if (CB_MapPacks.Checked)
 				{

@@ -20,7 +20,7 @@ namespace PenmapStart
 
         public CloudIO Cloud { get { return cloudIO; } set { cloudIO = value; } }
 
-        public string ErrorMessage { get { return Cloud.ErrorMessage; } }
+        public string ErrorMessage { get { return Cloud == null ? string.Empty : Cloud.ErrorMessage; } }
 
         /// <summary>
         /// Opens the share and moves into folder/subfolder1 only on a fresh connection. subfolder2
@@ -69,8 +69,9 @@ namespace PenmapStart
             }
             catch (Exception ex)
             {
-                Cloud.ErrorMessage = ex.Message;
-                error = Cloud.ErrorMessage;
+                // A mode without a backend leaves Cloud null.
+                error = ex.Message;
+                if (Cloud != null) Cloud.ErrorMessage = error;
                 return false;
             }
             return true;
@@ -282,7 +283,7 @@ namespace PenmapStart
             // If the connection fails, the result is empty even when local files were found.
             if (!ConnectToFolders(StarterConfig.ShareConfig.Mode, StarterConfig.ShareConfig.URL, StarterConfig.ShareConfig.UserID, StarterConfig.ShareConfig.Password, StarterConfig.ShareConfig.Folder, StarterConfig.PDT_FOLDER, StarterConfig.MAPS_FOLDER, out error))
             {
-                Cloud.ErrorMessage = error;
+                if (Cloud != null) Cloud.ErrorMessage = error;
                 return new List<SyncInfo>();
             }
             try
@@ -415,7 +416,7 @@ namespace PenmapStart
             PMFileInfo[] fciab = null;
             if (!ConnectToFolders(StarterConfig.ShareConfig.Mode, StarterConfig.ShareConfig.URL, StarterConfig.ShareConfig.UserID, StarterConfig.ShareConfig.Password, StarterConfig.ShareConfig.Folder, StarterConfig.PDT_FOLDER, StarterConfig.TEMPLATES_FOLDER, out error))
             {
-                Cloud.ErrorMessage = error;
+                if (Cloud != null) Cloud.ErrorMessage = error;
                 return new List<SyncInfo>();
             }
             try
@@ -495,6 +496,10 @@ namespace PenmapStart
             List<SyncInfo> result = new List<SyncInfo>();
 
             DirectoryInfo di = new DirectoryInfo(PEFolders.PE_folders.Folder_BackgroundMaps);
+            if (!Directory.Exists(di.FullName))
+            {
+                return result;
+            }
             DirectoryInfo[] dirs = di.GetDirectories().OrderByDescending(p => p.LastWriteTime).ToArray();
             foreach (DirectoryInfo fi in dirs)
             {
@@ -526,7 +531,7 @@ namespace PenmapStart
             PMFileInfo[] fciab = null;
             if (!ConnectToFolders(StarterConfig.ShareConfig.Mode, StarterConfig.ShareConfig.URL, StarterConfig.ShareConfig.UserID, StarterConfig.ShareConfig.Password, StarterConfig.ShareConfig.Folder, StarterConfig.PDT_FOLDER, StarterConfig.BACKGROUNDMAPS_FOLDER, out error))
             {
-                Cloud.ErrorMessage = error;
+                if (Cloud != null) Cloud.ErrorMessage = error;
                 return new List<SyncInfo>();
             }
             try

@@ -527,7 +527,7 @@ namespace PenmapStart
 				// We need to load all the PMinfo at startup time
 				// this will also give me the comment field for e.g. tooltip!
 				string theInfoName  = SafePath.GetDirectoryName (file.FullName) + "\\" + fileName + "_INFO.xml";
-				pmInfo.Clear ();
+				pmInfo = new PenmapInfo ();
 				bool theLoadResponse = pmInfo.Load (theInfoName);
 				if (theLoadResponse) info.PMinfo = pmInfo;
 
@@ -600,7 +600,9 @@ namespace PenmapStart
 			{
 				PAD.EnsureCloudIO(StarterConfig.ShareConfig.Mode);
 
+				PAD.Cloud.UploadProgress -= UploadProgress;
 				PAD.Cloud.UploadProgress += UploadProgress;
+				PAD.Cloud.DownloadProgress -= DownloadProgress;
 				PAD.Cloud.DownloadProgress += DownloadProgress;
 				if (!PAD.Cloud.IsConnected)
 				{
@@ -774,10 +776,14 @@ namespace PenmapStart
 
 			primitives.LaunchpadDiagnostic("------ StartProject 1 ------");
 			// StartUp returns the interface of the opened project, which replaces Intaface from
-			// here on.
-			Intaface = galnevex.StartUp.MainLaunchpad(args.ToArray(), this);
+			// here on. It returns null after showing an error; the launcher then stays as it was.
+			intaface mainInterface = galnevex.StartUp.MainLaunchpad(args.ToArray(), this);
+			if (mainInterface == null) { PM_SpinnerBox.Stop (); return false; }
+			Intaface = mainInterface;
 
 			primitives.LaunchpadDiagnostic("------ StartProject 2 ------");
+			// The main window and its interface are reused by every later start: subscribe once.
+			Intaface.GeneralSignal_Event -= Handle_GeneralSignal_Event;
 			Intaface.GeneralSignal_Event += Handle_GeneralSignal_Event;
 			primitives.LaunchpadDiagnostic("------ StartProject Done ------");
 
@@ -799,7 +805,10 @@ namespace PenmapStart
 			// as is.
 			args.Add ("Dummy");
 
-			Intaface = galnevex.StartUp.MainLaunchpad(args.ToArray(), this);
+			intaface mainInterface = galnevex.StartUp.MainLaunchpad(args.ToArray(), this);
+			if (mainInterface == null) return false;
+			Intaface = mainInterface;
+			Intaface.GeneralSignal_Event -= Handle_GeneralSignal_Event;
 			Intaface.GeneralSignal_Event += Handle_GeneralSignal_Event;
 
 			primitives.LaunchpadDiagnostic("CreateProject Done");
@@ -1168,6 +1177,7 @@ namespace PenmapStart
 			{
 				MessageBox.Show("Something goes wrong during upload!\nRestoring original file.");
 				waitEvent.Set();
+				uploadDownloadRunning = false;
 				return;
 			}
 
@@ -1178,6 +1188,7 @@ namespace PenmapStart
 
 			primitives.LaunchpadDiagnostic("-- DeleteLocalFile waitEvent.Set(1)");
 			waitEvent.Set();
+			uploadDownloadRunning = false;
 		}
 
 		/// <summary>
@@ -1194,6 +1205,7 @@ namespace PenmapStart
 			{
 				MessageBox.Show("Something goes wrong during download!\nRestoring original file.");
 				waitEvent.Set();
+				uploadDownloadRunning = false;
 				return;
 			}
 
@@ -1316,6 +1328,7 @@ namespace PenmapStart
 					MessageBox.Show("Something goes wrong during download!\nRestoring original file.");
 					control.UpdateLocalFileThreadRunning = false;
 					waitEvent.Set();
+					uploadDownloadRunning = false;
 					return;
 				}
 			}
@@ -1328,6 +1341,7 @@ namespace PenmapStart
 					MessageBox.Show("Something goes wrong during upload!\nRestoring original file.");
 					control.UpdateLocalFileThreadRunning = false;
 					waitEvent.Set();
+					uploadDownloadRunning = false;
 					return;
 				}
 
@@ -1609,7 +1623,7 @@ namespace PenmapStart
 						{
 							// Tags are split on comma, semicolon and space, and lower-cased to
 							// match the lower-cased filter.
-							atags = tags.ToLower().Split(new char[] {',',';',' '});
+							atags = tags.ToLower().Split(new char[] {',',';',' '}, StringSplitOptions.RemoveEmptyEntries);
 						}
 					}
 					if (atags != null)
@@ -1682,6 +1696,7 @@ namespace PenmapStart
 				}
 				else
 				{
+					Intaface.messx_Slave("", "", title, subtitle, icon, -1);
 					Intaface.SendMessBoxSlaveCommand("", "", title, subtitle, icon, -1, false);
 					BannerActive = true;
 					if (killBannerTimer != null)
@@ -2034,6 +2049,7 @@ namespace PenmapStart
 			}
 			primitives.LaunchpadDiagnostic("Launchpad SynchroniseThread Done");
 			multiProcessRunning = false;
+			GetFiles();
 		}
 
 		//------   SynchroniseMapPacks
@@ -2216,12 +2232,14 @@ namespace PenmapStart
 			if (!StarterConfig.ShareConfig.UseCloud)
 			{
 				Sounds.PlayBeep(oursounds.key_nonex);
+				if (SynchronizationDone != null) SynchronizationDone(this);
 				return;
 			}
 
 			if (multiProcessRunning)
 			{
 				Sounds.PlayBeep(oursounds.key_nonex);
+				if (SynchronizationDone != null) SynchronizationDone(this);
 				return;
 			}
 			Trace.WriteLine("Launchpad SynchroniseTemplates");
@@ -2262,12 +2280,14 @@ namespace PenmapStart
 			if (!StarterConfig.ShareConfig.UseCloud)
 			{
 				Sounds.PlayBeep(oursounds.key_nonex);
+				if (SynchronizationDone != null) SynchronizationDone(this);
 				return;
 			}
 
 			if (multiProcessRunning)
 			{
 				Sounds.PlayBeep(oursounds.key_nonex);
+				if (SynchronizationDone != null) SynchronizationDone(this);
 				return;
 			}
 			Trace.WriteLine("Launchpad SynchroniseBackgroundMaps");
@@ -2741,6 +2761,11 @@ namespace PenmapStart
 				{
 				}
 			}
+			else if (e.Signal == GeneralSignal.LaunchpadReload || e.Signal == GeneralSignal.I28_LAUNCHPAD_RELOAD)
+			{
+				// The main program is back from a project: the list shows its changes.
+				GetFiles ();
+			}
 		}
 
 		private delegate void Handle_GeneralSignal_Event_Callback (object sender, GeneralSignalEventArgs e);
@@ -2785,16 +2810,16 @@ namespace PenmapStart
 							int index = -1;
 							ProjectInfoControl listControl;
 							ProjectInfoControl child = data.Child as ProjectInfoControl;
-							// Inserts the new control at j - 1, clamped to 0. Here j is the first
-							// listed project whose write time is the same as or older than the new
-							// one. When nothing matches, index stays -1 and the control is
-							// appended at the end.
+							// Inserts the new control at j, so just before the first listed
+							// project whose write time is the same as or older than the new one.
+							// When nothing matches, index stays -1 and the control is appended at
+							// the end.
 							for (int j = 0; j < LB_Projects.Items.Count; j++)
 							{
 								listControl = LB_Projects.Items[j] as ProjectInfoControl;
 								if (listControl != null && child.Info.LastWriteTime >= listControl.Info.LastWriteTime)
 								{
-									index = j - 1;
+									index = j;
 									if (index < 0)
 									{
 										index = 0;
@@ -2969,6 +2994,7 @@ namespace PenmapStart
 			if (localfilesThread != null || cloudfilesThread != null)
 			{
 				Intaface.messx_Simple(this, AATools.GetTrText("_starter_not_allowed"), AATools.GetTrText("_gl_Warning"));
+				waitEvent.Set();
 				return false;
 			}
 			// Only one project download runs at a time. A second request shows a banner for 5
@@ -2982,6 +3008,7 @@ namespace PenmapStart
 				{
 					killBannerTimer = new System.Threading.Timer(killBanner_Tick, null, 5000, Timeout.Infinite);
 				}
+				waitEvent.Set();
 				return false;
 			}
 			try
@@ -2992,11 +3019,9 @@ namespace PenmapStart
 				string localFileName  = PE_folders.Folder_MyPenmap + "\\" + SafePath.GetFileNameWithoutExtension(project.Info.InfoCloud.FullName) + ".tmp";
 				string remoteFilename = project.Info.InfoCloud.FullName;
 
-				download = project;
-				download.ProcessRunning = true;
-
 				PAD.EnsureCloudIO(StarterConfig.ShareConfig.Mode);
 
+				PAD.Cloud.DownloadProgress -= DownloadProgress;
 				PAD.Cloud.DownloadProgress += DownloadProgress;
 				if (!PAD.Cloud.IsConnected)
 				{
@@ -3006,10 +3031,13 @@ namespace PenmapStart
 						PAD.Cloud.DownloadProgress -= DownloadProgress;
 						PAD.Cloud = null;
 						KillBanner ();
+						waitEvent.Set();
 						return false;
 					}
 					PAD.Cloud.Folder = StarterConfig.PDT_FOLDER;
 				}
+				download = project;
+				download.ProcessRunning = true;
 				this.deleteCloudFile = deleteCloud;
 				if (PAD.Cloud.Cloud == CloudMode.BrimetoCloudMobile)
 				{
@@ -3033,6 +3061,7 @@ namespace PenmapStart
 				download = null;
 				PAD.Cloud.DownloadProgress -= DownloadProgress;
 				deleteCloudFile = false;
+				waitEvent.Set();
 				KillBanner ();
 			}
 			return success;
@@ -3073,6 +3102,7 @@ namespace PenmapStart
 				// ".tmp" files are leftovers of interrupted transfers and are never synced.
 				if (ext == ".tmp")
 				{
+					waitEvent.Set();
 					return success;
 				}
 
@@ -3114,11 +3144,9 @@ namespace PenmapStart
 					localFile = info.LocalFileName.Replace(ext, ".tmp");
 				}
 
-				downloadInfo = info;
-				downloadInfo.ProcessRunning = true;
-
 				PAD.EnsureCloudIO(StarterConfig.ShareConfig.Mode);
 
+				PAD.Cloud.DownloadProgress -= DownloadProgress;
 				PAD.Cloud.DownloadProgress += DownloadProgress;
 				if (!PAD.Cloud.IsConnected)
 				{
@@ -3142,6 +3170,8 @@ namespace PenmapStart
 						PAD.Cloud.Folder = StarterConfig.PDT_FOLDER;
 					}
 				}
+				downloadInfo = info;
+				downloadInfo.ProcessRunning = true;
 				if (PAD.Cloud.Cloud == CloudMode.BrimetoCloudMobile)
 				{
 					string tc_RemoteId = info.WorkOrderRemoteID;
@@ -3178,6 +3208,7 @@ namespace PenmapStart
 			if (localfilesThread != null || cloudfilesThread != null)
 			{
 				Intaface.messx_Simple(this, AATools.GetTrText("_starter_not_allowed"), AATools.GetTrText("_gl_Warning"));
+				waitEvent.Set();
 				return false;
 			}
 			if (upload != null)
@@ -3187,6 +3218,7 @@ namespace PenmapStart
 				{
 					killBannerTimer = new System.Threading.Timer(killBanner_Tick, null, 5000, Timeout.Infinite);
 				}
+				waitEvent.Set();
 				return false;
 			}
 			try
@@ -3194,6 +3226,7 @@ namespace PenmapStart
 				laststepUpload = -2;
 				PAD.EnsureCloudIO(StarterConfig.ShareConfig.Mode);
 
+				PAD.Cloud.UploadProgress -= UploadProgress;
 				PAD.Cloud.UploadProgress += UploadProgress;
 				if (!PAD.Cloud.IsConnected)
 				{
@@ -3203,6 +3236,7 @@ namespace PenmapStart
 						PAD.Cloud.UploadProgress -= UploadProgress;
 						PAD.Cloud = null;
 						KillBanner ();
+						waitEvent.Set();
 						return success;
 					}
 					PAD.Cloud.Folder = StarterConfig.PDT_FOLDER;
@@ -3247,6 +3281,7 @@ namespace PenmapStart
 				upload = null;
 				KillBanner ();
 				deleteLocalFile = false;
+				waitEvent.Set();
 			}
 			return success;
 		}
@@ -3262,6 +3297,7 @@ namespace PenmapStart
 			if (localfilesThread != null || cloudfilesThread != null)
 			{
 				Intaface.messx_Simple(this, AATools.GetTrText("_starter_not_allowed"), AATools.GetTrText("_gl_Warning"));
+				waitEvent.Set();
 				return false;
 			}
 			if (uploadInfo != null)
@@ -3271,6 +3307,7 @@ namespace PenmapStart
 				{
 					killBannerTimer = new System.Threading.Timer(killBanner_Tick, null, 5000, Timeout.Infinite);
 				}
+				waitEvent.Set();
 				return false;
 			}
 			try
@@ -3281,6 +3318,7 @@ namespace PenmapStart
 				string ext        = SafePath.GetExtension(info.LocalFileName);
 				if (ext == ".tmp")
 				{
+					waitEvent.Set();
 					return success;
 				}
 
@@ -3289,13 +3327,11 @@ namespace PenmapStart
 				// Files are uploaded under "<name>.tmp". For example "Area.pbz" goes up as
 				// "Area.tmp".
 				string fileTmp    = SafePath.GetFileNameWithoutExtension(info.LocalFileName) + ".tmp";
-				string remoteFile = PAD.Cloud.Folder + fileTmp;
-				uploadInfo        = info;
-				uploadInfo.ProcessRunning = true;
 
 				laststepUpload = -2;
 				PAD.EnsureCloudIO(StarterConfig.ShareConfig.Mode);
 
+				PAD.Cloud.UploadProgress -= UploadProgress;
 				PAD.Cloud.UploadProgress += UploadProgress;
 				if (!PAD.Cloud.IsConnected)
 				{
@@ -3319,6 +3355,9 @@ namespace PenmapStart
 						PAD.Cloud.Folder = StarterConfig.PDT_FOLDER;
 					}
 				}
+				string remoteFile = PAD.Cloud.Folder + fileTmp;
+				uploadInfo        = info;
+				uploadInfo.ProcessRunning = true;
 				try
 				{
 					// A .pbz without an unpacked folder beside it is unpacked before upload.
@@ -3592,18 +3631,22 @@ namespace PenmapStart
 						download.Progress = 100;
 						Thread.Sleep(200);
 						download.Progress = -1;
-						// Removing the cloud copy is skipped in BrimetoCloudMobile mode. The local
-						// file timestamp update still runs in every case.
+						// Removing the cloud copy is skipped in BrimetoCloudMobile mode. Both
+						// DeleteCloudFile and UpdateLocalFile accept the temp file, so only one of
+						// them runs: the timestamp update when the cloud copy stays.
 						if (deleteCloudFile && PAD.Cloud.Cloud != CloudMode.BrimetoCloudMobile)
 						{
 							long remoteLength = download.Info.InfoCloud.Length;
 							Thread thread = new Thread(() => { DeleteCloudFile(e.RemoteFileUrl, remoteLength, e.LocalFilePath);});
 							thread.Start();
 						}
-						download.UpdateLocalFileThreadRunning = true;
-						IContactProjectInfoControl control = download;
-						Thread thread1 = new Thread(() => { UpdateLocalFile(e.LocalFilePath, e.RemoteFileUrl, e.RemoteFileUrlRaw, true, ".pdt", control);});
-						thread1.Start();
+						else
+						{
+							download.UpdateLocalFileThreadRunning = true;
+							IContactProjectInfoControl control = download;
+							Thread thread1 = new Thread(() => { UpdateLocalFile(e.LocalFilePath, e.RemoteFileUrl, e.RemoteFileUrlRaw, true, ".pdt", control);});
+							thread1.Start();
+						}
 					}
 					else if (downloadInfo != null)
 					{
