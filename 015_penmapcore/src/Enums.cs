@@ -1100,10 +1100,13 @@ namespace penmapcore.net
         crossmode,
     }
 
-    public enum UPNDfunc
+    /// <summary>
+    /// Caller IDs of MainWindow.UpdatePNDisplay, which takes them as an int.
+    /// </summary>
+    public static class UPNDfunc
     {
-        setpointnumber,
-        setcomment,
+        public const int setpointnumber = 1;
+        public const int setcomment = 2;
     }
 
     public enum LocationQuality

@@ -1,0 +1,469 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+
+namespace penmapcore.net
+{
+    public static class escodeGlobals
+    {
+        /// <summary>
+        /// Name of the page that lists the favourite codes.
+        /// </summary>
+        public static string favourites = "Favourites";
+
+        /// <summary>
+        /// Marker between a code's visible name and its unique number: "KERB#*~42".
+        /// </summary>
+        public const string numbermarker = "#*~";
+    }
+
+    /// <summary>
+    /// A feature-code definition: what a code draws (DefaultGraphic) on which layer, with which
+    /// GIS table and point code, and the sizes its kind of graphic needs.
+    /// </summary>
+    public class escodedef
+    {
+        public string Name = "";
+        public string LayerName = "";
+        public string GISname = "";
+        public escodefeature FeatureType;
+        public escodetype DefaultGraphic;
+        public string SymbolName = "";
+        public string DefaultPointCode = "";
+        public double SymbolHeight;
+        public double SymbolWidth;
+        public double SymbolRotation;
+        public double CircleRadius;
+        public double RectangleHeight;
+        public double TextHeight;
+        public double TextRotation;
+        public bool HasTextParams;
+        public bool AdjustAfterPlace;
+        public bool Favourite;
+
+        public escodedef()
+        {
+        }
+
+        /// <summary>Circle.</summary>
+        public escodedef(string name, string layer, string gis, escodefeature feature, double radius, string pointcode, bool fav)
+            : this(name, layer, gis, feature, escodetype.circle, "", pointcode, fav)
+        {
+            CircleRadius = radius;
+        }
+
+        /// <summary>Rectangle.</summary>
+        public escodedef(string name, string layer, string gis, escodefeature feature, string pointcode, double rectheight, bool fav)
+            : this(name, layer, gis, feature, escodetype.rectangle, "", pointcode, fav)
+        {
+            RectangleHeight = rectheight;
+        }
+
+        /// <summary>Text; with nofixedsize the text takes no height and rotation of its own.</summary>
+        public escodedef(string name, string layer, string gis, escodefeature feature, double height, double rotation, bool nofixedsize, bool adjustafterplace, string pointcode, bool fav)
+            : this(name, layer, gis, feature, escodetype.text, "", pointcode, fav)
+        {
+            TextHeight = height;
+            TextRotation = rotation;
+            HasTextParams = !nofixedsize;
+            AdjustAfterPlace = adjustafterplace;
+        }
+
+        /// <summary>Symbol.</summary>
+        public escodedef(string name, string layer, string gis, escodefeature feature, string symbol, double height, double width, double rotation, bool adjustafterplace, string pointcode, bool fav)
+            : this(name, layer, gis, feature, escodetype.symbol, symbol, pointcode, fav)
+        {
+            SymbolHeight = height;
+            SymbolWidth = width;
+            SymbolRotation = rotation;
+            AdjustAfterPlace = adjustafterplace;
+        }
+
+        /// <summary>Any other graphic.</summary>
+        public escodedef(string name, string layer, string gis, escodefeature feature, escodetype graphic, string symbol, string pointcode, bool fav)
+        {
+            Name = name ?? "";
+            LayerName = layer ?? "";
+            GISname = gis ?? "";
+            FeatureType = feature;
+            DefaultGraphic = graphic;
+            SymbolName = symbol ?? "";
+            DefaultPointCode = pointcode ?? "";
+            Favourite = fav;
+        }
+
+        /// <summary>
+        /// The name without its unique number: "KERB#*~42" shows as "KERB".
+        /// </summary>
+        public string VisibleName
+        {
+            get
+            {
+                int ix = Name.IndexOf(escodeGlobals.numbermarker, StringComparison.Ordinal);
+                return (ix < 0) ? Name : Name.Substring(0, ix);
+            }
+        }
+
+        /// <summary>
+        /// The unique number after the marker, or 0 when the name has none.
+        /// </summary>
+        public int Number
+        {
+            get
+            {
+                int ix = Name.IndexOf(escodeGlobals.numbermarker, StringComparison.Ordinal);
+                int n;
+                if (ix < 0 || !int.TryParse(Name.Substring(ix + escodeGlobals.numbermarker.Length), NumberStyles.Integer, CultureInfo.InvariantCulture, out n)) return 0;
+                return n;
+            }
+        }
+
+        public bool HasGIS
+        {
+            get { return GISname.Length > 0; }
+        }
+
+        public double SafeSymbolHeight
+        {
+            get { return (SymbolHeight > 0) ? SymbolHeight : 1.0; }
+        }
+
+        public double SafeSymbolWidth
+        {
+            get { return (SymbolWidth > 0) ? SymbolWidth : 1.0; }
+        }
+
+        public double SafeSymbolRotation
+        {
+            get { return double.IsNaN(SymbolRotation) ? 0.0 : SymbolRotation; }
+        }
+
+        public double SafeCircleRadius
+        {
+            get { return (CircleRadius > 0) ? CircleRadius : 1.0; }
+        }
+    }
+
+    /// <summary>
+    /// A page of feature codes.
+    /// </summary>
+    public class escodedeflist
+    {
+        public string Name = "";
+        public List<escodedef> List = new List<escodedef>();
+
+        public escodedeflist(string name)
+        {
+            Name = name;
+        }
+
+        public void Add(escodedef def)
+        {
+            if (def != null) List.Add(def);
+        }
+    }
+
+    /// <summary>
+    /// The feature codes of a survey, by page. A code stands on its own page and, when it is a
+    /// favourite, on the favourites page too.
+    /// </summary>
+    public class escodedefbank
+    {
+        public List<escodedeflist> Bank = new List<escodedeflist>();
+
+        public escodedefbank()
+        {
+        }
+
+        /// <summary>
+        /// A copy whose pages can be edited without changing the original's.
+        /// </summary>
+        public escodedefbank(escodedefbank source)
+        {
+            if (source == null) return;
+            foreach (escodedeflist page in source.Bank)
+            {
+                escodedeflist copy = new escodedeflist(page.Name);
+                copy.List.AddRange(page.List);
+                Bank.Add(copy);
+            }
+        }
+
+        /// <summary>
+        /// Reads the lines GetScript writes.
+        /// </summary>
+        public escodedefbank(List<string> script)
+        {
+            escodedeflist page = null;
+            foreach (string raw in script)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0) continue;
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                {
+                    page = GetList(line.Substring(1, line.Length - 2));
+                    continue;
+                }
+                string[] f = line.Split('|');
+                if (page == null || f.Length < 17) continue;
+                escodedef d = new escodedef(f[0], f[1], f[2], (escodefeature)Enum.Parse(typeof(escodefeature), f[3]),
+                    (escodetype)Enum.Parse(typeof(escodetype), f[4]), f[5], f[6], f[16] == "1");
+                d.SymbolHeight = ParseDouble(f[7]);
+                d.SymbolWidth = ParseDouble(f[8]);
+                d.SymbolRotation = ParseDouble(f[9]);
+                d.CircleRadius = ParseDouble(f[10]);
+                d.RectangleHeight = ParseDouble(f[11]);
+                d.TextHeight = ParseDouble(f[12]);
+                d.TextRotation = ParseDouble(f[13]);
+                d.HasTextParams = f[14] == "1";
+                d.AdjustAfterPlace = f[15] == "1";
+                page.Add(d);
+            }
+        }
+
+        private static double ParseDouble(string s)
+        {
+            return double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
+        }
+
+        private static string Text(double d)
+        {
+            return d.ToString("R", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The bank as lines: "[page]" then one line per code, fields split by '|'.
+        /// </summary>
+        public List<string> GetScript()
+        {
+            List<string> lines = new List<string>();
+            foreach (escodedeflist page in Bank)
+            {
+                lines.Add("[" + page.Name + "]");
+                foreach (escodedef d in page.List)
+                {
+                    lines.Add(string.Join("|", new string[] { d.Name, d.LayerName, d.GISname, d.FeatureType.ToString(), d.DefaultGraphic.ToString(),
+                        d.SymbolName, d.DefaultPointCode, Text(d.SymbolHeight), Text(d.SymbolWidth), Text(d.SymbolRotation), Text(d.CircleRadius),
+                        Text(d.RectangleHeight), Text(d.TextHeight), Text(d.TextRotation), d.HasTextParams ? "1" : "0", d.AdjustAfterPlace ? "1" : "0",
+                        d.Favourite ? "1" : "0" }));
+                }
+            }
+            return lines;
+        }
+
+        public List<string> GetPageNames(bool withfavourites)
+        {
+            List<string> names = new List<string>();
+            foreach (escodedeflist page in Bank)
+            {
+                if (withfavourites || page.Name != escodeGlobals.favourites) names.Add(page.Name);
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// The page of that name; a missing page is added empty.
+        /// </summary>
+        public escodedeflist GetList(string name)
+        {
+            foreach (escodedeflist page in Bank)
+            {
+                if (page.Name == name) return page;
+            }
+            escodedeflist added = new escodedeflist(name);
+            Bank.Add(added);
+            return added;
+        }
+
+        /// <summary>
+        /// The code of that full name, or null.
+        /// </summary>
+        public escodedef GetCode(string name)
+        {
+            foreach (escodedeflist page in Bank)
+            {
+                foreach (escodedef d in page.List)
+                {
+                    if (d.Name == name) return d;
+                }
+            }
+            return null;
+        }
+
+        public void AddCode(escodedef def, string page)
+        {
+            GetList(page).Add(def);
+        }
+
+        /// <summary>
+        /// Removes the code of that full name from every page; false when no page held it.
+        /// </summary>
+        public bool RemoveCode(string name)
+        {
+            bool removed = false;
+            foreach (escodedeflist page in Bank)
+            {
+                if (page.List.RemoveAll(d => d.Name == name) > 0) removed = true;
+            }
+            return removed;
+        }
+
+        /// <summary>
+        /// The highest unique number of any code, 0 when there is none.
+        /// </summary>
+        public int getmaxnumber()
+        {
+            int max = 0;
+            foreach (escodedeflist page in Bank)
+            {
+                foreach (escodedef d in page.List)
+                {
+                    max = Math.Max(max, d.Number);
+                }
+            }
+            return max;
+        }
+    }
+
+    /// <summary>
+    /// A feature code being measured. Its constructors and the members that act on the survey
+    /// come with intaface.
+    /// </summary>
+    public partial class escode
+    {
+        public string Name = "";
+        public string GISname = "";
+        public DataRow Datarow;
+        public escodefeature FeatureType;
+        public escodetype CurrentGraphic;
+        public string CurrentPointCode = "";
+        public bool Valid;
+        public bool Started;
+        public bool CloseOnEnd;
+        public int PointsPlaced;
+        public bool CanUndo;
+        public bool CanRedo;
+        /// <summary>
+        /// Set when the GIS editor must be shown even where it could finish silently.
+        /// </summary>
+        public bool ignore_silent;
+
+        public bool HasGIS
+        {
+            get { return !string.IsNullOrEmpty(GISname); }
+        }
+    }
+
+    /// <summary>
+    /// Which point-number formats a point system writes.
+    /// </summary>
+    public partial class ESCode_PointSystem
+    {
+        public enum PointFormat
+        {
+            bookcollect_J,
+        }
+    }
+
+    public class layerrec
+    {
+        public string name = "";
+    }
+
+    public class symbol
+    {
+        public class defsymbol
+        {
+            public string name = "";
+        }
+    }
+
+    public class pointstyleobject
+    {
+        public string pointname = "";
+    }
+
+    public static class pointstyles
+    {
+        public static List<pointstyleobject> stylelist = new List<pointstyleobject>();
+    }
+
+    /// <summary>
+    /// A graphic of the survey: its kind (id), its layer and the indexes of its nodes. Drawing and
+    /// exploding into coordinates come with the store.
+    /// </summary>
+    public partial class graphics
+    {
+        public graphic id;
+        public bool valid = true;
+        public int layerindex;
+        public layerrec layer = new layerrec();
+        public List<int> nodes = new List<int>();
+    }
+
+    /// <summary>
+    /// A polygon made of elements (streams of nodes, open or closed).
+    /// </summary>
+    public partial class graphicspolymix : graphics
+    {
+        public List<polymixelement> pmelist = new List<polymixelement>();
+
+        public graphicspolymix()
+        {
+            id = graphic.polygons;
+        }
+    }
+
+    public partial class graphicstext : graphics
+    {
+    }
+
+    public class polymixelement
+    {
+        public polymixtype pmtype;
+        public List<int> nodelist = new List<int>();
+    }
+
+    /// <summary>
+    /// A vertex of a polygon being edited.
+    /// </summary>
+    public class polypoint
+    {
+    }
+
+    /// <summary>
+    /// A section of graphic GFXindex from node StartNodeIndex to EndNodeIndex, walked backwards
+    /// when reversewind.
+    /// </summary>
+    public class ReplaceSectionSpec
+    {
+        public int GFXindex = -1;
+        public int StartNodeIndex = -1;
+        public int EndNodeIndex = -1;
+        public bool reversewind;
+
+        public void CopyFrom(ReplaceSectionSpec r)
+        {
+            GFXindex = r.GFXindex;
+            StartNodeIndex = r.StartNodeIndex;
+            EndNodeIndex = r.EndNodeIndex;
+            reversewind = r.reversewind;
+        }
+    }
+
+    /// <summary>
+    /// A symbol just adjusted, whose GIS record may be edited next.
+    /// </summary>
+    public class SymbolPostGIS
+    {
+        public int GFXindex = -1;
+        public escode Escode;
+
+        public SymbolPostGIS(int gfxindex, escode esc)
+        {
+            GFXindex = gfxindex;
+            Escode = esc;
+        }
+    }
+}
