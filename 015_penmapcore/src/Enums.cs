@@ -465,6 +465,9 @@ namespace penmapcore.net
         Invalidate = 31,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum CollectionMode
     {
         single,
@@ -473,9 +476,6 @@ namespace penmapcore.net
         continuous,
         fixedtilt,
         autotilt,
-        SINGLE,
-        AVERAGE,
-        CONTINUOUS,
         TILT,
         TILTCOMP,
         NONE,
@@ -490,6 +490,9 @@ namespace penmapcore.net
         Float,
         PPP,
         Estimated,
+        SINGLE = single,
+        AVERAGE = averaging,
+        CONTINUOUS = continuous,
     }
 
     public enum ContinuousMode
@@ -601,11 +604,13 @@ namespace penmapcore.net
         sta1,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum escodetype
     {
         Generic = 0,
         Unset = 1,
-        NO = 2,
         arc = 3,
         curvecircle = 4,
         line = 5,
@@ -635,39 +640,43 @@ namespace penmapcore.net
         circle = 29,
         rectangle = 30,
         symbol = 31,
-        POLY = 32,
-        CURVE = 33,
-        ARC = 34,
-        CIRCLE1 = 35,
-        CIRCLE2 = 36,
-        CIRCLE3 = 37,
-        RECT3 = 38,
-        RECT2 = 39,
         EDMtext = 40,
         EDMsymbol = 41,
         EDMsymbolTextHole = 42,
         Point = 43,
         noGraphic = 44,
-        Circle = 45,
         EllipseArc = 46,
         EllipseFull = 47,
-        Curve = 48,
         Rectangle = 49,
         EDMrectangle = 50,
         Polyline = 51,
-        Arc = 52,
-        Arc_Complex = 53,
-        Circle_Circular1 = 54,
-        Circle_Circular2 = 55,
-        Polygon = 56,
-        Symbol1 = 57,
-        Symbol2 = 58,
-        Symbol3 = 59,
-        Permanent_Station = 60,
-        Rectangle_Rectangular1 = 61,
-        Rectangle_Rectangular2 = 62,
+        NO = Generic,
+        POLY = poly,
+        CURVE = curve,
+        ARC = arc,
+        CIRCLE1 = circle1,
+        CIRCLE2 = circle2,
+        CIRCLE3 = circle3,
+        RECT2 = rect2,
+        RECT3 = rect3,
+        Arc = arc,
+        Arc_Complex = curvecircle,
+        Circle = circle1,
+        Circle_Circular1 = circle2,
+        Circle_Circular2 = circle3,
+        Curve = curve,
+        Polygon = poly,
+        Symbol1 = symbol1,
+        Symbol2 = symbol2,
+        Symbol3 = text,
+        Permanent_Station = permstn,
+        Rectangle_Rectangular1 = rect2,
+        Rectangle_Rectangular2 = rect3,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum escodefeature
     {
         NONE = 0,
@@ -680,12 +689,12 @@ namespace penmapcore.net
         Boundary = 7,
         linearfivespec = 8,
         both = 9,
-        Point = 10,
-        Line = 11,
-        Area = 12,
-        LINEAR = 13,
-        AREAL = 14,
-        POINT = 15,
+        POINT = point,
+        LINEAR = line,
+        AREAL = area,
+        Point = point,
+        Line = line,
+        Area = area,
     }
 
     public enum graphic
@@ -738,6 +747,9 @@ namespace penmapcore.net
         gpsqualit_fixedL5only,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum gpscorrmode
     {
         none = 0,
@@ -748,9 +760,9 @@ namespace penmapcore.net
         NTRIP = 5,
         RADIO = 6,
         GSM = 7,
-        SBAS = 8,
         RTX = 9,
         nok = 10,
+        SBAS = sbas,
     }
 
     public enum gpsdoptype
@@ -939,14 +951,17 @@ namespace penmapcore.net
         brimeto_TSS5 = 27,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum TS_ReadMode
     {
         single,
         single_repeat,
         continuous,
-        Semicontinuous,
-        Controlled,
-        Continuous,
+        Semicontinuous = single,
+        Controlled = single_repeat,
+        Continuous = continuous,
     }
 
     public enum TS_MeasureModeWF
@@ -957,11 +972,14 @@ namespace penmapcore.net
         ANGLES_ONLY,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum TS_EDMmode
     {
         prism_sm,
         PrismMode,
-        Robotic,
+        Robotic = prism_sm,
     }
 
     public enum JoystickCommand
@@ -972,14 +990,17 @@ namespace penmapcore.net
         stop,
     }
 
+    /// <summary>
+    /// The names at the end are other files' spellings of the same values.
+    /// </summary>
     public enum HiddenPointMode
     {
         none = 0,
-        OFF = 1,
         cr_prism = 2,
         fs_nocr_prism = 3,
         Dualpoint = 4,
         Singlepoint = 5,
+        OFF = none,
     }
 
     public enum HiddenPointState
