@@ -491,8 +491,6 @@ namespace penmapcore.net
         MH1_ADJ_ARP_H_FROMGIS = 1131,
         MH2_RESECTION_TO_FEATURENOW_ASK = 1132,
         mainblank = 1133,
-        more = 1134,
-        back = 1135,
         SOGPS = 1136,
         tsstn1 = 1137,
         tsstn2 = 1138,
@@ -847,5 +845,8 @@ namespace penmapcore.net
         togglePM_TD = 1487,
         toPrismMode = 1488,
         impossible = 1489,
+        // The more and back buttons at the ends of a scrolled main bar page it forward and back.
+        more = MMB_SCROLL_FORWARD,
+        back = MMB_SCROLL_BACKWARD,
     }
 }

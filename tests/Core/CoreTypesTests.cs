@@ -67,7 +67,11 @@ namespace Tests.Core
             Assert.InRange((int)M_buttonbarfunc.Share_UploadDone, (int)M_buttonbarfunc.share, (int)M_buttonbarfunc.shareLast);
             Assert.InRange((int)M_buttonbarfunc.totstn_search, (int)M_buttonbarfunc.totstn_connect, (int)M_buttonbarfunc.totstn_goto);
             Assert.InRange((int)M_buttonbarfunc.STK2_NEXT_STAKEOUT_POINT, 870, 899);
+            Assert.Equal(M_buttonbarfunc.MMB_SCROLL_FORWARD, M_buttonbarfunc.more);
             Assert.InRange((int)M_buttonbarfunc.MMB_SCROLL_FORWARD, 900, 999);
+            Assert.Equal(T_buttonbarfunc.ZM_DOUBLE, T_buttonbarfunc.ZOOM_ZOOMIN);
+            Assert.InRange((int)T_buttonbarfunc.ZM_QUICKDRAW, 10, 24);
+            Assert.InRange((int)T_buttonbarfunc.PM, 900, 999);
         }
 
         [Fact]
