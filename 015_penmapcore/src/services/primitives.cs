@@ -256,6 +256,102 @@ namespace penmapcore.net
     }
     #endregion
 
+    #region angle units
+    /// <summary>
+    /// An angle in degrees as shown in the unit: dd "123.4583" (4 decimals), dms 123°45'30"
+    /// (whole seconds), MGON the angle in gon "137.1759" (4 decimals); any other unit as dd.
+    /// False (and "") when the value is not a number.
+    /// </summary>
+    public static bool DisplayAngle(double degrees, ref string text, angleunittype unit)
+    {
+      return FormatAngle(degrees, ref text, unit, 0);
+    }
+
+    /// <summary>
+    /// Like DisplayAngle with one decimal more (tenths of a second for dms).
+    /// </summary>
+    public static bool DisplayAngleHigh(double degrees, ref string text, angleunittype unit)
+    {
+      return FormatAngle(degrees, ref text, unit, 1);
+    }
+
+    static bool FormatAngle(double degrees, ref string text, angleunittype unit, int extra)
+    {
+      text = "";
+      if (double.IsNaN(degrees) || double.IsInfinity(degrees)) return false;
+      switch (unit)
+      {
+        case angleunittype.dms:
+          text = DegreesMinutesSeconds(degrees, extra);
+          break;
+        case angleunittype.MGON:
+          text = (degrees * 400.0 / 360.0).ToString("F" + (4 + extra), CultureInfo.InvariantCulture);
+          break;
+        default:
+          text = degrees.ToString("F" + (4 + extra), CultureInfo.InvariantCulture);
+          break;
+      }
+      return true;
+    }
+
+    static string DegreesMinutesSeconds(double degrees, int decimals)
+    {
+      double scale = Math.Pow(10, decimals);
+      double totalseconds = Math.Round(Math.Abs(degrees) * 3600.0 * scale) / scale;
+      int d = (int)Math.Floor(totalseconds / 3600.0);
+      int m = (int)Math.Floor((totalseconds - d * 3600.0) / 60.0);
+      double sec = totalseconds - d * 3600.0 - m * 60.0;
+      string secs = sec.ToString(decimals == 0 ? "00" : "00." + new string('0', decimals), CultureInfo.InvariantCulture);
+      return (degrees < 0 ? "-" : "") + d + "°" + m.ToString("00") + "'" + secs + "\"";
+    }
+
+    /// <summary>
+    /// A latitude or longitude in degrees as shown: displayangleunitidd decimal degrees with 7
+    /// decimals "52.1234567", displayangleunitidm degrees and decimal minutes "52°07.40740'",
+    /// any other display unit as degrees, minutes and seconds 52°07'24.444". False (and "")
+    /// when the value is not a number.
+    /// </summary>
+    public static bool DisplayAngle(double degrees, ref string text, displayangleunittype unit)
+    {
+      text = "";
+      if (double.IsNaN(degrees) || double.IsInfinity(degrees)) return false;
+      switch (unit)
+      {
+        case displayangleunittype.displayangleunitidd:
+          text = degrees.ToString("F7", CultureInfo.InvariantCulture);
+          break;
+        case displayangleunittype.displayangleunitidm:
+          {
+            double minutes = Math.Round(Math.Abs(degrees) * 60.0, 5);
+            int d = (int)Math.Floor(minutes / 60.0);
+            text = (degrees < 0 ? "-" : "") + d + "°" + (minutes - d * 60.0).ToString("00.00000", CultureInfo.InvariantCulture) + "'";
+            break;
+          }
+        default:
+          text = DegreesMinutesSeconds(degrees, 3);
+          break;
+      }
+      return true;
+    }
+
+    /// <summary>
+    /// The angle unit's short sign: "°" for dd, "gon" for MGON, "" for dms (its text carries its
+    /// signs).
+    /// </summary>
+    public static string getunitsShort(angleunittype unit)
+    {
+      switch (unit)
+      {
+        case angleunittype.dms:
+          return "";
+        case angleunittype.MGON:
+          return "gon";
+        default:
+          return "°";
+      }
+    }
+    #endregion
+
     #region text lists and files
     /// <summary>
     /// "site.pdn|Site 2" gives "site.pdn" and "Site 2".
