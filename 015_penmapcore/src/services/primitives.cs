@@ -513,6 +513,30 @@ namespace penmapcore.net
     }
 
     /// <summary>
+    /// A north arrow pointing up in the box (x, y, width, height): a head of headheight over a
+    /// shaft of shaftwidth, filled in the fill colour and outlined in the line colour.
+    /// </summary>
+    public static void PaintNorthArrow(Graphics g, int x, int y, int width, int height, int shaftwidth, int headheight, Color line, Color fill)
+    {
+      int cx = x + width / 2;
+      Point[] arrow = {
+        new Point(cx, y),
+        new Point(x + width, y + headheight),
+        new Point(cx + shaftwidth / 2, y + headheight),
+        new Point(cx + shaftwidth / 2, y + height),
+        new Point(cx - shaftwidth / 2, y + height),
+        new Point(cx - shaftwidth / 2, y + headheight),
+        new Point(x, y + headheight)
+      };
+      using (SolidBrush brush = new SolidBrush(fill))
+      using (Pen pen = new Pen(line))
+      {
+        g.FillPolygon(brush, arrow);
+        g.DrawPolygon(pen, arrow);
+      }
+    }
+
+    /// <summary>
     /// Draws the text with its top left at (x, y), in the named font of that size, outlined one pixel
     /// in the back colour.
     /// </summary>
