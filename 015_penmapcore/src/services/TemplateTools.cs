@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using GalsaNor;
 using PEFolders;
 
 namespace penmapcore.net
@@ -15,7 +16,7 @@ namespace penmapcore.net
     /// </summary>
     static string CreateEntry
     {
-      get { return "[" + international.GetString("tp_createnew") + "]"; }
+      get { return "[" + AATools.GetTrText("_gl_New", "New") + "]"; }
     }
 
     /// <summary>

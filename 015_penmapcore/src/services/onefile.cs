@@ -62,7 +62,9 @@ namespace penmapcore.net
     {
       if (File.Exists(pdtfile) && !overwrite) return false;
       string basename = SafePath.GetFileNameWithoutExtension(pdtfile);
-      using (FileStream fs = new FileStream(pdtfile, FileMode.Create, FileAccess.Write))
+      // Written under a second name first, so a failure leaves the old .pdt as it was.
+      string newfile = pdtfile + ".new";
+      using (FileStream fs = new FileStream(newfile, FileMode.Create, FileAccess.Write))
       using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Create))
       {
         foreach (string file in many)
@@ -82,6 +84,8 @@ namespace penmapcore.net
           }
         }
       }
+      if (File.Exists(pdtfile)) File.Delete(pdtfile);
+      File.Move(newfile, pdtfile);
       if (deletefiles)
       {
         foreach (string file in many)
@@ -126,7 +130,10 @@ namespace penmapcore.net
                 s.CopyTo(ms);
               }
               ms.Position = 0;
-              thumbnail = new Bitmap(Image.FromStream(ms));
+              using (Image img = Image.FromStream(ms))
+              {
+                thumbnail = new Bitmap(img);
+              }
             }
           }
         }
