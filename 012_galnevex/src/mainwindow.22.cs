@@ -22,9 +22,6 @@ namespace galnevex
 	{
 		#region Private Types
 
-		private delegate void ChangeBaseCorrButtonCallback(streamtype corrStream);
-		private delegate void ChangeCalibrationButtonCallback(int count);
-		private delegate void ChangeCalibrationTargetButtonCallback(int count);
 		private delegate void ChangeConstellationCallback(List<satrec> satlist, sattype stype);
 		private delegate void ChangeGNSSmethodFixtypeCallback(gpsquality fixqual, int fixtype);
 		private delegate void ChangePosplotCallback(gpsrec grec, string status);
@@ -36,15 +33,7 @@ namespace galnevex
 		private delegate void ChangeRTKplotFixtypeCallback(gpsquality fixqual, int fixtype);
 		private delegate void ChangeRTKplotRTKageCallback(double RTKage);
 		private delegate void ChangeRTKplotSTATSCallback(int gga, int inbytes, int outbytes);
-		private delegate void ChangeResectionTotStnButtonCallback(bool connected);
-		private delegate void ChangeSatButtonCallback(int count);
 		private delegate void ChangeSkyplotPDOPCallback(double newpdop);
-		private delegate void ChangeStakeoutTotStnButtonCallback(bool connected);
-		private delegate void ChangeTopStripDisplayCallback(double quantity, GPS_Display_config disptype);
-		private delegate void ChangeTopStripFixtypeCallback(gpsquality fixqual, int fixtype);
-		private delegate void ChangeTotStnButtonCallback(bool connected);
-		private delegate void ChangeVRSindicatorCallback(bool connected, float age, gpscorrmode mode);
-		private delegate void ExitRequestedCallback();
 		private delegate void ExitRequested2Callback();
 		private delegate void GeneralSignal_Event_Callback(Object sender, GeneralSignalEventArgs e);
 		private delegate void OnHorizontalSightRequestedCallback(object sender, EventArgs e);
@@ -52,28 +41,19 @@ namespace galnevex
         private delegate void OnJoystickReleaseRequestedCallback(object sender, EventArgs e);
         private delegate void OnJoystickStartRequestedCallback(double horizontalSpeed, double verticalSpeed);
         private delegate void OnJoystickStopRequestedCallback(object sender, EventArgs e);
-		private delegate void RefreshStripCallback();
-		private delegate void SHARE_UpdateButtonRemotecallback(M_buttonbarfunc newfunc);
 		private delegate void SetMB_ProcessCallback(bool has_progress, bool has_OK, bool has_Cancel);
 		private delegate void SetMainButtonText_Callback(M_buttonbarfunc ID, bool enabled, string TextToUse);
 		private delegate void SetMainLatch_Callback(M_buttonbarfunc ID, bool latch);
 		private delegate void SetTopButtonsCallback(TopButtonMode newmode, int RequestID);
 		private delegate void SetUpperStripDisplayCallback();
-		private delegate void Set_2D3D_Button_Callback();
 
-		private delegate void ShowTopstripGPSCallback(bool show, bool fromGPS);
 		private delegate void StakeObject_StakeOutEventCallback(object sender, StakeoutEventArgs fe);
 		private delegate void StartUpPicker_Event_Callback(object sender, MultiPurposeEventArgs fe);
-		private delegate void UpdateBatteryDisplayCallback();
 		private delegate void UpdateMB_PROGRESScallback(MultiPurposeEventArgs fe);
 		private delegate void UpdateNodesVisibiltyButtonCallback();
-		private delegate void UpdatePNDisplayCallback(string pn, string comment, int ccode, int CallerID);
-		private delegate void UpdatePNDisplayFontCallback(bool tinyfont);
 		private delegate void UpdateTablesButtonCallback();
-		private delegate void update_AntHt_displayCallback();
 		private delegate void WorkspacePicker_Event_Callback(Object sender, MultiPurposeEventArgs fe);
 		private delegate void pm_interface_StakeoutAccept_EventCallback(object sender, StakeoutAcceptEventArgs e);
-		private delegate void pm_interface_TopMessageEventCallback(object sender, MultiPurposeEventArgs fe);
 		#endregion Private Types
 
 		#region Private Fields
