@@ -219,7 +219,7 @@ namespace galnevex
             this.LB_exptype.Name = "LB_exptype";
             this.LB_exptype.SculptBold = true;
             this.LB_exptype.Sculpted = true;
-            this.LB_exptype.SculptLength = ((uint)(12u));
+            this.LB_exptype.SculptLength = 12;
             this.LB_exptype.Size = new System.Drawing.Size(157, 32);
             this.LB_exptype.TabIndex = 1;
             // 
@@ -234,7 +234,7 @@ namespace galnevex
             this.LB_filetype.Name = "LB_filetype";
             this.LB_filetype.SculptBold = true;
             this.LB_filetype.Sculpted = true;
-            this.LB_filetype.SculptLength = ((uint)(12u));
+            this.LB_filetype.SculptLength = 12;
             this.LB_filetype.Size = new System.Drawing.Size(157, 32);
             this.LB_filetype.TabIndex = 3;
             // 

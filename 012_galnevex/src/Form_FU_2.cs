@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO.Ports;
 using GalsaNor;
 using penmapcore.net;
-using penmapcore.net.@global;
+using static penmapcore.net.@global;
 using TagLibLight;
 
 namespace galnevex

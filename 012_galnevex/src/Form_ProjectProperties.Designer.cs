@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GalsaNor;
 using penmapcore.net;
-using penmapcore.net.@global;
+using static penmapcore.net.@global;
 using System.Globalization;
 
 namespace galnevex {

@@ -536,7 +536,7 @@ namespace galnevex {
                 LL_BadMessage.Hide();
             } else {
                 try {
-                    ImagingFactory imgfact = ImagingFactory.GetImaging();
+                    IImagingFactory imgfact = ImagingFactory.GetImaging();
                     IImage image;
                     imgfact.CreateImageFromFile(temppath, out image);
 
@@ -642,7 +642,7 @@ namespace galnevex {
             ) {
                 // image file
                 try {
-                    ImagingFactory imgfact = ImagingFactory.GetImaging();
+                    IImagingFactory imgfact = ImagingFactory.GetImaging();
                     IImage image;
                     imgfact.CreateImageFromFile(temppath, out image);
 
@@ -708,7 +708,7 @@ namespace galnevex {
                         }
                         newbm.Save(dumpfile, System.Drawing.Imaging.ImageFormat.Png);
 
-                        ImagingFactory imgfact = ImagingFactory.GetImaging();
+                        IImagingFactory imgfact = ImagingFactory.GetImaging();
                         IImage image;
                         imgfact.CreateImageFromFile(dumpfile, out image);
 

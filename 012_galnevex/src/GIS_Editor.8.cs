@@ -313,7 +313,7 @@ namespace galnevex
 			DataTable dataTable=intface.gismain.dataSet.Tables[pickedtable];
 			// The panel is saved, and the report produced, only when both a farm number and a
 			// field number are found for the edited row.
-			if(invekos.GetCurrentBetriebAndSchlag(dataTable,editrow,out betriebsnummer,out feldnummer))
+			if(invekos.GetCurrentBetriebAndSchlag(dataTable,editrow,ref betriebsnummer,ref feldnummer))
 			{
 				depopulatepanel(true);
 				intface.GenerateInVeKoSReport(betriebsnummer,feldnummer);

@@ -293,7 +293,7 @@ namespace galnevex
 				case GeneralSignalPlus.ProjectNewReturn:
 					PEFolders.PE_folders.Folder_MyPenmap="";
 					bool first=false;
-					if (startMode!=penmapstart.Normal)
+					if (startMode!=StartUp.StartMode.Normal)
 					{
 						first=true;
 					}

@@ -22,7 +22,7 @@ namespace galnevex
         private void MainButton_Click(object sender, EventArgs e)
         {
             // All functional events are triggered with a button bar button via this event
-            Transient_Kill(MainWindow.TransientKillSource.general);
+            Transient_Kill(TransientKillSource.general);
             // The cast throws if sender is not a ROOT_ClearButton, so only hook this handler to
             // such buttons.
             ROOT_ClearButton clickedbutton = (ROOT_ClearButton)sender;
@@ -205,14 +205,14 @@ namespace galnevex
                     this.TopStrip_Logo_Click(sender, new EventArgs());
                     break;
                 case T_buttonbarfunc.POINTMANAGER:
-                    this.Transient_Kill(MainWindow.TransientKillSource.general);
+                    this.Transient_Kill(TransientKillSource.general);
                     // Sets entryindex to -1 before opening the point manager from the top strip.
                     penmapcore.net.PointManGlobal.entryindex = -1;
 
                     this.RunPointManager(0, -1);
                     break;
                 case T_buttonbarfunc.TABLEMANAGER:
-                    this.Transient_Kill(MainWindow.TransientKillSource.general);
+                    this.Transient_Kill(TransientKillSource.general);
                     this.RunTableManager();
                     break;
                 default:

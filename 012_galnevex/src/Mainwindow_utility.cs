@@ -296,7 +296,7 @@ namespace galnevex
                             // already loaded keep their image and text.
                             if (m.BitMap == null)
                             {
-                                m.BitMap = GetImageFromMButtonType(m.Function);
+                                m.BitMap = (Bitmap)GetImageFromMButtonType(m.Function);
                                 m.Text = GetTextFromMButtonType(m.Function);
                             }
                         }
@@ -306,7 +306,7 @@ namespace galnevex
                         {
                             if (m.BitMap == null)
                             {
-                                m.BitMap = GetImageFromMButtonType(m.Function);
+                                m.BitMap = (Bitmap)GetImageFromMButtonType(m.Function);
                                 m.Text = GetTextFromMButtonType(m.Function);
                             }
                         }
@@ -317,7 +317,7 @@ namespace galnevex
                         {
                             if (m.BitMap == null)
                             {
-                                m.BitMap = GetImageFromMButtonType(m.Function);
+                                m.BitMap = (Bitmap)GetImageFromMButtonType(m.Function);
                                 m.Text = GetTextFromMButtonType(m.Function);
                             }
                         }
@@ -330,7 +330,7 @@ namespace galnevex
                         {
                             if (m.BitMap == null)
                             {
-                                m.BitMap = GetImageFromMButtonType(m.Function);
+                                m.BitMap = (Bitmap)GetImageFromMButtonType(m.Function);
                                 m.Text = GetTextFromMButtonType(m.Function);
                             }
                         }
@@ -568,7 +568,7 @@ namespace galnevex
             if (F != newfunc)
             {
                 MBC.BitMap = null;
-                MBC.BitMap = GetImageFromMButtonType(newfunc);
+                MBC.BitMap = (Bitmap)GetImageFromMButtonType(newfunc);
                 MBC.Text = GetTextFromMButtonType(newfunc);
                 MB.ButtonFunction = (int)newfunc;
                 MB.image = MBC.BitMap;

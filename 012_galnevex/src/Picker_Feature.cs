@@ -8,7 +8,7 @@ using GalsaNor;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Text.RegularExpressions;
-using penmapcore.net.@global;
+using static penmapcore.net.@global;
 using penmapcore.net;
 
 

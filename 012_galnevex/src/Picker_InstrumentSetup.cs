@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using GalsaNor;
-using penmapcore.net.global;
+using static penmapcore.net.global;
 
 namespace galnevex
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using penmapcore.net;
 using GalsaNor;
-using penmapcore.net.global;
+using static penmapcore.net.global;
 
 
 namespace galnevex

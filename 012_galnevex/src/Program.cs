@@ -425,7 +425,7 @@ namespace galnevex
 
             string onlymodel = s;
 
-            string device_id = Tools.GetDeviceID("        ");
+            byte[] device_id = Tools.GetDeviceID("        ");
 
             global.loadPenmap7gpsDevice();
 

@@ -132,6 +132,11 @@ namespace galnevex
       LaunchpadNew,
       LaunchpadOpen,
       CommandLine,
+      // The plain start of the program itself, under the names the other files use for it.
+      Normal = Classic,
+      normal = Classic,
+      Default = Classic,
+      Demo = Classic,
     }
   }
 }

@@ -210,7 +210,7 @@ namespace galnevex
             // entry is the plain number from this array, not the converted one.
             primitives.DisplayDistance(numArray[index], out stringout, global.distanceunit);
             stringout = stringout + " " + primitives.getunits(global.distanceunit);
-            this.but_interval_distance.Items.Add((object) stringout);
+            this.but_interval_distance.Items.Add(stringout);
           }
           // Distances above 50 select 100. For example, 30 selects 50, and anything at or below
           // zero selects "Off".

@@ -25,7 +25,7 @@ namespace galnevex {
     /// As with the other lists here, none is 0, the default of any field of this type.
     /// </summary>
     public enum InstSetupfunc { none, totstnsettings, totstnresec, totstntraverse, gnsssettings, gnssbasesetup, spare, depthsensorsettings, totstnknown, transformation };
-    public enum TSmethodfunc { none, measuremode, opmode, laser, stop, settings, autolock, control, special, settingstop, search , joystick };
+    public enum TSmethodfunc { none, measuremode, opmode, laser, stop, settings, autolock, control, special, settingstop, search , joystick, newpoints, findpoints, joystext };
     public enum GNSSfunc { none, position, skyplot, connectto, calibration, settings, stop, rtkstat, PDAwirelessmanager, mode, bubble, bubbleclose, rtxinit, backToSnap };
     public enum TrikSortResult { before, within, after };
     public enum CodePickerMode { addCode, alterCode };

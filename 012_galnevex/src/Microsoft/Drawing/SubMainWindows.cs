@@ -25,8 +25,7 @@ namespace Microsoft.Drawing
         {
             if (factory == null)
             {
-                Guid CLSID_ImagingFactory = new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E");
-                factory = (IImagingFactory)Activator.CreateInstance(System.Type.GetTypeFromCLSID(CLSID_ImagingFactory));
+                factory = new ImagingFactoryStandIn();
             }
             return factory;
         }
