@@ -531,7 +531,7 @@ namespace galnevex {
             if (leafname == "") {
                 // An empty leaf name releases the previous thumbnail, because it is a COM object
                 // and the garbage collector alone does not free it promptly.
-                if (null != photo_img) Marshal.ReleaseComObject(photo_img);
+                if (null != photo_img) ((IDisposable)photo_img).Dispose();
                 photo_img = null;
                 LL_BadMessage.Hide();
             } else {
@@ -566,12 +566,12 @@ namespace galnevex {
                     // The thumbnail lives on in photo_img and is released the next time a photo is
                     // presented. The full image is released at once.
                     image.GetThumbnail(t_w, t_h, out photo_img);
-                    Marshal.ReleaseComObject(image);
+                    ((IDisposable)image).Dispose();
 
                     LL_BadMessage.Hide();
                 } catch (Exception) {
                     LL_BadMessage.Show();
-                    if (null != photo_img) Marshal.ReleaseComObject(photo_img);
+                    if (null != photo_img) ((IDisposable)photo_img).Dispose();
                     photo_img = null;
                 }
             }
@@ -631,7 +631,7 @@ namespace galnevex {
         private void PresentXfile(string leafname) {
             string temppath = PEFolders.PE_folders.Folder_Xfiles + "\\" + leafname;
             if (leafname == "") {
-                if (null != this.XF_img) Marshal.ReleaseComObject(this.XF_img);
+                if (null != this.XF_img) ((IDisposable)this.XF_img).Dispose();
                 this.XF_img = null;
                 LL_BadMessage.Hide();
             } else if (
@@ -667,12 +667,12 @@ namespace galnevex {
                     }
 
                     image.GetThumbnail(t_w, t_h, out this.XF_img);
-                    Marshal.ReleaseComObject(image);
+                    ((IDisposable)image).Dispose();
 
                     LL_BadMessage.Hide();
                 } catch (Exception) {
                     LL_BadMessage.Show();
-                    if (null != this.XF_img) Marshal.ReleaseComObject(this.XF_img);
+                    if (null != this.XF_img) ((IDisposable)this.XF_img).Dispose();
                     this.XF_img = null;
                 }
             } else {
@@ -733,17 +733,17 @@ namespace galnevex {
                         }
 
                         image.GetThumbnail(t_w, t_h, out this.XF_img);
-                        Marshal.ReleaseComObject(image);
+                        ((IDisposable)image).Dispose();
 
                         LL_BadMessage.Hide();
                     } catch (Exception) {
                         LL_BadMessage.Show();
-                        if (null != this.XF_img) Marshal.ReleaseComObject(this.XF_img);
+                        if (null != this.XF_img) ((IDisposable)this.XF_img).Dispose();
                         this.XF_img = null;
                     }
                 } else {
                     // present nothing for unknown
-                    if (null != this.XF_img) Marshal.ReleaseComObject(this.XF_img);
+                    if (null != this.XF_img) ((IDisposable)this.XF_img).Dispose();
                     this.XF_img = null;
                     LL_BadMessage.Hide();
                 }

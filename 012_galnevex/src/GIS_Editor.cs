@@ -552,10 +552,10 @@ namespace galnevex
         {
             inputPanel1.Dispose();
             if (photo_img != null)
-                Marshal.ReleaseComObject(photo_img);
+                ((IDisposable)photo_img).Dispose();
             photo_img = null;
             if (XF_img != null)
-                Marshal.ReleaseComObject(XF_img);
+                ((IDisposable)XF_img).Dispose();
             XF_img = null;
             // memhighlightpenthickness was captured when the form was created, before
             // BuildHighlight set the thickness to 3.

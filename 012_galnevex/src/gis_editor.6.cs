@@ -101,7 +101,9 @@ namespace galnevex
                 ImageInfo img_info;
                 photo_img.GetImageInfo(out img_info);
                 Rectangle rImg = new Rectangle(0, 0, (int)img_info.Width, (int)img_info.Height);
-                photo_img.Draw(e.Graphics.GetHdc(), ref rImg, IntPtr.Zero);
+                IntPtr hdc = e.Graphics.GetHdc();
+                photo_img.Draw(hdc, ref rImg, IntPtr.Zero);
+                e.Graphics.ReleaseHdc(hdc);
             }
         }
 
@@ -195,7 +197,9 @@ namespace galnevex
                 ImageInfo img_info;
                 XF_img.GetImageInfo(out img_info);
                 Rectangle rImg = new Rectangle(0, 0, (int)img_info.Width, (int)img_info.Height);
-                XF_img.Draw(e.Graphics.GetHdc(), ref rImg, IntPtr.Zero);
+                IntPtr hdc = e.Graphics.GetHdc();
+                XF_img.Draw(hdc, ref rImg, IntPtr.Zero);
+                e.Graphics.ReleaseHdc(hdc);
             }
         }
 
