@@ -134,16 +134,16 @@
                 PointD pt = new PointD();
                 // Top-left corner of the visible area in world pixels, from half the control size
                 // divided by the dpi scale.
-                pt.X = screenCenter.X + -(Width / 2) / dpiScaleFactorX;
-                pt.Y = screenCenter.Y + -(Height / 2) / dpiScaleFactorY;
+                pt.X = centerOsmSpace.X + -(Width / 2) / dpiScaleFactorX;
+                pt.Y = centerOsmSpace.Y + -(Height / 2) / dpiScaleFactorY;
                 var routeBBoxLon = pt.X;
                 var routeBBoxLat = pt.Y;
                 Coordinate myPosition = new Coordinate(Descriptor.TileYToLatitude(Zoom, routeBBoxLat / 256.0), Descriptor.TileXToLongitude(Zoom, routeBBoxLon / 256.0));
                 geo.Add(myPosition.Latitude, myPosition.Longitude);
                 // Width - Width / 2 covers the extra pixel for odd sizes, so both halves together
                 // span the full width.
-                pt.X = screenCenter.X + (Width - Width / 2) / dpiScaleFactorX;
-                pt.Y = screenCenter.Y + (Height - Height / 2) / dpiScaleFactorY;
+                pt.X = centerOsmSpace.X + (Width - Width / 2) / dpiScaleFactorX;
+                pt.Y = centerOsmSpace.Y + (Height - Height / 2) / dpiScaleFactorY;
                 var vrpPositionLon = pt.X;
                 var vrpPositionLat = pt.Y;
                 myPosition = new Coordinate(Descriptor.TileYToLatitude(Zoom, vrpPositionLat / 256.0), Descriptor.TileXToLongitude(Zoom, vrpPositionLon / 256.0));
@@ -186,6 +186,10 @@
                     {
                         this.zoom = value;
                     }
+                    // The centre's world pixel position moves with the zoom.
+                    this.centerOsmSpace = Descriptor.ToWorld(Descriptor.LongitudeToTileX(this.Zoom, this.center.Longitude), Descriptor.LatitudeToTileY(this.Zoom, this.center.Latitude), this.Zoom, this.Zoom);
+                    this.screenCenter.X = Math.Round(this.centerOsmSpace.X * this.dpiScaleFactorX);
+                    this.screenCenter.Y = Math.Round(this.centerOsmSpace.Y * this.dpiScaleFactorY);
                     this.UpdateLayerMetrics();
                 }
             }
@@ -199,6 +203,10 @@
                 if (brightness != value)
                 {
                     brightness = value;
+                    ColorMatrix cm = new ColorMatrix();
+                    cm.Matrix00 = cm.Matrix11 = cm.Matrix22 = value;
+                    imageAttributes = new ImageAttributes();
+                    imageAttributes.SetColorMatrix(cm);
                 }
             }
         }
@@ -385,11 +393,8 @@
                         lastRequestedZoom = -1;
                     }
                     l.Add(desc);
-                    if (x == x2)
-                    {
-                        Matrix.Add(l);
-                    }
                 }
+                if (l.Count > 0) Matrix.Add(l);
             }
 
             bool correct = true;
@@ -534,11 +539,8 @@
                         }
                     }
                     l.Add(desc);
-                    if (x == x2)
-                    {
-                        Matrix.Add(l);
-                    }
                 }
+                if (l.Count > 0) Matrix.Add(l);
             }
 
             bool correct = true;
@@ -815,7 +817,7 @@
             this.screenCenter.Y = Math.Round(this.centerOsmSpace.Y * this.dpiScaleFactorY);
 
 
-            this.offScreenBmp = new WindowsFormsImage(Width, Height);
+            this.offScreenBmp = new WindowsFormsImage(Math.Max(Width, 1), Math.Max(Height, 1));
 
             this.graphics = Graphics.FromImage(this.offScreenBmp.Img);
 
@@ -982,6 +984,7 @@
         private void renderCopyright()
         {
             // Drawn near the bottom-left corner, 5 pixels in from the edges.
+            if (CurrentLayer == null) return;
             SizeF size = graphics.MeasureString(CurrentLayer.Copyright, fontSmall);
             
             graphics.DrawString(CurrentLayer.Copyright, fontSmall, blackBrush, 5, Height - size.Height - 5);
@@ -1062,8 +1065,7 @@
                     }
                     else
                     {
-                        if (loadedTiles.ContainsKey(desc))
-                            loadedTiles.Remove(desc);
+                        lock (loadedTiles) loadedTiles.Remove(desc);
                     }
 
                     lock (queuedTiles)
@@ -1301,11 +1303,12 @@
                         {
                             if (wishlist[i].Zoom != this.Zoom)
                             {
-                                loadedTiles.Remove(wishlist[i]);
+                                lock (loadedTiles) loadedTiles.Remove(wishlist[i]);
                                 wishlist.RemoveAt(i);
                                 i = -1; // restart iteration
                             }
                         }
+                        if (wishlist.Count == 0) break;
 
                         foreach (Descriptor d in wishlist)
                         {
@@ -1346,7 +1349,7 @@
                             if (img == null)
                             {
                                 // defect tile 
-                                loadedTiles.Remove(desc);
+                                lock (loadedTiles) loadedTiles.Remove(desc);
                                 continue;
                             }
 
