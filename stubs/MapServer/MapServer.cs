@@ -12,7 +12,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-namespace MapServer
+namespace MapServerStub
 {
     public class MapServer : IDisposable
     {
@@ -129,6 +129,7 @@ namespace MapServer
 
         public void Dispose()
         {
+            if (!listener.IsListening) return;
             listener.Close();
             thread.Join(5000);
         }
