@@ -33,6 +33,12 @@ namespace penmapcore.net
     public DateTime LastModified = DateTime.MinValue;
 
     /// <summary>
+    /// The project's file in the Brimeto cloud, kept as BrimetoWorkOrderRemoteId and BrimetoFileId;
+    /// never null, empty when the project has none.
+    /// </summary>
+    public PMWDwrap.BrimetoCloudInfo BrimetoCloudInfo = new PMWDwrap.BrimetoCloudInfo();
+
+    /// <summary>
     /// Corners of the view, set by ParseView.
     /// </summary>
     public coord NorthWest = new coord();
@@ -56,6 +62,7 @@ namespace penmapcore.net
       ViewAsString = "";
       BackgroundDmapDir = "";
       LastModified = DateTime.MinValue;
+      BrimetoCloudInfo.Empty();
       NorthWest = new coord();
       SouthEast = new coord();
     }
@@ -98,6 +105,8 @@ namespace penmapcore.net
         Tags = Text(root, "Tags");
         ViewAsString = Text(root, "View");
         BackgroundDmapDir = Text(root, "BackgroundDmapDir");
+        BrimetoCloudInfo.WorkOrderRemoteId = Text(root, "BrimetoWorkOrderRemoteId");
+        BrimetoCloudInfo.FileId = Text(root, "BrimetoFileId");
         string modified = Text(root, "LastModified");
         if (modified != "")
         {
@@ -133,6 +142,8 @@ namespace penmapcore.net
         Add(root, "Tags", Tags);
         Add(root, "View", ViewAsString);
         Add(root, "BackgroundDmapDir", BackgroundDmapDir);
+        Add(root, "BrimetoWorkOrderRemoteId", BrimetoCloudInfo.WorkOrderRemoteId);
+        Add(root, "BrimetoFileId", BrimetoCloudInfo.FileId);
         Add(root, "LastModified", LastModified == DateTime.MinValue ? "" : LastModified.ToString("o", CultureInfo.InvariantCulture));
         doc.Save(filename);
         return true;

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using PEFolders;
+
+namespace penmapcore.net
+{
+  /// <summary>
+  /// What the point manager keeps between its openings: the filter, the three shown columns and
+  /// their widths, the sort, the map scale choice and the selected entry.
+  /// </summary>
+  public static class PointManGlobal
+  {
+    public static int PtMan_Mode = 0;
+    public static int PtMan_V1 = 0;
+    public static int PtMan_V2 = 1;
+    public static int PtMan_V3 = 2;
+    public static int PtMan_V4 = 3;
+    public static int PtMan_V5 = 4;
+    public static int PtMan_V6 = 5;
+    public static int c1w = 80;
+    public static int c2w = 80;
+    public static int c3w = 80;
+    public static int sortedcolumn = 0;
+    public static bool sortednormal = true;
+    public static int entryindex = -1;
+    public static int mapzoomscaleindex = 0;
+    public static bool addextra = false;
+  }
+
+  /// <summary>
+  /// What the area manager keeps between its openings: the table, its filter and match column,
+  /// the three shown columns with their widths and the sort.
+  /// </summary>
+  public static class AreaManGlobal
+  {
+    public static string dbname = "";
+    public static string matchname = "";
+    public static int filtmode = 0;
+    public static string c1name = "";
+    public static string c2name = "";
+    public static string c3name = "";
+    public static int c1w = 80;
+    public static int c2w = 80;
+    public static int c3w = 80;
+    public static int sortedcolumn = 0;
+    public static bool sortednormal = true;
+  }
+
+  /// <summary>
+  /// The point manager's edits of one node of the survey.
+  /// </summary>
+  public class PointManTools
+  {
+    intaface iface;
+
+    public PointManTools(intaface iface)
+    {
+      this.iface = iface;
+    }
+
+    public void CreateNode()
+    {
+      throw new NotImplementedException();
+    }
+
+    public bool DeleteNode(int index)
+    {
+      throw new NotImplementedException();
+    }
+
+    public void EditNode(int index)
+    {
+      throw new NotImplementedException();
+    }
+
+    public void EditPointNumber(int index)
+    {
+      throw new NotImplementedException();
+    }
+
+    public void EditPointCodeAndNotes(int index, ref bool changed)
+    {
+      throw new NotImplementedException();
+    }
+
+    public void DoRTXInit(int index)
+    {
+      throw new NotImplementedException();
+    }
+
+    public ListViewItem GetDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
+    {
+      throw new NotImplementedException();
+    }
+
+    public ListViewItem GetFixedGNSSonlyDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
+    {
+      throw new NotImplementedException();
+    }
+
+    public ListViewItem GetResectionDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
+    {
+      throw new NotImplementedException();
+    }
+
+    public string[] GetDescriptionArray(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
+    {
+      throw new NotImplementedException();
+    }
+  }
+
+  /// <summary>
+  /// The export templates, export.&lt;name&gt;.txt in the configfiles folder.
+  /// </summary>
+  public class ExportTemplateTools
+  {
+    const string prefix = "export.";
+    const string suffix = ".txt";
+
+    /// <summary>
+    /// The template's name: "c:\x\export.KML.txt" gives "KML".
+    /// </summary>
+    public static string getshortname(string filename)
+    {
+      string name = SafePath.GetFileName(filename);
+      if (name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) name = name.Substring(prefix.Length);
+      if (name.EndsWith(suffix, StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - suffix.Length);
+      return name;
+    }
+
+    /// <summary>
+    /// The templates in alphabetical order of their names, as names or (fullpath) as file paths;
+    /// addblank puts an empty entry (no template) first.
+    /// </summary>
+    public void listtemplatefiles(ref List<string> names, bool fullpath, bool addblank)
+    {
+      names.Clear();
+      List<string> files = new List<string>();
+      if (Directory.Exists(PE_folders.Folder_Configfiles)) files.AddRange(Directory.GetFiles(PE_folders.Folder_Configfiles, prefix + "*" + suffix));
+      files.Sort(delegate(string a, string b) { return string.Compare(getshortname(a), getshortname(b), StringComparison.OrdinalIgnoreCase); });
+      if (addblank) names.Add("");
+      foreach (string f in files) names.Add(fullpath ? f : getshortname(f));
+    }
+  }
+}

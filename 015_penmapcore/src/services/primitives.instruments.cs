@@ -1,0 +1,90 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+namespace penmapcore.net
+{
+  /// <summary>
+  /// The start password, coordinate entry, the second instrument (rangefinder) list and the
+  /// link circle of the GIS editor.
+  /// </summary>
+  public static partial class primitives
+  {
+    /// <summary>
+    /// The second instruments the program knows, by their key (global.ins2type).
+    /// </summary>
+    public enum Instruments
+    {
+      NONE = 0,
+      RECEIVER = 1,
+    }
+
+    /// <summary>
+    /// True when no start password is set (settings entry "password"); otherwise the user is
+    /// asked for it and true only for the right one.
+    /// </summary>
+    public static bool VerifyPassword(intaface iface)
+    {
+      string password = "";
+      config.FindEntry("password", ref password);
+      if (password.Length == 0) return true;
+      return askpassword(iface, password);
+    }
+
+    static bool askpassword(intaface iface, string password)
+    {
+      throw new NotImplementedException();
+    }
+
+    public static coord EnterENL(intaface iface, bool askheight, bool projected, ref int result)
+    {
+      throw new NotImplementedException();
+    }
+
+    public static instrum getrangefinderinst(int key)
+    {
+      throw new NotImplementedException();
+    }
+
+    public static string GetInstrumentName(int key)
+    {
+      throw new NotImplementedException();
+    }
+
+    public static int GetInstrumentKey(string name)
+    {
+      throw new NotImplementedException();
+    }
+
+    public static bool GetInstrumentParameterList(ref ArrayList list)
+    {
+      throw new NotImplementedException();
+    }
+
+    public static ArrayList GetInstrumentParameterList()
+    {
+      throw new NotImplementedException();
+    }
+
+    public static instparameters GetInstrumentParameters(string name)
+    {
+      throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// A ring of the radius (pixels) round the survey point x, y, in the colour and pen width;
+    /// filled adds a light fill of the colour inside.
+    /// </summary>
+    public static void PaintLinkCircle(Graphics g, double x, double y, double radius, transform t, Color colour, float width, bool filled)
+    {
+      Point p = t.UserToPixelXY(x, y);
+      int r = (int)Math.Round(radius);
+      Rectangle rect = new Rectangle(p.X - r, p.Y - r, 2 * r, 2 * r);
+      if (filled)
+      {
+        using (SolidBrush brush = new SolidBrush(Color.FromArgb(64, colour))) g.FillEllipse(brush, rect);
+      }
+      using (Pen pen = new Pen(colour, width)) g.DrawEllipse(pen, rect);
+    }
+  }
+}
