@@ -17,11 +17,8 @@ namespace penmapcore.net
         SOL_MainPanel canvas;
         Panel topstrip;
 
-        // The view: the survey coordinate at the canvas centre and the pixels per survey metre.
-        coord viewcentre = new coord(0.0, 0.0, 0.0);
-        double viewscale = 1.0;
-        coord lastviewcentre;
-        double lastviewscale;
+        // The view before the last zoom.
+        transform lastview;
 
         bool hibernatemode;
         bool maximode;
@@ -164,15 +161,8 @@ namespace penmapcore.net
         /// </summary>
         public void setzoomforareafit(Rectangle rect, rboxrec box)
         {
-            lastviewcentre = new coord(viewcentre);
-            lastviewscale = viewscale;
-            viewcentre = new coord((box.mincoord.x + box.maxcoord.x) / 2.0, (box.mincoord.y + box.maxcoord.y) / 2.0, 0.0);
-            double w = Math.Max(box.maxcoord.x - box.mincoord.x, 0.001);
-            double h = Math.Max(box.maxcoord.y - box.mincoord.y, 0.001);
-            if (rect.Width > 0 && rect.Height > 0)
-            {
-                viewscale = Math.Min(rect.Width / w, rect.Height / h);
-            }
+            lastview = new transform(global.t);
+            global.t.FitBox(rect, box);
         }
 
         /// <summary>
@@ -180,10 +170,7 @@ namespace penmapcore.net
         /// </summary>
         public PointF SurveyToScreen(coord c)
         {
-            Rectangle r = GetClearClientRectangle();
-            float sx = (float)(r.Width / 2.0 + (c.x - viewcentre.x) * viewscale);
-            float sy = (float)(r.Height / 2.0 - (c.y - viewcentre.y) * viewscale);
-            return new PointF(sx, sy);
+            return global.t.UserToPixelF(c.x, c.y);
         }
 
         /// <summary>
@@ -196,6 +183,8 @@ namespace penmapcore.net
             if (canvas.RenderInhibit_Process || canvas.RenderInhibit_FormParent) return;
             Graphics g = canvas.bitmapgraphics;
             if (g == null) return;
+            global.t.width = canvas.Width;
+            global.t.height = canvas.Height;
             lock (canvas.bitmap)
             {
                 g.Clear(canvas.BackColor);
@@ -203,6 +192,11 @@ namespace penmapcore.net
             }
             canvas.RefreshAll();
             if (RedrawMapEndEvent != null) RedrawMapEndEvent(this, EventArgs.Empty);
+        }
+
+        public void RedrawMap(RedrawMapMode mode)
+        {
+            RedrawMap(mode, 0);
         }
 
         public Graphics GetClientPanelGraphics()

@@ -90,6 +90,65 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// The node ni as a free node.
+        /// </summary>
+        public freenode GetAnyFreenode(int ni)
+        {
+            freenode fn = new freenode();
+            fn.c = coordAtIndex(ni);
+            return fn;
+        }
+
+        /// <summary>
+        /// The index of the layer of that name, -1 when the survey has none.
+        /// </summary>
+        public int GetLayerIndex(string name)
+        {
+            return layers.FindIndex(l => l.name == name);
+        }
+
+        public void ReplaceGraphic(graphics g, int index)
+        {
+            WRAP.GFX_Replace(g, index);
+        }
+
+        // Point numbers, node kinds and resections of the survey (area #14; resections #18).
+        public void WipePointNumberData()
+        {
+            throw new NotImplementedException();
+        }
+
+        public point NodeTypeAtIndex(int index)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SendNodeIndex(int index)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void GenerateTestPattern(int count)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void REA_AddGIS(int gfxindex, escode code)
+        {
+            throw new NotImplementedException();
+        }
+
+        public resnode GetResectionNode(int index)
+        {
+            throw new NotImplementedException();
+        }
+
+        public int GetLastResectionIndex()
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
         /// The box around all nodes, null for an empty survey.
         /// </summary>
         public rboxrec GetExtents()
@@ -278,6 +337,22 @@ namespace mapwrap.net
         {
             gfx.Add(g);
             return gfx.Count - 1;
+        }
+
+        public void GFX_Replace(graphics g, int index)
+        {
+            gfx[index] = g;
+        }
+
+        // The recording's report and survey units (area #14).
+        public List<string> Report
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public void SURVEYUNITS_New()
+        {
+            throw new NotImplementedException();
         }
 
         public graphics GFX_GetData(int index)
