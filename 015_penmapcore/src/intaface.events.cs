@@ -235,9 +235,13 @@ namespace penmapcore.net
             if (RoverAntHtChangedEvent != null) RoverAntHtChangedEvent(this, new GPSAntennaChangeEventArgs());
         }
 
+        /// <summary>
+        /// The next redraw draws the whole survey again, not only what was added since the last.
+        /// </summary>
         public void SendRedrawSurveyStart()
         {
-            if (RedrawForceEvent != null) RedrawForceEvent(this, EventArgs.Empty);
+            st.lastgfxrendered = -1;
+            st.lastnoderendered = -1;
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace penmapcore.net
         /// </summary>
         public static string SerialFileName
         {
-            get { return Path.Combine(PE_folders.Folder_Settings, "serial.txt"); }
+            get { return PE_folders.Folder_Settings + "\\serial.txt"; }
         }
 
         /// <summary>

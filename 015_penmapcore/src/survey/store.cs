@@ -63,7 +63,7 @@ namespace penmapcore.net
         /// </summary>
         public void LoadNamedSOF_ESDEFS(string filename, string folder)
         {
-            string path = Path.Combine(folder, filename);
+            string path = folder + "\\" + filename;
             if (!File.Exists(path)) return;
             SOFcodebank = new escodedefbank(new List<string>(File.ReadAllLines(path)));
             FileName_SOFcodes = path;
