@@ -41,6 +41,8 @@ namespace penmapcore.net
         public WMSManager WMS;
         public SHAREconfig ShareConfig = new SHAREconfig();
         public string ACAD_ExportName = "";
+        public escode SOFeature_escode;
+        bool codingguishowing;
         public string GPSunitRTPrefix = "";
         int messlimittop;
         int messlimitbottom;
@@ -101,6 +103,22 @@ namespace penmapcore.net
                 if (i != escodeindex) names.Add(escodes[i].Name);
             }
             return names;
+        }
+
+        /// <summary>
+        /// The window tells whether its coding buttons are showing.
+        /// </summary>
+        public void ESCODE_CodingGUIshowing(bool showing)
+        {
+            codingguishowing = showing;
+        }
+
+        /// <summary>
+        /// True when a feature has been picked for stake-out.
+        /// </summary>
+        public bool SOFeature_Valid()
+        {
+            return SOFeature_escode != null && SOFeature_escode.Valid;
         }
 
         /// <summary>
@@ -692,11 +710,6 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
-        public void ESCODE_CodingGUIshowing(bool showing)
-        {
-            throw new NotImplementedException();
-        }
-
         public void ESCODE_UndoRequested()
         {
             throw new NotImplementedException();
@@ -752,11 +765,6 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
-        public bool SOFeature_Valid()
-        {
-            throw new NotImplementedException();
-        }
-
         public void SOFeature_Start(int row, int page, bool anymode)
         {
             throw new NotImplementedException();
@@ -770,11 +778,6 @@ namespace penmapcore.net
         public void SOFeature_Finish()
         {
             throw new NotImplementedException();
-        }
-
-        public escode SOFeature_escode
-        {
-            get { throw new NotImplementedException(); }
         }
 
         public void ProcessFeatureSave(List<string> names, bool silent)
