@@ -20,7 +20,6 @@ namespace penmapcore.net
         public static store thestore;
         public static FormSplash fsplash;
         public static buttonIconStore ButtonIconStore = new buttonIconStore();
-        public static transform t = new transform();
         public static bool GlobalConstructed = true;
         public static string pmdnver = "10.0";
         public static CultureInfo expCult = CultureInfo.InvariantCulture;
