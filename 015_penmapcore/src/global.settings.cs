@@ -364,6 +364,7 @@ namespace penmapcore.net
 
         public static void savePenmapTrmGNSSDevice()
         {
+            putall("GPS7_manu", gps7_manu, "GPS7_model", gps7_model);
             savetrm("TrmGNSS_", TrmPSDK_GNSS);
             savetrm("TrmGNSS_" + makemodel(gps7_manu, gps7_model) + "_", TrmPSDK_GNSS);
         }
@@ -375,6 +376,7 @@ namespace penmapcore.net
 
         public static void savePenmapTrmTSDevice()
         {
+            putall("TS7_manu", ts7_manu, "TS7_model", ts7_model);
             savetrm("TrmTS_", TrmPSDK_TS);
             savetrm("TrmTS_" + makemodel(ts7_manu, ts7_model) + "_", TrmPSDK_TS);
         }

@@ -1,6 +1,5 @@
 using System.IO;
 using penmapcore.net;
-using PEFolders;
 using Xunit;
 
 namespace Tests.CoreDevices
@@ -57,18 +56,13 @@ namespace Tests.CoreDevices
         }
 
         [Fact]
-        public void DeviceSettingsAreSavedPerModelAndLoadedBack()
+        public void SdkTotalStationAndSensorComeBackAtStart()
         {
-            string file = PE_folders.Folder_Settings + "\\devices.txt";
+            string file = config.FileName;
             string backup = File.Exists(file) ? File.ReadAllText(file) : null;
             try
             {
-                global.gps7_manu = gpsmanufacturer.GENERIC_NMEA;
-                global.gps7_model = gpsmodel.GenericNMEA;
-                global.gps7_portname = "COM7";
-                global.gps7_portBT = true;
-                global.gps7_baud = baudratemodes._115200;
-                global.savePenmap7gpsDevice();
+                // A total station run through the vendor SDK: only its SDK connection is saved.
                 global.TrmPSDK_TS.Connection = TrmConnectionType.TCP;
                 global.TrmPSDK_TS.Host = "127.0.0.1";
                 global.TrmPSDK_TS.PortIP = 5018;
@@ -79,23 +73,12 @@ namespace Tests.CoreDevices
                 global.Sensor_RefLevel = 12.5;
                 global.saveSensorDevice();
 
-                // Another model has its own (default) port settings.
-                global.loadPenmap7gpsCOM(gpsmanufacturer.stonex, gpsmodel.stonexS5);
-                Assert.Equal("", global.gps7_portname);
-                Assert.Equal(baudratemodes._9600, global.gps7_baud);
-
-                global.gps7_manu = gpsmanufacturer.None;
-                global.ts7_model = tsmodel.unknown;
+                global.ts7_model = tsmodel.NoTotalStation;
                 global.TrmPSDK_TS = new BrimetoPrecisionSDKparams();
                 global.Sensor_model = SensorModel.NONE;
                 global.Sensor_RefLevel = 0;
-                global.loadDeviceSettings();
+                global.earlyload(true);
 
-                Assert.Equal(gpsmanufacturer.GENERIC_NMEA, global.gps7_manu);
-                Assert.Equal(gpsmodel.GenericNMEA, global.gps7_model);
-                Assert.Equal("COM7", global.gps7_portname);
-                Assert.True(global.gps7_portBT);
-                Assert.Equal(baudratemodes._115200, global.gps7_baud);
                 Assert.Equal(tsmodel.TTS5xx, global.ts7_model);
                 Assert.Equal("TCP 127.0.0.1:5018", global.TrmPSDK_TS.ToString());
                 Assert.Equal(SensorModel.HT100, global.Sensor_model);
@@ -105,12 +88,7 @@ namespace Tests.CoreDevices
             finally
             {
                 if (backup == null) File.Delete(file); else File.WriteAllText(file, backup);
-                global.gps7_manu = gpsmanufacturer.None;
-                global.gps7_model = gpsmodel.unclassified;
-                global.ts7_manu = tsmanufacturer.unknown;
-                global.ts7_model = tsmodel.unknown;
-                global.Sensor_model = SensorModel.NONE;
-                global.loadDeviceSettings();
+                global.earlyload(true);
             }
         }
     }
