@@ -656,7 +656,7 @@ namespace galnevex
                     ESCode_PointSystem.PointFormat actualformat = ESCode_PointSystem.PointFormat.bookcollect_J;
                     ESCode_PointSystem.PointFormat currentformat = ESCode_PointSystem.PointFormat.bookcollect_J;
                     actualformat = global.thestore.pointsystem.currentformat;
-                    currentformat = global.pnformat;
+                    currentformat = (ESCode_PointSystem.PointFormat)global.pnformat;
 
                     // When the point system supports a code plus three notes, the strip shows the
                     // item picked by codecommentmode: 1 to 3 is a note, anything else is the code.

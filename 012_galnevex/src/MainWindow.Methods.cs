@@ -248,7 +248,7 @@ namespace galnevex
 
 				case M_buttonbarfunc.BBF_GFX_NODE: case M_buttonbarfunc.BBF_PHASECHANGE_NODEMODE: return AATools.GetTrText("_SO_NODE");
 				case M_buttonbarfunc.BBF_GFX_LINE: case M_buttonbarfunc.BBF_PHASECHANGE_LINEMODE: return AATools.GetTrText("_SO_LINE");
-				case M_buttonbarfunc.BBF_GFX_VERT: case M_buttonbarfunc.BBF_PHASECHANGE_VNODEMODE: return AATools.GetTrText("_SO_VNODE");
+				case M_buttonbarfunc.BBF_PHASECHANGE_VNODEMODE: return AATools.GetTrText("_SO_VNODE");
 				case M_buttonbarfunc.BBF_GFX_DTM: case M_buttonbarfunc.BBF_PHASECHANGE_DTMMODE: return AATools.GetTrText("_SO_DTM");
 
 				#region [stakeout...]

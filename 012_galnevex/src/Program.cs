@@ -388,7 +388,7 @@ namespace galnevex
             {
                 case DialogResult.OK:
                     {
-                        sensormodel backup = global.Sensor_model;
+                        SensorModel backup = global.Sensor_model;
 
                         global.Sensor_model = theform.themodel;
                         global.Sensor_Add = theform.addmode;

@@ -9,7 +9,7 @@ namespace galnevex {
     using Microsoft.WindowsCE.Forms;
     using Microsoft.Win32;
     using FolderDlg;
-    using PenMapCore.Net;
+    using penmapcore.net;
 
     #endregion
 
