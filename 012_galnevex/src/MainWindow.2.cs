@@ -26,12 +26,12 @@ namespace galnevex
         }
         else
         {
-          fsplash = new FormSplash();
+          fsplash = new penmapcore.net.FormSplash();
         }
       }
       else
       {
-        fsplash = new FormSplash();
+        fsplash = new penmapcore.net.FormSplash();
       }
 
       // ensure folders are present

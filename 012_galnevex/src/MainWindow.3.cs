@@ -179,11 +179,11 @@ namespace galnevex
                     case GeneralSignal.ALLOW_DELETE_SIGNAL:
                         // Slot "TB_4" is shared. It shows TRASH while deleting is allowed and UNDO
                         // otherwise, and the image and the function are swapped together.
-                        this.CanvasPanel.SetChildImageAndFunction("TB_4", (Bitmap)this.GetImageFromTButtonType(T_buttonbarfunc.TRASH), T_buttonbarfunc.TRASH);
+                        this.CanvasPanel.SetChildImageAndFunction("TB_4", (Bitmap)this.GetImageFromTButtonType(T_buttonbarfunc.TRASH), (int)T_buttonbarfunc.TRASH);
                         break;
 
                     case GeneralSignal.DENY_DELETE_SIGNAL:
-                        this.CanvasPanel.SetChildImageAndFunction("TB_4", (Bitmap)this.GetImageFromTButtonType(T_buttonbarfunc.UNDO), T_buttonbarfunc.UNDO);
+                        this.CanvasPanel.SetChildImageAndFunction("TB_4", (Bitmap)this.GetImageFromTButtonType(T_buttonbarfunc.UNDO), (int)T_buttonbarfunc.UNDO);
                         break;
 
                     case GeneralSignal.ZOOM_SET_NAVUNIT_DEF:

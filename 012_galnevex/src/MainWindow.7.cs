@@ -301,7 +301,7 @@ namespace galnevex
         /// listed. Two cases choose their icon from live state: plan/section follows
         /// ValidSectionViewIndex, and nodes follows the scale against quickdraw_level.
         /// </summary>
-        private System.Drawing.Image GetImageFromTButtonType(T_buttonbarfunc zbf)
+        private System.Drawing.Bitmap GetImageFromTButtonType(T_buttonbarfunc zbf)
         {
             if (BIS != null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections.Generic;
 using mapwrap.net;
