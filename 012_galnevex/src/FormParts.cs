@@ -84,6 +84,80 @@ namespace galnevex
 		}
 
 		/// <summary>
+		/// A page of the first-use wizard as Form_FU_0 and Form_FU_2 lay it out (240 x 214): the
+		/// title, a text under it, Back (Retry) at the bottom left and Next (OK, or the page's own
+		/// handler with nextresult None) at the bottom right. Gives the y below the
+		/// text, where the page's own controls go.
+		/// </summary>
+		public static int MakeFUPage(Form f, string name, string textkey, string text, out SOL_O_RoundRectButtonCol back, out SOL_O_RoundRectButtonCol next, DialogResult nextresult = DialogResult.OK)
+		{
+			f.SuspendLayout();
+			f.Name = name;
+			f.AutoScaleDimensions = new SizeF(96F, 96F);
+			f.AutoScaleMode = AutoScaleMode.Dpi;
+			f.BackColor = Color.FromArgb(128, 155, 188);
+			f.ForeColor = Color.Black;
+			f.ClientSize = new Size(240, 214);
+			f.ControlBox = false;
+			f.MinimizeBox = false;
+			f.TopMost = true;
+			f.StartPosition = FormStartPosition.CenterScreen;
+
+			AALabel title = new AALabel();
+			title.Name = "LL_Title";
+			title.Font = new Font("Tahoma", 16F, FontStyle.Bold);
+			title.Bounds = new Rectangle(3, 0, 234, 35);
+			title.Text = "Penmap";
+			title.TextAlign = ContentAlignment.TopCenter;
+			f.Controls.Add(title);
+
+			AALabel l = new AALabel();
+			l.Name = "LL_Text";
+			l.Font = new Font("Tahoma", 10F, FontStyle.Regular);
+			l.Bounds = new Rectangle(3, 37, 234, 44);
+			l.Text = AATools.GetTrText(textkey, text);
+			f.Controls.Add(l);
+
+			back = FUButton(f, "BI_BACK", "#M_BACK", 3, DialogResult.Retry);
+			next = FUButton(f, "BI_NEXT", "#M_MORE", 197, nextresult);
+			f.ResumeLayout(false);
+			return 83;
+		}
+
+		static SOL_O_RoundRectButtonCol FUButton(Form f, string name, string icon, int x, DialogResult result)
+		{
+			SOL_O_RoundRectButtonCol b = new SOL_O_RoundRectButtonCol();
+			b.Name = name;
+			b.Anchor = AnchorStyles.Bottom;
+			b.BackColor = Color.FromArgb(180, 180, 180);
+			b.BorderColour = Color.FromArgb(61, 61, 61);
+			b.ContentAlign = HorizontalAlignment.Center;
+			b.imageMaskColor = Color.FromArgb(165, 165, 165);
+			b.Sculpted = true;
+			b.SculptLength = 6;
+			b.Bounds = new Rectangle(x, 171, 40, 40);
+			b.image = penmapcore.net.global.ButtonIconStore.GetImageFromNameIfAvailable(icon);
+			if (result != DialogResult.None) b.Click += delegate { f.DialogResult = result; };
+			f.Controls.Add(b);
+			return b;
+		}
+
+		/// <summary>
+		/// A read-only box of lines at y, as high as h, for text the user may copy.
+		/// </summary>
+		public static TextBox AddLines(Control parent, string name, int y, int h)
+		{
+			TextBox t = new TextBox();
+			t.Name = name;
+			t.Multiline = true;
+			t.ReadOnly = true;
+			t.ScrollBars = ScrollBars.Vertical;
+			t.Bounds = new Rectangle(3, y, 234, h);
+			parent.Controls.Add(t);
+			return t;
+		}
+
+		/// <summary>
 		/// A picker's title and its buttons, one under the other; each button carries its
 		/// function number, which the picker's handler sends on. Sizes the picker to fit.
 		/// </summary>
