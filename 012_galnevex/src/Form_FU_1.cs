@@ -25,6 +25,8 @@ namespace galnevex
 
 		public Form_FU_1(List<string> serial)
 		{
+			TX_Part1.Name = "TX_Part1";
+			TX_Part2.Name = "TX_Part2";
 			int y = FormParts.MakeFUPage(this, "Form_FU_1", "Form_FU_1.LL_Text", "Enter the serial number and the registration of your licence.", out BI_BACK, out BI_NEXT, DialogResult.None);
 			y = FormParts.AddRow(this, AATools.GetTrText("Form_FU_1.LL_Part1", "Serial"), TX_Part1, y);
 			FormParts.AddRow(this, AATools.GetTrText("Form_FU_1.LL_Part2", "Registration"), TX_Part2, y);
