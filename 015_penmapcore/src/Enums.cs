@@ -1140,9 +1140,9 @@ namespace penmapcore.net
         Invalid,
     }
 
-    public enum ptnoFormat
+    public static class ptnoFormat
     {
-        PNTZERO,
+        public const ESCode_PointSystem.PointFormat PNTZERO = ESCode_PointSystem.PointFormat.PNTZERO;
     }
 
     public enum oursounds

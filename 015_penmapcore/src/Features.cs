@@ -363,6 +363,7 @@ namespace penmapcore.net
         public enum PointFormat
         {
             bookcollect_J,
+            PNTZERO,
         }
     }
 

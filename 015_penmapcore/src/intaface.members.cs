@@ -984,7 +984,7 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
-        public void primary_comms_dialog(ref comparams settings)
+        public void primary_comms_dialog(ref CommPortSettings settings)
         {
             throw new NotImplementedException();
         }
