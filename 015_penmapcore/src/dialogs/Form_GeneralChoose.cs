@@ -163,7 +163,6 @@ namespace penmapcore.net
                 }
                 catch
                 {
-                    System.Media.SystemSounds.Beep.Play();
                 }
             }
             name.Dispose();

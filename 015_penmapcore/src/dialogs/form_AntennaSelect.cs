@@ -59,7 +59,6 @@ namespace penmapcore.net
             double h = 0.0, o = 0.0;
             if (!primitives.getdouble(TB_Height.Text, ref h) || (TB_Offset.Enabled && !primitives.getdouble(TB_Offset.Text, ref o)))
             {
-                System.Media.SystemSounds.Beep.Play();
                 return;
             }
             double factor = (unit == distunittype.feet || unit == distunittype.feet_inchAr) ? 0.3048 : 1.0;

@@ -98,7 +98,6 @@ namespace penmapcore.net
             string text = TB_Value.Text.Trim();
             if (!Accept(text))
             {
-                System.Media.SystemSounds.Beep.Play();
                 TB_Value.SelectAll();
                 TB_Value.Focus();
                 return;
