@@ -46,7 +46,7 @@ namespace penmapcore.net
                 lab.Text = message;
                 lab.Location = new Point(x, y);
                 Controls.Add(lab);
-                y = Math.Max(lab.Bottom, (img != null) ? 40 : 0) + 8;
+                y = Math.Max(y + lab.GetPreferredSize(new Size(width - x - 8, 0)).Height, (img != null) ? 40 : 0) + 8;
             }
             else if (img != null)
             {

@@ -25,7 +25,7 @@ namespace penmapcore.net
             LL_Text.Location = new Point(8, 8);
             LL_Text.Text = text;
             Controls.Add(LL_Text);
-            Button but_ok = dlgparts.AddButton(this, "but_ok", AATools.GetTrText("_gl_OK", "OK"), DialogResult.OK, new Rectangle(8, Math.Max(LL_Text.PreferredHeight, 20) + 16, 244, 30));
+            Button but_ok = dlgparts.AddButton(this, "but_ok", AATools.GetTrText("_gl_OK", "OK"), DialogResult.OK, new Rectangle(8, Math.Max(LL_Text.GetPreferredSize(new Size(244, 0)).Height, 20) + 16, 244, 30));
             AcceptButton = but_ok;
             ClientSize = new Size(260, but_ok.Bottom + 8);
         }
