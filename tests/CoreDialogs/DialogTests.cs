@@ -148,5 +148,37 @@ namespace Tests.CoreDialogs
                 Assert.Equal(12.5041667, pad.outputindegrees, 6);
             }
         }
+
+        [Fact]
+        public void Tapping_a_TextBoxPop_pops_its_keyboard_and_takes_the_text_typed_there()
+        {
+            using (Form host = ShowOwner())
+            {
+                TextBoxPop box = new TextBoxPop();
+                box.poptitle = "Project name";
+                box.Text = "old";
+                host.Controls.Add(box);
+                string shown = null, title = null;
+                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+                t.Interval = 20;
+                t.Tick += delegate
+                {
+                    Form pop = FindOpen("form_popkeyboard");
+                    if (pop == null) return;
+                    t.Stop();
+                    title = pop.Text;
+                    TextBox typed = (TextBox)FindChild(pop, c => c is TextBox);
+                    shown = typed.Text;
+                    typed.Text = "new job";
+                    ((Button)FindChild(pop, c => c is Button && c.Text == "OK")).PerformClick();
+                };
+                t.Start();
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                t.Stop();
+                Assert.Equal("Project name", title);
+                Assert.Equal("old", shown);
+                Assert.Equal("new job", box.Text);
+            }
+        }
     }
 }

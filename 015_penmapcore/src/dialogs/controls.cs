@@ -6,8 +6,9 @@ using System.Windows.Forms;
 namespace penmapcore.net
 {
     /// <summary>
-    /// A text box of the forms. On the handheld a tap popped up a keyboard titled poptitle with
-    /// the presets of presetsfile; on this screen the text is typed in place.
+    /// A text box that pops up a keyboard titled poptitle when tapped (presetsfile names the
+    /// keyboard's presets list); the text typed there replaces its own after OK. intaface tells
+    /// the forms (TextBoxPoppedEvent, PoppedBoxEndedEvent) so that they make way for it.
     /// </summary>
     public class TextBoxPop : TextBox
     {
@@ -22,11 +23,26 @@ namespace penmapcore.net
         {
             container.Add(this);
         }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (ReadOnly || !Enabled) return;
+            intaface iface = global.intface;
+            if (iface != null) iface.SendTextBoxPopped(this);
+            form_popkeyboard pop = global.PDA_popUseStandard ? new form_popkeyboardPDA(Text, presetsfile) : new form_popkeyboard(Text, presetsfile);
+            pop.Text = poptitle;
+            if (PasswordChar != '\0') pop.SetPasswordChar(PasswordChar);
+            if (global.Show_Dialog(pop) == DialogResult.OK) Text = pop.backstring;
+            pop.Dispose();
+            if (iface != null) iface.SendPoppedBoxEnded(this);
+        }
     }
 
     /// <summary>
-    /// A number box of the forms. On the handheld a tap popped up the keypad of padtype titled
-    /// poptitle; on this screen the number is typed in place.
+    /// A number box that pops up the keypad of padtype titled poptitle when tapped; the number
+    /// typed there replaces its own after OK. intaface tells the forms (NumBoxPoppedEvent,
+    /// PoppedBoxEndedEvent) so that they make way for it.
     /// </summary>
     public class NumBoxPop : TextBox
     {
@@ -40,6 +56,18 @@ namespace penmapcore.net
         public NumBoxPop(IContainer container)
         {
             container.Add(this);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (ReadOnly || !Enabled) return;
+            intaface iface = global.intface;
+            if (iface != null) iface.SendNumBoxPopped(this);
+            form_keypad7 pad = new form_keypad7(poptitle, Text, padtype, false);
+            if (global.Show_Dialog(pad) == DialogResult.OK) Text = pad.outputstring;
+            pad.Dispose();
+            if (iface != null) iface.SendPoppedBoxEnded(this);
         }
     }
 

@@ -61,15 +61,6 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The robotic settings of a total station that form_TScontrol edits; Special 1 asks for the
-    /// levelling display.
-    /// </summary>
-    public class TS_RoboticSettings
-    {
-        public int Special = 0;
-    }
-
-    /// <summary>
     /// The robotic control of a total station (area #18).
     /// </summary>
     public class form_TScontrol : AAForm

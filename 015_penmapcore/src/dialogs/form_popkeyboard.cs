@@ -26,6 +26,14 @@ namespace penmapcore.net
             FormClosing += new FormClosingEventHandler(form_popkeyboard_FormClosing);
         }
 
+        /// <summary>
+        /// Hides the text typed, as the password box that popped the keyboard does.
+        /// </summary>
+        public void SetPasswordChar(char c)
+        {
+            TB_Text.PasswordChar = c;
+        }
+
         void form_popkeyboard_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (DialogResult == DialogResult.OK) backstring = TB_Text.Text;
