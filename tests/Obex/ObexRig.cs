@@ -51,7 +51,11 @@ namespace Tests.Obex
 		{
 			Service.Stop();
 			Session.Close();
-			Directory.Delete(Root, true);
+			try {
+				Directory.Delete(Root, true);
+			} catch (IOException) {
+				// an upload left unfinished may still be writing its file
+			}
 		}
 	}
 }
