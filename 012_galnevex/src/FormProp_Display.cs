@@ -6,13 +6,12 @@ using penmapcore.net;
 namespace galnevex
 {
 	/// <summary>
-	/// Display properties: text hints, the standard pop-up keyboard and the thumbnail mode of
-	/// photos. OK saves them.
+	/// Display properties: the standard pop-up keyboard and the thumbnail mode of photos. OK
+	/// saves them. (global.texthint is not a display choice: the licence key sets it.)
 	/// </summary>
 	public class FormProp_Display : AAForm
 	{
 		private intaface intface;
-		private CheckBox CB_Texthint = new CheckBox();
 		private CheckBox CB_PopStandard = new CheckBox();
 		private NumericUpDown NU_Thumbnail = new NumericUpDown();
 
@@ -20,13 +19,9 @@ namespace galnevex
 		{
 			intface = iface;
 			FormParts.MakeDialog(this, "FormProp_Display", "FormProp_Display.Text", "Display");
-			CB_Texthint.Text = AATools.GetTrText("FormProp_Display.CB_Texthint", "Text hints");
-			CB_Texthint.Checked = global.texthint;
-			CB_Texthint.Bounds = new System.Drawing.Rectangle(4, 6, FormParts.Width - 8, 24);
 			CB_PopStandard.Text = AATools.GetTrText("FormProp_Display.CB_PopStandard", "Standard keyboard");
 			CB_PopStandard.Checked = global.PDA_popUseStandard;
 			CB_PopStandard.Bounds = new System.Drawing.Rectangle(4, 32, FormParts.Width - 8, 24);
-			Controls.Add(CB_Texthint);
 			Controls.Add(CB_PopStandard);
 			NU_Thumbnail.Minimum = 0;
 			NU_Thumbnail.Maximum = 9;
@@ -38,12 +33,10 @@ namespace galnevex
 
 		private void but_ok_Click(object sender, EventArgs e)
 		{
-			global.texthint = CB_Texthint.Checked;
 			global.PDA_popUseStandard = CB_PopStandard.Checked;
 			global.thumbnailmode = (int)NU_Thumbnail.Value;
 			bool old = config.inhibitsave;
 			config.inhibitsave = true;
-			config.UpdateEntry("texthint", global.texthint);
 			config.UpdateEntry("PDA_popUseStandard", global.PDA_popUseStandard);
 			config.UpdateEntry("thumbnailmode", global.thumbnailmode);
 			config.inhibitsave = old;

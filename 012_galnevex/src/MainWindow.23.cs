@@ -31,17 +31,32 @@ namespace galnevex
 
 		#region configuration update
 		/// <summary>
-		/// Brings the start files the program ships (PE_folders.Folder_Start) into the
+		/// Installs the stock files the program ships beside it (the "stock" folder of
+		/// PE_folders.Folder_Application: languages, icons, start files) into the data folder's
+		/// PE_folders.Folder_Stock, then brings the start files (PE_folders.Folder_Start) into the
 		/// configuration folder where the user has none yet, before global.earlyload reads them.
-		/// Files the user already has are kept. Gives true when a file was brought in, so that
-		/// the configuration is loaded after the update. iface may be null (the launcher and the
-		/// start of the main window have no core yet).
+		/// Files the user already has are kept. Gives true when a start file was brought in, so
+		/// that the configuration is loaded after the update. iface may be null (the launcher and
+		/// the start of the main window have no core yet).
 		/// </summary>
 		public static bool DoConfigUpdate(intaface iface)
 		{
 			bool updated = false;
 			try
 			{
+				string shipped = PE_folders.Folder_Application + "\\stock";
+				if (Directory.Exists(shipped))
+				{
+					foreach (string source in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+					{
+						string target = PE_folders.Folder_Stock + source.Substring(shipped.Length).Replace('/', '\\');
+						if (!File.Exists(target))
+						{
+							Directory.CreateDirectory(Path.GetDirectoryName(target));
+							File.Copy(source, target);
+						}
+					}
+				}
 				if (!Directory.Exists(PE_folders.Folder_Start))
 					return false;
 				if (!Directory.Exists(PE_folders.Folder_Configfiles))

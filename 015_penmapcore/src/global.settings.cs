@@ -102,7 +102,10 @@ namespace penmapcore.net
         public static angleunittype angleunit = angleunittype.dms;
         public static int pnformat = 0;
         public static bool useTableManager = false;
-        public static bool texthint = true;
+        // Set while a licence key gives a licensed model: the first-use wizard then stops after
+        // the language page, and the receiver and the total station may start ("aa_KeyNVal"
+        // otherwise). Without a key the program runs in viewer mode.
+        public static bool texthint = false;
         public static string ExportTemplateName = "";
         public static List<string> recentlist = new List<string>();
         const int recentmax = 10;
@@ -224,7 +227,7 @@ namespace penmapcore.net
             angleunit = enm("angleunit", angleunittype.dms);
             pnformat = num("pnformat", 0);
             useTableManager = flag("TM_visible", false);
-            texthint = flag("texthint", true);
+            texthint = intaface.currentmodel != intaface.model.UNKNOWN;
             ExportTemplateName = txt("ExportTemplateName", "");
             stakeout_Hlimit = dbl("stakeout_Hlimit", 0.05);
             stakeout_Vlimit = dbl("stakeout_Vlimit", 0.05);
