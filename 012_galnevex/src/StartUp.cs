@@ -11,8 +11,10 @@ namespace galnevex
     private static bool _hadUnhandledException;
     public static MainWindow mainWindow;
 
+    [STAThread]
     public static void Main(string[] args)
     {
+      AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
       try
       {
         Application.Run(new MainWindow(args));
