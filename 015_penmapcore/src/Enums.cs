@@ -706,6 +706,7 @@ namespace penmapcore.net
     {
         polygons,
         area,
+        line,
     }
 
     public enum polymixtype

@@ -545,32 +545,34 @@ namespace penmapcore.net
 
         public void respond_menu_exportdxf(bool silent)
         {
-            throw new NotImplementedException();
+            // R12 DXF of the survey, named ACAD_ExportName when one is set
+            string path = ACAD_ExportName.Length > 0 ? ACAD_ExportName : ExportPath(".dxf");
+            ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteDXF(f, items, 0.5); }, silent);
         }
 
         public void respond_menu_exportnodebase()
         {
-            throw new NotImplementedException();
+            ExportFile(ExportPath("_nodes.csv"), exchange.WriteCSV, false);
         }
 
         public bool allow_respond_menu_exportshape()
         {
-            throw new NotImplementedException();
+            return st.PointNodes().Count > 0 || st.LiveGraphics().Count > 0;
         }
 
         public void respond_menu_exportshape(string path)
         {
-            throw new NotImplementedException();
+            ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteShapes(f, ExportBaseName(), items); }, false);
         }
 
         public void respond_menu_exportshapesilent(string path)
         {
-            throw new NotImplementedException();
+            ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteShapes(f, ExportBaseName(), items); }, true);
         }
 
         public void respond_menu_report()
         {
-            throw new NotImplementedException();
+            ExportFile(ExportPath("_report.txt"), delegate(string f, List<exchangeitem> items) { File.WriteAllLines(f, exchange.Report(st, ExportBaseName()).ToArray()); }, false);
         }
 
         public void respond_menu_DTM()
@@ -585,17 +587,17 @@ namespace penmapcore.net
 
         public void respond_menu_importunv()
         {
-            throw new NotImplementedException();
+            ImportFile(ImportPick("UNV|*.unv"), exchange.ReadUNV, "UNV");
         }
 
         public void respond_menu_importdxf(string filename)
         {
-            throw new NotImplementedException();
+            ImportFile(filename ?? ImportPick("DXF|*.dxf"), exchange.ReadDXF, "DXF");
         }
 
         public void respond_menu_importpoints()
         {
-            throw new NotImplementedException();
+            ImportFile(ImportPick("CSV|*.csv;*.txt"), exchange.ReadCSV, "CSV");
         }
 
         public void respond_menu_shapelist()
@@ -610,7 +612,7 @@ namespace penmapcore.net
 
         public void respond_menu_importshapeforeground()
         {
-            throw new NotImplementedException();
+            ImportFile(ImportPick("SHP|*.shp"), exchange.ReadShape, "SHP");
         }
 
         public void respond_menu_geophysics()
@@ -665,17 +667,27 @@ namespace penmapcore.net
 
         public bool unvexok()
         {
-            throw new NotImplementedException();
+            return allow_respond_menu_exportshape();
         }
 
         public bool saveunv(string filename)
         {
-            throw new NotImplementedException();
+            return ExportFile(filename.Length > 0 ? filename : ExportPath(".unv"), exchange.WriteUNV, false);
         }
 
         public FileDialogResult OpenDialog(string folder, string filter, int filterindex)
         {
-            throw new NotImplementedException();
+            // the device's way: a list of the folder's files that match the filter
+            FileDialogResult fdr = new FileDialogResult();
+            List<string> files = FilesForFilter(folder, filter, filterindex);
+            List<string> names = files.ConvertAll(delegate(string f) { return SafePath.GetFileName(f); });
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, GalsaNor.AATools.GetTrText("_Open", "Open"), 10f);
+            if (global.Show_Dialog(fgc) == DialogResult.OK && fgc.selection >= 0 && fgc.selection < files.Count)
+            {
+                fdr.Dialogresult = DialogResult.OK;
+                fdr.FileName = files[fgc.selection];
+            }
+            return fdr;
         }
 
         public rboxrec GetDbackObjectBounds(int index)

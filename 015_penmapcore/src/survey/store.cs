@@ -45,6 +45,7 @@ namespace penmapcore.net
         public void Clear(bool keepcodes, bool keeplayers)
         {
             WRAP.Clear();
+            nodeinfos.Clear();
             pointsystem = new ESCode_PointSystem();
             lastgfxrendered = -1;
             lastnoderendered = -1;
@@ -326,6 +327,11 @@ namespace mapwrap.net
         public coord NODE_Get(int index)
         {
             return nodes[index];
+        }
+
+        public bool NODE_IsFree(int index)
+        {
+            return freeflags[index];
         }
 
         public int GFX_ListCount

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+
+namespace penmapcore.net
+{
+    /// <summary>
+    /// What the survey knows of one node beyond its coordinate: its point number (name), code,
+    /// how it was got (method), when, and whether it was deleted.
+    /// </summary>
+    public class nodeinfo
+    {
+        public string name = "";
+        public string code = "";
+        public string method = "";
+        public DateTime time = DateTime.MinValue;
+        public bool deleted;
+    }
+
+    /// <summary>
+    /// The store's node details, kept by node index; and adding named nodes and graphics.
+    /// </summary>
+    public partial class store
+    {
+        Dictionary<int, nodeinfo> nodeinfos = new Dictionary<int, nodeinfo>();
+
+        /// <summary>
+        /// The details of node index; a node never named is numbered index + 1.
+        /// </summary>
+        public nodeinfo NodeInfo(int index)
+        {
+            nodeinfo ni;
+            if (!nodeinfos.TryGetValue(index, out ni))
+            {
+                ni = new nodeinfo();
+                ni.name = (index + 1).ToString();
+                nodeinfos[index] = ni;
+            }
+            return ni;
+        }
+
+        /// <summary>
+        /// True for a valid node that is not deleted.
+        /// </summary>
+        public bool IsLiveNode(int index)
+        {
+            return IsValidNodeIndex(index) && !NodeInfo(index).deleted;
+        }
+
+        /// <summary>
+        /// Adds a node with its details; free for a point, not free for a vertex of a graphic.
+        /// </summary>
+        public int AddNamedNode(coord c, string name, string code, string method, bool free)
+        {
+            int index = WRAP.NODE_Add(c, free);
+            nodeinfo ni = NodeInfo(index);
+            if (name != null && name.Length > 0) ni.name = name;
+            ni.code = code == null ? "" : code;
+            ni.method = method == null ? "" : method;
+            ni.time = DateTime.Now;
+            return index;
+        }
+
+        /// <summary>
+        /// Adds a line (or, with id area, a closed area) through new nodes at coords, on the named
+        /// layer (made when the survey lacks it). Returns the graphic's index.
+        /// </summary>
+        public int AddGraphicOfCoords(graphic id, List<coord> coords, string layername, string method)
+        {
+            graphics g = new graphics();
+            g.id = id;
+            SetGraphicLayer(g, layername);
+            foreach (coord c in coords) g.nodes.Add(AddNamedNode(c, "", "", method, false));
+            return WRAP.GFX_Add(g);
+        }
+
+        /// <summary>
+        /// Puts g on the named layer, adding the layer to the survey when it has none of that name.
+        /// </summary>
+        public void SetGraphicLayer(graphics g, string layername)
+        {
+            if (layername == null) layername = "";
+            int li = GetLayerIndex(layername);
+            if (li < 0)
+            {
+                layerrec lr = new layerrec();
+                lr.name = layername;
+                layers.Add(lr);
+                li = layers.Count - 1;
+            }
+            g.layerindex = li;
+            g.layer = layers[li];
+        }
+
+        /// <summary>
+        /// The nodes that are points (free, live), in index order.
+        /// </summary>
+        public List<int> PointNodes()
+        {
+            List<int> list = new List<int>();
+            for (int i = 0; i < WRAP.NODE_Count; i++)
+            {
+                if (WRAP.NODE_IsFree(i) && IsLiveNode(i)) list.Add(i);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The indices of the graphics that are valid.
+        /// </summary>
+        public List<int> LiveGraphics()
+        {
+            List<int> list = new List<int>();
+            for (int i = 0; i < WRAP.GFX_ListCount; i++)
+            {
+                graphics g = WRAP.GFX_GetData(i);
+                if (g != null && g.valid) list.Add(i);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The coordinates of a node run.
+        /// </summary>
+        public List<coord> CoordsOf(List<int> nodes)
+        {
+            List<coord> list = new List<coord>();
+            foreach (int ni in nodes) list.Add(coordAtIndex(ni));
+            return list;
+        }
+    }
+}
