@@ -378,12 +378,16 @@ namespace penmapcore.net
 
         public void SetWmsZoomAndCenter(bool redraw, int caller)
         {
-            throw new NotImplementedException();
+            // the background map (when one is shown) follows the view's centre
+            if (WMS == null) return;
+            earthcoord ec = CoordinateSystem.DeriveWGS84FromCoord(global.t.centre);
+            WMS.Center = new Solvarix.MapView.Core.Coordinate(ec.lat, ec.lon);
+            if (redraw) RedrawMap(RedrawMapMode.full, caller);
         }
 
         public void SetWmsZoomAndCenter(bool redraw)
         {
-            throw new NotImplementedException();
+            SetWmsZoomAndCenter(redraw, 0);
         }
 
         public void mousedownLeft(int x, int y)

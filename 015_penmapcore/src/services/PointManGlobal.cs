@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using PEFolders;
@@ -67,7 +68,15 @@ namespace penmapcore.net
 
     public bool DeleteNode(int index)
     {
-      throw new NotImplementedException();
+      // the point goes (its coordinate made invalid) and can be put back by undelete
+      if (!iface.st.IsLiveNode(index)) return false;
+      coord c = iface.st.WRAP.NODE_Get(index);
+      coord was = new coord(c);
+      nodeinfo ni = iface.st.NodeInfo(index);
+      c.copyfrom(coord.Invalid);
+      ni.deleted = true;
+      undelete.Add(delegate { c.copyfrom(was); ni.deleted = false; });
+      return true;
     }
 
     public void EditNode(int index)
@@ -92,22 +101,75 @@ namespace penmapcore.net
 
     public ListViewItem GetDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
-      throw new NotImplementedException();
+      // index counts the survey's points; all false keeps only the measured ones (GNSS, TS)
+      List<int> points = iface.st.PointNodes();
+      if (index < 0 || index >= points.Count) return null;
+      int ni = points[index];
+      if (!all && !IsMeasured(ni)) return null;
+      return Item(ni, v1, v2, v3, v4, v5, v6);
     }
 
     public ListViewItem GetFixedGNSSonlyDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
-      throw new NotImplementedException();
+      List<int> points = iface.st.PointNodes();
+      if (index < 0 || index >= points.Count) return null;
+      int ni = points[index];
+      if (iface.st.NodeInfo(ni).method != "GNSS") return null;
+      return Item(ni, v1, v2, v3, v4, v5, v6);
     }
 
     public ListViewItem GetResectionDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
-      throw new NotImplementedException();
+      // a survey holds no stationing (resection) points until a total station is set up (#18)
+      return null;
     }
 
     public string[] GetDescriptionArray(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
-      throw new NotImplementedException();
+      if (!iface.st.IsValidNodeIndex(index)) return null;
+      return new string[] { Column(index, v1), Column(index, v2), Column(index, v3), Column(index, v4), Column(index, v5), Column(index, v6) };
+    }
+
+    bool IsMeasured(int ni)
+    {
+      string m = iface.st.NodeInfo(ni).method;
+      return m == "GNSS" || m == "TS";
+    }
+
+    /// <summary>
+    /// The list line of node ni: the six columns, then the node index (column 6).
+    /// </summary>
+    ListViewItem Item(int ni, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
+    {
+      ListViewItem lvi = new ListViewItem(Column(ni, v1));
+      lvi.SubItems.Add(Column(ni, v2));
+      lvi.SubItems.Add(Column(ni, v3));
+      lvi.SubItems.Add(Column(ni, v4));
+      lvi.SubItems.Add(Column(ni, v5));
+      lvi.SubItems.Add(Column(ni, v6));
+      lvi.SubItems.Add(ni.ToString());
+      return lvi;
+    }
+
+    /// <summary>
+    /// One column's text for node ni; what the survey does not record is empty.
+    /// </summary>
+    string Column(int ni, PointManColumn col)
+    {
+      nodeinfo info = iface.st.NodeInfo(ni);
+      coord c = iface.st.coordAtIndex(ni);
+      switch (col)
+      {
+        case PointManColumn.name: return info.name;
+        case PointManColumn.code: return info.code;
+        case PointManColumn.method: return info.method;
+        case PointManColumn.date: return info.time == DateTime.MinValue ? "" : info.time.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        case PointManColumn.time: return info.time == DateTime.MinValue ? "" : info.time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+        case PointManColumn.eastings: return c.IsValid() ? c.xformatted() : "";
+        case PointManColumn.northings: return c.IsValid() ? c.yformatted() : "";
+        case PointManColumn.level: return c.IsValid() ? c.zformatted() : "";
+        default: return "";
+      }
     }
   }
 
