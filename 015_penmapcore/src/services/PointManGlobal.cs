@@ -63,7 +63,17 @@ namespace penmapcore.net
 
     public void CreateNode()
     {
-      throw new NotImplementedException();
+      // a new point typed as "name,easting,northing,level", offered at the view's centre
+      coord c = global.t.centre;
+      string init = (iface.st.WRAP.NODE_Count + 1).ToString() + "," + c.xformatted() + "," + c.yformatted() + "," + c.zformatted();
+      string text = Ask(init);
+      if (text == null) return;
+      string[] f = text.Split(',');
+      if (f.Length < 3) return;
+      double e = primitives.getdouble(f[1], double.NaN), n = primitives.getdouble(f[2], double.NaN);
+      if (double.IsNaN(e) || double.IsNaN(n)) return;
+      iface.st.AddNamedNode(new coord(e, n, f.Length > 3 ? primitives.getdouble(f[3], 0.0) : 0.0), f[0].Trim(), "", "Keyed", true);
+      iface.RedrawMap(RedrawMapMode.full, 0);
     }
 
     public bool DeleteNode(int index)
@@ -81,17 +91,25 @@ namespace penmapcore.net
 
     public void EditNode(int index)
     {
-      throw new NotImplementedException();
+      bool changed = false;
+      EditPointNumber(index);
+      EditPointCodeAndNotes(index, ref changed);
     }
 
     public void EditPointNumber(int index)
     {
-      throw new NotImplementedException();
+      if (!iface.st.IsLiveNode(index)) return;
+      string text = Ask(iface.st.NodeInfo(index).name);
+      if (text != null && text.Trim().Length > 0) iface.st.NodeInfo(index).name = text.Trim();
     }
 
     public void EditPointCodeAndNotes(int index, ref bool changed)
     {
-      throw new NotImplementedException();
+      if (!iface.st.IsLiveNode(index)) return;
+      string text = Ask(iface.st.NodeInfo(index).code);
+      if (text == null || text == iface.st.NodeInfo(index).code) return;
+      iface.st.NodeInfo(index).code = text;
+      changed = true;
     }
 
     public void DoRTXInit(int index)
@@ -128,6 +146,16 @@ namespace penmapcore.net
     {
       if (!iface.st.IsValidNodeIndex(index)) return null;
       return new string[] { Column(index, v1), Column(index, v2), Column(index, v3), Column(index, v4), Column(index, v5), Column(index, v6) };
+    }
+
+    /// <summary>
+    /// A line of text from the keyboard, null on cancel.
+    /// </summary>
+    string Ask(string init)
+    {
+      form_popkeyboard kb = new form_popkeyboard(init, "");
+      if (global.Show_Dialog(kb) != DialogResult.OK) return null;
+      return kb.backstring;
     }
 
     bool IsMeasured(int ni)
