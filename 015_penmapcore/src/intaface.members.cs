@@ -392,17 +392,17 @@ namespace penmapcore.net
 
         public void mousedownLeft(int x, int y)
         {
-            throw new NotImplementedException();
+            // the map's own drag and pan are #14's; a tap is taken on mouse up
         }
 
         public void mousemove(int x, int y)
         {
-            throw new NotImplementedException();
+            // the map's own drag and pan are #14's
         }
 
         public void mouseup(int x, int y)
         {
-            throw new NotImplementedException();
+            EditToolTap(x, y);
         }
 
         public void Request_Mouse_Coord_for_Nearest_backgroundgraphic()
@@ -412,22 +412,24 @@ namespace penmapcore.net
 
         public void respond_menu_id_node()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_node);
         }
 
         public void respond_menu_id_graphic()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_graphic);
         }
 
         public void respond_menu_id_measure()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_measure);
+            SendGeneralSignal(this, GeneralSignal.SHOW_MEASURE_PICKER_HEIGHT);
         }
 
         public void respond_menu_id_orthogonal()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_orthogonal);
+            SendGeneralSignal(this, GeneralSignal.SHOW_ORTHOPHOTO_PICKER);
         }
 
         public void respond_menu_normal()
@@ -499,7 +501,8 @@ namespace penmapcore.net
 
         public void respond_menu_deleteitem(bool ask)
         {
-            throw new NotImplementedException();
+            StartTool(edittool.delete);
+            EditToolAsk = ask;
         }
 
         public void respond_menu_textadjust()
@@ -514,12 +517,12 @@ namespace penmapcore.net
 
         public void respond_menu_offsets()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.offsets);
         }
 
         public void respond_menu_getpolypath()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.polypath);
         }
 
         public void respond_menu_snaptopolypath()
@@ -529,22 +532,23 @@ namespace penmapcore.net
 
         public void respond_menu_splitdistance()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.splitdistance);
         }
 
         public void respond_menu_replacesection()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.replacesection);
         }
 
         public void respond_menu_splitarea2()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.splitarea);
         }
 
         public void respond_menu_clipboardadd(bool all)
         {
-            throw new NotImplementedException();
+            if (all) CopyToClipboard(exchange.FromStore(st));
+            else StartTool(edittool.clipboard);
         }
 
         public void respond_menu_exportdxf(bool silent)
@@ -763,12 +767,41 @@ namespace penmapcore.net
 
         public bool ESCODE_EndReplaceSectionMk2(ref bool removeswap, ref int removegfxindex)
         {
-            throw new NotImplementedException();
+            // the graphic's section is replaced by the run the current code placed
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = st.WRAP.GFX_GetData(global.ReplaceSectionData.GFXindex);
+            if (ec == null || g == null) return false;
+            List<int> nodes = ReplacedSection(g.nodes, g.id == graphic.area, global.ReplaceSectionData, ec.Placed);
+            if (nodes == null) return false;
+            List<int> was = g.nodes;
+            g.nodes = nodes;
+            undelete.Add(delegate { g.nodes = was; });
+            removeswap = false;
+            removegfxindex = global.ReplaceSectionData.GFXindex;
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
         public bool ESCODE_EndSplitAreaMk2(ref int removesection, ref int gfxindex)
         {
-            throw new NotImplementedException();
+            // the area is cut along the run the current code placed: it keeps one part, the other
+            // becomes a new area on its layer
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = st.WRAP.GFX_GetData(global.ReplaceSectionData.GFXindex);
+            if (ec == null || g == null || g.id != graphic.area) return false;
+            List<List<int>> parts = SplitRing(g.nodes, global.ReplaceSectionData, ec.Placed);
+            if (parts == null) return false;
+            List<int> was = g.nodes;
+            g.nodes = parts[0];
+            graphics g2 = new graphics();
+            g2.id = graphic.area;
+            g2.nodes = parts[1];
+            st.SetGraphicLayer(g2, g.layer == null ? "" : g.layer.name);
+            gfxindex = st.WRAP.GFX_Add(g2);
+            removesection = global.ReplaceSectionData.GFXindex;
+            undelete.Add(delegate { g.nodes = was; g2.valid = false; });
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
         public void ESCODE_GraphicChanged(escodetype graphic)

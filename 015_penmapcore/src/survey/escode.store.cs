@@ -117,7 +117,11 @@ namespace penmapcore.net
 
         public int getdisplaymaxlength()
         {
-            throw new NotImplementedException();
+            // the longest point number of the survey
+            store st = global.thestore;
+            int max = 0;
+            for (int i = 0; st != null && i < st.WRAP.NODE_Count; i++) max = Math.Max(max, st.NodeInfo(i).name.Length);
+            return max;
         }
 
         public PNholder GetCurrentPointID()

@@ -16,6 +16,14 @@ namespace penmapcore.net
         public bool deleted;
     }
 
+    public partial class escode
+    {
+        /// <summary>
+        /// The nodes placed into the code so far, in order.
+        /// </summary>
+        public List<int> Placed = new List<int>();
+    }
+
     /// <summary>
     /// The store's node details, kept by node index; and adding named nodes and graphics.
     /// </summary>

@@ -126,7 +126,12 @@ namespace penmapcore.net
 
         public void SendNodeIndex(int index)
         {
-            throw new NotImplementedException();
+            // an existing node placed into the code being measured
+            escode ec = owner.ESCODE_GetCurrentCode();
+            if (ec == null || !IsValidNodeIndex(index)) return;
+            ec.Placed.Add(index);
+            ec.PointsPlaced++;
+            ec.Started = true;
         }
 
         public void GenerateTestPattern(int count)
