@@ -288,7 +288,7 @@ namespace penmapcore.net
                 coord c = it.coords[0];
                 lines.Add(CsvField(it.name) + "," + c.x.ToString("F4", inv) + "," + c.y.ToString("F4", inv) + "," + (double.IsNaN(c.z) ? 0.0 : c.z).ToString("F4", inv) + "," + CsvField(it.code));
             }
-            File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
+            File.WriteAllLines(path, lines.ToArray(), new UTF8Encoding(false));
         }
 
         static List<string> CsvSplit(string line, char sep)
