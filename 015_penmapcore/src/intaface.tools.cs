@@ -41,9 +41,9 @@ namespace penmapcore.net
 
         void StartTool(edittool tool)
         {
+            // a tool still running ends first (its overlay closes)
+            EndTool();
             EditTool = tool;
-            toolcoords.Clear();
-            toolnodes.Clear();
             SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_TapMap", "Tap the map"), false, 3, true);
         }
 

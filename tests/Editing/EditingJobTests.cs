@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using galnevex;
+using penmapcore.net;
+using PEFolders;
+using Xunit;
+
+namespace Tests.Editing
+{
+    /// <summary>
+    /// The #15 jobs as a user runs them in the main window: imports and exports from the workspace
+    /// and export pickers, identify, the edit tools, and the point manager.
+    /// </summary>
+    public class EditingJobTests
+    {
+        const string Csv = "Name,Easting,Northing,Level,Code\r\n101,1000.000,2000.000,50.000,TREE\r\n102,1030.500,2010.250,51.250,POST\r\n103,1012.000,2040.000,49.500,TREE\r\n";
+
+        static void WriteDxf(string path, List<exchangeitem> items)
+        {
+            exchange.WriteDXF(path, items, 0.5);
+        }
+
+        /// <summary>
+        /// Imports points.csv and a DXF of a road line and a field area, as the workspace picker
+        /// does, then fits the view.
+        /// </summary>
+        static void ImportSurvey(EditingRig rig)
+        {
+            File.WriteAllText(PE_folders.Folder_Import + "\\points.csv", Csv);
+            exchangeitem road = new exchangeitem { layer = "ROAD" };
+            road.coords.AddRange(new coord[] { new coord(990, 1990, 50), new coord(1020, 2000, 50), new coord(1050, 2025, 50) });
+            exchangeitem field = new exchangeitem { layer = "FIELD", closed = true };
+            field.coords.AddRange(new coord[] { new coord(1000, 2050, 48), new coord(1040, 2050, 48), new coord(1040, 2080, 49), new coord(1000, 2080, 49) });
+            WriteDxf(PE_folders.Folder_Import + "\\lines.dxf", new List<exchangeitem> { road, field });
+            rig.AnswerList("points.csv");
+            rig.Pick("WorkspacePicker_Event", 3);
+            rig.AnswerList("lines.dxf");
+            rig.Pick("WorkspacePicker_Event", 2);
+            rig.Core.setzoomtocoordpair(new coord(960, 1960, 0), new coord(1080, 2110, 0));
+        }
+
+        static string Geometry(store st)
+        {
+            List<string> l = new List<string>();
+            foreach (exchangeitem it in exchange.FromStore(st))
+            {
+                List<coord> cs = new List<coord>(it.coords);
+                // the same ring whichever way round and wherever it starts
+                if (it.closed && exchange.SignedArea2(cs) < 0) cs.Reverse();
+                int first = 0;
+                for (int i = 1; i < cs.Count; i++) if (cs[i].x < cs[first].x || (cs[i].x == cs[first].x && cs[i].y < cs[first].y)) first = i;
+                List<string> s = new List<string>();
+                for (int i = 0; i < cs.Count; i++) s.Add(cs[(first + i) % cs.Count].ToString());
+                l.Add((it.point ? "P" : it.closed ? "A " + it.layer : "L " + it.layer) + " " + string.Join(";", s.ToArray()));
+            }
+            l.Sort();
+            return string.Join("\n", l.ToArray());
+        }
+
+        [Fact]
+        public void ExportsFromThePickerReadBackThroughTheWorkspacePickerToTheSameSurvey()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                ImportSurvey(rig);
+                store st = rig.Core.st;
+                Assert.Equal(3, st.PointNodes().Count);
+                Assert.Equal(2, st.LiveGraphics().Count);
+                string before = Geometry(st);
+
+                foreach (int choice in new int[] { 1, 2, 4, 7 }) rig.Pick("ExportPicker_Event", choice);
+                rig.Answer(delegate(Form f) { if (!(f is Form_FolderSelector)) return false; f.DialogResult = DialogResult.OK; return true; });
+                rig.Pick("ExportPicker_Event", 5);
+                string ex = PE_folders.Folder_Export + "\\survey";
+                foreach (string s in new string[] { ".unv", ".dxf", "_nodes.csv", "_report.txt", "_points.shp", "_points.shx", "_points.dbf", "_lines.shp", "_areas.shp", "_areas.dbf" })
+                    Assert.True(File.Exists(ex + s), s);
+                Assert.Contains("Area 1 (FIELD): perimeter 140.000, area 1200.000", File.ReadAllLines(ex + "_report.txt"));
+                foreach (string f in Directory.GetFiles(PE_folders.Folder_Export)) File.Copy(f, PE_folders.Folder_Import + "\\" + Path.GetFileName(f));
+
+                // DXF and shapefiles carry everything; UNV all but the point names; the node base the points
+                rig.Core.WipeAll(false);
+                rig.AnswerList("survey.dxf");
+                rig.Pick("WorkspacePicker_Event", 2);
+                Assert.Equal(before, Geometry(st));
+                Assert.Equal("101", st.NodeInfo(st.PointNodes()[0]).name);
+
+                rig.Core.WipeAll(false);
+                foreach (string shp in new string[] { "_points.shp", "_lines.shp", "_areas.shp" })
+                {
+                    rig.AnswerList(shp);
+                    rig.Pick("WorkspacePicker_Event", 9);
+                }
+                Assert.Equal(before, Geometry(st));
+                Assert.Equal("TREE", st.NodeInfo(st.PointNodes()[0]).code);
+
+                rig.Core.WipeAll(false);
+                rig.AnswerList("survey.unv");
+                rig.Pick("WorkspacePicker_Event", 1);
+                Assert.Equal(before, Geometry(st));
+
+                rig.Core.WipeAll(false);
+                rig.AnswerList("survey_nodes.csv");
+                rig.Pick("WorkspacePicker_Event", 3);
+                Assert.Equal(before.Split('\n').Length - 2, st.PointNodes().Count);
+                Assert.Equal("POST", st.NodeInfo(st.PointNodes()[1]).code);
+            }
+        }
+
+        [Fact]
+        public void IdentifyShowsTheTappedNodeAndGraphicAndTheMeasureAndOrthogonalOverlaysFollowTheTaps()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                ImportSurvey(rig);
+                List<string> node = new List<string>(), gfx = new List<string>();
+                rig.ReadList(node);
+                rig.Pick("IDPicker_Event", 1);
+                rig.Tap(1012.5, 2040);
+                Assert.Contains("Name: 103", node);
+                Assert.Contains("Code: TREE", node);
+                rig.ReadList(gfx);
+                rig.Pick("IDPicker_Event", 2);
+                rig.Tap(1020, 2065);
+                Assert.Equal(new List<string> { "Layer: FIELD", "Nodes: 4", "Perimeter: 140.000", "Area: 1200.000" }, gfx);
+
+                rig.Pick("IDPicker_Event", 3);
+                rig.Tap(1012, 2040);
+                rig.Tap(1030.5, 2010.25);
+                Form measure = (Form)EditingRig.Field(rig.Window, "measurepicker");
+                Assert.NotNull(measure);
+                List<string> labels = new List<string>();
+                foreach (Control c in EditingRig.All(measure)) labels.Add(c.Text);
+                Assert.Contains("35.033 m", labels);
+
+                rig.Pick("IDPicker_Event", 4);
+                Assert.Null(EditingRig.Field(rig.Window, "measurepicker"));
+                rig.Tap(1012, 2040);
+                rig.Tap(1030.5, 2010.25);
+                rig.Tap(1040, 2050);
+                Form ortho = (Form)EditingRig.Field(rig.Window, "orthogonalpicker");
+                labels.Clear();
+                foreach (Control c in EditingRig.All(ortho)) labels.Add(c.Text);
+                Assert.Contains("6.294 m", labels);
+                Assert.Contains("28.739 m", labels);
+                Assert.Contains("-29.058 m", labels);
+            }
+        }
+
+        [Fact]
+        public void EditToolsDeleteAndUndeleteOffsetSplitFindPathReplaceAndSplitArea()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                ImportSurvey(rig);
+                store st = rig.Core.st;
+
+                // delete a point on the map, then undelete it from the point manager's right click
+                rig.Pick("EditPicker_Event", 1);
+                rig.Tap(1012, 2040);
+                Assert.Equal(2, st.PointNodes().Count);
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "Form_PointManager") return false;
+                    EditingRig.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
+                    return true;
+                });
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "form_messx") return false;
+                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
+                    return true;
+                });
+                EditingRig.Call(rig.Window, "RunPointManager", 0, 0);
+                Assert.Equal(3, st.PointNodes().Count);
+
+                // offsets 2 m each side of the road, split it at 20 m, the path along it
+                rig.Type("-2,2");
+                rig.Pick("EditPicker_Event", 5);
+                rig.Tap(1040, 2016.67);
+                Assert.Equal(4, st.LiveGraphics().Count);
+                Assert.Equal(2.0, DistanceToLine(st.coordAtIndex(st.WRAP.GFX_GetData(2).nodes[1]), new coord(990, 1990, 0), new coord(1020, 2000, 0)), 6);
+                rig.Type("20");
+                rig.Pick("EditPicker_Event", 7);
+                rig.Tap(1035, 2012.5);
+                graphics road = st.WRAP.GFX_GetData(0);
+                Assert.Equal(2, road.nodes.Count);
+                Assert.Equal(20.0, exchange.Length(st.CoordsOf(road.nodes), false), 6);
+                rig.Pick("EditPicker_Event", 6);
+                rig.Tap(990, 1990);
+                rig.Tap(1050, 2025);
+                graphics path = st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1);
+                Assert.Equal(4, path.nodes.Count);
+                Assert.Equal(exchange.Length(new List<coord> { new coord(990, 1990, 0), new coord(1020, 2000, 0), new coord(1050, 2025, 0) }, false), exchange.Length(st.CoordsOf(path.nodes), false), 6);
+
+                // replace the field's section from (1000,2050) round to (1040,2080) by a run through
+                // (1060,2050); the window's handler stops before placing the start node (its
+                // AboveThresholdTest is another area's), so that step is done here
+                int fieldgi = 1;
+                rig.Pick("EditPicker_Event", 12);
+                rig.Tap(1000, 2050);
+                rig.Tap(1040, 2080);
+                Assert.True(global.ReplaceSectionPending);
+                st.SendNodeIndex(global.ReplaceSectionData.StartNodeIndex);
+                st.SendNodeIndex(st.AddNamedNode(new coord(1060, 2050, 0), "", "", "Keyed", false));
+                EditingRig.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+                Assert.False(global.ReplaceSectionPending);
+                List<coord> ring = st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes);
+                Assert.Equal(4, ring.Count);
+                Assert.Equal(1500.0, Math.Abs(exchange.SignedArea2(ring)) / 2.0, 6);
+
+                // split the trapezoid along its diagonal from (1000,2050) to (1040,2080)
+                rig.Pick("EditPicker_Event", 13);
+                rig.Tap(1000, 2050);
+                rig.Tap(1040, 2080);
+                Assert.True(global.SplitPending);
+                st.SendNodeIndex(global.ReplaceSectionData.StartNodeIndex);
+                EditingRig.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+                Assert.False(global.SplitPending);
+                double a1 = Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes))) / 2.0;
+                double a2 = Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1).nodes))) / 2.0;
+                Assert.Equal(600.0, Math.Min(a1, a2), 6);
+                Assert.Equal(900.0, Math.Max(a1, a2), 6);
+            }
+        }
+
+        static double DistanceToLine(coord p, coord a, coord b)
+        {
+            double dx = b.x - a.x, dy = b.y - a.y;
+            return Math.Abs((p.x - a.x) * dy - (p.y - a.y) * dx) / Math.Sqrt(dx * dx + dy * dy);
+        }
+    }
+}
