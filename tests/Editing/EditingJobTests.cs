@@ -225,6 +225,87 @@ namespace Tests.Editing
             }
         }
 
+        [Fact]
+        public void PointManagerListsSortsNumericallyAndFiltersMeasuredPoints()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                ImportSurvey(rig);
+                rig.Core.st.AddNamedNode(new coord(1005, 2005, 50), "99", "GNSSPT", "GNSS", true);
+                List<List<string>> seen = new List<List<string>>();
+                Func<Form, List<string>> rows = delegate(Form f)
+                {
+                    List<string> r = new List<string>();
+                    foreach (ListViewItem it in EditingRig.Find<ListView>(f).Items) r.Add(it.Text + "/" + it.SubItems[1].Text);
+                    return r;
+                };
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "Form_PointManager") return false;
+                    // Activated (which runs dostuff from a timer) needs a window manager
+                    EditingRig.Call(f, "dostuff");
+                    ListView lv = EditingRig.Find<ListView>(f);
+                    seen.Add(rows(f));
+                    EditingRig.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(0));
+                    seen.Add(rows(f));
+                    EditingRig.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(1));
+                    seen.Add(rows(f));
+                    f.DialogResult = DialogResult.Cancel;
+                    return true;
+                });
+                PointManGlobal.sortedcolumn = 0;
+                PointManGlobal.sortednormal = true;
+                EditingRig.Call(rig.Window, "RunPointManager", 0, 0);
+                Assert.Equal(new List<string> { "99/GNSSPT", "101/TREE", "102/POST", "103/TREE" }, seen[0]);
+                Assert.Equal(new List<string> { "103/TREE", "102/POST", "101/TREE", "99/GNSSPT" }, seen[1]);
+                Assert.Equal(new List<string> { "99/GNSSPT", "102/POST", "101/TREE", "103/TREE" }, seen[2]);
+
+                // filter 1: measured points only
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "Form_PointManager") return false;
+                    EditingRig.Call(f, "dostuff");
+                    seen.Add(rows(f));
+                    f.DialogResult = DialogResult.Cancel;
+                    return true;
+                });
+                EditingRig.Call(rig.Window, "RunPointManager", 0, 1);
+                Assert.Equal(new List<string> { "99/GNSSPT" }, seen[3]);
+                PointManGlobal.PtMan_Mode = 0;
+            }
+        }
+
+        [Fact]
+        public void SectionReplaceOfALineAndSplitByDistanceGiveTheRightPieces()
+        {
+            // a line 1-2-3-4-5: the section between 4 and 2 (picked backwards) replaced by 4-9-2
+            ReplaceSectionSpec spec = new ReplaceSectionSpec { StartNodeIndex = 4, EndNodeIndex = 2 };
+            Assert.Equal(new List<int> { 1, 2, 9, 4, 5 }, intaface.ReplacedSection(new List<int> { 1, 2, 3, 4, 5 }, false, spec, new List<int> { 4, 9, 2 }));
+            // an area 1-2-3-4: from 1 to 3 forward (1-2-3) replaced by 1-7-8-3; backwards 1-4-3
+            spec = new ReplaceSectionSpec { StartNodeIndex = 1, EndNodeIndex = 3 };
+            Assert.Equal(new List<int> { 3, 4, 1, 7, 8 }, intaface.ReplacedSection(new List<int> { 1, 2, 3, 4 }, true, spec, new List<int> { 1, 7, 8, 3 }));
+            spec.reversewind = true;
+            Assert.Equal(new List<int> { 3, 2, 1, 7, 8 }, intaface.ReplacedSection(new List<int> { 1, 2, 3, 4 }, true, spec, new List<int> { 1, 7, 8, 3 }));
+            Assert.Null(intaface.ReplacedSection(new List<int> { 1, 2, 3, 4 }, true, spec, new List<int> { 1 }));
+            // the area 1-2-3-4 cut from 2 to 4 through 6
+            spec = new ReplaceSectionSpec { StartNodeIndex = 2, EndNodeIndex = 4 };
+            List<List<int>> parts = intaface.SplitRing(new List<int> { 1, 2, 3, 4 }, spec, new List<int> { 2, 6, 4 });
+            Assert.Equal(new List<int> { 2, 3, 4, 6 }, parts[0]);
+            Assert.Equal(new List<int> { 4, 1, 2, 6 }, parts[1]);
+
+            intaface iface = ExchangeTests.NewCore();
+            store st = ExchangeTests.MakeSurvey(iface);
+            // the road of 3 vertices, (500000,5200000)-(500050,5200010)-(500080,5200060)
+            double len = exchange.Length(st.CoordsOf(st.WRAP.GFX_GetData(0).nodes), false);
+            Assert.False(iface.SplitLineAtDistance(0, len));
+            Assert.True(iface.SplitLineAtDistance(0, Math.Sqrt(50 * 50 + 10 * 10)));
+            Assert.Equal(2, st.WRAP.GFX_GetData(0).nodes.Count);
+            Assert.Equal(st.WRAP.GFX_GetData(0).nodes[1], st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1).nodes[0]);
+            Assert.True(iface.SplitLineAtDistance(0, 10));
+            Assert.Equal(10.0, exchange.Length(st.CoordsOf(st.WRAP.GFX_GetData(0).nodes), false), 9);
+            Assert.Equal(len, exchange.Length(st.CoordsOf(iface.FindPath(st.WRAP.GFX_GetData(0).nodes[0], st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 2).nodes[1])), false), 9);
+        }
+
         static double DistanceToLine(coord p, coord a, coord b)
         {
             double dx = b.x - a.x, dy = b.y - a.y;
