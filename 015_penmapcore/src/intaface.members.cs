@@ -705,7 +705,18 @@ namespace penmapcore.net
 
         public void GenerateDescriptions(bool all)
         {
-            throw new NotImplementedException();
+            // the point manager's descriptions of the points (all, or the measured ones), one a line
+            PointManTools pmt = new PointManTools(this);
+            List<string> lines = new List<string>();
+            for (int i = 0; i < st.PointNodes().Count; i++)
+            {
+                ListViewItem lvi = pmt.GetDescription(i, all, PointManColumn.name, PointManColumn.code, PointManColumn.method, PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
+                if (lvi == null) continue;
+                List<string> cols = new List<string>();
+                for (int c = 0; c < 6; c++) cols.Add(lvi.SubItems[c].Text);
+                lines.Add(string.Join("\t", cols.ToArray()));
+            }
+            ExportFile(ExportPath("_descriptions.txt"), delegate(string f, List<exchangeitem> items) { File.WriteAllLines(f, lines.ToArray()); }, false);
         }
 
         // ---- #16 feature codes, templates, GIS ----

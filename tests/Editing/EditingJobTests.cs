@@ -250,6 +250,8 @@ namespace Tests.Editing
                     seen.Add(rows(f));
                     EditingRig.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(1));
                     seen.Add(rows(f));
+                    // the hidden "export descriptions" writes the measured points
+                    EditingRig.Call(f, "button_extra_Click", null, EventArgs.Empty);
                     f.DialogResult = DialogResult.Cancel;
                     return true;
                 });
@@ -259,6 +261,7 @@ namespace Tests.Editing
                 Assert.Equal(new List<string> { "99/GNSSPT", "101/TREE", "102/POST", "103/TREE" }, seen[0]);
                 Assert.Equal(new List<string> { "103/TREE", "102/POST", "101/TREE", "99/GNSSPT" }, seen[1]);
                 Assert.Equal(new List<string> { "99/GNSSPT", "102/POST", "101/TREE", "103/TREE" }, seen[2]);
+                Assert.Equal(new string[] { "99\tGNSSPT\tGNSS\t1005.000\t2005.000\t50.000" }, File.ReadAllLines(PE_folders.Folder_Export + "\\survey_descriptions.txt"));
 
                 // filter 1: measured points only
                 rig.Answer(delegate(Form f)
