@@ -309,6 +309,32 @@ namespace Tests.Editing
             Assert.Equal(len, exchange.Length(st.CoordsOf(iface.FindPath(st.WRAP.GFX_GetData(0).nodes[0], st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 2).nodes[1])), false), 9);
         }
 
+        [Fact]
+        public void TableManagerShowsTheInstrumentTableTheCoreSends()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                InstrumentInfos infos = new InstrumentInfos();
+                infos.Items.AddRange(new string[] { "#SECTION#", "Serial", "Firmware" });
+                infos.SubItems.AddRange(new string[] { "Instrument", "123456", "2.1" });
+                List<string> kinds = new List<string>();
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "Form_TableView") return false;
+                    foreach (Control c in EditingRig.All(f)) if (c.GetType().Name == "SimpleItem" || c.GetType().Name == "HeaderItem") kinds.Add(c.GetType().Name);
+                    f.DialogResult = DialogResult.OK;
+                    return true;
+                });
+                using (Panel source = new Panel())
+                {
+                    rig.Core.SendGeneralSignalPlus(source, GeneralSignalPlus.CalibrationOpenTable, infos);
+                    EditingRig.Pump(300);
+                    Assert.True(source.Visible);
+                }
+                Assert.Equal(new List<string> { "HeaderItem", "SimpleItem", "SimpleItem" }, kinds);
+            }
+        }
+
         static double DistanceToLine(coord p, coord a, coord b)
         {
             double dx = b.x - a.x, dy = b.y - a.y;
