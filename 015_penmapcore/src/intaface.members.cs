@@ -378,27 +378,31 @@ namespace penmapcore.net
 
         public void SetWmsZoomAndCenter(bool redraw, int caller)
         {
-            throw new NotImplementedException();
+            // the background map (when one is shown) follows the view's centre
+            if (WMS == null) return;
+            earthcoord ec = CoordinateSystem.DeriveWGS84FromCoord(global.t.centre);
+            WMS.Center = new Solvarix.MapView.Core.Coordinate(ec.lat, ec.lon);
+            if (redraw) RedrawMap(RedrawMapMode.full, caller);
         }
 
         public void SetWmsZoomAndCenter(bool redraw)
         {
-            throw new NotImplementedException();
+            SetWmsZoomAndCenter(redraw, 0);
         }
 
         public void mousedownLeft(int x, int y)
         {
-            throw new NotImplementedException();
+            // the map's own drag and pan are #14's; a tap is taken on mouse up
         }
 
         public void mousemove(int x, int y)
         {
-            throw new NotImplementedException();
+            // the map's own drag and pan are #14's
         }
 
         public void mouseup(int x, int y)
         {
-            throw new NotImplementedException();
+            EditToolTap(x, y);
         }
 
         public void Request_Mouse_Coord_for_Nearest_backgroundgraphic()
@@ -408,22 +412,24 @@ namespace penmapcore.net
 
         public void respond_menu_id_node()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_node);
         }
 
         public void respond_menu_id_graphic()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_graphic);
         }
 
         public void respond_menu_id_measure()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_measure);
+            SendGeneralSignal(this, GeneralSignal.SHOW_MEASURE_PICKER_HEIGHT);
         }
 
         public void respond_menu_id_orthogonal()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.id_orthogonal);
+            SendGeneralSignal(this, GeneralSignal.SHOW_ORTHOPHOTO_PICKER);
         }
 
         public void respond_menu_normal()
@@ -495,7 +501,8 @@ namespace penmapcore.net
 
         public void respond_menu_deleteitem(bool ask)
         {
-            throw new NotImplementedException();
+            StartTool(edittool.delete);
+            EditToolAsk = ask;
         }
 
         public void respond_menu_textadjust()
@@ -510,12 +517,12 @@ namespace penmapcore.net
 
         public void respond_menu_offsets()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.offsets);
         }
 
         public void respond_menu_getpolypath()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.polypath);
         }
 
         public void respond_menu_snaptopolypath()
@@ -525,52 +532,55 @@ namespace penmapcore.net
 
         public void respond_menu_splitdistance()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.splitdistance);
         }
 
         public void respond_menu_replacesection()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.replacesection);
         }
 
         public void respond_menu_splitarea2()
         {
-            throw new NotImplementedException();
+            StartTool(edittool.splitarea);
         }
 
         public void respond_menu_clipboardadd(bool all)
         {
-            throw new NotImplementedException();
+            if (all) CopyToClipboard(exchange.FromStore(st));
+            else StartTool(edittool.clipboard);
         }
 
         public void respond_menu_exportdxf(bool silent)
         {
-            throw new NotImplementedException();
+            // R12 DXF of the survey, named ACAD_ExportName when one is set
+            string path = ACAD_ExportName.Length > 0 ? ACAD_ExportName : ExportPath(".dxf");
+            ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteDXF(f, items, 0.5); }, silent);
         }
 
         public void respond_menu_exportnodebase()
         {
-            throw new NotImplementedException();
+            ExportFile(ExportPath("_nodes.csv"), exchange.WriteCSV, false);
         }
 
         public bool allow_respond_menu_exportshape()
         {
-            throw new NotImplementedException();
+            return st.PointNodes().Count > 0 || st.LiveGraphics().Count > 0;
         }
 
         public void respond_menu_exportshape(string path)
         {
-            throw new NotImplementedException();
+            ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteShapes(f, ExportBaseName(), items); }, false);
         }
 
         public void respond_menu_exportshapesilent(string path)
         {
-            throw new NotImplementedException();
+            ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteShapes(f, ExportBaseName(), items); }, true);
         }
 
         public void respond_menu_report()
         {
-            throw new NotImplementedException();
+            ExportFile(ExportPath("_report.txt"), delegate(string f, List<exchangeitem> items) { File.WriteAllLines(f, exchange.Report(st, ExportBaseName()).ToArray()); }, false);
         }
 
         public void respond_menu_DTM()
@@ -585,17 +595,17 @@ namespace penmapcore.net
 
         public void respond_menu_importunv()
         {
-            throw new NotImplementedException();
+            ImportFile(ImportPick("UNV|*.unv"), exchange.ReadUNV, "UNV");
         }
 
         public void respond_menu_importdxf(string filename)
         {
-            throw new NotImplementedException();
+            ImportFile(filename ?? ImportPick("DXF|*.dxf"), exchange.ReadDXF, "DXF");
         }
 
         public void respond_menu_importpoints()
         {
-            throw new NotImplementedException();
+            ImportFile(ImportPick("CSV|*.csv;*.txt"), exchange.ReadCSV, "CSV");
         }
 
         public void respond_menu_shapelist()
@@ -610,7 +620,7 @@ namespace penmapcore.net
 
         public void respond_menu_importshapeforeground()
         {
-            throw new NotImplementedException();
+            ImportFile(ImportPick("SHP|*.shp"), exchange.ReadShape, "SHP");
         }
 
         public void respond_menu_geophysics()
@@ -665,17 +675,27 @@ namespace penmapcore.net
 
         public bool unvexok()
         {
-            throw new NotImplementedException();
+            return allow_respond_menu_exportshape();
         }
 
         public bool saveunv(string filename)
         {
-            throw new NotImplementedException();
+            return ExportFile(filename.Length > 0 ? filename : ExportPath(".unv"), exchange.WriteUNV, false);
         }
 
         public FileDialogResult OpenDialog(string folder, string filter, int filterindex)
         {
-            throw new NotImplementedException();
+            // the device's way: a list of the folder's files that match the filter
+            FileDialogResult fdr = new FileDialogResult();
+            List<string> files = FilesForFilter(folder, filter, filterindex);
+            List<string> names = files.ConvertAll(delegate(string f) { return SafePath.GetFileName(f); });
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, GalsaNor.AATools.GetTrText("_Open", "Open"), 10f);
+            if (global.Show_Dialog(fgc) == DialogResult.OK && fgc.selection >= 0 && fgc.selection < files.Count)
+            {
+                fdr.Dialogresult = DialogResult.OK;
+                fdr.FileName = files[fgc.selection];
+            }
+            return fdr;
         }
 
         public rboxrec GetDbackObjectBounds(int index)
@@ -685,7 +705,18 @@ namespace penmapcore.net
 
         public void GenerateDescriptions(bool all)
         {
-            throw new NotImplementedException();
+            // the point manager's descriptions of the points (all, or the measured ones), one a line
+            PointManTools pmt = new PointManTools(this);
+            List<string> lines = new List<string>();
+            for (int i = 0; i < st.PointNodes().Count; i++)
+            {
+                ListViewItem lvi = pmt.GetDescription(i, all, PointManColumn.name, PointManColumn.code, PointManColumn.method, PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
+                if (lvi == null) continue;
+                List<string> cols = new List<string>();
+                for (int c = 0; c < 6; c++) cols.Add(lvi.SubItems[c].Text);
+                lines.Add(string.Join("\t", cols.ToArray()));
+            }
+            ExportFile(ExportPath("_descriptions.txt"), delegate(string f, List<exchangeitem> items) { File.WriteAllLines(f, lines.ToArray()); }, false);
         }
 
         // ---- #16 feature codes, templates, GIS ----
@@ -747,12 +778,41 @@ namespace penmapcore.net
 
         public bool ESCODE_EndReplaceSectionMk2(ref bool removeswap, ref int removegfxindex)
         {
-            throw new NotImplementedException();
+            // the graphic's section is replaced by the run the current code placed
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = st.WRAP.GFX_GetData(global.ReplaceSectionData.GFXindex);
+            if (ec == null || g == null) return false;
+            List<int> nodes = ReplacedSection(g.nodes, g.id == graphic.area, global.ReplaceSectionData, ec.Placed);
+            if (nodes == null) return false;
+            List<int> was = g.nodes;
+            g.nodes = nodes;
+            undelete.Add(delegate { g.nodes = was; });
+            removeswap = false;
+            removegfxindex = global.ReplaceSectionData.GFXindex;
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
         public bool ESCODE_EndSplitAreaMk2(ref int removesection, ref int gfxindex)
         {
-            throw new NotImplementedException();
+            // the area is cut along the run the current code placed: it keeps one part, the other
+            // becomes a new area on its layer
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = st.WRAP.GFX_GetData(global.ReplaceSectionData.GFXindex);
+            if (ec == null || g == null || g.id != graphic.area) return false;
+            List<List<int>> parts = SplitRing(g.nodes, global.ReplaceSectionData, ec.Placed);
+            if (parts == null) return false;
+            List<int> was = g.nodes;
+            g.nodes = parts[0];
+            graphics g2 = new graphics();
+            g2.id = graphic.area;
+            g2.nodes = parts[1];
+            st.SetGraphicLayer(g2, g.layer == null ? "" : g.layer.name);
+            gfxindex = st.WRAP.GFX_Add(g2);
+            removesection = global.ReplaceSectionData.GFXindex;
+            undelete.Add(delegate { g.nodes = was; g2.valid = false; });
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
         public void ESCODE_GraphicChanged(escodetype graphic)

@@ -45,6 +45,7 @@ namespace penmapcore.net
         public void Clear(bool keepcodes, bool keeplayers)
         {
             WRAP.Clear();
+            nodeinfos.Clear();
             pointsystem = new ESCode_PointSystem();
             lastgfxrendered = -1;
             lastnoderendered = -1;
@@ -125,7 +126,12 @@ namespace penmapcore.net
 
         public void SendNodeIndex(int index)
         {
-            throw new NotImplementedException();
+            // an existing node placed into the code being measured
+            escode ec = owner.ESCODE_GetCurrentCode();
+            if (ec == null || !IsValidNodeIndex(index)) return;
+            ec.Placed.Add(index);
+            ec.PointsPlaced++;
+            ec.Started = true;
         }
 
         public void GenerateTestPattern(int count)
@@ -326,6 +332,11 @@ namespace mapwrap.net
         public coord NODE_Get(int index)
         {
             return nodes[index];
+        }
+
+        public bool NODE_IsFree(int index)
+        {
+            return freeflags[index];
         }
 
         public int GFX_ListCount
