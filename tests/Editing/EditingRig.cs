@@ -35,7 +35,10 @@ namespace Tests.Editing
                 File.WriteAllText(lang, "english.txt\r\n");
                 madelang = true;
             }
-            Window = new MainWindow(new string[0]);
+            using (new FirstUse())
+            {
+                Window = new MainWindow(new string[0]);
+            }
             Window.Show();
             foreach (Control c in All(Window))
             {
