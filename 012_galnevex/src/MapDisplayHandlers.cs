@@ -132,6 +132,18 @@ namespace galnevex
         private delegate void show_SatCountCallback(int count, bool pointisrecent);
 
         /// <summary>
+        /// The number of satellites used goes to the GPS button (ChangeSatButton marshals).
+        /// </summary>
+        protected override void show_SatCount(int count, bool pointisrecent)
+        {
+            try
+            {
+                dad.ChangeSatButton(count);
+            }
+            catch { }
+        }
+
+        /// <summary>
         /// Draws two cells side by side into backimage: the normal icon at x 0 and the superb icon
         /// at x fixsize. Each cell gets a background bar and a fill bar that grows with data
         /// freshness and fix quality.

@@ -181,6 +181,9 @@ namespace penmapcore.net
         public double elevation;
         public bool used;
         public sattype type;
+        public int prn;
+        /// <summary>Signal to noise, dB-Hz; NaN when not tracked.</summary>
+        public double snr;
     }
 
     /// <summary>

@@ -837,49 +837,129 @@ namespace penmapcore.net
 
         // ---- #17 GNSS ----
 
+        /// <summary>
+        /// False while the receiver collects a point (averaging); the GPS button waits then.
+        /// </summary>
         public bool GPSnotbusy
         {
-            get { throw new NotImplementedException(); }
+            get { return gpsunit == null || !gpsunit.Busy; }
         }
 
         public bool GPSvalidForProduct
         {
-            get { throw new NotImplementedException(); }
+            get { return gpsunit != null && GPSvalidInProduct(gpsunit.GPS_manufacturer(), gpsunit.GPS_model()); }
         }
 
+        /// <summary>
+        /// A make and model the program can drive: any make but "none" (None with an
+        /// unclassified model is the new receiver that asks for its configuration).
+        /// </summary>
         public bool GPSvalidInProduct(gpsmanufacturer manu, gpsmodel model)
         {
-            throw new NotImplementedException();
+            return manu != gpsmanufacturer.none && model != gpsmodel.NoGPS;
         }
 
+        /// <summary>
+        /// Makes gpsunit the receiver of that make and model on that port (caller: 0 start,
+        /// 1 port, 2 advanced, 3 test, 4 receiver dialog closed). The receiver in place is kept
+        /// when nothing changes, else stopped and replaced; its display clients go to the new
+        /// one. Models of the vendor SDK have no driver here; every other make is read as NMEA
+        /// from its serial port.
+        /// </summary>
         public void SetGPSdevice(gpsmanufacturer manu, gpsmodel model, string portname, comparams cp, BrimetoPrecisionSDKparams trm, int caller)
         {
-            throw new NotImplementedException();
+            GPS_NMEA old = gpsunit as GPS_NMEA;
+            if (gpsunit != null && gpsunit.GPS_manufacturer() == manu && gpsunit.GPS_model() == model
+                && (old == null || old.PortName == portname))
+            {
+                return;
+            }
+            GPS_DeviceParent next;
+            bool sdk = ((int)model >= (int)gpsmodel.GENESIS_CPT7600 && (int)model <= (int)gpsmodel.SPECTRA_MS160_INTEGRATED_RECEIVER)
+                || model == gpsmodel.CARLSON_BRX6 || model == gpsmodel.SPECTRA_SP90M;
+            if (manu == gpsmanufacturer.none || manu == gpsmanufacturer.None || sdk || string.IsNullOrEmpty(portname))
+            {
+                next = new GPS_DeviceParent(this, manu, model);
+            }
+            else
+            {
+                next = new GPS_NMEA(this, manu, model, portname, cp);
+            }
+            if (gpsunit != null)
+            {
+                next.CorrParams.CopyFrom(gpsunit.CorrParams);
+                next.elevmask = gpsunit.elevmask;
+                next.ShowOnMap = gpsunit.ShowOnMap;
+                if (gpsunit.Running)
+                {
+                    gpsunit.StopGPS();
+                    if (GPSButtonOffEvent != null) GPSButtonOffEvent(this, EventArgs.Empty);
+                }
+                foreach (GPS_DisplayParent client in gpsunit.Clients())
+                {
+                    gpsunit.RemoveDisplayClient(client);
+                    next.AddDisplayClient(client);
+                }
+            }
+            else
+            {
+                next.elevmask = global.gpselevmask;
+            }
+            gpsunit = next;
         }
 
         public bool canI(rootfunc function)
         {
-            throw new NotImplementedException();
+            return true;
         }
 
+        /// <summary>
+        /// Whether the receiver's position may be taken as a point now: No without a fix,
+        /// GpsCollecting while a point is averaged, BadRMS above the quality limit
+        /// (gpsmaxrms_green), else Graphic (taken into the survey).
+        /// </summary>
         public PosAcceptability ReturnAcceptabilityOfPosition()
         {
-            throw new NotImplementedException();
+            if (gpsunit == null || !gpsunit.HasValidPosition()) return PosAcceptability.No;
+            if (gpsunit.Busy) return PosAcceptability.GpsCollecting;
+            gpsnode node = gpsunit.CurrentNode;
+            if (node == null) return PosAcceptability.No;
+            if (node.grec.rms2D > global.gpsmaxrms_green) return PosAcceptability.BadRMS;
+            return PosAcceptability.Graphic;
         }
 
+        /// <summary>
+        /// The receiver's last point; an empty point with no fix.
+        /// </summary>
         public gpsnode ReturnCurrentGPSnode()
         {
-            throw new NotImplementedException();
+            gpsnode node = (gpsunit == null) ? null : gpsunit.CurrentNode;
+            return node ?? new gpsnode();
         }
 
+        /// <summary>
+        /// Takes node as a point although it is below the quality limits (the sensor values go
+        /// with the point where the sensor is used).
+        /// </summary>
         public void GPS_Respond_AcceptClick(gpsnode node, bool sensoruse, bool sensoradd, bool sensoruseref, double sensorreflevel, double sensorvalue)
         {
-            throw new NotImplementedException();
+            if (node == null || double.IsNaN(node.grec.newc.x)) return;
+            gpsnode n = new gpsnode(node);
+            if (sensoruse)
+            {
+                double v = sensoruseref ? sensorreflevel - sensorvalue : sensorvalue;
+                n.grec.newc.z += sensoradd ? v : -v;
+            }
+            GPS_StoreNode(n);
         }
 
+        /// <summary>
+        /// Takes the receiver's present position as a point.
+        /// </summary>
         public void GPS_Respond_AcceptClick()
         {
-            throw new NotImplementedException();
+            gpsnode node = (gpsunit == null) ? null : gpsunit.CurrentNode;
+            if (node != null) GPS_StoreNode(node);
         }
 
         public void respond_menu_gnssbasesetup()

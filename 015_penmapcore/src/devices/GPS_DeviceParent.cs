@@ -54,11 +54,45 @@ namespace penmapcore.net
         /// </summary>
         public GPS_CorrCombined_params CorrParams = new GPS_CorrCombined_params("", gpscorrmode.none);
 
-        public CollectionMode Mode;
+        CollectionMode mode = ModeOf(global.gpscoll_mode);
+
+        /// <summary>
+        /// The collection mode; it is also the GPS button's mode (global.gpscoll_mode: 0 single,
+        /// 1 averaging, 2 continuous by time, 3 continuous by distance).
+        /// </summary>
+        public CollectionMode Mode
+        {
+            get { return mode; }
+            set
+            {
+                mode = value;
+                switch (value)
+                {
+                    case CollectionMode.averaging: global.gpscoll_mode = 1; break;
+                    case CollectionMode.continuous: global.gpscoll_mode = 2; break;
+                    case CollectionMode.timedist: global.gpscoll_mode = 3; break;
+                    default: global.gpscoll_mode = 0; break;
+                }
+            }
+        }
+
+        static CollectionMode ModeOf(int collmode)
+        {
+            switch (collmode)
+            {
+                case 1: return CollectionMode.averaging;
+                case 2: return CollectionMode.continuous;
+                case 3: return CollectionMode.timedist;
+            }
+            return CollectionMode.single;
+        }
         /// <summary>Degrees.</summary>
         public double elevmask;
         public bool ShowOnMap;
         public bool RTCMOnlineTransformationEnabled;
+
+        gpscorrmode lastmode = gpscorrmode.INVALID;
+        CorrectionXList corrxlist;
 
         readonly List<GPS_DisplayParent> displayclients = new List<GPS_DisplayParent>();
 
@@ -144,6 +178,11 @@ namespace penmapcore.net
             }
         }
 
+        internal GPS_DisplayParent[] Clients()
+        {
+            return DisplayClients;
+        }
+
         /// <summary>
         /// The registered display clients, for a driver to feed.
         /// </summary>
@@ -216,31 +255,45 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Averages epochs for one point in the given mode; needs a running receiver.
+        /// The position of the last epoch as a point; null with no fix (always, with no driver).
+        /// </summary>
+        public virtual gpsnode CurrentNode
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// True while the receiver collects a point and the GPS button must wait.
+        /// </summary>
+        public virtual bool Busy
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Averages epochs for one point in the given mode; needs a running receiver, so with no
+        /// driver nothing starts.
         /// </summary>
         public virtual void StartAveraging(CollectionMode mode)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void StopAveraging(string reason)
         {
-            throw new NotImplementedException();
+            global.gpscoll_count = -1;
         }
 
         public virtual void StopAveragingUseData()
         {
-            throw new NotImplementedException();
+            global.gpscoll_count = -1;
         }
 
         public virtual void StartContinuous(ContinuousMode mode)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void StopContinuous()
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -248,7 +301,6 @@ namespace penmapcore.net
         /// </summary>
         public virtual void SetUpdateRate(bool fast)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void StartBaseStation(BaseStartEventArgs e)
@@ -261,7 +313,7 @@ namespace penmapcore.net
         /// </summary>
         public virtual void ClearLastMode()
         {
-            throw new NotImplementedException();
+            lastmode = gpscorrmode.INVALID;
         }
 
         /// <summary>
@@ -269,7 +321,12 @@ namespace penmapcore.net
         /// </summary>
         public virtual void ChangedRealTimeConfig(int config, string name, gpscorrmode oldmode)
         {
-            throw new NotImplementedException();
+            gpscorrmode newmode = (config < 0) ? gpscorrmode.none : (gpscorrmode)config;
+            if (newmode == lastmode && name == CorrParams.Name) return;
+            if (newmode != oldmode || name != CorrParams.Name) StopCorrections();
+            CorrParams.mode = newmode;
+            CorrParams.Name = name;
+            lastmode = newmode;
         }
 
         /// <summary>
@@ -277,12 +334,22 @@ namespace penmapcore.net
         /// </summary>
         public virtual void CreateCorrectionXList()
         {
-            throw new NotImplementedException();
+            corrxlist = new CorrectionXList();
+            corrxlist.Add((int)gpscorrmode.none, "None");
+            if (supportsSBAS) corrxlist.Add((int)gpscorrmode.sbas, "SBAS");
+            corrxlist.Add((int)gpscorrmode.NTRIP, "NTRIP");
+            if (supportsRADIO) corrxlist.Add((int)gpscorrmode.RADIO, "Radio");
+            if (supportsGSM || supportsGSMExternal) corrxlist.Add((int)gpscorrmode.GSM, "GSM");
+            if (supportsRTX) corrxlist.Add((int)gpscorrmode.RTX, "RTX");
         }
 
         public virtual CorrectionXList CorrXlist
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                if (corrxlist == null) CreateCorrectionXList();
+                return corrxlist;
+            }
         }
 
         /// <summary>
@@ -290,7 +357,9 @@ namespace penmapcore.net
         /// </summary>
         public virtual List<string> CorrectionServices()
         {
-            throw new NotImplementedException();
+            List<string> names = new List<string>();
+            for (int i = 0; i < CorrXlist.Count; i++) names.Add(CorrXlist.GetConfigName(i));
+            return names;
         }
 
         /// <summary>
@@ -298,12 +367,25 @@ namespace penmapcore.net
         /// </summary>
         public virtual void ShowRTKConfig(GPS_CorrectionMode mode, string from, string to)
         {
-            throw new NotImplementedException();
+            if (mode != GPS_CorrectionMode.CORRMODE_NTRIP) return;
+            WantNTRIPstreamEventArgs e = new WantNTRIPstreamEventArgs();
+            e.parameters = new GPS_CorrCombined_params(to, gpscorrmode.NTRIP);
+            if (CorrParams.Name == from) e.parameters.NTRIP.CopyFrom(CorrParams.NTRIP);
+            e.desthandler = delegate (object sender, WantNTRIPstreamEventArgs answer)
+            {
+                CorrParams.CopyFrom(answer.parameters);
+                CorrParams.Name = to;
+            };
+            intface.SendNTRIPstreamWanted(e);
         }
 
+        /// <summary>
+        /// No receiver here holds a correction subscription: the code is refused.
+        /// </summary>
         public virtual bool SendSubscriptionUnlockCode(string code, out DateTime subscription)
         {
-            throw new NotImplementedException();
+            subscription = DateTime.MinValue;
+            return false;
         }
 
         /// <summary>
@@ -325,17 +407,21 @@ namespace penmapcore.net
 
         public virtual void ShowConfig(Form owner)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void ShowTestConfig()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// With no driver the receiver tells nothing of itself but its make and model.
+        /// </summary>
         public virtual DeviceInfo GetInfo()
         {
-            throw new NotImplementedException();
+            DeviceInfo di = new DeviceInfo();
+            di.Manufacturer = manufacturer.ToString();
+            di.DeviceName = model.ToString();
+            return di;
         }
 
         /// <summary>
@@ -343,12 +429,11 @@ namespace penmapcore.net
         /// </summary>
         public virtual string GetPFSDKcomport()
         {
-            throw new NotImplementedException();
+            return "";
         }
 
         public virtual void ForceBTunpair()
         {
-            throw new NotImplementedException();
         }
 
         protected void RaiseProgress(MultiPurposeEventArgs e)

@@ -54,6 +54,10 @@ namespace penmapcore.net
         protected internal virtual void show_RTKage(double RTKage) { }
         protected internal virtual void show_SatStatus(gpsquality fixqual, int age) { }
         protected internal virtual void show_Sensor(double SensorValue) { }
+        /// <summary>
+        /// The number of satellites used; pointisrecent tells that the epoch had a fix.
+        /// </summary>
+        protected internal virtual void show_SatCount(int count, bool pointisrecent) { }
     }
 
     /// <summary>

@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Forms;
+
+namespace penmapcore.net
+{
+    /// <summary>
+    /// What the GNSS receiver drivers ask of the engine: the events they raise, points they
+    /// store, and calls onto the main window's thread.
+    /// </summary>
+    public partial class intaface
+    {
+        public int GPSpointsStored;
+
+        /// <summary>
+        /// Runs a on the main window's thread (at once when there is none or it is that thread).
+        /// </summary>
+        internal void GPS_UI(MethodInvoker a)
+        {
+            Form f = parentform;
+            if (f != null && f.IsHandleCreated && !f.IsDisposed && f.InvokeRequired)
+            {
+                try { f.BeginInvoke(a); }
+                catch { }
+                return;
+            }
+            a();
+        }
+
+        /// <summary>
+        /// Stores a GNSS point (its grid coordinate) as a point of the survey and redraws.
+        /// </summary>
+        internal void GPS_StoreNode(gpsnode node)
+        {
+            gpsnode n = new gpsnode(node);
+            GPS_UI(delegate
+            {
+                st.Addfreenode(n.grec.newc, true);
+                GPSpointsStored++;
+                Location.Coordinates = new coord(n.grec.newc);
+            });
+        }
+
+        internal void SendGPSrunning(bool running)
+        {
+            GPS_UI(delegate
+            {
+                if (GPSrunningEvent != null) GPSrunningEvent(this, new MultiPurposeEventArgs(running, 0));
+            });
+        }
+
+        /// <summary>
+        /// Asks the window for NTRIP settings (Form_NTRIPsetup); the answer comes to
+        /// e.desthandler.
+        /// </summary>
+        internal void SendNTRIPstreamWanted(WantNTRIPstreamEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (NTRIPstreamWanted_Event != null) NTRIPstreamWanted_Event(this, e);
+            });
+        }
+    }
+}
