@@ -1024,9 +1024,15 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Shows an instrument's information table (names, then their values) in the window.
+        /// </summary>
         public void SendGetInstrumentInfoSignal(object sender, List<string> values, List<string> items)
         {
-            throw new NotImplementedException();
+            InstrumentInfos info = new InstrumentInfos();
+            info.Items = values;
+            info.SubItems = items;
+            SendGeneralSignalPlus(sender, GeneralSignalPlus.CalibrationOpenTable, info);
         }
 
         public void FireNewTS(M_buttonbarfunc function)
@@ -1059,9 +1065,12 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The depth/height sensor's reading; 0 with no sensor (none of the kinds reads yet).
+        /// </summary>
         public double SensorGetValue()
         {
-            throw new NotImplementedException();
+            return 0.0;
         }
 
         public void primary_comms_dialog(ref CommPortSettings settings)

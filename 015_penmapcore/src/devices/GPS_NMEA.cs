@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.IO.Ports;
+using System.Text;
 using System.Threading;
 using GalsaNor;
 using penmapcore.net.GPSandWAAS.NMEA;
@@ -19,6 +21,9 @@ namespace penmapcore.net
         readonly string portname;
         readonly comparams cp;
         SerialPort port;
+        // The port's byte stream: the serial port's, or the device opened as a file where the
+        // serial driver cannot take it (Mono's SerialPort refuses a pseudo-terminal).
+        Stream io;
         Thread reader;
         volatile bool stopreading;
         readonly object portlock = new object();
@@ -72,20 +77,31 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (port != null && port.IsOpen) return true;
+                if (io != null) return true;
                 try
                 {
                     port = new SerialPort(portname, Baud(cp.baud), Parity.None, 8, StopBits.One);
                     port.Handshake = Handshake.None;
                     port.ReadTimeout = 500;
                     port.WriteTimeout = 2000;
-                    port.NewLine = "\n";
                     port.Open();
+                    io = port.BaseStream;
                     return true;
                 }
                 catch (Exception ex)
                 {
                     port = null;
+                    intface.WriteDiag("GNSS port " + portname + ": " + ex.Message);
+                }
+                try
+                {
+                    if (!File.Exists(portname)) return false;
+                    io = new FileStream(portname, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1, false);
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    io = null;
                     intface.WriteDiag("GNSS port " + portname + ": " + ex.Message);
                     return false;
                 }
@@ -96,12 +112,14 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (port != null)
+                try
                 {
-                    try { port.Close(); }
-                    catch { }
-                    port = null;
+                    if (port != null) port.Close();
+                    else if (io != null) io.Close();
                 }
+                catch { }
+                port = null;
+                io = null;
             }
         }
 
@@ -109,7 +127,12 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (port != null && port.IsOpen) port.Write(text);
+                if (io != null)
+                {
+                    byte[] b = Encoding.ASCII.GetBytes(text);
+                    io.Write(b, 0, b.Length);
+                    io.Flush();
+                }
             }
         }
 
@@ -161,14 +184,16 @@ namespace penmapcore.net
 
         void ReadLoop()
         {
+            byte[] buf = new byte[1024];
+            StringBuilder sb = new StringBuilder();
             while (!stopreading)
             {
-                string line;
+                int n;
                 try
                 {
-                    SerialPort p = port;
-                    if (p == null) break;
-                    line = p.ReadLine();
+                    Stream s = io;
+                    if (s == null) break;
+                    n = s.Read(buf, 0, buf.Length);
                 }
                 catch (TimeoutException)
                 {
@@ -180,6 +205,28 @@ namespace penmapcore.net
                     Thread.Sleep(200);
                     continue;
                 }
+                if (n <= 0)
+                {
+                    Thread.Sleep(100);
+                    continue;
+                }
+                for (int i = 0; i < n; i++)
+                {
+                    if (buf[i] != '\n')
+                    {
+                        if (sb.Length < 1024) sb.Append((char)buf[i]);
+                        continue;
+                    }
+                    string line = sb.ToString();
+                    sb.Length = 0;
+                    Line(line);
+                }
+            }
+        }
+
+        void Line(string line)
+        {
+            {
                 string type;
                 lock (state)
                 {
@@ -472,11 +519,12 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (port != null && port.IsOpen)
+                if (io != null)
                 {
                     try
                     {
-                        port.Write(data, 0, count);
+                        io.Write(data, 0, count);
+                        io.Flush();
                         ntripout += count;
                     }
                     catch { }

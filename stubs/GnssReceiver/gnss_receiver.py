@@ -1,0 +1,133 @@
+#!/usr/bin/env python3
+# Stand-in GNSS receiver (stubs/GnssReceiver): a plain NMEA 0183 receiver for Penmap's driver
+# (015 GPS_NMEA). Started by socat on a pseudo-terminal, it talks over stdin/stdout:
+#   socat pty,link=/tmp/gnss0,raw,echo=0 EXEC:"python3 gnss_receiver.py receiver.txt"
+# Each epoch it sends GGA, GSA, GSV, RMC and GST for the next point of the track in its settings
+# file. It answers $PSTND,INFO (its own sentence: maker, name, firmware, serial, antenna, mount
+# height). Every other byte it is sent is taken as corrections: they are counted and reported
+# (stderr and the report file); while they come in, the fix is RTK (rtk_quality, rtk_sd).
+import math
+import os
+import select
+import sys
+import time
+
+
+def load(path):
+    s = {"rate": "1", "quality": "1", "sd": "1.5", "rtk_quality": "4", "rtk_sd": "0.02",
+         "sats": "9", "hdop": "0.9", "pdop": "1.6", "vdop": "1.3", "maker": "StandIn",
+         "name": "NMEA stand-in", "firmware": "1.0", "serial": "0001", "antenna": "STANDIN_ANT",
+         "mount": "0.1", "report": ""}
+    track = []
+    for line in open(path):
+        line = line.split("#", 1)[0].strip()
+        if "=" not in line:
+            continue
+        k, v = [x.strip() for x in line.split("=", 1)]
+        if k == "point":
+            track.append([float(x) for x in v.split(",")])
+        else:
+            s[k] = v
+    if not track:
+        track.append([52.0, 0.0, 50.0])
+    return s, track
+
+
+def sentence(body):
+    cs = 0
+    for c in body:
+        cs ^= ord(c)
+    return "$%s*%02X\r\n" % (body, cs)
+
+
+def nmea_deg(v, digits, pos, neg):
+    h = pos if v >= 0 else neg
+    v = abs(v)
+    d = int(v)
+    return ("%0" + str(digits) + "d%09.6f") % (d, (v - d) * 60.0), h
+
+
+def epoch(s, p, rtk, t):
+    lat, lon, alt = p
+    q = int(s["rtk_quality"] if rtk else s["quality"])
+    sd = float(s["rtk_sd"] if rtk else s["sd"])
+    nsats = int(s["sats"])
+    hhmmss = time.strftime("%H%M%S", time.gmtime(t)) + ".00"
+    la, ns = nmea_deg(lat, 2, "N", "S")
+    lo, ew = nmea_deg(lon, 3, "E", "W")
+    age = "1.0" if rtk else ""
+    out = [sentence("GPGGA,%s,%s,%s,%s,%s,%d,%02d,%s,%.3f,M,0.0,M,%s," % (hhmmss, la, ns, lo, ew, q, nsats, s["hdop"], alt, age))]
+    prns = list(range(1, nsats + 3))
+    used = prns[:nsats] + [""] * (12 - min(12, nsats))
+    out.insert(0, sentence("GPGSA,A,3,%s,%s,%s,%s" % (",".join(str(x) for x in used[:12]), s["pdop"], s["hdop"], s["vdop"])))
+    groups = [prns[i:i + 4] for i in range(0, len(prns), 4)]
+    for gi, g in enumerate(groups):
+        f = ["GPGSV", str(len(groups)), str(gi + 1), "%02d" % len(prns)]
+        for prn in g:
+            f += ["%02d" % prn, "%d" % (15 + (prn * 37) % 70), "%03d" % ((prn * 41) % 360), "%d" % (30 + prn % 20)]
+        out.insert(gi, sentence(",".join(f)))
+    out.insert(0, sentence("GPRMC,%s,A,%s,%s,%s,%s,0.0,0.0,%s,,,A" % (hhmmss, la, ns, lo, ew, time.strftime("%d%m%y", time.gmtime(t)))))
+    out.insert(0, sentence("GPGST,%s,%.3f,%.3f,%.3f,0.0,%.3f,%.3f,%.3f" % (hhmmss, sd, sd, sd, sd / math.sqrt(2), sd / math.sqrt(2), sd * 1.5)))
+    return "".join(out)
+
+
+def main():
+    s, track = load(sys.argv[1])
+    period = 1.0 / float(s["rate"])
+    inbuf = b""
+    corrbytes = 0
+    lastcorr = 0.0
+    i = 0
+    nextt = time.time()
+    fin = sys.stdin.buffer.raw if hasattr(sys.stdin.buffer, "raw") else sys.stdin.buffer
+    fout = sys.stdout.buffer
+    while True:
+        now = time.time()
+        if now >= nextt:
+            rtk = corrbytes > 0 and now - lastcorr < 10
+            fout.write(epoch(s, track[i % len(track)], rtk, now).encode("ascii"))
+            fout.flush()
+            i += 1
+            nextt += period
+        r, _, _ = select.select([fin], [], [], max(0.0, min(0.1, nextt - time.time())))
+        if not r:
+            continue
+        data = os.read(fin.fileno(), 4096)
+        if not data:
+            return
+        inbuf += data
+        # Questions are NMEA lines; anything else is a correction stream.
+        while True:
+            start = inbuf.find(b"$PSTND,")
+            if start < 0:
+                n = len(inbuf) - (len(inbuf) if b"$" not in inbuf[-8:] else 8)
+                corrbytes, inbuf = corrbytes + n, inbuf[n:]
+                if n:
+                    lastcorr = time.time()
+                break
+            end = inbuf.find(b"\n", start)
+            if end < 0:
+                corrbytes += start
+                inbuf = inbuf[start:]
+                break
+            corrbytes += start
+            if start:
+                lastcorr = time.time()
+            q = inbuf[start:end].decode("ascii", "replace").strip()
+            inbuf = inbuf[end + 1:]
+            if q.startswith("$PSTND,INFO"):
+                fout.write(sentence("PSTND,INFO,%s,%s,%s,%s,%s,%s" % (s["maker"], s["name"], s["firmware"], s["serial"], s["antenna"], s["mount"])).encode("ascii"))
+                fout.flush()
+        if corrbytes:
+            sys.stderr.write("corrections %d bytes\n" % corrbytes)
+            sys.stderr.flush()
+            if s["report"]:
+                with open(s["report"], "w") as f:
+                    f.write("corrections %d\n" % corrbytes)
+
+
+if __name__ == "__main__":
+    try:
+        main()
+    except (BrokenPipeError, KeyboardInterrupt):
+        pass
