@@ -53,12 +53,9 @@ namespace penmapcore.net
             }
             global.intface = this;
             NewSurveyStore();
-            // The receiver of the settings (none on a first start: the GPS button then asks).
-            if (global.gps7_manu != gpsmanufacturer.none)
-            {
-                SetGPSdevice(global.gps7_manu, global.gps7_model, global.gps7_portname, new comparams(global.gps7_portBT, global.gps7_baud,
-                    global.gps7_parity, global.gps7_data, global.gps7_stop, global.gps7_flow), new BrimetoPrecisionSDKparams(global.TrmPSDK_GNSS), 0);
-            }
+            // The receiver of the settings (a new one on a first start: the GPS button then asks).
+            SetGPSdevice(global.gps7_manu, global.gps7_model, global.gps7_portname, new comparams(global.gps7_portBT, global.gps7_baud,
+                global.gps7_parity, global.gps7_data, global.gps7_stop, global.gps7_flow), new BrimetoPrecisionSDKparams(global.TrmPSDK_GNSS), 0);
             if (canvas != null)
             {
                 canvas.Resize += new EventHandler(canvas_Resize);

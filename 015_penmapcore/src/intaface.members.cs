@@ -856,7 +856,7 @@ namespace penmapcore.net
         /// </summary>
         public bool GPSvalidInProduct(gpsmanufacturer manu, gpsmodel model)
         {
-            return manu != gpsmanufacturer.none && model != gpsmodel.NoGPS;
+            return manu != gpsmanufacturer.none;
         }
 
         /// <summary>
@@ -877,7 +877,11 @@ namespace penmapcore.net
             GPS_DeviceParent next;
             bool sdk = ((int)model >= (int)gpsmodel.GENESIS_CPT7600 && (int)model <= (int)gpsmodel.SPECTRA_MS160_INTEGRATED_RECEIVER)
                 || model == gpsmodel.CARLSON_BRX6 || model == gpsmodel.SPECTRA_SP90M;
-            if (manu == gpsmanufacturer.none || manu == gpsmanufacturer.None || sdk || string.IsNullOrEmpty(portname))
+            if (manu == gpsmanufacturer.none || model == gpsmodel.NoGPS)
+            {
+                next = new GPS_DeviceParent(this);
+            }
+            else if (manu == gpsmanufacturer.None || sdk || string.IsNullOrEmpty(portname))
             {
                 next = new GPS_DeviceParent(this, manu, model);
             }

@@ -26,6 +26,8 @@ namespace Tests.Gnss
                     if (e.Signal == GeneralSignalPlus.CalibrationOpenTable) info = (InstrumentInfos)e.data;
                 };
                 rig.Answer<Form_TableView>(f => f.DialogResult = DialogResult.OK);
+                // A first start has no receiver stored: the form says so first.
+                rig.AnswerMessageBox();
                 rig.Answer<Form_GNSS_Receiver>(f =>
                 {
                     f.localmake = gpsmanufacturer.GENERIC_NMEA;
@@ -36,6 +38,7 @@ namespace Tests.Gnss
                 });
                 // The GPS button with no receiver yet opens the receiver form.
                 rig.Call("TurnOnGPS", false);
+                Assert.Empty(rig.Left);
 
                 Assert.NotNull(info);
                 Assert.Equal("StandIn", info.SubItems[info.Items.IndexOf("Manufacturer")]);

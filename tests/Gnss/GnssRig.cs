@@ -32,8 +32,10 @@ namespace Tests.Gnss
         readonly bool madelang;
         readonly string configfile = PE_folders.Folder_Settings + "\\config.txt";
         readonly string configsaved;
-        readonly Dictionary<Type, Action<Form>> answers = new Dictionary<Type, Action<Form>>();
+        readonly Dictionary<string, Action<Form>> answers = new Dictionary<string, Action<Form>>();
         readonly System.Windows.Forms.Timer modaltimer = new System.Windows.Forms.Timer();
+        System.Threading.Timer watchdog;
+        public readonly List<string> Left = new List<string>();
         readonly HashSet<Form> answered = new HashSet<Form>();
         readonly double green = global.gpsmaxrms_green, epochs = global.gpscoll_ave_epochs, cont = global.gpscoll_cont_interval;
         readonly int collmode = global.gpscoll_mode;
@@ -68,6 +70,27 @@ namespace Tests.Gnss
             modaltimer.Interval = 150;
             modaltimer.Tick += delegate { AnswerModal(); };
             modaltimer.Start();
+            // Bounds every wait on a dialog: one left open after 60 s is cancelled (and named).
+            watchdog = new System.Threading.Timer(delegate
+            {
+                try
+                {
+                    Window.BeginInvoke((MethodInvoker)delegate
+                    {
+                        foreach (Form f in new List<Form>(EnumerateForms()))
+                        {
+                            if (f != Window && f.Modal)
+                            {
+                                string texts = "";
+                                foreach (Control c in f.Controls) texts += " " + c.Text;
+                                Left.Add(f.GetType().Name + ":" + f.Text + texts);
+                                f.DialogResult = DialogResult.Cancel;
+                            }
+                        }
+                    });
+                }
+                catch { }
+            }, null, 60000, 5000);
             Pump(500);
         }
 
@@ -90,7 +113,15 @@ namespace Tests.Gnss
         /// </summary>
         public void Answer<T>(Action<T> handler) where T : Form
         {
-            answers[typeof(T)] = f => handler((T)f);
+            answers[typeof(T).Name] = f => handler((T)f);
+        }
+
+        /// <summary>
+        /// Answers the next message box with OK.
+        /// </summary>
+        public void AnswerMessageBox()
+        {
+            answers["MessageBoxForm"] = f => f.DialogResult = DialogResult.OK;
         }
 
         void AnswerModal()
@@ -98,11 +129,12 @@ namespace Tests.Gnss
             foreach (Form f in new List<Form>(EnumerateForms()))
             {
                 Action<Form> a;
-                if (f.Visible && !answered.Contains(f) && answers.TryGetValue(f.GetType(), out a))
+                if (f.Visible && !answered.Contains(f) && answers.TryGetValue(f.GetType().Name, out a))
                 {
                     answered.Add(f);
-                    answers.Remove(f.GetType());
-                    a(f);
+                    answers.Remove(f.GetType().Name);
+                    // Answered from the message loop, so that a dialog it opens is answered too.
+                    f.BeginInvoke((MethodInvoker)delegate { a(f); });
                     return;
                 }
             }
@@ -190,6 +222,7 @@ namespace Tests.Gnss
         public void Dispose()
         {
             modaltimer.Stop();
+            if (watchdog != null) watchdog.Dispose();
             if (Window != null)
             {
                 try
