@@ -100,7 +100,7 @@ def main():
         while True:
             start = inbuf.find(b"$PSTND,")
             if start < 0:
-                n = len(inbuf) - (len(inbuf) if b"$" not in inbuf[-8:] else 8)
+                n = max(0, len(inbuf) - (8 if b"$" in inbuf[-8:] else 0))
                 corrbytes, inbuf = corrbytes + n, inbuf[n:]
                 if n:
                     lastcorr = time.time()

@@ -76,3 +76,125 @@ namespace Tests.Gnss
         }
     }
 }
+
+namespace Tests.Gnss
+{
+    public class GnssCollectTests
+    {
+        [Fact]
+        public void PointsAreCollectedSingleAveragedAndContinuouslyAndRefusedBelowTheQualityLimit()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.TurnOnGPS();
+                intaface core = rig.Core;
+                GnssRig.Wait(() => GnssRig.Field<int>(rig.Window, "satcount") == 9, 4000);
+
+                // Quality limits set in their form: 0.05 m, the stand-in's 1.5 m is refused.
+                rig.Answer<Form_GNSS_Quality>(f =>
+                {
+                    GnssRig.Field<Control>(f, "RMS_GREEN").Text = "0.05";
+                    GnssRig.Field<Control>(f, "RMS_AMBER").Text = "0.50";
+                    GnssRig.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 1));
+                Assert.Equal(0.05, global.gpsmaxrms_green);
+                bool asked = false;
+                rig.AnswerNamed("form_messx", f => { asked = true; f.Close(); });
+                global.gpscoll_mode = 0;
+                rig.Window.ReactGPSButton(null);
+                rig.Pump(300);
+                Assert.True(asked);
+                Assert.Equal(0, core.GPSpointsStored);
+
+                // Single.
+                global.gpsmaxrms_green = 5.0;
+                rig.Window.ReactGPSButton(null);
+                Assert.True(GnssRig.Wait(() => core.GPSpointsStored == 1, 2000));
+                Assert.Equal(1, core.st.WRAP.NODE_Count);
+
+                // Averaging of 3 epochs: one point, GPS button free again.
+                global.gpscoll_mode = 1;
+                global.gpscoll_ave_epochs = 3;
+                rig.Window.ReactGPSButton(null);
+                Assert.False(core.GPSnotbusy);
+                Assert.True(GnssRig.Wait(() => core.GPSpointsStored == 2, 8000));
+                Assert.True(core.GPSnotbusy);
+                Assert.Equal(-1, global.gpscoll_count);
+
+                // Continuous, a point a second until the button is pressed again.
+                global.gpscoll_mode = 2;
+                global.gpscoll_cont_interval = 1;
+                rig.Window.ReactGPSButton(null);
+                Assert.True(GnssRig.Wait(() => core.GPSpointsStored >= 5, 8000));
+                rig.Window.ReactGPSButton(null);
+                int n = core.GPSpointsStored;
+                rig.Pump(2500);
+                Assert.Equal(n, core.GPSpointsStored);
+            }
+        }
+
+        [Fact]
+        public void CollectionModeCyclesThroughTheEnabledModes()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                global.gpscoll_ave_epochs = 5;
+                global.gpscoll_cont_interval = 5;
+                global.gpscoll_dist_interval = 0;
+                rig.Core.gpsunit.Mode = CollectionMode.single;
+                List<int> seen = new List<int>();
+                for (int i = 0; i < 3; i++)
+                {
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.mode));
+                    seen.Add(global.gpscoll_mode);
+                }
+                Assert.Equal(new List<int> { 1, 2, 0 }, seen);
+                Assert.Equal(CollectionMode.single, rig.Core.gpsunit.Mode);
+            }
+        }
+
+        [Fact]
+        public void NtripConnectsSendsGgaAndFeedsTheReceiverAndAWrongPasswordIsRefused()
+        {
+            using (GnssRig rig = new GnssRig(true, true))
+            {
+                rig.UseStandIn();
+                rig.TurnOnGPS();
+                rig.Window.PresentRTKplot();
+                rig.Answer<Form_NTRIPsetup>(f =>
+                {
+                    GnssRig.Field<TextBox>(f, "TX_Caster").Text = "127.0.0.1";
+                    GnssRig.Field<TextBox>(f, "TX_Port").Text = rig.CasterPort.ToString();
+                    GnssRig.Field<TextBox>(f, "TX_MountPoint").Text = "STANDIN";
+                    GnssRig.Field<TextBox>(f, "TX_User").Text = "user";
+                    GnssRig.Field<TextBox>(f, "TX_Password").Text = "pass";
+                    GnssRig.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr);
+                Assert.True(rig.Core.gpsunit.ConnectedCorr, ((GPS_NMEA)rig.Core.gpsunit).CorrError + " " + rig.Core.gpsunit.CorrParams.mode + " " + rig.Core.gpsunit.CorrParams.NTRIP.Caster + ":" + rig.Core.gpsunit.CorrParams.NTRIP.Port + " " + string.Join("|", rig.Left));
+                Assert.True(GNSSwait(rig, () => rig.CasterLogHas("gga $GPGGA")), "gga " + string.Join("|", rig.CasterLog));
+                Assert.True(GNSSwait(rig, () => File.Exists(rig.Report) && File.ReadAllText(rig.Report).StartsWith("corrections")), "report");
+                Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.outqual == gpsquality.RTKFix), "fix " + rig.Core.gpsunit.outqual);
+                RTKplot rtk = GnssRig.Field<RTKplot>(rig.Window, "rtkplot");
+                Assert.True(GNSSwait(rig, () => int.Parse(GnssRig.Field<Label>(rtk, "LL_CasterInValue").Text) > 0));
+
+                rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                Assert.False(rig.Core.gpsunit.ConnectedCorr);
+                rig.Core.gpsunit.CorrParams.NTRIP.Password = "wrong";
+                rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                Assert.False(rig.Core.gpsunit.ConnectedCorr);
+                Assert.Contains("401", ((GPS_NMEA)rig.Core.gpsunit).CorrError);
+                Assert.True(rig.CasterLogHas("unauthorized"));
+            }
+        }
+
+        static bool GNSSwait(GnssRig rig, Func<bool> cond)
+        {
+            return GnssRig.Wait(cond, 8000);
+        }
+    }
+}

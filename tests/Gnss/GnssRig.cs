@@ -116,6 +116,11 @@ namespace Tests.Gnss
             answers[typeof(T).Name] = f => handler((T)f);
         }
 
+        public void AnswerNamed(string typename, Action<Form> handler)
+        {
+            answers[typename] = handler;
+        }
+
         /// <summary>
         /// Answers the next message box with OK.
         /// </summary>

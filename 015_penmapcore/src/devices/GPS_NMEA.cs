@@ -510,6 +510,7 @@ namespace penmapcore.net
             {
                 ntrip = null;
                 connectedcorr = false;
+                correrror = client.Error;
                 intface.show_top_messagetimed("NTRIP: " + client.Error, 8, true);
             }
             ShowCorr();
@@ -549,8 +550,10 @@ namespace penmapcore.net
         /// </summary>
         public string CorrError
         {
-            get { NTRIPclient c = ntrip; return c == null ? "" : c.Error; }
+            get { NTRIPclient c = ntrip; return c == null ? correrror : c.Error; }
         }
+
+        string correrror = "";
 
         public int CorrBytesIn
         {
