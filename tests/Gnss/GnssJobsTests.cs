@@ -129,6 +129,7 @@ namespace Tests.Gnss
                 rig.Window.ReactGPSButton(null);
                 Assert.True(GnssRig.Wait(() => core.GPSpointsStored >= 5, 8000));
                 rig.Window.ReactGPSButton(null);
+                rig.Pump(300);   // a point of the last epoch may still be on its way
                 int n = core.GPSpointsStored;
                 rig.Pump(2500);
                 Assert.Equal(n, core.GPSpointsStored);

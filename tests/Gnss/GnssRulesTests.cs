@@ -22,6 +22,7 @@ namespace Tests.Gnss
             Assert.Equal("GSA", s.Parse(NMEAsentence.Make("GPGSA,A,3,1,2,3,,,,,,,,,,1.6,0.9,1.3")));
             Assert.Equal(new List<int> { 1, 2, 3 }, s.UsedPRN);
             Assert.Equal(1.3, s.VDOP);
+            Assert.Equal(3, s.FixDim);
 
             Assert.Equal("GSV", s.Parse(NMEAsentence.Make("GPGSV,2,1,05,01,52,041,31,02,19,082,32,03,56,123,33,04,23,164,34")));
             Assert.Empty(s.Sats);

@@ -274,7 +274,7 @@ namespace penmapcore.net
                 try
                 {
                     client.show_SatCount(state.SatsUsed, node != null);
-                    client.show_FixType(outqual, state.FixQuality);
+                    client.show_FixType(outqual, state.FixDim);
                     client.show_SatStatus(outqual, age);
                     client.show_DOP(state.PDOP, gpsdoptype.pdop_code);
                     client.show_DOP(state.HDOP, gpsdoptype.hdop);

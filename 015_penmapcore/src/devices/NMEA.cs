@@ -104,6 +104,8 @@ namespace penmapcore.net.GPSandWAAS.NMEA
         /// <summary>The GGA fix quality: 0 none, 1 autonomous, 2 DGPS, 4 RTK fixed, 5 RTK float.</summary>
         public int FixQuality;
         public int SatsUsed;
+        /// <summary>The GSA fix dimension: 1 none, 2 (2D) or 3 (3D).</summary>
+        public int FixDim;
         public double HDOP = double.NaN;
         public double PDOP = double.NaN;
         public double VDOP = double.NaN;
@@ -158,6 +160,7 @@ namespace penmapcore.net.GPSandWAAS.NMEA
                         int prn = NMEAsentence.Integer(f[i], -1);
                         if (prn > 0 && !UsedPRN.Contains(prn)) UsedPRN.Add(prn);
                     }
+                    FixDim = NMEAsentence.Integer(f[2], 0);
                     PDOP = NMEAsentence.Number(f[15]);
                     HDOP = NMEAsentence.Number(f[16]);
                     VDOP = NMEAsentence.Number(f[17]);
