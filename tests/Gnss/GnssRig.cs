@@ -249,6 +249,7 @@ namespace Tests.Gnss
             }
             File.Delete(settingsfile);
             File.Delete(Report);
+            File.Delete(Link);   // socat, killed, leaves its link
             global.gpsmaxrms_green = green;
             global.gpscoll_ave_epochs = epochs;
             global.gpscoll_cont_interval = cont;
