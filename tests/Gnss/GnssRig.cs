@@ -13,8 +13,9 @@ namespace Tests.Gnss
 {
     /// <summary>
     /// The stand-ins (stubs/GnssReceiver on a socat pseudo-terminal, stubs/NtripCaster on
-    /// 127.0.0.1) and the main window as StartUp.Main makes it, with the receiver settings
-    /// pointing at the stand-in. Modal dialogs are answered by handlers of their form type.
+    /// 127.0.0.1) and the main window as StartUp.Main makes it (passed the first-use wizard, which
+    /// shows on every start without a licence key), with the receiver settings pointing at the
+    /// stand-in. Modal dialogs are answered by handlers of their form type.
     /// Everything it changes is put back on Dispose.
     /// </summary>
     class GnssRig : IDisposable
@@ -65,7 +66,10 @@ namespace Tests.Gnss
             configsaved = File.Exists(configfile) ? File.ReadAllText(configfile) : null;
             madelang = !File.Exists(langfile);
             if (madelang) File.WriteAllText(langfile, "English.txt\r\n");
-            Window = new MainWindow(new string[0]);
+            using (new FirstUse())
+            {
+                Window = new MainWindow(new string[0]);
+            }
             Window.Show();
             modaltimer.Interval = 150;
             modaltimer.Tick += delegate { AnswerModal(); };
@@ -216,7 +220,8 @@ namespace Tests.Gnss
         }
 
         /// <summary>
-        /// Starts the receiver as the GPS button does and waits for the stand-in's first fix.
+        /// Starts the receiver as the GPS button does past its licence check (TURN_GPS_ON refuses
+        /// without a key) and waits for the stand-in's first fix.
         /// </summary>
         public void TurnOnGPS()
         {
