@@ -235,6 +235,10 @@ namespace PenmapStart
 			}
 			//------------
 
+			// The listing threads marshal onto this form with Invoke. On CE a form has its window
+			// from construction on; on the desktop it is made here, else they build the tiles on
+			// their own thread, where they are never painted.
+			CreateHandle();
 			GetFiles ();
 
 			CleanupSplash();
