@@ -532,7 +532,9 @@ namespace PenmapStart
 				// this will also give me the comment field for e.g. tooltip!
 				string theInfoName  = SafePath.GetDirectoryName (file.FullName) + "\\" + fileName + "_INFO.xml";
 				pmInfo = new PenmapInfo ();
-				bool theLoadResponse = pmInfo.Load (theInfoName);
+				// Without a separate info file the info packed in the project is read, as
+				// ModifyInfoInPDT leaves it.
+				bool theLoadResponse = File.Exists (theInfoName) ? pmInfo.Load (theInfoName) : new onefile ().PeekInfoAndThumbnail (file.FullName, out info.Thumbnail, out pmInfo);
 				if (theLoadResponse) info.PMinfo = pmInfo;
 
 				if (info.PMinfo != null) info.Tags = info.PMinfo.TagsAsList;
