@@ -62,5 +62,97 @@ namespace Tests.Launcher
                 Assert.True(Field<Panel>(form, "panelMain").Visible);
             }
         }
+
+        /// <summary>Local Alpha and Bravo; on the server Alpha (same time) and Delta.</summary>
+        private MainForm StartWithCloud()
+        {
+            fx.Reset(fx.WebdavAccount());
+            MakeProject(fx.Projects, "Alpha", "road", "", 10);
+            MakeProject(fx.Projects, "Bravo", "river", "", 60);
+            File.Copy(Path.Combine(fx.Projects, "Alpha.pdt"), Path.Combine(fx.CloudProjects, "Alpha.pdt"));
+            File.SetLastWriteTime(Path.Combine(fx.CloudProjects, "Alpha.pdt"), File.GetLastWriteTime(Path.Combine(fx.Projects, "Alpha.pdt")));
+            MakeProject(fx.CloudProjects, "Delta", "lake", "", 30);
+            return Start();
+        }
+
+        private static void Tap(ProjectInfoControl tile)
+        {
+            Call(tile, "ProjectInfoControl_Click", tile, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void With_a_WebDAV_account_the_cloud_list_is_merged_by_name()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                List<ProjectInfoControl> tiles = Tiles(form);
+                Assert.Equal(new[] { "Alpha", "Delta", "Bravo" }, tiles.Select(t => t.Info.ProjectName));
+                Assert.True(tiles[0].Info.IsLocal && tiles[0].Info.IsCloud);
+                Assert.Equal(ProjectInfoControl.SyncState.Synched, tiles[0].Synched);
+                Assert.Equal(ProjectInfoControl.SyncState.CloudOnly, tiles[1].Synched);
+                Assert.False(tiles[2].Info.IsCloud);
+            }
+        }
+
+        [Fact]
+        public void A_cloud_project_is_downloaded_from_its_tile()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                List<string> seen = Answer(Tr("_starter_cloud_download"));
+                Tap(Tile(form, "Delta"));
+                Listed(form);
+                Assert.Single(seen);
+                string local = Path.Combine(fx.Projects, "Delta.pdt");
+                Assert.Equal(File.ReadAllBytes(Path.Combine(fx.CloudProjects, "Delta.pdt")), File.ReadAllBytes(local));
+                Assert.True(Math.Abs((File.GetLastWriteTime(local) - File.GetLastWriteTime(Path.Combine(fx.CloudProjects, "Delta.pdt"))).TotalSeconds) < 2);
+                Assert.Equal(ProjectInfoControl.SyncState.Synched, Tile(form, "Delta").Synched);
+            }
+        }
+
+        [Fact]
+        public void A_local_project_is_uploaded_from_its_tile()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                List<string> seen = Answer(Tr("_starter_cloud_upload"));
+                Tap(Tile(form, "Bravo"));
+                Listed(form);
+                Assert.Single(seen);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(fx.Projects, "Bravo.pdt")), File.ReadAllBytes(Path.Combine(fx.CloudProjects, "Bravo.pdt")));
+                Assert.False(File.Exists(Path.Combine(fx.CloudProjects, "Bravo.tmp")));
+                Assert.Equal(ProjectInfoControl.SyncState.Synched, Tile(form, "Bravo").Synched);
+            }
+        }
+
+        [Fact]
+        public void A_project_is_deleted_locally_in_the_cloud_or_both()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                File.Copy(Path.Combine(fx.CloudProjects, "Delta.pdt"), Path.Combine(fx.Projects, "Delta.pdt"));
+                Call(form, "GetFiles");
+                Listed(form);
+                Answer(Tr("_Delete"), Tr("_starter_at_local"), Tr("_Delete"));
+                Tap(Tile(form, "Alpha"));
+                Listed(form);
+                Assert.False(File.Exists(Path.Combine(fx.Projects, "Alpha.pdt")));
+                Assert.True(File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
+                Assert.Equal(ProjectInfoControl.SyncState.CloudOnly, Tile(form, "Alpha").Synched);
+
+                Answer(Tr("_Delete"), Tr("_starter_at_cloud"), Tr("_Delete"));
+                Tap(Tile(form, "Alpha"));
+                Listed(form);
+                Assert.False(File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
+                Assert.Null(Tile(form, "Alpha"));
+
+                Answer(Tr("_Delete"), Tr("_starter_at_both"), Tr("_Delete"));
+                Tap(Tile(form, "Delta"));
+                Listed(form);
+                Assert.False(File.Exists(Path.Combine(fx.Projects, "Delta.pdt")));
+                Assert.False(File.Exists(Path.Combine(fx.CloudProjects, "Delta.pdt")));
+                Assert.Equal(new[] { "Bravo" }, Tiles(form).Select(t => t.Info.ProjectName));
+            }
+        }
     }
 }
