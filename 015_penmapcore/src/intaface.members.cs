@@ -256,9 +256,15 @@ namespace penmapcore.net
 
         // ---- #14 map and survey ----
 
+        /// <summary>
+        /// The endings of a survey's files in its .pdt (see onefile), as one2many takes them: with
+        /// all, every member (the empty ending matches every name), so that a container unpacked
+        /// and packed again loses nothing; else the survey, its info and its thumbnail.
+        /// </summary>
         public static List<string> SurveyFileExtensionList(bool all)
         {
-            throw new NotImplementedException();
+            if (all) return new List<string> { "" };
+            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix };
         }
 
         public bool savesurvey(bool withinfo, bool silent)

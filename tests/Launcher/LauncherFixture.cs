@@ -142,11 +142,17 @@ namespace Tests.Launcher
 
         public static void Listed(PenmapStart.MainForm form)
         {
-            Thread.Sleep(50);
-            if (!PumpUntil(() => Field<Thread>(form, "localfilesThread") == null && Field<Thread>(form, "cloudfilesThread") == null
-                                 && !Field<bool>(form, "uploadDownloadRunning")))
+            // Done when nothing has run for 300 ms: a finished job may still start a new listing.
+            DateTime idle = DateTime.MaxValue;
+            if (!PumpUntil(() =>
+                {
+                    bool busy = Field<bool>(form, "multiProcessRunning") || Field<Thread>(form, "localfilesThread") != null
+                                || Field<Thread>(form, "cloudfilesThread") != null || Field<bool>(form, "uploadDownloadRunning");
+                    if (busy) idle = DateTime.MaxValue;
+                    else if (idle == DateTime.MaxValue) idle = DateTime.Now;
+                    return !busy && DateTime.Now - idle > TimeSpan.FromMilliseconds(300);
+                }))
                 throw new TimeoutException("listing");
-            Application.DoEvents();
         }
 
         public static List<PenmapStart.ProjectInfoControl> Tiles(PenmapStart.MainForm form)
@@ -197,6 +203,35 @@ namespace Tests.Launcher
             };
             t.Start();
             return seen;
+        }
+
+        /// <summary>Acts once on the first visible form of the type that opens.</summary>
+        public static void OnForm(string typename, Action<Form> act)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 30;
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name != typename || !f.Visible) continue;
+                    t.Stop();
+                    act(f);
+                    return;
+                }
+            };
+            t.Start();
+        }
+
+        /// <summary>Fills the project properties dialog and presses its OK.</summary>
+        public static void AnswerProperties(string tags, string comment)
+        {
+            OnForm("Form_ProjectProperties", f =>
+            {
+                Field<TextBox>(f, "textBox_tags").Text = tags;
+                if (comment != null) Field<TextBox>(f, "textBox_comment").Text = comment;
+                Field<MenuItem>(f, "menuItem_ok").PerformClick();
+            });
         }
 
         public static string Tr(string key)

@@ -154,5 +154,86 @@ namespace Tests.Launcher
                 Assert.Equal(new[] { "Bravo" }, Tiles(form).Select(t => t.Info.ProjectName));
             }
         }
+
+        [Fact]
+        public void Properties_of_a_project_are_written_into_its_info()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                Answer(Tr("$_aa_Properties"));
+                AnswerProperties("bridge", "Checked");
+                Tap(Tile(form, "Bravo"));
+                Listed(form);
+                // The info packed in the project is edited and packed again with the survey.
+                Assert.False(File.Exists(Path.Combine(fx.Projects, "Bravo_INFO.xml")));
+                System.Drawing.Image thumb;
+                penmapcore.net.PenmapInfo info;
+                new penmapcore.net.onefile().PeekInfoAndThumbnail(Path.Combine(fx.Projects, "Bravo.pdt"), out thumb, out info);
+                Assert.NotNull(thumb);
+                Assert.Equal("river bridge", info.Tags);
+                Assert.Equal("Bravo site. Checked", info.Description);
+                Assert.Equal("river bridge", Tile(form, "Bravo").Info.PMinfo.Tags);
+            }
+        }
+
+        private static void EditMode(MainForm form, bool on)
+        {
+            Answer(Tr(on ? "_Enable" : "_Disable") + " " + Tr("_starter_editmode"));
+            Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
+            Assert.Equal(on, StarterConfig.EditMode);
+        }
+
+        private static void Check(MainForm form, params string[] names)
+        {
+            foreach (string name in names)
+            {
+                ProjectInfoControl tile = Tile(form, name);
+                Call(tile, "ProjectInfoControlPanel_Click", tile, EventArgs.Empty);
+                Assert.True(tile.Checked);
+            }
+        }
+
+        [Fact]
+        public void In_edit_mode_the_checked_projects_are_synchronised_deleted_and_tagged_together()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                EditMode(form, true);
+                try
+                {
+                    Check(form, "Bravo", "Delta");
+                    Answer("Synchronize");
+                    Tap(Tile(form, "Bravo"));
+                    Listed(form);
+                    Assert.True(File.Exists(Path.Combine(fx.CloudProjects, "Bravo.pdt")));
+                    Assert.True(File.Exists(Path.Combine(fx.Projects, "Delta.pdt")));
+                    Assert.All(Tiles(form), t => Assert.Equal(ProjectInfoControl.SyncState.Synched, t.Synched));
+
+                    Check(form, "Alpha", "Delta");
+                    AnswerProperties("dam", null);
+                    Answer(Tr("$_aa_Properties"));
+                    Tap(Tile(form, "Alpha"));
+                    Listed(form);
+                    System.Drawing.Image thumb;
+                    penmapcore.net.PenmapInfo info;
+                    new penmapcore.net.onefile().PeekInfoAndThumbnail(Path.Combine(fx.Projects, "Delta.pdt"), out thumb, out info);
+                    Assert.Equal("lake dam", info.Tags);
+                    new penmapcore.net.onefile().PeekInfoAndThumbnail(Path.Combine(fx.Projects, "Alpha.pdt"), out thumb, out info);
+                    Assert.Equal("road dam", info.Tags);
+
+                    Check(form, "Alpha", "Bravo");
+                    Answer(Tr("_Delete"), Tr("_starter_at_both"));
+                    Tap(Tile(form, "Alpha"));
+                    Listed(form);
+                    Assert.False(File.Exists(Path.Combine(fx.Projects, "Alpha.pdt")) || File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
+                    Assert.False(File.Exists(Path.Combine(fx.Projects, "Bravo.pdt")) || File.Exists(Path.Combine(fx.CloudProjects, "Bravo.pdt")));
+                    Assert.Equal(new[] { "Delta" }, Tiles(form).Select(t => t.Info.ProjectName));
+                }
+                finally
+                {
+                    StarterConfig.EditMode = false;
+                }
+            }
+        }
     }
 }
