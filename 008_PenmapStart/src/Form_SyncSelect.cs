@@ -372,6 +372,13 @@ namespace PenmapStart
 		/// <returns></returns>
 		private bool OnMapPackSyncDone(object sender)
 		{
+			// The dialog closes as soon as the map packs sync starts, so the sync mostly ends
+			// after it: there is nothing left to enable.
+			if (IsDisposed || !IsHandleCreated)
+			{
+				StarterConfig.MainForm.SynchronizationDone -= OnMapPackSyncDone;
+				return true;
+			}
 			if (this.InvokeRequired)
 			{
 				// handle cross thread evetns

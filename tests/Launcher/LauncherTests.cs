@@ -235,5 +235,80 @@ namespace Tests.Launcher
                 }
             }
         }
+
+        [Fact]
+        public void The_sync_wizard_syncs_background_maps_and_map_packs_with_the_mobile_device()
+        {
+            string device = Path.Combine(fx.Projects, "device");
+            string localMaps = PEFolders.PE_folders.Folder_MapApplicationData + "\\Maps";
+            bool hadMaps = Directory.Exists(localMaps);
+            penmapcore.net.SHAREconfig mobile = new penmapcore.net.SHAREconfig();
+            mobile.Name = "Mobile";
+            mobile.URL = device;
+            mobile.UseCloud = true;
+            mobile.Mode = global::PMWDwrap.CloudMode.BrimetoMobile;
+            fx.Reset(mobile);
+            string onDevice = Path.Combine(device, "Projects");
+            Directory.CreateDirectory(Path.Combine(onDevice, "Maps"));
+            File.WriteAllBytes(Path.Combine(onDevice, "Maps", "s13remote.pack"), Tests.PMWDwrap.LocalServer.Bytes(3000));
+            string remoteMap = Path.Combine(fx.Projects, "Remote");
+            Directory.CreateDirectory(Path.Combine(onDevice, "BackgroundMaps"));
+            Directory.CreateDirectory(remoteMap);
+            File.WriteAllBytes(Path.Combine(remoteMap, "r.png"), Tests.PMWDwrap.LocalServer.Bytes(500));
+            penmapcore.net.GZipContainer.CompressDirectory(remoteMap, Path.Combine(onDevice, "BackgroundMaps", "Remote.pbz"), null);
+            Directory.Delete(remoteMap, true);
+            string localArea = Path.Combine(fx.Projects, "BackgroundMaps", "Area");
+            Directory.CreateDirectory(localArea);
+            File.WriteAllBytes(Path.Combine(localArea, "a.png"), Tests.PMWDwrap.LocalServer.Bytes(700));
+            Directory.CreateDirectory(localMaps);
+            File.WriteAllBytes(Path.Combine(localMaps, "s13local.pack"), Tests.PMWDwrap.LocalServer.Bytes(2000));
+            try
+            {
+                using (MainForm form = Start())
+                {
+                    int step = 0;
+                    System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+                    t.Interval = 50;
+                    t.Tick += delegate
+                    {
+                        Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is Form_SyncSelect && x.Visible);
+                        if (f == null) return;
+                        string page = Field<object>(f, "page").ToString();
+                        bool ready = Field<Control>(f, "BT_OK").Enabled;
+                        if (step == 0)
+                        {
+                            Field<CheckBox>(f, "CB_BackgroundMaps").Checked = true;
+                            Field<CheckBox>(f, "CB_MapPacks").Checked = true;
+                            Call(f, "BT_NEXT_Click", f, EventArgs.Empty);
+                            step++;
+                        }
+                        else if (ready && (step == 1 && page == "BackgroundMapsSelection" || step == 2 && page == "MapPacksSelection"))
+                        {
+                            Call(f, "BT_OK_Click", f, EventArgs.Empty);
+                            if (++step == 3) t.Stop();
+                        }
+                    };
+                    t.Start();
+                    Answer(Tr("Form_SyncSettings"));
+                    Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
+                    t.Stop();
+                    Listed(form);
+                    Assert.Equal(3, step);
+                    Assert.True(StarterConfig.SyncBackgroundMaps && StarterConfig.SyncMaps);
+                    Assert.True(File.Exists(Path.Combine(onDevice, "BackgroundMaps", "Area.pbz")));
+                    Assert.True(File.Exists(Path.Combine(fx.Projects, "BackgroundMaps", "Remote", "r.png")));
+                    Assert.Equal(2000, new FileInfo(Path.Combine(onDevice, "Maps", "s13local.pack")).Length);
+                    Assert.Equal(3000, new FileInfo(Path.Combine(localMaps, "s13remote.pack")).Length);
+                }
+            }
+            finally
+            {
+                File.Delete(Path.Combine(localMaps, "s13local.pack"));
+                File.Delete(Path.Combine(localMaps, "s13remote.pack"));
+                if (!hadMaps) Directory.Delete(localMaps, true);
+                Directory.Delete(device, true);
+                Directory.Delete(Path.Combine(fx.Projects, "BackgroundMaps"), true);
+            }
+        }
     }
 }
