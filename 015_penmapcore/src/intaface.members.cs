@@ -1034,9 +1034,15 @@ namespace penmapcore.net
 
         // ---- #20 properties, licence, share, external programs ----
 
+        /// <summary>
+        /// The about box: the program and its version, the licensed model and the serial.
+        /// </summary>
         public void respond_menu_about()
         {
-            throw new NotImplementedException();
+            List<string> serial = loadserialfile();
+            string text = "Penmap " + typeof(intaface).Assembly.GetName().Version + DealerVersionString + "\n"
+                + currentmodel + "\n" + (serial.Count > 0 ? serial[0] : "");
+            messx_Simple(parentform, text, GalsaNor.AATools.GetTrText("Picker_Logo.but_about"));
         }
 
         public void respond_menu_share()

@@ -310,5 +310,36 @@ namespace Tests.Launcher
                 Directory.Delete(Path.Combine(fx.Projects, "BackgroundMaps"), true);
             }
         }
+
+        [Fact]
+        public void About_shows_the_program_and_its_version()
+        {
+            fx.Reset(null);
+            using (MainForm form = Start())
+            {
+                string text = null;
+                Answer(Tr("Picker_Logo.but_about"));
+                OnForm("form_messx", f =>
+                {
+                    text = string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text));
+                    f.Controls.OfType<Button>().First().PerformClick();
+                });
+                Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
+                Assert.Contains("Penmap " + typeof(penmapcore.net.intaface).Assembly.GetName().Version, text);
+            }
+        }
+
+        [Fact]
+        public void Exit_asks_first_and_a_cancel_keeps_the_launcher()
+        {
+            fx.Reset(null);
+            using (MainForm form = Start())
+            {
+                List<string> seen = Answer(Tr("_Cancel"));
+                Call(form, "pictureBoxExit_Click", form, EventArgs.Empty);
+                Assert.Equal(new[] { Tr("_gl_Exit") + "|" + Tr("_Cancel") + "|" }, seen);
+                Assert.False(form.IsDisposed);
+            }
+        }
     }
 }
