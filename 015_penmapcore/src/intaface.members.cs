@@ -256,9 +256,15 @@ namespace penmapcore.net
 
         // ---- #14 map and survey ----
 
+        /// <summary>
+        /// The endings of a survey's files in its .pdt (see onefile), as one2many takes them: with
+        /// all, every member (the empty ending matches every name), so that a container unpacked
+        /// and packed again loses nothing; else the survey, its info and its thumbnail.
+        /// </summary>
         public static List<string> SurveyFileExtensionList(bool all)
         {
-            throw new NotImplementedException();
+            if (all) return new List<string> { "" };
+            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix };
         }
 
         public bool savesurvey(bool withinfo, bool silent)
@@ -1181,9 +1187,15 @@ namespace penmapcore.net
 
         // ---- #20 properties, licence, share, external programs ----
 
+        /// <summary>
+        /// The about box: the program and its version, the licensed model and the serial.
+        /// </summary>
         public void respond_menu_about()
         {
-            throw new NotImplementedException();
+            List<string> serial = loadserialfile();
+            string text = "Penmap " + typeof(intaface).Assembly.GetName().Version + DealerVersionString + "\n"
+                + currentmodel + "\n" + (serial.Count > 0 ? serial[0] : "");
+            messx_Simple(parentform, text, GalsaNor.AATools.GetTrText("Picker_Logo.but_about"));
         }
 
         public void respond_menu_share()

@@ -1,0 +1,345 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PenmapStart;
+using Xunit;
+using static Tests.Launcher.LauncherFixture;
+
+namespace Tests.Launcher
+{
+    /// <summary>
+    /// The launcher's jobs, each from its start (MainForm as Main makes it) through the tiles and
+    /// buttons as the program joins them.
+    /// </summary>
+    public class LauncherTests : IClassFixture<LauncherFixture>
+    {
+        private readonly LauncherFixture fx;
+
+        public LauncherTests(LauncherFixture fixture)
+        {
+            fx = fixture;
+        }
+
+        [Fact]
+        public void Local_projects_are_listed_newest_first_with_their_info_and_thumbnail()
+        {
+            fx.Reset(null);
+            MakeProject(fx.Projects, "Bravo", "river", "", 60);
+            MakeProject(fx.Projects, "Alpha", "road north", "", 10);
+            MakeProject(fx.Projects, "Charlie", "road south", "", 120);
+            using (MainForm form = Start())
+            {
+                List<ProjectInfoControl> tiles = Tiles(form);
+                Assert.Equal(new[] { "Alpha", "Bravo", "Charlie" }, tiles.Select(t => t.Info.ProjectName));
+                Assert.Equal(new[] { "road", "north" }, tiles[0].Info.Tags);
+                Assert.Equal("river", tiles[1].Info.PMinfo.Tags);
+                Assert.NotNull(tiles[2].Info.Thumbnail);
+                Assert.All(tiles, t => Assert.True(t.Visible && t.Height > 0));
+            }
+        }
+
+        [Fact]
+        public void The_search_panel_filters_the_tiles_by_name_and_by_tag()
+        {
+            fx.Reset(null);
+            MakeProject(fx.Projects, "Alpha", "road north", "", 10);
+            MakeProject(fx.Projects, "Bravo", "river", "", 60);
+            MakeProject(fx.Projects, "Roadside", "", "", 90);
+            using (MainForm form = Start())
+            {
+                Call(form, "pictureBoxSearchPanel_Click", form, EventArgs.Empty);
+                Assert.True(Field<Panel>(form, "panelSearch").Visible);
+                TextBox filter = Field<TextBox>(form, "textBoxFilter");
+                filter.Text = "RIVER";
+                Assert.Equal(new[] { "Bravo" }, Tiles(form).Where(t => t.Visible).Select(t => t.Info.ProjectName));
+                filter.Text = "road";
+                Assert.Equal(new[] { "Alpha", "Roadside" }, Tiles(form).Where(t => t.Visible).Select(t => t.Info.ProjectName));
+                filter.Text = "";
+                Assert.Equal(3, Tiles(form).Count(t => t.Visible));
+                Call(form, "pictureBoxBack_Click", form, EventArgs.Empty);
+                Assert.True(Field<Panel>(form, "panelMain").Visible);
+            }
+        }
+
+        /// <summary>Local Alpha and Bravo; on the server Alpha (same time) and Delta.</summary>
+        private MainForm StartWithCloud()
+        {
+            fx.Reset(fx.WebdavAccount());
+            MakeProject(fx.Projects, "Alpha", "road", "", 10);
+            MakeProject(fx.Projects, "Bravo", "river", "", 60);
+            File.Copy(Path.Combine(fx.Projects, "Alpha.pdt"), Path.Combine(fx.CloudProjects, "Alpha.pdt"));
+            File.SetLastWriteTime(Path.Combine(fx.CloudProjects, "Alpha.pdt"), File.GetLastWriteTime(Path.Combine(fx.Projects, "Alpha.pdt")));
+            MakeProject(fx.CloudProjects, "Delta", "lake", "", 30);
+            return Start();
+        }
+
+        private static void Tap(ProjectInfoControl tile)
+        {
+            Call(tile, "ProjectInfoControl_Click", tile, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void With_a_WebDAV_account_the_cloud_list_is_merged_by_name()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                List<ProjectInfoControl> tiles = Tiles(form);
+                Assert.Equal(new[] { "Alpha", "Delta", "Bravo" }, tiles.Select(t => t.Info.ProjectName));
+                Assert.True(tiles[0].Info.IsLocal && tiles[0].Info.IsCloud);
+                Assert.Equal(ProjectInfoControl.SyncState.Synched, tiles[0].Synched);
+                Assert.Equal(ProjectInfoControl.SyncState.CloudOnly, tiles[1].Synched);
+                Assert.False(tiles[2].Info.IsCloud);
+            }
+        }
+
+        [Fact]
+        public void A_cloud_project_is_downloaded_from_its_tile()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                List<string> seen = Answer(Tr("_starter_cloud_download"));
+                Tap(Tile(form, "Delta"));
+                Listed(form);
+                Assert.Single(seen);
+                string local = Path.Combine(fx.Projects, "Delta.pdt");
+                Assert.Equal(File.ReadAllBytes(Path.Combine(fx.CloudProjects, "Delta.pdt")), File.ReadAllBytes(local));
+                Assert.True(Math.Abs((File.GetLastWriteTime(local) - File.GetLastWriteTime(Path.Combine(fx.CloudProjects, "Delta.pdt"))).TotalSeconds) < 2);
+                Assert.Equal(ProjectInfoControl.SyncState.Synched, Tile(form, "Delta").Synched);
+            }
+        }
+
+        [Fact]
+        public void A_local_project_is_uploaded_from_its_tile()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                List<string> seen = Answer(Tr("_starter_cloud_upload"));
+                Tap(Tile(form, "Bravo"));
+                Listed(form);
+                Assert.Single(seen);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(fx.Projects, "Bravo.pdt")), File.ReadAllBytes(Path.Combine(fx.CloudProjects, "Bravo.pdt")));
+                Assert.False(File.Exists(Path.Combine(fx.CloudProjects, "Bravo.tmp")));
+                Assert.Equal(ProjectInfoControl.SyncState.Synched, Tile(form, "Bravo").Synched);
+            }
+        }
+
+        [Fact]
+        public void A_project_is_deleted_locally_in_the_cloud_or_both()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                File.Copy(Path.Combine(fx.CloudProjects, "Delta.pdt"), Path.Combine(fx.Projects, "Delta.pdt"));
+                Call(form, "GetFiles");
+                Listed(form);
+                Answer(Tr("_Delete"), Tr("_starter_at_local"), Tr("_Delete"));
+                Tap(Tile(form, "Alpha"));
+                Listed(form);
+                Assert.False(File.Exists(Path.Combine(fx.Projects, "Alpha.pdt")));
+                Assert.True(File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
+                Assert.Equal(ProjectInfoControl.SyncState.CloudOnly, Tile(form, "Alpha").Synched);
+
+                Answer(Tr("_Delete"), Tr("_starter_at_cloud"), Tr("_Delete"));
+                Tap(Tile(form, "Alpha"));
+                Listed(form);
+                Assert.False(File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
+                Assert.Null(Tile(form, "Alpha"));
+
+                Answer(Tr("_Delete"), Tr("_starter_at_both"), Tr("_Delete"));
+                Tap(Tile(form, "Delta"));
+                Listed(form);
+                Assert.False(File.Exists(Path.Combine(fx.Projects, "Delta.pdt")));
+                Assert.False(File.Exists(Path.Combine(fx.CloudProjects, "Delta.pdt")));
+                Assert.Equal(new[] { "Bravo" }, Tiles(form).Select(t => t.Info.ProjectName));
+            }
+        }
+
+        [Fact]
+        public void Properties_of_a_project_are_written_into_its_info()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                Answer(Tr("$_aa_Properties"));
+                AnswerProperties("bridge", "Checked");
+                Tap(Tile(form, "Bravo"));
+                Listed(form);
+                // The info packed in the project is edited and packed again with the survey.
+                Assert.False(File.Exists(Path.Combine(fx.Projects, "Bravo_INFO.xml")));
+                System.Drawing.Image thumb;
+                penmapcore.net.PenmapInfo info;
+                new penmapcore.net.onefile().PeekInfoAndThumbnail(Path.Combine(fx.Projects, "Bravo.pdt"), out thumb, out info);
+                Assert.NotNull(thumb);
+                Assert.Equal("river bridge", info.Tags);
+                Assert.Equal("Bravo site. Checked", info.Description);
+                Assert.Equal("river bridge", Tile(form, "Bravo").Info.PMinfo.Tags);
+            }
+        }
+
+        private static void EditMode(MainForm form, bool on)
+        {
+            Answer(Tr(on ? "_Enable" : "_Disable") + " " + Tr("_starter_editmode"));
+            Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
+            Assert.Equal(on, StarterConfig.EditMode);
+        }
+
+        private static void Check(MainForm form, params string[] names)
+        {
+            foreach (string name in names)
+            {
+                ProjectInfoControl tile = Tile(form, name);
+                Call(tile, "ProjectInfoControlPanel_Click", tile, EventArgs.Empty);
+                Assert.True(tile.Checked);
+            }
+        }
+
+        [Fact]
+        public void In_edit_mode_the_checked_projects_are_synchronised_deleted_and_tagged_together()
+        {
+            using (MainForm form = StartWithCloud())
+            {
+                EditMode(form, true);
+                try
+                {
+                    Check(form, "Bravo", "Delta");
+                    Answer("Synchronize");
+                    Tap(Tile(form, "Bravo"));
+                    Listed(form);
+                    Assert.True(File.Exists(Path.Combine(fx.CloudProjects, "Bravo.pdt")));
+                    Assert.True(File.Exists(Path.Combine(fx.Projects, "Delta.pdt")));
+                    Assert.All(Tiles(form), t => Assert.Equal(ProjectInfoControl.SyncState.Synched, t.Synched));
+
+                    Check(form, "Alpha", "Delta");
+                    AnswerProperties("dam", null);
+                    Answer(Tr("$_aa_Properties"));
+                    Tap(Tile(form, "Alpha"));
+                    Listed(form);
+                    System.Drawing.Image thumb;
+                    penmapcore.net.PenmapInfo info;
+                    new penmapcore.net.onefile().PeekInfoAndThumbnail(Path.Combine(fx.Projects, "Delta.pdt"), out thumb, out info);
+                    Assert.Equal("lake dam", info.Tags);
+                    new penmapcore.net.onefile().PeekInfoAndThumbnail(Path.Combine(fx.Projects, "Alpha.pdt"), out thumb, out info);
+                    Assert.Equal("road dam", info.Tags);
+
+                    Check(form, "Alpha", "Bravo");
+                    Answer(Tr("_Delete"), Tr("_starter_at_both"));
+                    Tap(Tile(form, "Alpha"));
+                    Listed(form);
+                    Assert.False(File.Exists(Path.Combine(fx.Projects, "Alpha.pdt")) || File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
+                    Assert.False(File.Exists(Path.Combine(fx.Projects, "Bravo.pdt")) || File.Exists(Path.Combine(fx.CloudProjects, "Bravo.pdt")));
+                    Assert.Equal(new[] { "Delta" }, Tiles(form).Select(t => t.Info.ProjectName));
+                }
+                finally
+                {
+                    StarterConfig.EditMode = false;
+                }
+            }
+        }
+
+        [Fact]
+        public void The_sync_wizard_syncs_background_maps_and_map_packs_with_the_mobile_device()
+        {
+            string device = Path.Combine(fx.Projects, "device");
+            string localMaps = PEFolders.PE_folders.Folder_MapApplicationData + "\\Maps";
+            bool hadMaps = Directory.Exists(localMaps);
+            penmapcore.net.SHAREconfig mobile = new penmapcore.net.SHAREconfig();
+            mobile.Name = "Mobile";
+            mobile.URL = device;
+            mobile.UseCloud = true;
+            mobile.Mode = global::PMWDwrap.CloudMode.BrimetoMobile;
+            fx.Reset(mobile);
+            string onDevice = Path.Combine(device, "Projects");
+            Directory.CreateDirectory(Path.Combine(onDevice, "Maps"));
+            File.WriteAllBytes(Path.Combine(onDevice, "Maps", "s13remote.pack"), Tests.PMWDwrap.LocalServer.Bytes(3000));
+            string remoteMap = Path.Combine(fx.Projects, "Remote");
+            Directory.CreateDirectory(Path.Combine(onDevice, "BackgroundMaps"));
+            Directory.CreateDirectory(remoteMap);
+            File.WriteAllBytes(Path.Combine(remoteMap, "r.png"), Tests.PMWDwrap.LocalServer.Bytes(500));
+            penmapcore.net.GZipContainer.CompressDirectory(remoteMap, Path.Combine(onDevice, "BackgroundMaps", "Remote.pbz"), null);
+            Directory.Delete(remoteMap, true);
+            string localArea = Path.Combine(fx.Projects, "BackgroundMaps", "Area");
+            Directory.CreateDirectory(localArea);
+            File.WriteAllBytes(Path.Combine(localArea, "a.png"), Tests.PMWDwrap.LocalServer.Bytes(700));
+            Directory.CreateDirectory(localMaps);
+            File.WriteAllBytes(Path.Combine(localMaps, "s13local.pack"), Tests.PMWDwrap.LocalServer.Bytes(2000));
+            try
+            {
+                using (MainForm form = Start())
+                {
+                    int step = 0;
+                    System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+                    t.Interval = 50;
+                    t.Tick += delegate
+                    {
+                        Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is Form_SyncSelect && x.Visible);
+                        if (f == null) return;
+                        string page = Field<object>(f, "page").ToString();
+                        bool ready = Field<Control>(f, "BT_OK").Enabled;
+                        if (step == 0)
+                        {
+                            Field<CheckBox>(f, "CB_BackgroundMaps").Checked = true;
+                            Field<CheckBox>(f, "CB_MapPacks").Checked = true;
+                            Call(f, "BT_NEXT_Click", f, EventArgs.Empty);
+                            step++;
+                        }
+                        else if (ready && (step == 1 && page == "BackgroundMapsSelection" || step == 2 && page == "MapPacksSelection"))
+                        {
+                            Call(f, "BT_OK_Click", f, EventArgs.Empty);
+                            if (++step == 3) t.Stop();
+                        }
+                    };
+                    t.Start();
+                    Answer(Tr("Form_SyncSettings"));
+                    Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
+                    t.Stop();
+                    Listed(form);
+                    Assert.Equal(3, step);
+                    Assert.True(StarterConfig.SyncBackgroundMaps && StarterConfig.SyncMaps);
+                    Assert.True(File.Exists(Path.Combine(onDevice, "BackgroundMaps", "Area.pbz")));
+                    Assert.True(File.Exists(Path.Combine(fx.Projects, "BackgroundMaps", "Remote", "r.png")));
+                    Assert.Equal(2000, new FileInfo(Path.Combine(onDevice, "Maps", "s13local.pack")).Length);
+                    Assert.Equal(3000, new FileInfo(Path.Combine(localMaps, "s13remote.pack")).Length);
+                }
+            }
+            finally
+            {
+                File.Delete(Path.Combine(localMaps, "s13local.pack"));
+                File.Delete(Path.Combine(localMaps, "s13remote.pack"));
+                if (!hadMaps) Directory.Delete(localMaps, true);
+                Directory.Delete(device, true);
+                Directory.Delete(Path.Combine(fx.Projects, "BackgroundMaps"), true);
+            }
+        }
+
+        [Fact]
+        public void About_shows_the_program_and_its_version()
+        {
+            fx.Reset(null);
+            using (MainForm form = Start())
+            {
+                string text = null;
+                Answer(Tr("Picker_Logo.but_about"));
+                OnForm("form_messx", f =>
+                {
+                    text = string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text));
+                    f.Controls.OfType<Button>().First().PerformClick();
+                });
+                Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
+                Assert.Contains("Penmap " + typeof(penmapcore.net.intaface).Assembly.GetName().Version, text);
+            }
+        }
+
+        [Fact]
+        public void Exit_asks_first_and_a_cancel_keeps_the_launcher()
+        {
+            fx.Reset(null);
+            using (MainForm form = Start())
+            {
+                List<string> seen = Answer(Tr("_Cancel"));
+                Call(form, "pictureBoxExit_Click", form, EventArgs.Empty);
+                Assert.Equal(new[] { Tr("_gl_Exit") + "|" + Tr("_Cancel") + "|" }, seen);
+                Assert.False(form.IsDisposed);
+            }
+        }
+    }
+}
