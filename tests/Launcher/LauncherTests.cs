@@ -29,7 +29,7 @@ namespace Tests.Launcher
             MakeProject(fx.Projects, "Bravo", "river", "", 60);
             MakeProject(fx.Projects, "Alpha", "road north", "", 10);
             MakeProject(fx.Projects, "Charlie", "road south", "", 120);
-            using (MainForm form = Start())
+            using (MainForm form = LauncherFixture.Start())
             {
                 List<ProjectInfoControl> tiles = Tiles(form);
                 Assert.Equal(new[] { "Alpha", "Bravo", "Charlie" }, tiles.Select(t => t.Info.ProjectName));
@@ -47,7 +47,7 @@ namespace Tests.Launcher
             MakeProject(fx.Projects, "Alpha", "road north", "", 10);
             MakeProject(fx.Projects, "Bravo", "river", "", 60);
             MakeProject(fx.Projects, "Roadside", "", "", 90);
-            using (MainForm form = Start())
+            using (MainForm form = LauncherFixture.Start())
             {
                 Call(form, "pictureBoxSearchPanel_Click", form, EventArgs.Empty);
                 Assert.True(Field<Panel>(form, "panelSearch").Visible);
@@ -72,7 +72,7 @@ namespace Tests.Launcher
             File.Copy(Path.Combine(fx.Projects, "Alpha.pdt"), Path.Combine(fx.CloudProjects, "Alpha.pdt"));
             File.SetLastWriteTime(Path.Combine(fx.CloudProjects, "Alpha.pdt"), File.GetLastWriteTime(Path.Combine(fx.Projects, "Alpha.pdt")));
             MakeProject(fx.CloudProjects, "Delta", "lake", "", 30);
-            return Start();
+            return LauncherFixture.Start();
         }
 
         private static void Tap(ProjectInfoControl tile)
@@ -264,7 +264,7 @@ namespace Tests.Launcher
             File.WriteAllBytes(Path.Combine(localMaps, "s13local.pack"), Tests.PMWDwrap.LocalServer.Bytes(2000));
             try
             {
-                using (MainForm form = Start())
+                using (MainForm form = LauncherFixture.Start())
                 {
                     int step = 0;
                     System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
@@ -288,7 +288,7 @@ namespace Tests.Launcher
                             if (++step == 3) t.Stop();
                         }
                     };
-                    t.Start();
+                    t.LauncherFixture.Start();
                     Answer(Tr("Form_SyncSettings"));
                     Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
                     t.Stop();
@@ -315,7 +315,7 @@ namespace Tests.Launcher
         public void About_shows_the_program_and_its_version()
         {
             fx.Reset(null);
-            using (MainForm form = Start())
+            using (MainForm form = LauncherFixture.Start())
             {
                 string text = null;
                 Answer(Tr("Picker_Logo.but_about"));
@@ -333,7 +333,7 @@ namespace Tests.Launcher
         public void Exit_asks_first_and_a_cancel_keeps_the_launcher()
         {
             fx.Reset(null);
-            using (MainForm form = Start())
+            using (MainForm form = LauncherFixture.Start())
             {
                 List<string> seen = Answer(Tr("_Cancel"));
                 Call(form, "pictureBoxExit_Click", form, EventArgs.Empty);
