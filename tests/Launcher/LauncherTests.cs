@@ -288,7 +288,7 @@ namespace Tests.Launcher
                             if (++step == 3) t.Stop();
                         }
                     };
-                    t.LauncherFixture.Start();
+                    t.Start();
                     Answer(Tr("Form_SyncSettings"));
                     Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
                     t.Stop();
