@@ -516,7 +516,12 @@ namespace galnevex
         }
         else
         {
-          StartUpPick(this);
+          // Backups an autosave left (the last session did not end cleanly) are offered first.
+          backups = penmapcore.net.primitives.ReadTextListFromFile(penmapcore.net.primitives.backuplistname);
+          if (backups.Count > 0)
+            RestorePick(this, BackupTitle(0), BackupTitle(1));
+          else
+            StartUpPick(this);
 
         }
         penmapcore.net.primitives.diagnostic("MainWindow startup 22 " + (DateTime.Now - t0).TotalSeconds);
@@ -575,6 +580,16 @@ namespace galnevex
 
     void SetFeatButAvailability()
     {
+    }
+
+    /// <summary>
+    /// The name a backup is offered under: its survey's, else the backup's; "" past the list.
+    /// </summary>
+    string BackupTitle(int i)
+    {
+      if (i >= backups.Count) return "";
+      System.Collections.Generic.List<string> parts = penmapcore.net.primitives.SplitLineTextAtBar(backups[i]);
+      return penmapcore.net.SafePath.GetFileNameWithoutExtension(parts.Count > 1 && parts[1] != "" ? parts[1] : parts[0]);
     }
 
   }

@@ -706,6 +706,7 @@ namespace penmapcore.net
     {
         polygons,
         area,
+        line,
     }
 
     public enum polymixtype
@@ -720,6 +721,9 @@ namespace penmapcore.net
         Intersection,
         MarkorControl,
         Origo,
+        Detail,
+        Vertex,
+        Unknown,
     }
 
     public enum gpsquality

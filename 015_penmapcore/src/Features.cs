@@ -370,6 +370,7 @@ namespace penmapcore.net
     public class layerrec
     {
         public string name = "";
+        public bool visible = true;
     }
 
     public class symbol

@@ -56,6 +56,7 @@ namespace penmapcore.net
             if (canvas != null)
             {
                 canvas.Resize += new EventHandler(canvas_Resize);
+                StartAutoSaveTimer();
             }
         }
 
@@ -185,10 +186,14 @@ namespace penmapcore.net
             if (g == null) return;
             global.t.width = canvas.Width;
             global.t.height = canvas.Height;
-            lock (canvas.bitmap)
+            // These only put the buffer on the screen again.
+            if (mode != RedrawMapMode.RepaintImmediately && mode != RedrawMapMode.Invalidate && mode != RedrawMapMode.TransferImage)
             {
-                g.Clear(canvas.BackColor);
-                st.Draw(g, this);
+                lock (canvas.bitmap)
+                {
+                    g.Clear(canvas.BackColor);
+                    st.Draw(g, this, mode != RedrawMapMode.RedrawMode_GraphicsOnly);
+                }
             }
             canvas.RefreshAll();
             if (RedrawMapEndEvent != null) RedrawMapEndEvent(this, EventArgs.Empty);

@@ -256,59 +256,473 @@ namespace penmapcore.net
 
         // ---- #14 map and survey ----
 
+        enum canvasmousemode { node, zoomwindow, pan }
+        canvasmousemode canvasmode = canvasmousemode.node;
+        Point pendown;
+        bool penisdown;
+        bool pendragged;
+        transform panfrom;
+
+        /// <summary>
+        /// The info of the survey in memory (description, tags), saved with it.
+        /// </summary>
+        public PenmapInfo surveyinfo = new PenmapInfo();
+
+        System.Windows.Forms.Timer autosavetimer;
+        public const int AutoSaveSeconds = 60;
+
+        /// <summary>
+        /// Enters a point at canvas pixel x, y with the point system's number, code and notes.
+        /// While a line or area code is current, the point is its graphic's next node (the
+        /// graphic is made, on the code's layer, with the first point); else it is a free point.
+        /// </summary>
+        public int EnterNodeAt(int x, int y)
+        {
+            coord c = global.t.PixelToUser(x, y);
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = null;
+            if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
+            {
+                if (ec.GFXindex < 0 || st.WRAP.GFX_GetData(ec.GFXindex) == null)
+                {
+                    g = new graphics();
+                    g.id = ec.FeatureType == escodefeature.area ? graphic.area : graphic.line;
+                    g.layerindex = st.EnsureLayer(ec.Definition != null && ec.Definition.LayerName != "" ? ec.Definition.LayerName : ec.Name);
+                    ec.GFXindex = st.AddGraphic(g);
+                }
+                g = st.WRAP.GFX_GetData(ec.GFXindex);
+                ec.Started = true;
+                ec.PointsPlaced++;
+                ec.CanUndo = true;
+                ec.CanRedo = false;
+            }
+            int ni = st.AddNode(c, g);
+            RedrawMap(RedrawMapMode.addition, 0);
+            return ni;
+        }
+
+        /// <summary>
+        /// A survey's file beside name with another ending: "C:\p\site.pdt" and "_INFO.xml"
+        /// give "C:\p\site_INFO.xml".
+        /// </summary>
+        public static string SurveySibling(string name, string suffix)
+        {
+            string folder = SafePath.GetDirectoryName(name);
+            return (folder == "" ? "" : folder + "\\") + SafePath.GetFileNameWithoutExtension(name) + suffix;
+        }
+
+        /// <summary>
+        /// The view as "west,north,east,south" (PenmapInfo.ViewAsString).
+        /// </summary>
+        string ViewString()
+        {
+            coord nw = global.t.PixelToUser(0, 0);
+            coord se = global.t.PixelToUser(global.t.width, global.t.height);
+            System.Globalization.CultureInfo ic = System.Globalization.CultureInfo.InvariantCulture;
+            return nw.x.ToString("R", ic) + "," + nw.y.ToString("R", ic) + "," + se.x.ToString("R", ic) + "," + se.y.ToString("R", ic);
+        }
+
+        /// <summary>
+        /// Writes the survey's members beside pdt and packs them into it: the .pdn, with withinfo
+        /// the _INFO.xml, with thumbnail a _THUMB.jpg of the canvas.
+        /// </summary>
+        bool WriteSurveyContainer(string pdt, bool withinfo, bool thumbnail)
+        {
+            try
+            {
+                string folder = SafePath.GetDirectoryName(pdt);
+                if (folder != "") Directory.CreateDirectory(folder);
+                List<string> many = new List<string>();
+                string pdn = SurveySibling(pdt, ".pdn");
+                surveyfile.Write(st, pdn);
+                many.Add(pdn);
+                if (withinfo)
+                {
+                    string infofile = SurveySibling(pdt, onefile.InfoSuffix);
+                    surveyinfo.ViewAsString = ViewString();
+                    surveyinfo.LastModified = DateTime.Now;
+                    surveyinfo.Save(infofile);
+                    many.Add(infofile);
+                }
+                if (thumbnail && canvas != null && canvas.bitmap != null && canvas.Width > 0 && canvas.Height > 0)
+                {
+                    string thumbfile = SurveySibling(pdt, onefile.ThumbnailSuffix);
+                    int w = 120;
+                    int h = Math.Max(1, canvas.bitmap.Height * w / Math.Max(1, canvas.bitmap.Width));
+                    using (Bitmap thumb = new Bitmap(w, h))
+                    {
+                        using (Graphics g = Graphics.FromImage(thumb))
+                        {
+                            lock (canvas.bitmap)
+                            {
+                                g.DrawImage(canvas.bitmap, new Rectangle(0, 0, w, h));
+                            }
+                        }
+                        thumb.Save(thumbfile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    }
+                    many.Add(thumbfile);
+                }
+                return new onefile().many2one(pdt, many, true, true);
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("WriteSurveyContainer " + pdt + ": " + e.Message);
+                return false;
+            }
+        }
+
+        void StartAutoSaveTimer()
+        {
+            autosavetimer = new System.Windows.Forms.Timer();
+            autosavetimer.Interval = AutoSaveSeconds * 1000;
+            autosavetimer.Tick += delegate { autosave(); };
+            autosavetimer.Enabled = true;
+        }
+
+        /// <summary>
+        /// Writes a backup of a changed survey into the autosave folder, unless autosave is off
+        /// or inhibited (global.AutoSaveInhibitCounter). The backup list (primitives.backuplistname)
+        /// keeps the two newest as "backup|survey" lines; the start offers them after a crash.
+        /// Returns true when a backup was written.
+        /// </summary>
+        public bool autosave()
+        {
+            if (!AutoSave || !global.allowautosave || !global.modified || global.AutoSaveInhibited) return false;
+            string real = global.lastfilename ?? "";
+            string name = real == "" ? "Untitled" : SafePath.GetFileNameWithoutExtension(real);
+            string backup = PEFolders.PE_folders.Folder_AutoSaveList + "\\" + name + "_bak.pdt";
+            if (!WriteSurveyContainer(backup, true, false)) return false;
+            List<string> list = primitives.ReadTextListFromFile(primitives.backuplistname);
+            list.RemoveAll(l => string.Compare(primitives.SplitLineTextAtBar(l)[0], backup, StringComparison.OrdinalIgnoreCase) == 0);
+            list.Insert(0, backup + "|" + real);
+            if (list.Count > 2) list.RemoveRange(2, list.Count - 2);
+            System.Collections.ArrayList al = new System.Collections.ArrayList(list);
+            primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+            return true;
+        }
+
+        /// <summary>
+        /// The survey pdt was saved: its backups are no longer needed.
+        /// </summary>
+        void DropBackup(string pdt)
+        {
+            List<string> list = primitives.ReadTextListFromFile(primitives.backuplistname);
+            int before = list.Count;
+            list.RemoveAll(delegate(string l)
+            {
+                List<string> parts = primitives.SplitLineTextAtBar(l);
+                if (parts.Count < 2 || string.Compare(parts[1], pdt, StringComparison.OrdinalIgnoreCase) != 0) return false;
+                try { File.Delete(parts[0]); } catch { }
+                return true;
+            });
+            if (list.Count == before) return;
+            if (list.Count == 0)
+            {
+                try { File.Delete(primitives.backuplistname); } catch { }
+                return;
+            }
+            System.Collections.ArrayList al = new System.Collections.ArrayList(list);
+            primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+        }
+
+        /// <summary>
+        /// Sends text (a node's number and coordinates) to the window.
+        /// </summary>
+        public void SendCoordsText(string text)
+        {
+            if (SendCoords != null) SendCoords(this, new MultiPurposeEventArgs(true, 0, text));
+        }
+
+        /// <summary>
+        /// The endings of the members of a survey's .pdt: the survey (.pdn) and its info, with
+        /// all the thumbnail too (what a repack must keep).
+        /// </summary>
         public static List<string> SurveyFileExtensionList(bool all)
         {
-            throw new NotImplementedException();
+            List<string> list = new List<string> { ".pdn", onefile.InfoSuffix };
+            if (all) list.Add(onefile.ThumbnailSuffix);
+            return list;
         }
 
+        /// <summary>
+        /// Saves the survey as global.lastfilename's .pdt: the survey (.pdn), with withinfo its
+        /// _INFO.xml (description, tags, the view, date) and a _THUMB.jpg of the map, packed by
+        /// onefile. A survey without a name asks for one unless silent. The recording starts
+        /// again from what was saved, and the survey heads the recent list.
+        /// </summary>
         public bool savesurvey(bool withinfo, bool silent)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(global.lastfilename))
+            {
+                if (silent) return false;
+                form_popkeyboard kb = new form_popkeyboard("", "");
+                if (global.Show_Dialog(kb) != DialogResult.OK || kb.backstring.Trim() == "") return false;
+                global.lastfilename = PEFolders.PE_folders.Folder_MyPenmap + "\\" + kb.backstring.Trim() + ".pdt";
+            }
+            string pdt = PDTfilename(global.lastfilename);
+            global.lastfilename = pdt;
+            if (!WriteSurveyContainer(pdt, withinfo, true))
+            {
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_saveerr", "The survey could not be saved") + ": " + pdt);
+                return false;
+            }
+            global.modified = false;
+            global.addrecent(pdt);
+            DropBackup(pdt);
+            st.StartRecording(SurveySibling(pdt, ".rec"));
+            return true;
         }
 
+        /// <summary>
+        /// Lets the user pick a survey in the survey folder and loads it. Returns 0 when nothing
+        /// was opened, 1 when the survey was loaded, 2 when only its recording can be used
+        /// (filename then names the recording to repair from).
+        /// </summary>
         public int loadsurvey(bool askname, ref string filename)
         {
-            throw new NotImplementedException();
+            string name = filename;
+            if (askname || string.IsNullOrEmpty(name))
+            {
+                using (OpenFileDialog dlg = new OpenFileDialog())
+                {
+                    dlg.InitialDirectory = PEFolders.PE_folders.Folder_MyPenmap;
+                    dlg.Filter = "Penmap (*.pdt)|*.pdt|Penmap (*.pdn)|*.pdn";
+                    if (dlg.ShowDialog() != DialogResult.OK) return 0;
+                    name = dlg.FileName;
+                }
+            }
+            string repairname = "";
+            switch (TestIfRepairNeeded(name, ref repairname, false))
+            {
+                case DialogResult.OK:
+                    filename = repairname;
+                    return 2;
+                case DialogResult.No:
+                    return 0;
+            }
+            filename = name;
+            return loadsurveynamedPDNorPDT(name, false) ? 1 : 0;
         }
 
+        /// <summary>
+        /// Loads a survey from its .pdt (or a bare .pdn): the survey replaces the one in memory,
+        /// the view is the one its info saved (else it fits the survey). A survey loaded from
+        /// the autosave folder is a backup: it gets no recording and no recent entry.
+        /// </summary>
         public bool loadsurveynamedPDNorPDT(string filename, bool silent)
         {
-            throw new NotImplementedException();
+            PenmapInfo info = new PenmapInfo();
+            string folder = SafePath.GetDirectoryName(filename);
+            string basename = SafePath.GetFileNameWithoutExtension(filename);
+            bool ok;
+            WipeAll(false);
+            if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+            {
+                ok = surveyfile.Read(st, filename);
+                info.Load(SurveySibling(filename, onefile.InfoSuffix));
+            }
+            else
+            {
+                List<string> many = new onefile().one2many(filename, SurveyFileExtensionList(false));
+                ok = many != null && many.Exists(f => f.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase));
+                if (ok)
+                {
+                    ok = surveyfile.Read(st, SurveySibling(filename, ".pdn"));
+                    info.Load(SurveySibling(filename, onefile.InfoSuffix));
+                }
+                if (many != null)
+                {
+                    foreach (string f in many)
+                    {
+                        try { File.Delete(f); } catch { }
+                    }
+                }
+            }
+            if (!ok)
+            {
+                WipeAll(true);
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
+                return false;
+            }
+            surveyinfo = info;
+            global.lastfilename = PDTfilename(filename);
+            global.modified = false;
+            bool backup = string.Compare(folder, PEFolders.PE_folders.Folder_AutoSaveList, StringComparison.OrdinalIgnoreCase) == 0;
+            if (!backup)
+            {
+                PEFolders.PE_folders.Folder_MyPenmap = folder;
+                global.addrecent(global.lastfilename);
+                st.StartRecording(SurveySibling(global.lastfilename, ".rec"));
+            }
+            if (info.ViewAsString != "" && info.ParseView(info.ViewAsString) && st.WRAP.NODE_Count > 0)
+            {
+                setzoomtocoordpair(info.NorthWest, info.SouthEast);
+            }
+            else
+            {
+                zoomlimits();
+            }
+            RedrawMap(RedrawMapMode.full, 0);
+            SendPointNumberUpdate(this, EventArgs.Empty);
+            return true;
         }
 
+        /// <summary>
+        /// Checks a survey before it is opened: Yes when its .pdt holds a readable survey (Cancel
+        /// when the recording beside it is not readable), OK when only the recording can be used
+        /// (repairname names it), No when neither is there (told unless silent).
+        /// </summary>
         public DialogResult TestIfRepairNeeded(string filename, ref string repairname, bool silent)
         {
-            throw new NotImplementedException();
+            string rec = SurveySibling(filename, ".rec");
+            bool recok = File.Exists(rec) && surveyfile.Read(new store(this), rec);
+            bool pdtok = false;
+            if (File.Exists(filename))
+            {
+                if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+                {
+                    pdtok = true;
+                }
+                else
+                {
+                    try
+                    {
+                        using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.OpenRead(filename))
+                        {
+                            foreach (System.IO.Compression.ZipArchiveEntry e in zip.Entries)
+                            {
+                                if (e.FullName.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase)) pdtok = true;
+                            }
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        primitives.diagnostic("TestIfRepairNeeded " + filename + ": " + e.Message);
+                    }
+                }
+            }
+            if (pdtok) return (File.Exists(rec) && !recok) ? DialogResult.Cancel : DialogResult.Yes;
+            if (recok)
+            {
+                repairname = rec;
+                return DialogResult.OK;
+            }
+            if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
+            return DialogResult.No;
         }
 
+        /// <summary>
+        /// Rebuilds the survey in memory by replaying the recording of card; gotfilename is the
+        /// survey's name (the recording's, less a "_bak").
+        /// </summary>
         public bool repairsurvey(librarycard card, string folder, ref string gotfilename, bool silent)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            if (!surveyfile.Read(st, card.filename))
+            {
+                WipeAll(true);
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_RecordingsInvalid", "The recording could not be read") + ": " + card.filename);
+                return false;
+            }
+            string name = SafePath.GetFileNameWithoutExtension(card.filename);
+            if (name.EndsWith("_bak", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 4);
+            gotfilename = name;
+            global.modified = true;
+            zoomlimits();
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
+        /// <summary>
+        /// Starts a new survey named filename (its folder and name, without ending): the store
+        /// is emptied, the template's code and layer files become the survey's, and the empty
+        /// survey is saved at once with the comments and tags in its info.
+        /// </summary>
         public void NewProject(string filename, string comments, string tags, TemplateInfo template)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            surveyinfo = new PenmapInfo();
+            surveyinfo.Description = comments ?? "";
+            surveyinfo.Tags = tags ?? "";
+            if (template != null && !string.IsNullOrEmpty(template.name))
+            {
+                string cf = PEFolders.PE_folders.Folder_Configfiles + "\\";
+                st.FileName_Template = template.fullfilename;
+                st.FileName_Layer = cf + template.layfilename + ".lay";
+                st.FileName_Symbol = cf + template.symfilename + ".sdn";
+                st.FileName_Schema = cf + template.GISfilename + ".xsd";
+                st.FileName_Codes = cf + template.codefilename + ".txt";
+                if (File.Exists(st.FileName_Codes)) st.codebank = new escodedefbank(new List<string>(File.ReadAllLines(st.FileName_Codes)));
+            }
+            string folder = SafePath.GetDirectoryName(filename);
+            if (folder != "") PEFolders.PE_folders.Folder_MyPenmap = folder;
+            global.lastfilename = PDTfilename(filename);
+            zoomlimits();
+            savesurvey(true, true);
+            RedrawMap(RedrawMapMode.full, 0);
+            SendPointNumberUpdate(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Empties the survey, which from now on is named filename.
+        /// </summary>
         public void ClearSurvey(string filename, bool redraw)
         {
-            throw new NotImplementedException();
+            WipeAll(redraw);
+            surveyinfo = new PenmapInfo();
+            global.lastfilename = filename ?? "";
+            global.modified = false;
         }
 
+        /// <summary>
+        /// Removes files a load or save left unpacked beside the survey (filename, else the
+        /// current one): the .pdn, _INFO.xml and _THUMB.jpg that its .pdt holds.
+        /// </summary>
         public void ClearSurplus(string filename)
         {
-            throw new NotImplementedException();
+            string name = string.IsNullOrEmpty(filename) ? global.lastfilename : filename;
+            if (string.IsNullOrEmpty(name) || !File.Exists(PDTfilename(name))) return;
+            foreach (string ext in SurveyFileExtensionList(true))
+            {
+                try { File.Delete(SurveySibling(name, ext)); } catch { }
+            }
         }
 
+        /// <summary>
+        /// Deletes leftovers of interrupted saves (".pdt.new") in the survey folder.
+        /// </summary>
         public void CleanupOldFiles()
         {
-            throw new NotImplementedException();
+            string folder = PEFolders.PE_folders.Folder_MyPenmap;
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder)) return;
+            foreach (string f in Directory.GetFiles(folder, "*.pdt.new"))
+            {
+                try { File.Delete(f); } catch { }
+            }
         }
 
+        /// <summary>
+        /// Ends the session cleanly: autosave stops and the crash backups go, since nothing is
+        /// left to restore. error tells what could not be closed (enigma: for no known reason).
+        /// </summary>
         public bool CloseDown(ref string error, ref bool enigma)
         {
-            throw new NotImplementedException();
+            if (autosavetimer != null) autosavetimer.Enabled = false;
+            try
+            {
+                foreach (string line in primitives.ReadTextListFromFile(primitives.backuplistname))
+                {
+                    List<string> parts = primitives.SplitLineTextAtBar(line);
+                    if (parts.Count > 0 && File.Exists(parts[0])) File.Delete(parts[0]);
+                }
+                if (File.Exists(primitives.backuplistname)) File.Delete(primitives.backuplistname);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+                return false;
+            }
+            return true;
         }
 
         public void SelectNewCoordSystem(bool ask, bool redraw)
@@ -346,34 +760,46 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Scales the view about its centre: 2 shows everything twice as large.
+        /// </summary>
         public void zoomfactor(double factor)
         {
-            throw new NotImplementedException();
+            lastview = new transform(global.t);
+            global.t.scale.scalefactor *= factor;
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// The next drag on the canvas draws the window to zoom to; a tap zooms in twice about
+        /// the tapped point.
+        /// </summary>
         public void zoomwind()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.zoomwindow;
         }
 
         public void zoomdouble()
         {
-            throw new NotImplementedException();
+            zoomfactor(2.0);
         }
 
         public void zoomhalf()
         {
-            throw new NotImplementedException();
+            zoomfactor(0.5);
         }
 
+        /// <summary>
+        /// The next drag on the canvas moves the map with the pen.
+        /// </summary>
         public void zoompan()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.pan;
         }
 
         public void zoomfivetimes()
         {
-            throw new NotImplementedException();
+            zoomfactor(5.0);
         }
 
         public void SetWmsZoomAndCenter(bool redraw, int caller)
@@ -386,19 +812,85 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The pen went down on the canvas. With no zoom pending and no tool open the window is
+        /// told (a long press opens the canvas menu).
+        /// </summary>
         public void mousedownLeft(int x, int y)
         {
-            throw new NotImplementedException();
+            pendown = new Point(x, y);
+            penisdown = true;
+            pendragged = false;
+            panfrom = new transform(global.t);
+            if (canvasmode == canvasmousemode.node && MBmodal == null && MouseDownIdleEvent != null)
+            {
+                MouseDownIdleEvent(this, new MultiPurposeEventArgs(true, 0));
+            }
         }
 
+        /// <summary>
+        /// A drag pans the map live, or shows the zoom window being drawn.
+        /// </summary>
         public void mousemove(int x, int y)
         {
-            throw new NotImplementedException();
+            if (!penisdown) return;
+            if (Math.Abs(x - pendown.X) + Math.Abs(y - pendown.Y) > 4) pendragged = true;
+            if (!pendragged) return;
+            if (canvasmode == canvasmousemode.pan)
+            {
+                global.t.centre = new coord(panfrom.centre.x - (x - pendown.X) / panfrom.scale.scalefactor,
+                    panfrom.centre.y + (y - pendown.Y) / panfrom.scale.scalefactor, 0.0);
+                RedrawMap(RedrawMapMode.normal, 0);
+            }
+            else if (canvasmode == canvasmousemode.zoomwindow && canvas != null && canvas.bitmapgraphics != null)
+            {
+                RedrawMap(RedrawMapMode.normal, 0);
+                using (Pen p = new Pen(Color.Black, 1))
+                {
+                    p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                    lock (canvas.bitmap)
+                    {
+                        canvas.bitmapgraphics.DrawRectangle(p, Math.Min(x, pendown.X), Math.Min(y, pendown.Y), Math.Abs(x - pendown.X), Math.Abs(y - pendown.Y));
+                    }
+                }
+                canvas.RefreshAll();
+            }
         }
 
+        /// <summary>
+        /// The pen came up: a zoom window is applied (a tap zooms in twice about it), a pan ends,
+        /// and otherwise a tap enters a point there (see EnterNodeAt).
+        /// </summary>
         public void mouseup(int x, int y)
         {
-            throw new NotImplementedException();
+            if (!penisdown) return;
+            penisdown = false;
+            if (MouseUpEvent != null) MouseUpEvent(this, new MultiPurposeEventArgs(true, 0));
+            canvasmousemode mode = canvasmode;
+            canvasmode = canvasmousemode.node;
+            switch (mode)
+            {
+                case canvasmousemode.zoomwindow:
+                    lastview = new transform(global.t);
+                    if (pendragged)
+                    {
+                        setzoomtocoordpair(global.t.PixelToUser(pendown.X, pendown.Y), global.t.PixelToUser(x, y));
+                    }
+                    else
+                    {
+                        global.t.centre = global.t.PixelToUser(x, y);
+                        global.t.scale.scalefactor *= 2.0;
+                    }
+                    RedrawMap(RedrawMapMode.normal, 0);
+                    break;
+                case canvasmousemode.pan:
+                    if (pendragged) lastview = panfrom;
+                    RedrawMap(RedrawMapMode.normal, 0);
+                    break;
+                default:
+                    if (!pendragged && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
+                    break;
+            }
         }
 
         public void Request_Mouse_Coord_for_Nearest_backgroundgraphic()
@@ -710,14 +1202,36 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Takes back the newest entered point (of the current code's graphic or a free one).
+        /// </summary>
         public void ESCODE_UndoRequested()
         {
-            throw new NotImplementedException();
+            if (!st.UndoEntry()) return;
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null)
+            {
+                if (ec.PointsPlaced > 0) ec.PointsPlaced--;
+                ec.CanUndo = st.CanUndo;
+                ec.CanRedo = st.CanRedo;
+            }
+            RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// Puts back the point the last undo took.
+        /// </summary>
         public void ESCODE_RedoRequested()
         {
-            throw new NotImplementedException();
+            if (!st.RedoEntry()) return;
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null)
+            {
+                ec.PointsPlaced++;
+                ec.CanUndo = st.CanUndo;
+                ec.CanRedo = st.CanRedo;
+            }
+            RedrawMap(RedrawMapMode.addition, 0);
         }
 
         public void ESCODE_RequestPolyArcToggle()
@@ -969,9 +1483,12 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Applies instrument changes that wait for the instruments to be idle; this core keeps
+        /// none waiting, so nothing is left to do (the exit calls it).
+        /// </summary>
         public void ProcessWaitingInstruments()
         {
-            throw new NotImplementedException();
         }
 
         public void CloseInstrumentPort(bool all)

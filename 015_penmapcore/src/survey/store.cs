@@ -46,6 +46,8 @@ namespace penmapcore.net
         {
             WRAP.Clear();
             pointsystem = new ESCode_PointSystem();
+            undoable.Clear();
+            redoable.Clear();
             lastgfxrendered = -1;
             lastnoderendered = -1;
             if (!keepcodes) codebank = new escodedefbank();
@@ -85,8 +87,201 @@ namespace penmapcore.net
         /// </summary>
         public void Addfreenode(coord c, bool redraw)
         {
-            WRAP.NODE_Add(c, true);
+            AddNode(c, null);
             if (redraw) owner.RedrawMap(RedrawMapMode.addition, 0);
+        }
+
+        /// <summary>
+        /// The recording (.rec) the store appends its work to; empty while none is kept.
+        /// </summary>
+        public string RecordingFile = "";
+
+        // The entries that undo can take back (newest last), and those it took back.
+        List<int> undoable = new List<int>();
+        List<KeyValuePair<coord, KeyValuePair<nodedata, graphics>>> redoable = new List<KeyValuePair<coord, KeyValuePair<nodedata, graphics>>>();
+
+        public bool CanUndo
+        {
+            get { return undoable.Count > 0; }
+        }
+
+        public bool CanRedo
+        {
+            get { return redoable.Count > 0; }
+        }
+
+        /// <summary>
+        /// Rewrites the recording as the survey now stands; later work is appended to it.
+        /// </summary>
+        public void StartRecording(string recfile)
+        {
+            RecordingFile = recfile;
+            WRAP.Report.Clear();
+            WRAP.Report.AddRange(surveyfile.Lines(this));
+            try
+            {
+                File.WriteAllLines(recfile, WRAP.Report.ToArray());
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("StartRecording " + recfile + ": " + e.Message);
+            }
+        }
+
+        void Record(string line)
+        {
+            WRAP.Report.Add(line);
+            if (RecordingFile == "") return;
+            try
+            {
+                File.AppendAllText(RecordingFile, line + Environment.NewLine);
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("Record " + RecordingFile + ": " + e.Message);
+            }
+        }
+
+        void modified()
+        {
+            global.modified = true;
+        }
+
+        /// <summary>
+        /// Enters a point at c: it takes the point system's number, code and notes, and the next
+        /// free number becomes current. With gfx it becomes the graphic's next node (of its last
+        /// element for a polymix), else it is a free point. Returns the node's index.
+        /// </summary>
+        public int AddNode(coord c, graphics gfx)
+        {
+            return AddNode(c, gfx, null);
+        }
+
+        int AddNode(coord c, graphics gfx, nodedata given)
+        {
+            int ni = WRAP.NODE_Add(c, gfx == null);
+            nodedata d = WRAP.NODE_Data(ni);
+            if (given != null)
+            {
+                d.id = given.id;
+                d.code = given.code;
+                d.notes = (string[])given.notes.Clone();
+                pointsystem.SetCurrentPointID(new PNholder(given.id));
+            }
+            else
+            {
+                d.id = pointsystem.GetCurrentPointID().ToString();
+                d.code = pointsystem.GetCode(-1);
+                for (int n = 0; n < 3; n++) d.notes[n] = pointsystem.GetNote(n + 1, -1);
+            }
+            pointsystem.getnextfreeID(false, true);
+            Record(surveyfile.NodeLine(this, ni));
+            if (gfx != null)
+            {
+                graphicspolymix pm = gfx as graphicspolymix;
+                if (pm != null && pm.pmelist.Count > 0) pm.pmelist[pm.pmelist.Count - 1].nodelist.Add(ni);
+                else gfx.nodes.Add(ni);
+                int gi = GraphicIndex(gfx);
+                if (gi >= 0) Record("ADDTO\t" + gi.ToString() + "\t" + ni.ToString());
+            }
+            undoable.Add(ni);
+            if (given == null) redoable.Clear();
+            modified();
+            owner.SendPointNumberUpdate(this, EventArgs.Empty);
+            return ni;
+        }
+
+        int GraphicIndex(graphics g)
+        {
+            for (int i = 0; i < WRAP.GFX_ListCount; i++)
+            {
+                if (WRAP.GFX_GetData(i) == g) return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Adds a graphic (its layer taken from its layer index) and returns its index.
+        /// </summary>
+        public int AddGraphic(graphics g)
+        {
+            if (g.layerindex >= 0 && g.layerindex < layers.Count) g.layer = layers[g.layerindex];
+            int gi = WRAP.GFX_Add(g);
+            foreach (string line in surveyfile.GraphicLines(g)) Record(line);
+            modified();
+            return gi;
+        }
+
+        /// <summary>
+        /// The layer of that name, added when the survey has none yet; returns its index.
+        /// </summary>
+        public int EnsureLayer(string name)
+        {
+            int li = GetLayerIndex(name);
+            if (li >= 0) return li;
+            layerrec l = new layerrec();
+            l.name = name;
+            layers.Add(l);
+            Record(surveyfile.LayerLine(l));
+            return layers.Count - 1;
+        }
+
+        /// <summary>
+        /// Drops the newest node from the graphic it ended and from the store.
+        /// </summary>
+        public graphics RemoveNewestNode()
+        {
+            int ni = WRAP.NODE_Count - 1;
+            if (ni < 0) return null;
+            graphics from = null;
+            for (int gi = WRAP.GFX_ListCount - 1; gi >= 0 && from == null; gi--)
+            {
+                graphics g = WRAP.GFX_GetData(gi);
+                if (g.nodes.Remove(ni)) from = g;
+                graphicspolymix pm = g as graphicspolymix;
+                if (pm != null)
+                {
+                    foreach (polymixelement e in pm.pmelist)
+                    {
+                        if (e.nodelist.Remove(ni)) from = g;
+                    }
+                }
+            }
+            WRAP.NODE_RemoveLast();
+            return from;
+        }
+
+        /// <summary>
+        /// Takes back the newest entered point: it leaves the survey (and its graphic) and its
+        /// number becomes current again. False when there is nothing to undo.
+        /// </summary>
+        public bool UndoEntry()
+        {
+            if (undoable.Count == 0) return false;
+            int ni = undoable[undoable.Count - 1];
+            undoable.RemoveAt(undoable.Count - 1);
+            if (ni != WRAP.NODE_Count - 1) return false;
+            coord c = new coord(WRAP.NODE_Get(ni));
+            nodedata d = WRAP.NODE_Data(ni);
+            graphics g = RemoveNewestNode();
+            redoable.Add(new KeyValuePair<coord, KeyValuePair<nodedata, graphics>>(c, new KeyValuePair<nodedata, graphics>(d, g)));
+            pointsystem.SetCurrentPointID(new PNholder(d.id));
+            Record("UNDO");
+            modified();
+            owner.SendPointNumberUpdate(this, EventArgs.Empty);
+            return true;
+        }
+
+        /// <summary>
+        /// Puts back the point the last undo took, with its number, code and notes.
+        /// </summary>
+        public bool RedoEntry()
+        {
+            if (redoable.Count == 0) return false;
+            KeyValuePair<coord, KeyValuePair<nodedata, graphics>> r = redoable[redoable.Count - 1];
+            redoable.RemoveAt(redoable.Count - 1);
+            AddNode(r.Key, r.Value.Value, r.Value.Key);
+            return true;
         }
 
         /// <summary>
@@ -112,25 +307,57 @@ namespace penmapcore.net
             WRAP.GFX_Replace(g, index);
         }
 
-        // Point numbers, node kinds and resections of the survey (area #14; resections #18).
+        // Point numbers and node kinds of the survey; resections belong to area #18.
+        /// <summary>
+        /// Forgets the point numbers, codes and notes of every node and starts numbering at 1.
+        /// </summary>
         public void WipePointNumberData()
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < WRAP.NODE_Count; i++) WRAP.NODE_Data(i).Clear();
+            pointsystem.SetCurrentPointID(new PNholder(1));
+            modified();
         }
 
+        /// <summary>
+        /// The kind of node index: a point of no graphic is a detail point, others are vertices.
+        /// </summary>
         public point NodeTypeAtIndex(int index)
         {
-            throw new NotImplementedException();
+            if (!IsValidNodeIndex(index)) return point.Unknown;
+            return WRAP.NODE_IsFree(index) ? point.Detail : point.Vertex;
         }
 
+        /// <summary>
+        /// Tells the window about node index: its coordinates go out through SendCoords.
+        /// </summary>
         public void SendNodeIndex(int index)
         {
-            throw new NotImplementedException();
+            if (!IsValidNodeIndex(index)) return;
+            owner.SendCoordsText(WRAP.NODE_Data(index).id + " " + coordAtIndex(index).ToString());
         }
 
+        /// <summary>
+        /// The developer's test pattern: count rows of ten free points and a closed area around
+        /// them, placed right of what the survey holds, then the view fits all.
+        /// </summary>
         public void GenerateTestPattern(int count)
         {
-            throw new NotImplementedException();
+            rboxrec box = GetExtents();
+            double x0 = box == null ? 0.0 : box.maxcoord.x + 10.0;
+            double y0 = box == null ? 0.0 : box.mincoord.y;
+            for (int r = 0; r < count; r++)
+            {
+                for (int i = 0; i < 10; i++) AddNode(new coord(x0 + i * 2.0, y0 + r * 2.0, 0.0), null);
+            }
+            graphics area = new graphics();
+            area.id = graphic.area;
+            AddGraphic(area);
+            AddNode(new coord(x0 - 1.0, y0 - 1.0, 0.0), area);
+            AddNode(new coord(x0 + 19.0, y0 - 1.0, 0.0), area);
+            AddNode(new coord(x0 + 19.0, y0 + count * 2.0 - 1.0, 0.0), area);
+            AddNode(new coord(x0 - 1.0, y0 + count * 2.0 - 1.0, 0.0), area);
+            owner.zoomlimits();
+            owner.RedrawMap(RedrawMapMode.full, 0);
         }
 
         public void REA_AddGIS(int gfxindex, escode code)
@@ -193,35 +420,32 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Draws the survey with the view of iface: areas filled, lines, then every node as a
-        /// small cross.
+        /// Draws the survey with the view of iface: graphics of visible layers (areas filled,
+        /// then lines) unless global.showgraphics is off, then, with nodes, every node as a
+        /// small cross, with its point number while global.visiblenumbersystem is on. Nodes show
+        /// only at scales at or above global.quickdraw_level.
         /// </summary>
-        public void Draw(Graphics g, intaface iface)
+        public void Draw(Graphics g, intaface iface, bool nodes)
         {
-            using (Brush areabrush = new SolidBrush(Color.FromArgb(255, 200, 230, 200)))
-            using (Pen areapen = new Pen(Color.DarkGreen, 1))
-            using (Pen linepen = new Pen(Color.Blue, 2))
-            using (Pen nodepen = new Pen(Color.Red, 1))
+            if (global.showgraphics)
             {
-                for (int gi = 0; gi < WRAP.GFX_ListCount; gi++)
+                for (int pass = 0; pass < 2; pass++)
                 {
-                    graphics gfx = WRAP.GFX_GetData(gi);
-                    if (gfx == null || !gfx.valid) continue;
-                    foreach (KeyValuePair<List<int>, bool> run in gfx.Runs())
+                    for (int gi = 0; gi < WRAP.GFX_ListCount; gi++)
                     {
-                        PointF[] pts = ScreenPoints(run.Key, iface);
-                        if (pts.Length < 2) continue;
-                        if (run.Value && pts.Length > 2)
-                        {
-                            g.FillPolygon(areabrush, pts);
-                            g.DrawPolygon(areapen, pts);
-                        }
-                        else
-                        {
-                            g.DrawLines(linepen, pts);
-                        }
+                        graphics gfx = WRAP.GFX_GetData(gi);
+                        if (gfx == null || !gfx.valid || !LayerVisible(gfx)) continue;
+                        // Areas first, so lines and points stay on top of their fill.
+                        if ((pass == 0) != (gfx.id != graphic.line)) continue;
+                        gfx.draw(g, global.t, this, false, false);
                     }
                 }
+            }
+            lastgfxrendered = WRAP.GFX_ListCount - 1;
+            if (!nodes || global.t.scale.scalefactor < global.quickdraw_level) return;
+            using (Pen nodepen = new Pen(Color.Red, 1))
+            using (Font font = new Font(FontFamily.GenericSansSerif, 7f))
+            {
                 for (int ni = 0; ni < WRAP.NODE_Count; ni++)
                 {
                     coord c = WRAP.NODE_Get(ni);
@@ -229,8 +453,24 @@ namespace penmapcore.net
                     PointF p = iface.SurveyToScreen(c);
                     g.DrawLine(nodepen, p.X - 3, p.Y, p.X + 3, p.Y);
                     g.DrawLine(nodepen, p.X, p.Y - 3, p.X, p.Y + 3);
+                    if (global.visiblenumbersystem && WRAP.NODE_Data(ni).id != "")
+                    {
+                        g.DrawString(WRAP.NODE_Data(ni).id, font, Brushes.Black, p.X + 4, p.Y + 2);
+                    }
                 }
             }
+            lastnoderendered = WRAP.NODE_Count - 1;
+        }
+
+        public void Draw(Graphics g, intaface iface)
+        {
+            Draw(g, iface, true);
+        }
+
+        bool LayerVisible(graphics gfx)
+        {
+            if (gfx.layerindex < 0 || gfx.layerindex >= layers.Count) return true;
+            return layers[gfx.layerindex].visible;
         }
 
         PointF[] ScreenPoints(List<int> nodes, intaface iface)
@@ -295,7 +535,9 @@ namespace mapwrap.net
     {
         List<coord> nodes = new List<coord>();
         List<bool> freeflags = new List<bool>();
+        List<nodedata> data = new List<nodedata>();
         List<graphics> gfx = new List<graphics>();
+        List<string> report = new List<string>();
 
         public bool PausedState;
 
@@ -303,7 +545,9 @@ namespace mapwrap.net
         {
             nodes.Clear();
             freeflags.Clear();
+            data.Clear();
             gfx.Clear();
+            report.Clear();
         }
 
         public int NODE_Count
@@ -320,7 +564,37 @@ namespace mapwrap.net
         {
             nodes.Add(new coord(c));
             freeflags.Add(free);
+            data.Add(new nodedata());
             return nodes.Count - 1;
+        }
+
+        /// <summary>
+        /// The point number, code and notes of node index.
+        /// </summary>
+        public nodedata NODE_Data(int index)
+        {
+            return data[index];
+        }
+
+        public bool NODE_IsFree(int index)
+        {
+            return freeflags[index];
+        }
+
+        /// <summary>
+        /// Drops the newest node (an undone entry).
+        /// </summary>
+        public void NODE_RemoveLast()
+        {
+            int i = nodes.Count - 1;
+            nodes.RemoveAt(i);
+            freeflags.RemoveAt(i);
+            data.RemoveAt(i);
+        }
+
+        public void GFX_Remove(int index)
+        {
+            gfx.RemoveAt(index);
         }
 
         public coord NODE_Get(int index)
@@ -344,15 +618,20 @@ namespace mapwrap.net
             gfx[index] = g;
         }
 
-        // The recording's report and survey units (area #14).
+        /// <summary>
+        /// The recording of this session: the lines written to the survey's .rec, oldest first.
+        /// </summary>
         public List<string> Report
         {
-            get { throw new NotImplementedException(); }
+            get { return report; }
         }
 
+        /// <summary>
+        /// The survey units changed: the recording notes the new unit from here on.
+        /// </summary>
         public void SURVEYUNITS_New()
         {
-            throw new NotImplementedException();
+            report.Add(surveyfile.UnitsLine());
         }
 
         public graphics GFX_GetData(int index)

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace penmapcore.net
+{
+    /// <summary>
+    /// The survey's own files. "name.pdn" holds the whole survey as text, one record a line, its
+    /// fields split by tabs (a tab, line break or backslash inside a text is written \t, \n, \\):
+    /// <code>
+    /// PENMAP SURVEY	1
+    /// UNITS	metric
+    /// NEXT	&lt;point number&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
+    /// LAYER	&lt;name&gt;	&lt;1 visible / 0 hidden&gt;
+    /// NODE	&lt;point number&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;	&lt;1 free / 0 in a graphic&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
+    /// GFX	&lt;G plain / P polymix / T text&gt;	&lt;graphic&gt;	&lt;layer index&gt;	&lt;1 valid / 0&gt;	&lt;node,node,...&gt;
+    /// ELEM	&lt;polymixtype&gt;	&lt;node,node,...&gt;     (an element of the GFX before it)
+    /// </code>
+    /// Nodes and graphics are numbered in the order of their lines, from 0; numbers use '.' as
+    /// the decimal point. "name.rec", beside the project, is the recording: the same header, then
+    /// the records in the order the work was done, with "ADDTO	&lt;graphic&gt;	&lt;node&gt;" when a node
+    /// joins a graphic and "UNDO" when the newest entry was taken back; a survey is repaired by
+    /// replaying it. Unknown records are skipped, so later versions may add their own.
+    /// </summary>
+    public static class surveyfile
+    {
+        public const string Header = "PENMAP SURVEY\t1";
+
+        public static string UnitsLine()
+        {
+            return "UNITS\t" + global.distanceunit.ToString();
+        }
+
+        static string N(double d)
+        {
+            return d.ToString("R", CultureInfo.InvariantCulture);
+        }
+
+        static double D(string s)
+        {
+            return double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
+        }
+
+        public static string Esc(string s)
+        {
+            if (s == null) return "";
+            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\r", "").Replace("\n", "\\n");
+        }
+
+        public static string Unesc(string s)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] == '\\' && i + 1 < s.Length)
+                {
+                    i++;
+                    sb.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i]);
+                }
+                else sb.Append(s[i]);
+            }
+            return sb.ToString();
+        }
+
+        static string Join(List<int> nodes)
+        {
+            List<string> l = new List<string>();
+            foreach (int n in nodes) l.Add(n.ToString(CultureInfo.InvariantCulture));
+            return string.Join(",", l.ToArray());
+        }
+
+        static List<int> Split(string s)
+        {
+            List<int> l = new List<int>();
+            foreach (string p in s.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) l.Add(int.Parse(p, CultureInfo.InvariantCulture));
+            return l;
+        }
+
+        public static string NodeLine(store st, int i)
+        {
+            coord c = st.WRAP.NODE_Get(i);
+            nodedata d = st.WRAP.NODE_Data(i);
+            return "NODE\t" + Esc(d.id) + "\t" + N(c.x) + "\t" + N(c.y) + "\t" + N(c.z) + "\t" + (st.WRAP.NODE_IsFree(i) ? "1" : "0")
+                + "\t" + Esc(d.code) + "\t" + Esc(d.notes[0]) + "\t" + Esc(d.notes[1]) + "\t" + Esc(d.notes[2]);
+        }
+
+        public static List<string> GraphicLines(graphics g)
+        {
+            List<string> lines = new List<string>();
+            string kind = g is graphicspolymix ? "P" : g is graphicstext ? "T" : "G";
+            lines.Add("GFX\t" + kind + "\t" + g.id.ToString() + "\t" + g.layerindex.ToString(CultureInfo.InvariantCulture) + "\t" + (g.valid ? "1" : "0") + "\t" + Join(g.nodes));
+            graphicspolymix pm = g as graphicspolymix;
+            if (pm != null)
+            {
+                foreach (polymixelement e in pm.pmelist) lines.Add("ELEM\t" + e.pmtype.ToString() + "\t" + Join(e.nodelist));
+            }
+            return lines;
+        }
+
+        public static string LayerLine(layerrec l)
+        {
+            return "LAYER\t" + Esc(l.name) + "\t" + (l.visible ? "1" : "0");
+        }
+
+        public static string NextLine(ESCode_PointSystem ps)
+        {
+            return "NEXT\t" + Esc(ps.GetCurrentPointID().ToString()) + "\t" + Esc(ps.GetCode(-1)) + "\t" + Esc(ps.GetNote(1, -1)) + "\t" + Esc(ps.GetNote(2, -1)) + "\t" + Esc(ps.GetNote(3, -1));
+        }
+
+        /// <summary>
+        /// The whole survey as the lines of a .pdn.
+        /// </summary>
+        public static List<string> Lines(store st)
+        {
+            List<string> lines = new List<string>();
+            lines.Add(Header);
+            lines.Add(UnitsLine());
+            lines.Add(NextLine(st.pointsystem));
+            foreach (layerrec l in st.layers) lines.Add(LayerLine(l));
+            for (int i = 0; i < st.WRAP.NODE_Count; i++) lines.Add(NodeLine(st, i));
+            for (int i = 0; i < st.WRAP.GFX_ListCount; i++) lines.AddRange(GraphicLines(st.WRAP.GFX_GetData(i)));
+            return lines;
+        }
+
+        public static void Write(store st, string filename)
+        {
+            File.WriteAllLines(filename, Lines(st).ToArray(), new UTF8Encoding(false));
+        }
+
+        /// <summary>
+        /// Reads a .pdn or a recording into the (emptied) store. False when the file is not a
+        /// survey or a record of it cannot be read; the store then holds what was read before.
+        /// </summary>
+        public static bool Read(store st, string filename)
+        {
+            string[] lines;
+            try
+            {
+                lines = File.ReadAllLines(filename, Encoding.UTF8);
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("surveyfile.Read " + filename + ": " + e.Message);
+                return false;
+            }
+            if (lines.Length == 0 || !lines[0].StartsWith("PENMAP SURVEY\t")) return false;
+            graphics last = null;
+            try
+            {
+                for (int li = 1; li < lines.Length; li++)
+                {
+                    string[] f = lines[li].Split('\t');
+                    switch (f[0])
+                    {
+                        case "UNITS":
+                            break;
+                        case "NEXT":
+                            st.pointsystem.SetCurrentPointID(new PNholder(Unesc(f[1])));
+                            st.pointsystem.PutCode(Unesc(f[2]));
+                            for (int n = 1; n <= 3; n++) st.pointsystem.PutNote(n, Unesc(f[2 + n]));
+                            break;
+                        case "LAYER":
+                            layerrec l = new layerrec();
+                            l.name = Unesc(f[1]);
+                            l.visible = f.Length < 3 || f[2] != "0";
+                            st.layers.Add(l);
+                            break;
+                        case "NODE":
+                            int ni = st.WRAP.NODE_Add(new coord(D(f[2]), D(f[3]), D(f[4])), f[5] == "1");
+                            nodedata d = st.WRAP.NODE_Data(ni);
+                            d.id = Unesc(f[1]);
+                            d.code = Unesc(f[6]);
+                            for (int n = 0; n < 3; n++) d.notes[n] = Unesc(f[7 + n]);
+                            break;
+                        case "GFX":
+                            last = f[1] == "P" ? new graphicspolymix() : f[1] == "T" ? new graphicstext() : new graphics();
+                            last.id = (graphic)Enum.Parse(typeof(graphic), f[2]);
+                            last.layerindex = int.Parse(f[3], CultureInfo.InvariantCulture);
+                            if (last.layerindex >= 0 && last.layerindex < st.layers.Count) last.layer = st.layers[last.layerindex];
+                            last.valid = f[4] == "1";
+                            last.nodes = Split(f[5]);
+                            st.WRAP.GFX_Add(last);
+                            break;
+                        case "ELEM":
+                            polymixelement e = new polymixelement();
+                            e.pmtype = (polymixtype)Enum.Parse(typeof(polymixtype), f[1]);
+                            e.nodelist = Split(f[2]);
+                            ((graphicspolymix)last).pmelist.Add(e);
+                            break;
+                        case "ADDTO":
+                            st.WRAP.GFX_GetData(int.Parse(f[1], CultureInfo.InvariantCulture)).nodes.Add(int.Parse(f[2], CultureInfo.InvariantCulture));
+                            break;
+                        case "UNDO":
+                            st.RemoveNewestNode();
+                            break;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("surveyfile.Read " + filename + ": " + e.Message);
+                return false;
+            }
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// What a node carries besides its coordinates: point number, code and three notes.
+    /// </summary>
+    public class nodedata
+    {
+        public string id = "";
+        public string code = "";
+        public string[] notes = new string[] { "", "", "" };
+
+        public void Clear()
+        {
+            id = "";
+            code = "";
+            notes = new string[] { "", "", "" };
+        }
+    }
+}
