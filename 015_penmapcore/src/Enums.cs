@@ -64,11 +64,9 @@ namespace penmapcore.net
         CollectionCodes,
         Stakeout,
         MainWork,
-        Home,
         RoadService,
         RTK,
         PointNumberCoding,
-        Survey,
         SurveyInspect,
         Toolbox,
         Virtual,
@@ -148,6 +146,9 @@ namespace penmapcore.net
         Demandstake,
         DemandstakeTS,
         Linework,
+        // Other files' spellings of HOME and SURVEY: the same modes.
+        Home = HOME,
+        Survey = SURVEY,
     }
 
     public enum TopButtonMode

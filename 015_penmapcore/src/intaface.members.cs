@@ -358,7 +358,11 @@ namespace penmapcore.net
                                 g.DrawImage(canvas.bitmap, new Rectangle(0, 0, w, h));
                             }
                         }
-                        thumb.Save(thumbfile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        // Through a stream: GDI+ would take the backslashes of the name literally.
+                        using (FileStream fs = new FileStream(thumbfile, FileMode.Create, FileAccess.Write))
+                        {
+                            thumb.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
                     }
                     many.Add(thumbfile);
                 }
@@ -423,6 +427,14 @@ namespace penmapcore.net
             }
             System.Collections.ArrayList al = new System.Collections.ArrayList(list);
             primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+        }
+
+        /// <summary>
+        /// The first survey of the session is open: the window leaves its start-up bar for Home.
+        /// </summary>
+        void SignalFirstSurvey()
+        {
+            if (global.mainButtonMode == MainButtonMode.normal) SendGeneralSignal(this, GeneralSignal.SWITCHTO_MAINDWINDOW);
         }
 
         /// <summary>
@@ -564,6 +576,7 @@ namespace penmapcore.net
             }
             RedrawMap(RedrawMapMode.full, 0);
             SendPointNumberUpdate(this, EventArgs.Empty);
+            SignalFirstSurvey();
             return true;
         }
 
@@ -661,6 +674,7 @@ namespace penmapcore.net
             savesurvey(true, true);
             RedrawMap(RedrawMapMode.full, 0);
             SendPointNumberUpdate(this, EventArgs.Empty);
+            SignalFirstSurvey();
         }
 
         /// <summary>
@@ -735,14 +749,18 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// True while the window is in a working mode (collecting, staking out, a tool), whose
+        /// map is drawn in action colours; false at Home and before a survey is open.
+        /// </summary>
         public bool AboveThreshold()
         {
-            throw new NotImplementedException();
+            return AboveThresholdTest(global.mainButtonMode);
         }
 
         public bool AboveThresholdTest(MainButtonMode mode)
         {
-            throw new NotImplementedException();
+            return mode != MainButtonMode.HOME && mode != MainButtonMode.home && mode != MainButtonMode.normal && mode != MainButtonMode.NO_MODE;
         }
 
         public bool AllowSectionViewModes
