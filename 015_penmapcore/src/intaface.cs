@@ -125,8 +125,8 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Fits the view to everything the store holds; an empty survey shows 100 m about the
-        /// origin.
+        /// Fits the view to everything the store holds and shows it; an empty survey shows 100 m
+        /// about the origin.
         /// </summary>
         public void zoomlimits()
         {
@@ -140,6 +140,7 @@ namespace penmapcore.net
                 box.enlargebypercent(10.0);
             }
             setzoomforareafit(GetClearClientRectangle(), box);
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         /// <summary>

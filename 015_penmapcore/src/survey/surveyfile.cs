@@ -190,7 +190,12 @@ namespace penmapcore.net
                             ((graphicspolymix)last).pmelist.Add(e);
                             break;
                         case "ADDTO":
-                            st.WRAP.GFX_GetData(int.Parse(f[1], CultureInfo.InvariantCulture)).nodes.Add(int.Parse(f[2], CultureInfo.InvariantCulture));
+                            // As store.AddNode: into the last element of a polymix.
+                            graphics g = st.WRAP.GFX_GetData(int.Parse(f[1], CultureInfo.InvariantCulture));
+                            int node = int.Parse(f[2], CultureInfo.InvariantCulture);
+                            graphicspolymix gp = g as graphicspolymix;
+                            if (gp != null && gp.pmelist.Count > 0) gp.pmelist[gp.pmelist.Count - 1].nodelist.Add(node);
+                            else g.nodes.Add(node);
                             break;
                         case "UNDO":
                             st.RemoveNewestNode();
