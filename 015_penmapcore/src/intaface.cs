@@ -193,7 +193,8 @@ namespace penmapcore.net
                 lock (canvas.bitmap)
                 {
                     g.Clear(canvas.BackColor);
-                    st.Draw(g, this, mode != RedrawMapMode.RedrawMode_GraphicsOnly);
+                    if (ValidSectionViewIndex) st.DrawSection(g, SectionViewIndex, GetClearClientRectangle());
+                    else st.Draw(g, this, mode != RedrawMapMode.RedrawMode_GraphicsOnly);
                 }
             }
             canvas.RefreshAll();

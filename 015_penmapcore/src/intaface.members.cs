@@ -302,6 +302,26 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// The graphic a section is cut along: the last one shown while it is still a line or
+        /// area of two nodes or more, else the newest such graphic; -1 when there is none.
+        /// </summary>
+        int SectionGraphic()
+        {
+            if (SectionOK(LastSectionViewIndex)) return LastSectionViewIndex;
+            for (int gi = st.WRAP.GFX_ListCount - 1; gi >= 0; gi--)
+            {
+                if (SectionOK(gi)) return gi;
+            }
+            return -1;
+        }
+
+        bool SectionOK(int gi)
+        {
+            graphics g = st.WRAP.GFX_GetData(gi);
+            return g != null && g.valid && !(g is graphicstext) && g.AllNodes().Count >= 2;
+        }
+
+        /// <summary>
         /// A survey's file beside name with another ending: "C:\p\site.pdt" and "_INFO.xml"
         /// give "C:\p\site_INFO.xml".
         /// </summary>
@@ -763,19 +783,40 @@ namespace penmapcore.net
             return mode != MainButtonMode.HOME && mode != MainButtonMode.home && mode != MainButtonMode.normal && mode != MainButtonMode.NO_MODE;
         }
 
+        /// <summary>
+        /// Section views are offered while they are allowed and the survey has a line or area
+        /// to cut the section along.
+        /// </summary>
         public bool AllowSectionViewModes
         {
-            get { throw new NotImplementedException(); }
+            get { return global.AllowSectionViews && SectionGraphic() >= 0; }
         }
 
+        /// <summary>
+        /// Coding works in plan only: the coding buttons follow enable (off in a section view).
+        /// </summary>
         public void SetSectionPlanEnables(bool enable)
         {
-            throw new NotImplementedException();
+            if (TopSelectionEnable_Event != null) TopSelectionEnable_Event(this, new MultiPurposeEventArgs(enable, 0));
         }
 
+        /// <summary>
+        /// The plan/section picker: 2 the plan; 3, 4 and 5 the section (heights along the
+        /// distance) of the last section graphic, else of the newest line or area.
+        /// </summary>
         public void zoomplansection(int mode)
         {
-            throw new NotImplementedException();
+            if (mode == 2 || !AllowSectionViewModes)
+            {
+                SectionViewIndex = -1;
+            }
+            else
+            {
+                SectionViewIndex = SectionGraphic();
+                LastSectionViewIndex = SectionViewIndex;
+            }
+            SetSectionPlanEnables(!ValidSectionViewIndex);
+            RedrawMap(RedrawMapMode.full, 0);
         }
 
         /// <summary>
@@ -820,14 +861,27 @@ namespace penmapcore.net
             zoomfactor(5.0);
         }
 
+        /// <summary>
+        /// Brings the background map (WMS) to the survey view: its centre and the zoom that
+        /// fits the view's corners. Nothing while no background map is shown.
+        /// </summary>
         public void SetWmsZoomAndCenter(bool redraw, int caller)
         {
-            throw new NotImplementedException();
+            if (WMS == null) return;
+            Solvarix.MapView.Core.GeographicBoundingBox box = new Solvarix.MapView.Core.GeographicBoundingBox();
+            foreach (coord c in new coord[] { global.t.PixelToUser(0, 0), global.t.PixelToUser(global.t.width, global.t.height) })
+            {
+                earthcoord e = CoordinateSystem.DeriveWGS84FromCoord(c);
+                box.Add(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon));
+            }
+            WMS.Zoom = WMS.GetZoomFitBoundingBox(box);
+            WMS.Center = new Solvarix.MapView.Core.Coordinate((box.MinLatitude + box.MaxLatitude) / 2.0, (box.MinLongitude + box.MaxLongitude) / 2.0);
+            if (redraw) RedrawMap(RedrawMapMode.normal, caller);
         }
 
         public void SetWmsZoomAndCenter(bool redraw)
         {
-            throw new NotImplementedException();
+            SetWmsZoomAndCenter(redraw, 0);
         }
 
         /// <summary>
@@ -906,7 +960,7 @@ namespace penmapcore.net
                     RedrawMap(RedrawMapMode.normal, 0);
                     break;
                 default:
-                    if (!pendragged && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
+                    if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
                     break;
             }
         }
@@ -1163,14 +1217,65 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Drops the background data shown under the survey. This core keeps none beside the
+        /// store yet (background maps, #15, add theirs here), so the exit finds nothing to drop.
+        /// </summary>
         public void clearbackgrounddata()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Adds the survey of path (a .pdt or .pdn) to the one in memory: its layers, nodes and
+        /// graphics are appended, the name and state of the survey in memory stay. The exit uses
+        /// it to show a copy of the survey just saved.
+        /// </summary>
         public void Combine(string path, bool redraw, bool zoom)
         {
-            throw new NotImplementedException();
+            store other = new store(this);
+            string pdn = path;
+            List<string> many = null;
+            if (!path.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+            {
+                many = new onefile().one2many(path, SurveyFileExtensionList(false));
+                pdn = SurveySibling(path, ".pdn");
+            }
+            bool ok = File.Exists(pdn) && surveyfile.Read(other, pdn);
+            if (many != null)
+            {
+                foreach (string f in many)
+                {
+                    try { File.Delete(f); } catch { }
+                }
+            }
+            global.thestore = st;
+            if (!ok) return;
+            int nodebase = st.WRAP.NODE_Count;
+            for (int i = 0; i < other.WRAP.NODE_Count; i++)
+            {
+                int ni = st.WRAP.NODE_Add(other.WRAP.NODE_Get(i), other.WRAP.NODE_IsFree(i));
+                nodedata from = other.WRAP.NODE_Data(i), to = st.WRAP.NODE_Data(ni);
+                to.id = from.id;
+                to.code = from.code;
+                to.notes = (string[])from.notes.Clone();
+            }
+            for (int i = 0; i < other.WRAP.GFX_ListCount; i++)
+            {
+                graphics g = other.WRAP.GFX_GetData(i);
+                if (g.layerindex >= 0 && g.layerindex < other.layers.Count) g.layerindex = st.EnsureLayer(other.layers[g.layerindex].name);
+                g.nodes = g.nodes.ConvertAll(n => n + nodebase);
+                graphicspolymix pm = g as graphicspolymix;
+                if (pm != null)
+                {
+                    foreach (polymixelement e in pm.pmelist) e.nodelist = e.nodelist.ConvertAll(n => n + nodebase);
+                }
+                if (g.layerindex >= 0 && g.layerindex < st.layers.Count) g.layer = st.layers[g.layerindex];
+                st.WRAP.GFX_Add(g);
+            }
+            // The recording goes on from the combined survey.
+            if (st.RecordingFile != "") st.StartRecording(st.RecordingFile);
+            if (zoom) zoomlimits();
+            if (redraw) RedrawMap(RedrawMapMode.full, 0);
         }
 
         public bool unvexok()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 
 namespace penmapcore.net
 {
@@ -45,6 +46,8 @@ namespace penmapcore.net
         public void Clear(bool keepcodes, bool keeplayers)
         {
             WRAP.Clear();
+            // What follows is no longer the recorded survey; a load or save starts a recording.
+            RecordingFile = "";
             pointsystem = new ESCode_PointSystem();
             undoable.Clear();
             redoable.Clear();
@@ -465,6 +468,50 @@ namespace penmapcore.net
         public void Draw(Graphics g, intaface iface)
         {
             Draw(g, iface, true);
+        }
+
+        /// <summary>
+        /// Draws the section along graphic gfxindex into rect: the distance along its nodes
+        /// across, their heights up (exaggerated to fill the height), as a profile line with the
+        /// nodes marked and the heights of its lowest and highest node written.
+        /// </summary>
+        public void DrawSection(Graphics g, int gfxindex, Rectangle rect)
+        {
+            graphics gfx = WRAP.GFX_GetData(gfxindex);
+            if (gfx == null) return;
+            List<int> nodes = gfx.AllNodes();
+            List<double> dist = new List<double>();
+            List<double> ht = new List<double>();
+            coord last = null;
+            double d = 0.0;
+            foreach (int ni in nodes)
+            {
+                coord c = coordAtIndex(ni);
+                if (!c.IsValid()) continue;
+                if (last != null) d += Math.Sqrt((c.x - last.x) * (c.x - last.x) + (c.y - last.y) * (c.y - last.y));
+                dist.Add(d);
+                ht.Add(c.z);
+                last = c;
+            }
+            if (dist.Count < 2) return;
+            double zmin = Math.Min(ht.Min(), ht.Max() - 0.001), zmax = ht.Max();
+            float margin = 16f;
+            float w = Math.Max(1f, rect.Width - 2 * margin), h = Math.Max(1f, rect.Height - 2 * margin);
+            PointF[] pts = new PointF[dist.Count];
+            for (int i = 0; i < pts.Length; i++)
+            {
+                pts[i] = new PointF(rect.Left + margin + (float)(dist[i] / Math.Max(d, 0.001) * w),
+                                    rect.Bottom - margin - (float)((ht[i] - zmin) / (zmax - zmin) * h));
+            }
+            using (Pen linepen = new Pen(Color.Blue, 2))
+            using (Pen nodepen = new Pen(Color.Red, 1))
+            using (Font font = new Font(FontFamily.GenericSansSerif, 7f))
+            {
+                g.DrawLines(linepen, pts);
+                foreach (PointF p in pts) g.DrawRectangle(nodepen, p.X - 2, p.Y - 2, 4, 4);
+                g.DrawString(zmax.ToString("F3", System.Globalization.CultureInfo.InvariantCulture), font, Brushes.Black, rect.Left + 2, rect.Top + 2);
+                g.DrawString(zmin.ToString("F3", System.Globalization.CultureInfo.InvariantCulture), font, Brushes.Black, rect.Left + 2, rect.Bottom - margin + 2);
+            }
         }
 
         bool LayerVisible(graphics gfx)
