@@ -1048,7 +1048,9 @@ namespace galnevex
 
             Rectangle r = new Rectangle(0, 0, Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
 
-            rr.ScreenCapture("\\My Documents\\Cap" + capturenumber.ToString() + ".bmp", IntPtr.Zero, r);
+            // The device's "\My Documents" is the documents folder here; the name is built with the
+            // system's separator because the image is written by GDI+, which maps no backslash.
+            rr.ScreenCapture(System.IO.Path.Combine(PEFolders.PE_folders.Folder_MyDocuments, "Cap" + capturenumber.ToString() + ".bmp"), IntPtr.Zero, r);
 
             capturenumber++;
         }

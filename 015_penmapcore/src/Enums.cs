@@ -22,7 +22,7 @@ namespace penmapcore.net
         ZM_QUICKDRAW_LATCH_OFF = 19,
         ZM_QUICKDRAW_LATCH_ON = 20,
         ZM_QUICKDRAW = 21,
-        ZOOM_ZOOMBOX = 22,
+        ZOOM_ZOOMBOX = ZM_NEAREST,
         ZOOM_ZOOMCURSOR = 23,
         NODES = 30,
         TRASH = 31,
@@ -162,19 +162,21 @@ namespace penmapcore.net
         SurveyReviewMode,
         CodingMode,
         CodingReviewMode,
-        Home,
-        collect,
         stakeout_search,
         stakeout_search_t,
-        map,
         NormalGPS,
         NormalTS,
-        CollectMain,
-        Main,
-        Modal,
-        CollectModal,
         Stakeout,
         Stakeout_TS,
+        // Other files' spellings: home and the main map show the zoom bar (SurveyMode), collecting
+        // the coding bar (CodingMode); a modal tool over either is its review mode.
+        Home = SurveyMode,
+        Main = SurveyMode,
+        map = SurveyMode,
+        CollectMain = CodingMode,
+        collect = CodingMode,
+        Modal = SurveyReviewMode,
+        CollectModal = CodingReviewMode,
     }
 
     /// <summary>

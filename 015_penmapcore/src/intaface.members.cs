@@ -1668,9 +1668,18 @@ namespace penmapcore.net
 
         // ---- #20 properties, licence, share, external programs ----
 
+        /// <summary>
+        /// The about box: the program and its version, the licence model (with the dealer text
+        /// and the days left where the start set them) and the survey open.
+        /// </summary>
         public void respond_menu_about()
         {
-            throw new NotImplementedException();
+            string text = "Penmap " + international.GetString("aa_Vercolon") + global.pmdnver + "\n"
+                + GalsaNor.AATools.GetTrText("_licence", "Licence") + ": " + currentmodel.ToString();
+            if (DealerVersionString != "") text += "\n" + DealerVersionString;
+            if (DaysRemainString != "") text += "\n" + DaysRemainString;
+            if (!string.IsNullOrEmpty(global.lastfilename)) text += "\n\n" + global.lastfilename;
+            messx_Simple(parentform, text, GalsaNor.AATools.GetTrText("_about", "About Penmap"));
         }
 
         public void respond_menu_share()
@@ -1683,9 +1692,12 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// A short beep (the timed screen capture announces each shot with it).
+        /// </summary>
         public void Noise()
         {
-            throw new NotImplementedException();
+            Sounds.PlayBeep(oursounds.beep);
         }
     }
 }
