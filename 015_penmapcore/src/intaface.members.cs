@@ -256,7 +256,7 @@ namespace penmapcore.net
 
         // ---- #14 map and survey ----
 
-        enum canvasmousemode { node, zoomwindow, pan }
+        enum canvasmousemode { node, zoomwindow, pan, idnode, idgraphic }
         canvasmousemode canvasmode = canvasmousemode.node;
         Point pendown;
         bool penisdown;
@@ -299,6 +299,104 @@ namespace penmapcore.net
             int ni = st.AddNode(c, g);
             RedrawMap(RedrawMapMode.addition, 0);
             return ni;
+        }
+
+        /// <summary>
+        /// The node nearest to canvas pixel x, y within a finger's reach (20 pixels at 96 dpi),
+        /// -1 when none is.
+        /// </summary>
+        public int NearestNode(int x, int y)
+        {
+            int best = -1;
+            double bestd = 20.0 * multipliers.Height;
+            for (int i = 0; i < st.WRAP.NODE_Count; i++)
+            {
+                coord c = st.WRAP.NODE_Get(i);
+                if (!c.IsValid()) continue;
+                PointF p = SurveyToScreen(c);
+                double d = Math.Sqrt((p.X - x) * (p.X - x) + (p.Y - y) * (p.Y - y));
+                if (d <= bestd)
+                {
+                    bestd = d;
+                    best = i;
+                }
+            }
+            return best;
+        }
+
+        void IdentifyNodeAt(int x, int y)
+        {
+            int ni = NearestNode(x, y);
+            if (ni < 0)
+            {
+                Sound(oursounds.Bad);
+                return;
+            }
+            nodedata d = st.WRAP.NODE_Data(ni);
+            st.SendNodeIndex(ni);
+            SendTopMessageStripEvent(d.id + (d.code != "" ? " " + d.code : "") + "  " + st.coordAtIndex(ni).ToString(), false, 5, true);
+        }
+
+        /// <summary>
+        /// The graphic with a node or an edge nearest to canvas pixel x, y within reach, -1 when
+        /// none is.
+        /// </summary>
+        public int NearestGraphic(int x, int y)
+        {
+            int best = -1;
+            double bestd = 20.0 * multipliers.Height;
+            for (int gi = 0; gi < st.WRAP.GFX_ListCount; gi++)
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (g == null || !g.valid) continue;
+                foreach (KeyValuePair<List<int>, bool> run in g.Runs())
+                {
+                    List<int> nodes = new List<int>(run.Key);
+                    if (run.Value && nodes.Count > 2) nodes.Add(nodes[0]);
+                    for (int k = 0; k < nodes.Count; k++)
+                    {
+                        PointF a = SurveyToScreen(st.coordAtIndex(nodes[k]));
+                        PointF b = k + 1 < nodes.Count ? SurveyToScreen(st.coordAtIndex(nodes[k + 1])) : a;
+                        double d = SegmentDistance(x, y, a, b);
+                        if (d <= bestd)
+                        {
+                            bestd = d;
+                            best = gi;
+                        }
+                    }
+                }
+            }
+            return best;
+        }
+
+        static double SegmentDistance(double x, double y, PointF a, PointF b)
+        {
+            double dx = b.X - a.X, dy = b.Y - a.Y;
+            double len2 = dx * dx + dy * dy;
+            double t = len2 == 0 ? 0 : Math.Max(0, Math.Min(1, ((x - a.X) * dx + (y - a.Y) * dy) / len2));
+            double px = a.X + t * dx - x, py = a.Y + t * dy - y;
+            return Math.Sqrt(px * px + py * py);
+        }
+
+        void IdentifyGraphicAt(int x, int y)
+        {
+            int gi = NearestGraphic(x, y);
+            if (gi < 0)
+            {
+                Sound(oursounds.Bad);
+                return;
+            }
+            graphics g = st.WRAP.GFX_GetData(gi);
+            RedrawMap(RedrawMapMode.normal, 0);
+            if (canvas != null && canvas.bitmapgraphics != null)
+            {
+                lock (canvas.bitmap)
+                {
+                    g.draw(canvas.bitmapgraphics, global.t, st, true, true);
+                }
+                canvas.RefreshAll();
+            }
+            SendTopMessageStripEvent(g.id.ToString() + (g.layer != null && g.layer.name != "" ? " " + g.layer.name : "") + "  " + g.AllNodes().Count.ToString(), false, 5, true);
         }
 
         /// <summary>
@@ -959,6 +1057,12 @@ namespace penmapcore.net
                     if (pendragged) lastview = panfrom;
                     RedrawMap(RedrawMapMode.normal, 0);
                     break;
+                case canvasmousemode.idnode:
+                    IdentifyNodeAt(x, y);
+                    break;
+                case canvasmousemode.idgraphic:
+                    IdentifyGraphicAt(x, y);
+                    break;
                 default:
                     if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
                     break;
@@ -970,14 +1074,22 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The next tap on the canvas identifies the nearest point: its number, code and
+        /// coordinates go to the window (SendCoords and the top message).
+        /// </summary>
         public void respond_menu_id_node()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.idnode;
         }
 
+        /// <summary>
+        /// The next tap on the canvas identifies the nearest line or area: it is drawn
+        /// highlighted and its kind, layer and node count go to the top message.
+        /// </summary>
         public void respond_menu_id_graphic()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.idgraphic;
         }
 
         public void respond_menu_id_measure()
@@ -990,9 +1102,12 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Back to entering points with the pen.
+        /// </summary>
         public void respond_menu_normal()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.node;
         }
 
         public void ResultFromPointManager(M_buttonbarfunc source, int nodeindex)
