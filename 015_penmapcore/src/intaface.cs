@@ -56,6 +56,7 @@ namespace penmapcore.net
             if (canvas != null)
             {
                 canvas.Resize += new EventHandler(canvas_Resize);
+                pm_tempcursor = new tempcursor();
                 StartAutoSaveTimer();
             }
         }

@@ -256,7 +256,9 @@ namespace penmapcore.net
 
         // ---- #14 map and survey ----
 
-        enum canvasmousemode { node, zoomwindow, pan, idnode, idgraphic }
+        enum canvasmousemode { node, zoomwindow, pan, idnode, idgraphic, measure, orthogonal }
+        coord measurefrom;
+        coord[] orthobase;
         canvasmousemode canvasmode = canvasmousemode.node;
         Point pendown;
         bool penisdown;
@@ -319,6 +321,72 @@ namespace penmapcore.net
                 {
                     bestd = d;
                     best = i;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The measures from the pen at canvas pixel x, y to the measure or orthogonal picker.
+        /// </summary>
+        void SendMeasures(int x, int y)
+        {
+            coord at = global.t.PixelToUser(x, y);
+            if (canvasmode == canvasmousemode.measure)
+            {
+                MeasureDisplay md = new MeasureDisplay();
+                if (measurefrom != null)
+                {
+                    double dx = at.x - measurefrom.x, dy = at.y - measurefrom.y;
+                    md.distance = Math.Sqrt(dx * dx + dy * dy);
+                    double b = Math.Atan2(dx, dy);
+                    md.bearing = b < 0 ? b + 2 * Math.PI : b;
+                }
+                SendGeneralSignalPlus(this, GeneralSignalPlus.InfoPicker_Measure, md);
+                return;
+            }
+            OrthogonalDisplay od = new OrthogonalDisplay();
+            if (orthobase != null)
+            {
+                double ex = orthobase[1].x - orthobase[0].x, ey = orthobase[1].y - orthobase[0].y;
+                double len = Math.Sqrt(ex * ex + ey * ey);
+                if (len > 0)
+                {
+                    double px = at.x - orthobase[0].x, py = at.y - orthobase[0].y;
+                    od.chain1 = (px * ex + py * ey) / len;
+                    od.chain2 = len - od.chain1;
+                    od.offset = (px * ey - py * ex) / len;
+                    od.mode = od.chain1 >= 0 && od.chain2 >= 0 ? OrthoMode.good : OrthoMode.big;
+                }
+            }
+            SendGeneralSignalPlus(this, GeneralSignalPlus.InfoPicker_Orthogonal, od);
+        }
+
+        /// <summary>
+        /// The two ends of the graphic edge nearest to canvas pixel x, y, null when none is near.
+        /// </summary>
+        coord[] NearestEdge(int x, int y)
+        {
+            coord[] best = null;
+            double bestd = 20.0 * multipliers.Height;
+            for (int gi = 0; gi < st.WRAP.GFX_ListCount; gi++)
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (g == null || !g.valid) continue;
+                foreach (KeyValuePair<List<int>, bool> run in g.Runs())
+                {
+                    List<int> nodes = new List<int>(run.Key);
+                    if (run.Value && nodes.Count > 2) nodes.Add(nodes[0]);
+                    for (int k = 0; k + 1 < nodes.Count; k++)
+                    {
+                        coord a = st.coordAtIndex(nodes[k]), b = st.coordAtIndex(nodes[k + 1]);
+                        double d = SegmentDistance(x, y, SurveyToScreen(a), SurveyToScreen(b));
+                        if (d <= bestd)
+                        {
+                            bestd = d;
+                            best = new coord[] { a, b };
+                        }
+                    }
                 }
             }
             return best;
@@ -992,6 +1060,13 @@ namespace penmapcore.net
             penisdown = true;
             pendragged = false;
             panfrom = new transform(global.t);
+            if (canvasmode == canvasmousemode.measure)
+            {
+                int ni = NearestNode(x, y);
+                measurefrom = ni >= 0 ? st.coordAtIndex(ni) : global.t.PixelToUser(x, y);
+            }
+            if (canvasmode == canvasmousemode.orthogonal && orthobase == null) orthobase = NearestEdge(x, y);
+            if (canvasmode == canvasmousemode.measure || canvasmode == canvasmousemode.orthogonal) SendMeasures(x, y);
             if (canvasmode == canvasmousemode.node && MBmodal == null && MouseDownIdleEvent != null)
             {
                 MouseDownIdleEvent(this, new MultiPurposeEventArgs(true, 0));
@@ -1006,6 +1081,7 @@ namespace penmapcore.net
             if (!penisdown) return;
             if (Math.Abs(x - pendown.X) + Math.Abs(y - pendown.Y) > 4) pendragged = true;
             if (!pendragged) return;
+            if (canvasmode == canvasmousemode.measure || canvasmode == canvasmousemode.orthogonal) SendMeasures(x, y);
             if (canvasmode == canvasmousemode.pan)
             {
                 global.t.centre = new coord(panfrom.centre.x - (x - pendown.X) / panfrom.scale.scalefactor,
@@ -1063,6 +1139,10 @@ namespace penmapcore.net
                 case canvasmousemode.idgraphic:
                     IdentifyGraphicAt(x, y);
                     break;
+                case canvasmousemode.measure:
+                case canvasmousemode.orthogonal:
+                    SendMeasures(x, y);
+                    break;
                 default:
                     if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
                     break;
@@ -1092,14 +1172,26 @@ namespace penmapcore.net
             canvasmode = canvasmousemode.idgraphic;
         }
 
+        /// <summary>
+        /// The next pen stroke measures: the measure picker shows the distance and bearing from
+        /// where the pen went down (snapped to a point within reach) to where it is.
+        /// </summary>
         public void respond_menu_id_measure()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.measure;
+            SendGeneralSignal(this, GeneralSignal.SHOW_MEASURE_PICKER_HEIGHT);
         }
 
+        /// <summary>
+        /// The next pen stroke measures orthogonally: where the pen goes down picks the baseline
+        /// (the nearest edge of a line or area), then the picker shows the pen's chainage from
+        /// its start, the distance to its end and the offset (right of the baseline positive).
+        /// </summary>
         public void respond_menu_id_orthogonal()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.orthogonal;
+            orthobase = null;
+            SendGeneralSignal(this, GeneralSignal.SHOW_ORTHOPHOTO_PICKER);
         }
 
         /// <summary>

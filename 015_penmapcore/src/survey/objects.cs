@@ -50,15 +50,35 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The temporary cursor drawn over the canvas while a position is picked (area #14).
+    /// The temporary cursor drawn over the canvas to show a position (a point zoomed to, the
+    /// GIS feature's node): crossmode a cross over the whole canvas, capturepointtemp a ringed
+    /// cross at the point.
     /// </summary>
     public class tempcursor
     {
         public cursormode Mode;
 
+        /// <summary>
+        /// Shows the cursor at canvas pixel x, y on the panel graphics g; img is the canvas
+        /// buffer under it (left as it is, so the next redraw removes the cursor).
+        /// </summary>
         public void firstposition(Graphics g, Bitmap img, int x, int y)
         {
-            throw new NotImplementedException();
+            using (Pen pen = new Pen(Color.Magenta, 1))
+            {
+                if (Mode == cursormode.crossmode)
+                {
+                    int w = img == null ? 2000 : img.Width, h = img == null ? 2000 : img.Height;
+                    g.DrawLine(pen, 0, y, w, y);
+                    g.DrawLine(pen, x, 0, x, h);
+                }
+                else
+                {
+                    g.DrawEllipse(pen, x - 8, y - 8, 16, 16);
+                    g.DrawLine(pen, x - 12, y, x + 12, y);
+                    g.DrawLine(pen, x, y - 12, x, y + 12);
+                }
+            }
         }
     }
 
