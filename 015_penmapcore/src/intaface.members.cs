@@ -567,6 +567,8 @@ namespace penmapcore.net
             autosavetimer.Interval = AutoSaveSeconds * 1000;
             autosavetimer.Tick += delegate { autosave(); };
             autosavetimer.Enabled = true;
+            // The window gone, nothing is left to back up.
+            canvas.Disposed += delegate { autosavetimer.Enabled = false; };
         }
 
         /// <summary>
