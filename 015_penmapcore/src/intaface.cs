@@ -56,6 +56,8 @@ namespace penmapcore.net
             if (canvas != null)
             {
                 canvas.Resize += new EventHandler(canvas_Resize);
+                pm_tempcursor = new tempcursor();
+                StartAutoSaveTimer();
             }
         }
 
@@ -124,8 +126,8 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Fits the view to everything the store holds; an empty survey shows 100 m about the
-        /// origin.
+        /// Fits the view to everything the store holds and shows it; an empty survey shows 100 m
+        /// about the origin.
         /// </summary>
         public void zoomlimits()
         {
@@ -139,6 +141,7 @@ namespace penmapcore.net
                 box.enlargebypercent(10.0);
             }
             setzoomforareafit(GetClearClientRectangle(), box);
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         /// <summary>
@@ -185,10 +188,15 @@ namespace penmapcore.net
             if (g == null) return;
             global.t.width = canvas.Width;
             global.t.height = canvas.Height;
-            lock (canvas.bitmap)
+            // These only put the buffer on the screen again.
+            if (mode != RedrawMapMode.RepaintImmediately && mode != RedrawMapMode.Invalidate && mode != RedrawMapMode.TransferImage)
             {
-                g.Clear(canvas.BackColor);
-                st.Draw(g, this);
+                lock (canvas.bitmap)
+                {
+                    g.Clear(canvas.BackColor);
+                    if (ValidSectionViewIndex) st.DrawSection(g, SectionViewIndex, GetClearClientRectangle());
+                    else st.Draw(g, this, mode != RedrawMapMode.RedrawMode_GraphicsOnly);
+                }
             }
             canvas.RefreshAll();
             if (RedrawMapEndEvent != null) RedrawMapEndEvent(this, EventArgs.Empty);

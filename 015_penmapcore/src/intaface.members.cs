@@ -256,59 +256,509 @@ namespace penmapcore.net
 
         // ---- #14 map and survey ----
 
+        enum canvasmousemode { node, zoomwindow, pan }
+        canvasmousemode canvasmode = canvasmousemode.node;
+        Point pendown;
+        bool penisdown;
+        bool pendragged;
+        transform panfrom;
+
+        /// <summary>
+        /// The info of the survey in memory (description, tags), saved with it.
+        /// </summary>
+        public PenmapInfo surveyinfo = new PenmapInfo();
+
+        System.Windows.Forms.Timer autosavetimer;
+        public const int AutoSaveSeconds = 60;
+
+        /// <summary>
+        /// Enters a point at canvas pixel x, y with the point system's number, code and notes.
+        /// While a line or area code is current, the point is its graphic's next node (the
+        /// graphic is made, on the code's layer, with the first point); else it is a free point.
+        /// </summary>
+        public int EnterNodeAt(int x, int y)
+        {
+            coord c = global.t.PixelToUser(x, y);
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = null;
+            if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
+            {
+                if (ec.GFXindex < 0 || st.WRAP.GFX_GetData(ec.GFXindex) == null)
+                {
+                    g = new graphics();
+                    g.id = ec.FeatureType == escodefeature.area ? graphic.area : graphic.line;
+                    g.layerindex = st.EnsureLayer(ec.Definition != null && ec.Definition.LayerName != "" ? ec.Definition.LayerName : ec.Name);
+                    ec.GFXindex = st.AddGraphic(g);
+                }
+                g = st.WRAP.GFX_GetData(ec.GFXindex);
+                ec.Started = true;
+                ec.PointsPlaced++;
+                ec.CanUndo = true;
+                ec.CanRedo = false;
+            }
+            int ni = st.AddNode(c, g);
+            RedrawMap(RedrawMapMode.addition, 0);
+            return ni;
+        }
+
+        /// <summary>
+        /// The graphic a section is cut along: the last one shown while it is still a line or
+        /// area of two nodes or more, else the newest such graphic; -1 when there is none.
+        /// </summary>
+        int SectionGraphic()
+        {
+            if (SectionOK(LastSectionViewIndex)) return LastSectionViewIndex;
+            for (int gi = st.WRAP.GFX_ListCount - 1; gi >= 0; gi--)
+            {
+                if (SectionOK(gi)) return gi;
+            }
+            return -1;
+        }
+
+        bool SectionOK(int gi)
+        {
+            graphics g = st.WRAP.GFX_GetData(gi);
+            return g != null && g.valid && !(g is graphicstext) && g.AllNodes().Count >= 2;
+        }
+
+        /// <summary>
+        /// A survey's file beside name with another ending: "C:\p\site.pdt" and "_INFO.xml"
+        /// give "C:\p\site_INFO.xml".
+        /// </summary>
+        public static string SurveySibling(string name, string suffix)
+        {
+            string folder = SafePath.GetDirectoryName(name);
+            return (folder == "" ? "" : folder + "\\") + SafePath.GetFileNameWithoutExtension(name) + suffix;
+        }
+
+        /// <summary>
+        /// The view as "west,north,east,south" (PenmapInfo.ViewAsString).
+        /// </summary>
+        string ViewString()
+        {
+            coord nw = global.t.PixelToUser(0, 0);
+            coord se = global.t.PixelToUser(global.t.width, global.t.height);
+            System.Globalization.CultureInfo ic = System.Globalization.CultureInfo.InvariantCulture;
+            return nw.x.ToString("R", ic) + "," + nw.y.ToString("R", ic) + "," + se.x.ToString("R", ic) + "," + se.y.ToString("R", ic);
+        }
+
+        /// <summary>
+        /// Writes the survey's members beside pdt and packs them into it: the .pdn, with withinfo
+        /// the _INFO.xml, with thumbnail a _THUMB.jpg of the canvas.
+        /// </summary>
+        bool WriteSurveyContainer(string pdt, bool withinfo, bool thumbnail)
+        {
+            try
+            {
+                string folder = SafePath.GetDirectoryName(pdt);
+                if (folder != "") Directory.CreateDirectory(folder);
+                List<string> many = new List<string>();
+                string pdn = SurveySibling(pdt, ".pdn");
+                surveyfile.Write(st, pdn);
+                many.Add(pdn);
+                if (withinfo)
+                {
+                    string infofile = SurveySibling(pdt, onefile.InfoSuffix);
+                    surveyinfo.ViewAsString = ViewString();
+                    surveyinfo.LastModified = DateTime.Now;
+                    surveyinfo.Save(infofile);
+                    many.Add(infofile);
+                }
+                if (thumbnail && canvas != null && canvas.bitmap != null && canvas.Width > 0 && canvas.Height > 0)
+                {
+                    string thumbfile = SurveySibling(pdt, onefile.ThumbnailSuffix);
+                    int w = 120;
+                    int h = Math.Max(1, canvas.bitmap.Height * w / Math.Max(1, canvas.bitmap.Width));
+                    using (Bitmap thumb = new Bitmap(w, h))
+                    {
+                        using (Graphics g = Graphics.FromImage(thumb))
+                        {
+                            lock (canvas.bitmap)
+                            {
+                                g.DrawImage(canvas.bitmap, new Rectangle(0, 0, w, h));
+                            }
+                        }
+                        // Through a stream: GDI+ would take the backslashes of the name literally.
+                        using (FileStream fs = new FileStream(thumbfile, FileMode.Create, FileAccess.Write))
+                        {
+                            thumb.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
+                    }
+                    many.Add(thumbfile);
+                }
+                return new onefile().many2one(pdt, many, true, true);
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("WriteSurveyContainer " + pdt + ": " + e.Message);
+                return false;
+            }
+        }
+
+        void StartAutoSaveTimer()
+        {
+            autosavetimer = new System.Windows.Forms.Timer();
+            autosavetimer.Interval = AutoSaveSeconds * 1000;
+            autosavetimer.Tick += delegate { autosave(); };
+            autosavetimer.Enabled = true;
+            // The window gone, nothing is left to back up.
+            canvas.Disposed += delegate { autosavetimer.Enabled = false; };
+        }
+
+        /// <summary>
+        /// Writes a backup of a changed survey into the autosave folder, unless autosave is off
+        /// or inhibited (global.AutoSaveInhibitCounter). The backup list (primitives.backuplistname)
+        /// keeps the two newest as "backup|survey" lines; the start offers them after a crash.
+        /// Returns true when a backup was written.
+        /// </summary>
+        public bool autosave()
+        {
+            if (!AutoSave || !global.allowautosave || !global.modified || global.AutoSaveInhibited) return false;
+            string real = global.lastfilename ?? "";
+            string name = real == "" ? "Untitled" : SafePath.GetFileNameWithoutExtension(real);
+            string backup = PEFolders.PE_folders.Folder_AutoSaveList + "\\" + name + "_bak.pdt";
+            if (!WriteSurveyContainer(backup, true, false)) return false;
+            List<string> list = primitives.ReadTextListFromFile(primitives.backuplistname);
+            list.RemoveAll(l => string.Compare(primitives.SplitLineTextAtBar(l)[0], backup, StringComparison.OrdinalIgnoreCase) == 0);
+            list.Insert(0, backup + "|" + real);
+            if (list.Count > 2) list.RemoveRange(2, list.Count - 2);
+            System.Collections.ArrayList al = new System.Collections.ArrayList(list);
+            primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+            return true;
+        }
+
+        /// <summary>
+        /// The survey pdt was saved: its backups are no longer needed.
+        /// </summary>
+        void DropBackup(string pdt)
+        {
+            List<string> list = primitives.ReadTextListFromFile(primitives.backuplistname);
+            int before = list.Count;
+            list.RemoveAll(delegate(string l)
+            {
+                List<string> parts = primitives.SplitLineTextAtBar(l);
+                if (parts.Count < 2 || string.Compare(parts[1], pdt, StringComparison.OrdinalIgnoreCase) != 0) return false;
+                try { File.Delete(parts[0]); } catch { }
+                return true;
+            });
+            if (list.Count == before) return;
+            if (list.Count == 0)
+            {
+                try { File.Delete(primitives.backuplistname); } catch { }
+                return;
+            }
+            System.Collections.ArrayList al = new System.Collections.ArrayList(list);
+            primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+        }
+
+        /// <summary>
+        /// The first survey of the session is open: the window leaves its start-up bar for Home.
+        /// </summary>
+        void SignalFirstSurvey()
+        {
+            if (global.mainButtonMode == MainButtonMode.normal) SendGeneralSignal(this, GeneralSignal.SWITCHTO_MAINDWINDOW);
+        }
+
+        /// <summary>
+        /// Sends text (a node's number and coordinates) to the window.
+        /// </summary>
+        public void SendCoordsText(string text)
+        {
+            if (SendCoords != null) SendCoords(this, new MultiPurposeEventArgs(true, 0, text));
+        }
+
+        /// <summary>
+        /// The endings of the members of a survey's .pdt: the survey (.pdn) and its info, with
+        /// all the thumbnail too (what a repack must keep).
+        /// </summary>
         public static List<string> SurveyFileExtensionList(bool all)
         {
-            throw new NotImplementedException();
+            List<string> list = new List<string> { ".pdn", onefile.InfoSuffix };
+            if (all) list.Add(onefile.ThumbnailSuffix);
+            return list;
         }
 
+        /// <summary>
+        /// Saves the survey as global.lastfilename's .pdt: the survey (.pdn), with withinfo its
+        /// _INFO.xml (description, tags, the view, date) and a _THUMB.jpg of the map, packed by
+        /// onefile. A survey without a name asks for one unless silent. The recording starts
+        /// again from what was saved, and the survey heads the recent list.
+        /// </summary>
         public bool savesurvey(bool withinfo, bool silent)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(global.lastfilename))
+            {
+                if (silent) return false;
+                form_popkeyboard kb = new form_popkeyboard("", "");
+                if (global.Show_Dialog(kb) != DialogResult.OK || kb.backstring.Trim() == "") return false;
+                global.lastfilename = PEFolders.PE_folders.Folder_MyPenmap + "\\" + kb.backstring.Trim() + ".pdt";
+            }
+            string pdt = PDTfilename(global.lastfilename);
+            global.lastfilename = pdt;
+            if (!WriteSurveyContainer(pdt, withinfo, true))
+            {
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_saveerr", "The survey could not be saved") + ": " + pdt);
+                return false;
+            }
+            global.modified = false;
+            global.addrecent(pdt);
+            DropBackup(pdt);
+            st.StartRecording(SurveySibling(pdt, ".rec"));
+            return true;
         }
 
+        /// <summary>
+        /// Lets the user pick a survey in the survey folder and loads it. Returns 0 when nothing
+        /// was opened, 1 when the survey was loaded, 2 when only its recording can be used
+        /// (filename then names the recording to repair from).
+        /// </summary>
         public int loadsurvey(bool askname, ref string filename)
         {
-            throw new NotImplementedException();
+            string name = filename;
+            if (askname || string.IsNullOrEmpty(name))
+            {
+                using (OpenFileDialog dlg = new OpenFileDialog())
+                {
+                    dlg.InitialDirectory = PEFolders.PE_folders.Folder_MyPenmap;
+                    dlg.Filter = "Penmap (*.pdt)|*.pdt|Penmap (*.pdn)|*.pdn";
+                    if (dlg.ShowDialog() != DialogResult.OK) return 0;
+                    name = dlg.FileName;
+                }
+            }
+            string repairname = "";
+            switch (TestIfRepairNeeded(name, ref repairname, false))
+            {
+                case DialogResult.OK:
+                    filename = repairname;
+                    return 2;
+                case DialogResult.No:
+                    return 0;
+            }
+            filename = name;
+            return loadsurveynamedPDNorPDT(name, false) ? 1 : 0;
         }
 
+        /// <summary>
+        /// Loads a survey from its .pdt (or a bare .pdn): the survey replaces the one in memory,
+        /// the view is the one its info saved (else it fits the survey). A survey loaded from
+        /// the autosave folder is a backup: it gets no recording and no recent entry.
+        /// </summary>
         public bool loadsurveynamedPDNorPDT(string filename, bool silent)
         {
-            throw new NotImplementedException();
+            PenmapInfo info = new PenmapInfo();
+            string folder = SafePath.GetDirectoryName(filename);
+            string basename = SafePath.GetFileNameWithoutExtension(filename);
+            bool ok;
+            WipeAll(false);
+            if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+            {
+                ok = surveyfile.Read(st, filename);
+                info.Load(SurveySibling(filename, onefile.InfoSuffix));
+            }
+            else
+            {
+                List<string> many = new onefile().one2many(filename, SurveyFileExtensionList(false));
+                ok = many != null && many.Exists(f => f.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase));
+                if (ok)
+                {
+                    ok = surveyfile.Read(st, SurveySibling(filename, ".pdn"));
+                    info.Load(SurveySibling(filename, onefile.InfoSuffix));
+                }
+                if (many != null)
+                {
+                    foreach (string f in many)
+                    {
+                        try { File.Delete(f); } catch { }
+                    }
+                }
+            }
+            if (!ok)
+            {
+                WipeAll(true);
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
+                return false;
+            }
+            surveyinfo = info;
+            global.lastfilename = PDTfilename(filename);
+            global.modified = false;
+            bool backup = string.Compare(folder, PEFolders.PE_folders.Folder_AutoSaveList, StringComparison.OrdinalIgnoreCase) == 0;
+            if (!backup)
+            {
+                PEFolders.PE_folders.Folder_MyPenmap = folder;
+                global.addrecent(global.lastfilename);
+                st.StartRecording(SurveySibling(global.lastfilename, ".rec"));
+            }
+            if (info.ViewAsString != "" && info.ParseView(info.ViewAsString) && st.WRAP.NODE_Count > 0)
+            {
+                setzoomtocoordpair(info.NorthWest, info.SouthEast);
+            }
+            else
+            {
+                zoomlimits();
+            }
+            RedrawMap(RedrawMapMode.full, 0);
+            SendPointNumberUpdate(this, EventArgs.Empty);
+            SignalFirstSurvey();
+            return true;
         }
 
+        /// <summary>
+        /// Checks a survey before it is opened: Yes when its .pdt holds a readable survey (Cancel
+        /// when the recording beside it is not readable), OK when only the recording can be used
+        /// (repairname names it), No when neither is there (told unless silent).
+        /// </summary>
         public DialogResult TestIfRepairNeeded(string filename, ref string repairname, bool silent)
         {
-            throw new NotImplementedException();
+            string rec = SurveySibling(filename, ".rec");
+            bool recok = File.Exists(rec) && surveyfile.Read(new store(this), rec);
+            bool pdtok = false;
+            if (File.Exists(filename))
+            {
+                if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+                {
+                    pdtok = true;
+                }
+                else
+                {
+                    try
+                    {
+                        using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.OpenRead(filename))
+                        {
+                            foreach (System.IO.Compression.ZipArchiveEntry e in zip.Entries)
+                            {
+                                if (e.FullName.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase)) pdtok = true;
+                            }
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        primitives.diagnostic("TestIfRepairNeeded " + filename + ": " + e.Message);
+                    }
+                }
+            }
+            if (pdtok) return (File.Exists(rec) && !recok) ? DialogResult.Cancel : DialogResult.Yes;
+            if (recok)
+            {
+                repairname = rec;
+                return DialogResult.OK;
+            }
+            if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
+            return DialogResult.No;
         }
 
+        /// <summary>
+        /// Rebuilds the survey in memory by replaying the recording of card; gotfilename is the
+        /// survey's name (the recording's, less a "_bak").
+        /// </summary>
         public bool repairsurvey(librarycard card, string folder, ref string gotfilename, bool silent)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            if (!surveyfile.Read(st, card.filename))
+            {
+                WipeAll(true);
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_RecordingsInvalid", "The recording could not be read") + ": " + card.filename);
+                return false;
+            }
+            string name = SafePath.GetFileNameWithoutExtension(card.filename);
+            if (name.EndsWith("_bak", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 4);
+            gotfilename = name;
+            global.modified = true;
+            zoomlimits();
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
+        /// <summary>
+        /// Starts a new survey named filename (its folder and name, without ending): the store
+        /// is emptied, the template's code and layer files become the survey's, and the empty
+        /// survey is saved at once with the comments and tags in its info.
+        /// </summary>
         public void NewProject(string filename, string comments, string tags, TemplateInfo template)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            surveyinfo = new PenmapInfo();
+            surveyinfo.Description = comments ?? "";
+            surveyinfo.Tags = tags ?? "";
+            if (template != null && !string.IsNullOrEmpty(template.name))
+            {
+                string cf = PEFolders.PE_folders.Folder_Configfiles + "\\";
+                st.FileName_Template = template.fullfilename;
+                st.FileName_Layer = cf + template.layfilename + ".lay";
+                st.FileName_Symbol = cf + template.symfilename + ".sdn";
+                st.FileName_Schema = cf + template.GISfilename + ".xsd";
+                st.FileName_Codes = cf + template.codefilename + ".txt";
+                if (File.Exists(st.FileName_Codes)) st.codebank = new escodedefbank(new List<string>(File.ReadAllLines(st.FileName_Codes)));
+            }
+            string folder = SafePath.GetDirectoryName(filename);
+            if (folder != "") PEFolders.PE_folders.Folder_MyPenmap = folder;
+            global.lastfilename = PDTfilename(filename);
+            zoomlimits();
+            savesurvey(true, true);
+            RedrawMap(RedrawMapMode.full, 0);
+            SendPointNumberUpdate(this, EventArgs.Empty);
+            SignalFirstSurvey();
         }
 
+        /// <summary>
+        /// Empties the survey, which from now on is named filename.
+        /// </summary>
         public void ClearSurvey(string filename, bool redraw)
         {
-            throw new NotImplementedException();
+            WipeAll(redraw);
+            surveyinfo = new PenmapInfo();
+            global.lastfilename = filename ?? "";
+            global.modified = false;
         }
 
+        /// <summary>
+        /// Removes files a load or save left unpacked beside the survey (filename, else the
+        /// current one): the .pdn, _INFO.xml and _THUMB.jpg that its .pdt holds.
+        /// </summary>
         public void ClearSurplus(string filename)
         {
-            throw new NotImplementedException();
+            string name = string.IsNullOrEmpty(filename) ? global.lastfilename : filename;
+            if (string.IsNullOrEmpty(name) || !File.Exists(PDTfilename(name))) return;
+            foreach (string ext in SurveyFileExtensionList(true))
+            {
+                try { File.Delete(SurveySibling(name, ext)); } catch { }
+            }
         }
 
+        /// <summary>
+        /// Deletes leftovers of interrupted saves (".pdt.new") in the survey folder.
+        /// </summary>
         public void CleanupOldFiles()
         {
-            throw new NotImplementedException();
+            string folder = PEFolders.PE_folders.Folder_MyPenmap;
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder)) return;
+            foreach (string f in Directory.GetFiles(folder, "*.pdt.new"))
+            {
+                try { File.Delete(f); } catch { }
+            }
         }
 
+        /// <summary>
+        /// Ends the session cleanly: autosave stops and the crash backups go, since nothing is
+        /// left to restore. error tells what could not be closed (enigma: for no known reason).
+        /// </summary>
         public bool CloseDown(ref string error, ref bool enigma)
         {
-            throw new NotImplementedException();
+            if (autosavetimer != null) autosavetimer.Enabled = false;
+            try
+            {
+                foreach (string line in primitives.ReadTextListFromFile(primitives.backuplistname))
+                {
+                    List<string> parts = primitives.SplitLineTextAtBar(line);
+                    if (parts.Count > 0 && File.Exists(parts[0])) File.Delete(parts[0]);
+                }
+                if (File.Exists(primitives.backuplistname)) File.Delete(primitives.backuplistname);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+                return false;
+            }
+            return true;
         }
 
         public void SelectNewCoordSystem(bool ask, bool redraw)
@@ -321,68 +771,114 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// True while the window is in a working mode (collecting, staking out, a tool), whose
+        /// map is drawn in action colours; false at Home and before a survey is open.
+        /// </summary>
         public bool AboveThreshold()
         {
-            throw new NotImplementedException();
+            return AboveThresholdTest(global.mainButtonMode);
         }
 
         public bool AboveThresholdTest(MainButtonMode mode)
         {
-            throw new NotImplementedException();
+            return mode != MainButtonMode.HOME && mode != MainButtonMode.home && mode != MainButtonMode.normal && mode != MainButtonMode.NO_MODE;
         }
 
+        /// <summary>
+        /// Section views are offered while they are allowed and the survey has a line or area
+        /// to cut the section along.
+        /// </summary>
         public bool AllowSectionViewModes
         {
-            get { throw new NotImplementedException(); }
+            get { return global.AllowSectionViews && SectionGraphic() >= 0; }
         }
 
+        /// <summary>
+        /// Coding works in plan only: the coding buttons follow enable (off in a section view).
+        /// </summary>
         public void SetSectionPlanEnables(bool enable)
         {
-            throw new NotImplementedException();
+            if (TopSelectionEnable_Event != null) TopSelectionEnable_Event(this, new MultiPurposeEventArgs(enable, 0));
         }
 
+        /// <summary>
+        /// The plan/section picker: 2 the plan; 3, 4 and 5 the section (heights along the
+        /// distance) of the last section graphic, else of the newest line or area.
+        /// </summary>
         public void zoomplansection(int mode)
         {
-            throw new NotImplementedException();
+            if (mode == 2 || !AllowSectionViewModes)
+            {
+                SectionViewIndex = -1;
+            }
+            else
+            {
+                SectionViewIndex = SectionGraphic();
+                LastSectionViewIndex = SectionViewIndex;
+            }
+            SetSectionPlanEnables(!ValidSectionViewIndex);
+            RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// Scales the view about its centre: 2 shows everything twice as large.
+        /// </summary>
         public void zoomfactor(double factor)
         {
-            throw new NotImplementedException();
+            lastview = new transform(global.t);
+            global.t.scale.scalefactor *= factor;
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// The next drag on the canvas draws the window to zoom to; a tap zooms in twice about
+        /// the tapped point.
+        /// </summary>
         public void zoomwind()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.zoomwindow;
         }
 
         public void zoomdouble()
         {
-            throw new NotImplementedException();
+            zoomfactor(2.0);
         }
 
         public void zoomhalf()
         {
-            throw new NotImplementedException();
+            zoomfactor(0.5);
         }
 
+        /// <summary>
+        /// The next drag on the canvas moves the map with the pen.
+        /// </summary>
         public void zoompan()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.pan;
         }
 
         public void zoomfivetimes()
         {
-            throw new NotImplementedException();
+            zoomfactor(5.0);
         }
 
+        /// <summary>
+        /// Brings the background map (WMS) to the survey view: its centre and the zoom that
+        /// fits the view's corners. Nothing while no background map is shown.
+        /// </summary>
         public void SetWmsZoomAndCenter(bool redraw, int caller)
         {
-            // the background map (when one is shown) follows the view's centre
             if (WMS == null) return;
-            earthcoord ec = CoordinateSystem.DeriveWGS84FromCoord(global.t.centre);
-            WMS.Center = new Solvarix.MapView.Core.Coordinate(ec.lat, ec.lon);
-            if (redraw) RedrawMap(RedrawMapMode.full, caller);
+            Solvarix.MapView.Core.GeographicBoundingBox box = new Solvarix.MapView.Core.GeographicBoundingBox();
+            foreach (coord c in new coord[] { global.t.PixelToUser(0, 0), global.t.PixelToUser(global.t.width, global.t.height) })
+            {
+                earthcoord e = CoordinateSystem.DeriveWGS84FromCoord(c);
+                box.Add(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon));
+            }
+            WMS.Zoom = WMS.GetZoomFitBoundingBox(box);
+            WMS.Center = new Solvarix.MapView.Core.Coordinate((box.MinLatitude + box.MaxLatitude) / 2.0, (box.MinLongitude + box.MaxLongitude) / 2.0);
+            if (redraw) RedrawMap(RedrawMapMode.normal, caller);
         }
 
         public void SetWmsZoomAndCenter(bool redraw)
@@ -390,19 +886,86 @@ namespace penmapcore.net
             SetWmsZoomAndCenter(redraw, 0);
         }
 
+        /// <summary>
+        /// The pen went down on the canvas. With no zoom pending and no tool open the window is
+        /// told (a long press opens the canvas menu).
+        /// </summary>
         public void mousedownLeft(int x, int y)
         {
-            // the map's own drag and pan are #14's; a tap is taken on mouse up
+            pendown = new Point(x, y);
+            penisdown = true;
+            pendragged = false;
+            panfrom = new transform(global.t);
+            if (canvasmode == canvasmousemode.node && MBmodal == null && MouseDownIdleEvent != null)
+            {
+                MouseDownIdleEvent(this, new MultiPurposeEventArgs(true, 0));
+            }
         }
 
+        /// <summary>
+        /// A drag pans the map live, or shows the zoom window being drawn.
+        /// </summary>
         public void mousemove(int x, int y)
         {
-            // the map's own drag and pan are #14's
+            if (!penisdown) return;
+            if (Math.Abs(x - pendown.X) + Math.Abs(y - pendown.Y) > 4) pendragged = true;
+            if (!pendragged) return;
+            if (canvasmode == canvasmousemode.pan)
+            {
+                global.t.centre = new coord(panfrom.centre.x - (x - pendown.X) / panfrom.scale.scalefactor,
+                    panfrom.centre.y + (y - pendown.Y) / panfrom.scale.scalefactor, 0.0);
+                RedrawMap(RedrawMapMode.normal, 0);
+            }
+            else if (canvasmode == canvasmousemode.zoomwindow && canvas != null && canvas.bitmapgraphics != null)
+            {
+                RedrawMap(RedrawMapMode.normal, 0);
+                using (Pen p = new Pen(Color.Black, 1))
+                {
+                    p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                    lock (canvas.bitmap)
+                    {
+                        canvas.bitmapgraphics.DrawRectangle(p, Math.Min(x, pendown.X), Math.Min(y, pendown.Y), Math.Abs(x - pendown.X), Math.Abs(y - pendown.Y));
+                    }
+                }
+                canvas.RefreshAll();
+            }
         }
 
+        /// <summary>
+        /// The pen came up: a zoom window is applied (a tap zooms in twice about it), a pan ends,
+        /// and otherwise a tap enters a point there (see EnterNodeAt).
+        /// </summary>
         public void mouseup(int x, int y)
         {
-            EditToolTap(x, y);
+            if (EditToolTap(x, y)) return;
+            if (!penisdown) return;
+            penisdown = false;
+            if (MouseUpEvent != null) MouseUpEvent(this, new MultiPurposeEventArgs(true, 0));
+            canvasmousemode mode = canvasmode;
+            canvasmode = canvasmousemode.node;
+            switch (mode)
+            {
+                case canvasmousemode.zoomwindow:
+                    lastview = new transform(global.t);
+                    if (pendragged)
+                    {
+                        setzoomtocoordpair(global.t.PixelToUser(pendown.X, pendown.Y), global.t.PixelToUser(x, y));
+                    }
+                    else
+                    {
+                        global.t.centre = global.t.PixelToUser(x, y);
+                        global.t.scale.scalefactor *= 2.0;
+                    }
+                    RedrawMap(RedrawMapMode.normal, 0);
+                    break;
+                case canvasmousemode.pan:
+                    if (pendragged) lastview = panfrom;
+                    RedrawMap(RedrawMapMode.normal, 0);
+                    break;
+                default:
+                    if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
+                    break;
+            }
         }
 
         public void Request_Mouse_Coord_for_Nearest_backgroundgraphic()
@@ -410,31 +973,51 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The next tap on the canvas identifies the nearest point: its number, code and
+        /// coordinates go to the window (SendCoords and the top message).
+        /// </summary>
         public void respond_menu_id_node()
         {
             StartTool(edittool.id_node);
         }
 
+        /// <summary>
+        /// The next tap on the canvas identifies the nearest line or area: it is drawn
+        /// highlighted and its kind, layer and node count go to the top message.
+        /// </summary>
         public void respond_menu_id_graphic()
         {
             StartTool(edittool.id_graphic);
         }
 
+        /// <summary>
+        /// The next pen stroke measures: the measure picker shows the distance and bearing from
+        /// where the pen went down (snapped to a point within reach) to where it is.
+        /// </summary>
         public void respond_menu_id_measure()
         {
             StartTool(edittool.id_measure);
             SendGeneralSignal(this, GeneralSignal.SHOW_MEASURE_PICKER_HEIGHT);
         }
 
+        /// <summary>
+        /// The next pen stroke measures orthogonally: where the pen goes down picks the baseline
+        /// (the nearest edge of a line or area), then the picker shows the pen's chainage from
+        /// its start, the distance to its end and the offset (right of the baseline positive).
+        /// </summary>
         public void respond_menu_id_orthogonal()
         {
             StartTool(edittool.id_orthogonal);
             SendGeneralSignal(this, GeneralSignal.SHOW_ORTHOPHOTO_PICKER);
         }
 
+        /// <summary>
+        /// Back to entering points with the pen.
+        /// </summary>
         public void respond_menu_normal()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.node;
         }
 
         public void ResultFromPointManager(M_buttonbarfunc source, int nodeindex)
@@ -663,14 +1246,65 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Drops the background data shown under the survey. This core keeps none beside the
+        /// store yet (background maps, #15, add theirs here), so the exit finds nothing to drop.
+        /// </summary>
         public void clearbackgrounddata()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Adds the survey of path (a .pdt or .pdn) to the one in memory: its layers, nodes and
+        /// graphics are appended, the name and state of the survey in memory stay. The exit uses
+        /// it to show a copy of the survey just saved.
+        /// </summary>
         public void Combine(string path, bool redraw, bool zoom)
         {
-            throw new NotImplementedException();
+            store other = new store(this);
+            string pdn = path;
+            List<string> many = null;
+            if (!path.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+            {
+                many = new onefile().one2many(path, SurveyFileExtensionList(false));
+                pdn = SurveySibling(path, ".pdn");
+            }
+            bool ok = File.Exists(pdn) && surveyfile.Read(other, pdn);
+            if (many != null)
+            {
+                foreach (string f in many)
+                {
+                    try { File.Delete(f); } catch { }
+                }
+            }
+            global.thestore = st;
+            if (!ok) return;
+            int nodebase = st.WRAP.NODE_Count;
+            for (int i = 0; i < other.WRAP.NODE_Count; i++)
+            {
+                int ni = st.WRAP.NODE_Add(other.WRAP.NODE_Get(i), other.WRAP.NODE_IsFree(i));
+                nodedata from = other.WRAP.NODE_Data(i), to = st.WRAP.NODE_Data(ni);
+                to.id = from.id;
+                to.code = from.code;
+                to.notes = (string[])from.notes.Clone();
+            }
+            for (int i = 0; i < other.WRAP.GFX_ListCount; i++)
+            {
+                graphics g = other.WRAP.GFX_GetData(i);
+                if (g.layerindex >= 0 && g.layerindex < other.layers.Count) g.layerindex = st.EnsureLayer(other.layers[g.layerindex].name);
+                g.nodes = g.nodes.ConvertAll(n => n + nodebase);
+                graphicspolymix pm = g as graphicspolymix;
+                if (pm != null)
+                {
+                    foreach (polymixelement e in pm.pmelist) e.nodelist = e.nodelist.ConvertAll(n => n + nodebase);
+                }
+                if (g.layerindex >= 0 && g.layerindex < st.layers.Count) g.layer = st.layers[g.layerindex];
+                st.WRAP.GFX_Add(g);
+            }
+            // The recording goes on from the combined survey.
+            if (st.RecordingFile != "") st.StartRecording(st.RecordingFile);
+            if (zoom) zoomlimits();
+            if (redraw) RedrawMap(RedrawMapMode.full, 0);
         }
 
         public bool unvexok()
@@ -741,14 +1375,36 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Takes back the newest entered point (of the current code's graphic or a free one).
+        /// </summary>
         public void ESCODE_UndoRequested()
         {
-            throw new NotImplementedException();
+            if (!st.UndoEntry()) return;
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null)
+            {
+                if (ec.PointsPlaced > 0) ec.PointsPlaced--;
+                ec.CanUndo = st.CanUndo;
+                ec.CanRedo = st.CanRedo;
+            }
+            RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// Puts back the point the last undo took.
+        /// </summary>
         public void ESCODE_RedoRequested()
         {
-            throw new NotImplementedException();
+            if (!st.RedoEntry()) return;
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null)
+            {
+                ec.PointsPlaced++;
+                ec.CanUndo = st.CanUndo;
+                ec.CanRedo = st.CanRedo;
+            }
+            RedrawMap(RedrawMapMode.addition, 0);
         }
 
         public void ESCODE_RequestPolyArcToggle()
@@ -1029,9 +1685,12 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Applies instrument changes that wait for the instruments to be idle; this core keeps
+        /// none waiting, so nothing is left to do (the exit calls it).
+        /// </summary>
         public void ProcessWaitingInstruments()
         {
-            throw new NotImplementedException();
         }
 
         public void CloseInstrumentPort(bool all)
@@ -1088,9 +1747,18 @@ namespace penmapcore.net
 
         // ---- #20 properties, licence, share, external programs ----
 
+        /// <summary>
+        /// The about box: the program and its version, the licence model (with the dealer text
+        /// and the days left where the start set them) and the survey open.
+        /// </summary>
         public void respond_menu_about()
         {
-            throw new NotImplementedException();
+            string text = "Penmap " + international.GetString("aa_Vercolon") + global.pmdnver + "\n"
+                + GalsaNor.AATools.GetTrText("_licence", "Licence") + ": " + currentmodel.ToString();
+            if (DealerVersionString != "") text += "\n" + DealerVersionString;
+            if (DaysRemainString != "") text += "\n" + DaysRemainString;
+            if (!string.IsNullOrEmpty(global.lastfilename)) text += "\n\n" + global.lastfilename;
+            messx_Simple(parentform, text, GalsaNor.AATools.GetTrText("_about", "About Penmap"));
         }
 
         public void respond_menu_share()
@@ -1103,9 +1771,12 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// A short beep (the timed screen capture announces each shot with it).
+        /// </summary>
         public void Noise()
         {
-            throw new NotImplementedException();
+            Sounds.PlayBeep(oursounds.beep);
         }
     }
 }

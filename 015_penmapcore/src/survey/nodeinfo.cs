@@ -9,11 +9,22 @@ namespace penmapcore.net
     /// </summary>
     public class nodeinfo
     {
-        public string name = "";
-        public string code = "";
-        public string method = "";
-        public DateTime time = DateTime.MinValue;
-        public bool deleted;
+        readonly nodedata d;
+        readonly int index;
+
+        public nodeinfo(nodedata d, int index)
+        {
+            this.d = d;
+            this.index = index;
+        }
+
+        // the point number and code are the store's (nodedata, saved with the survey); a node
+        // never numbered shows index + 1
+        public string name { get { return d.id != "" ? d.id : (index + 1).ToString(); } set { d.id = value; } }
+        public string code { get { return d.code; } set { d.code = value; } }
+        public string method { get { return d.method; } set { d.method = value; } }
+        public DateTime time { get { return d.time; } set { d.time = value; } }
+        public bool deleted { get { return d.deleted; } set { d.deleted = value; } }
     }
 
     public partial class escode
@@ -29,21 +40,12 @@ namespace penmapcore.net
     /// </summary>
     public partial class store
     {
-        Dictionary<int, nodeinfo> nodeinfos = new Dictionary<int, nodeinfo>();
-
         /// <summary>
         /// The details of node index; a node never named is numbered index + 1.
         /// </summary>
         public nodeinfo NodeInfo(int index)
         {
-            nodeinfo ni;
-            if (!nodeinfos.TryGetValue(index, out ni))
-            {
-                ni = new nodeinfo();
-                ni.name = (index + 1).ToString();
-                nodeinfos[index] = ni;
-            }
-            return ni;
+            return new nodeinfo(WRAP.NODE_Data(index), index);
         }
 
         /// <summary>
