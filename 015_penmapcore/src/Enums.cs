@@ -706,6 +706,8 @@ namespace penmapcore.net
     {
         polygons,
         area,
+        line,
+        point,
     }
 
     public enum polymixtype

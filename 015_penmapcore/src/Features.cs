@@ -401,6 +401,10 @@ namespace penmapcore.net
         public int layerindex;
         public layerrec layer = new layerrec();
         public List<int> nodes = new List<int>();
+        /// <summary>The graphic its code drew it as (poly, curve, arc, circle, rectangle...).</summary>
+        public escodetype drawtype = escodetype.Unset;
+        /// <summary>The full name of the code that made it.</summary>
+        public string codename = "";
     }
 
     /// <summary>

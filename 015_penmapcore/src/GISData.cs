@@ -103,6 +103,8 @@ namespace penmapcore.net
     /// </summary>
     public class partholder
     {
+        /// <summary>The route's nodes through one graphic, in order.</summary>
+        public List<int> nodes = new List<int>();
     }
 
     /// <summary>
@@ -176,6 +178,106 @@ namespace penmapcore.net
     /// </summary>
     public class GIStreelist
     {
+        public string tablename = "";
+        public string columnname = "";
+        /// <summary>The entries, each a path of levels joined by '^'.</summary>
+        public List<string> paths = new List<string>();
+        /// <summary>The layer each entry names, "" when none.</summary>
+        public Dictionary<string, string> layers = new Dictionary<string, string>();
+
+        public GIStreelist(string table, string column, string definition)
+        {
+            tablename = table;
+            columnname = column;
+            foreach (string raw in definition.Split(';'))
+            {
+                string e = raw.Trim();
+                if (e.Length == 0) continue;
+                string layer = "";
+                int eq = e.IndexOf('=');
+                if (eq >= 0)
+                {
+                    layer = e.Substring(eq + 1).Trim();
+                    e = e.Substring(0, eq).Trim();
+                }
+                // every level of an entry is an entry too
+                string[] levels = e.Split('^');
+                for (int i = 1; i <= levels.Length; i++)
+                {
+                    string p = string.Join("^", levels, 0, i);
+                    if (!paths.Contains(p)) paths.Add(p);
+                }
+                layers[e] = layer;
+            }
+        }
+
+        public List<string> AllPaths()
+        {
+            return paths;
+        }
+
+        /// <summary>
+        /// The entries directly under parent ("" for the roots), in order.
+        /// </summary>
+        public List<string> Children(string parent)
+        {
+            List<string> c = new List<string>();
+            foreach (string p in paths)
+            {
+                int last = p.LastIndexOf('^');
+                string up = last < 0 ? "" : p.Substring(0, last);
+                if (up == parent) c.Add(p);
+            }
+            return c;
+        }
+
+        public string Layer(string path)
+        {
+            string l;
+            return layers.TryGetValue(path, out l) ? l : "";
+        }
+
+        public void Populate(TreeNodeCollection nodes, string parent)
+        {
+            foreach (string p in Children(parent))
+            {
+                TreeNode n = new TreeNode(p.Substring(p.LastIndexOf('^') + 1));
+                n.Tag = p;
+                nodes.Add(n);
+                Populate(n.Nodes, p);
+            }
+        }
+
+        /// <summary>
+        /// The child indexes from the roots to the entry; entry may be a full path or its last
+        /// level alone. Empty when the tree has no such entry.
+        /// </summary>
+        public List<int> Route(string entry)
+        {
+            string target = null;
+            foreach (string p in paths)
+            {
+                if (string.Compare(p, entry, StringComparison.OrdinalIgnoreCase) == 0) target = p;
+            }
+            if (target == null)
+            {
+                foreach (string p in paths)
+                {
+                    if (target == null && string.Compare(p.Substring(p.LastIndexOf('^') + 1), entry, StringComparison.OrdinalIgnoreCase) == 0) target = p;
+                }
+            }
+            List<int> route = new List<int>();
+            if (target == null) return route;
+            string[] levels = target.Split('^');
+            string parent = "";
+            for (int i = 0; i < levels.Length; i++)
+            {
+                string p = string.Join("^", levels, 0, i + 1);
+                route.Add(Children(parent).IndexOf(p));
+                parent = p;
+            }
+            return route;
+        }
     }
 
     public class FileDialogResult

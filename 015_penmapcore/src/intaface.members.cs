@@ -690,59 +690,175 @@ namespace penmapcore.net
 
         // ---- #16 feature codes, templates, GIS ----
 
+        int escodeuniqueid;
+
+        /// <summary>
+        /// A new number for each code taken into use.
+        /// </summary>
         public int ESCODE_ProvideUniqueID
         {
-            get { throw new NotImplementedException(); }
+            get { return ++escodeuniqueid; }
         }
 
+        /// <summary>
+        /// A code may always be given up: the graphic it is measuring is ended first, so no
+        /// measured node is lost.
+        /// </summary>
         public bool ESCODE_CanBeAborted(int index)
         {
-            throw new NotImplementedException();
+            if (index < 0 || index >= escodes.Count) return false;
+            if (escodes[index].Started) ESCODE_End(escodes[index], false);
+            return true;
         }
 
+        /// <summary>
+        /// Going to the home menu while coding: with home the running graphics are ended (and
+        /// their GIS records asked for), else they are dropped.
+        /// </summary>
         public void ESCODE_ChangingToHomeMenu(bool home)
         {
-            throw new NotImplementedException();
+            foreach (escode ec in escodes)
+            {
+                if (!ec.Started) continue;
+                if (home)
+                {
+                    ESCODE_End(ec, false);
+                }
+                else
+                {
+                    graphics g = st.WRAP.GFX_GetData(ec.GFXindex);
+                    if (g != null) g.valid = false;
+                    ec.GFXindex = -1;
+                    ec.Started = false;
+                }
+            }
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// Coding switched on or off (codingactive): switching off ends what is being measured.
+        /// </summary>
         public void ESCODE_ChangeState()
         {
-            throw new NotImplementedException();
+            if (!codingactive)
+            {
+                foreach (escode ec in escodes)
+                {
+                    if (ec.Started) ESCODE_End(ec, false);
+                }
+            }
+            Send_ESChange_Event();
         }
 
         public void ESCODE_UndoRequested()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            ec.Undo();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         public void ESCODE_RedoRequested()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            ec.Redo();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// A piped code switches between straight (poly) and arc runs.
+        /// </summary>
         public void ESCODE_RequestPolyArcToggle()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            ec.processRequest_ChangeGraphic(ec.CurrentGraphic == escodetype.arc ? escodetype.poly : escodetype.arc);
+            Send_ESChange_Event();
         }
 
+        /// <summary>
+        /// Carries on the last graphic the current code made from its end.
+        /// </summary>
         public void ESCODE_RequestExtend()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || ec.Started || ec.LastGFXindex < 0) return;
+            ESCODE_StartExtend(ec.LastGFXindex, -1, true);
         }
 
         public void ESCODE_StartExtend(int gfxindex, int nodeindex, bool endnode)
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            if (ec.Started) ESCODE_End(ec, false);
+            ec.Extend(gfxindex, endnode);
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// A node measured or entered while a code is current: it goes to the code's graphic (a
+        /// point code's own graphic); without a current code it is a free node. Point codes and
+        /// graphics that close by themselves ask for their GIS record.
+        /// </summary>
+        public int ESCODE_AddNode(coord c)
+        {
+            escode ec = codingactive ? ESCODE_GetCurrentCode() : null;
+            if (ec == null)
+            {
+                st.Addfreenode(c, true);
+                return -1;
+            }
+            int gi = ec.AddNode(c);
+            if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.addition, 0);
+            return gi;
+        }
+
+        void ESCODE_End(escode ec, bool close)
+        {
+            int gi = ec.EndClose(close);
+            if (gi >= 0 && ec.HasGIS && ESCODE_GetCurrentCode() == ec) ESCODE_AddGIS();
+        }
+
+        /// <summary>
+        /// The end (close) button: ends the graphic of the current code, closing it into an area
+        /// when the code closes on end; then its GIS record is asked for.
+        /// </summary>
         public void ESCODE_EndClose()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || !ec.Started) return;
+            ESCODE_End(ec, false);
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// The GIS record of the current code's last graphic: a new record, or the record the
+        /// graphic already has.
+        /// </summary>
         public void ESCODE_AddGIS()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || !ec.HasGIS) return;
+            List<int> gfx = new List<int>();
+            if (ec.LastGFXindex >= 0) gfx.Add(ec.LastGFXindex);
+            if (ec.LastGFXindex >= 0)
+            {
+                foreach (GISmain.tablepick tp in gismain.REA_GIS_find_matching(ec.LastGFXindex))
+                {
+                    if (tp.tablename != ec.GISname) continue;
+                    SendGISpresentEvent1(this, null, tp.tablename, tp.row, true, true, false, tp.gfxindices);
+                    return;
+                }
+            }
+            SendGISpresentEvent1(this, ec, ec.GISname, -1, true, true, false, gfx);
         }
 
         public bool ESCODE_EndReplaceSectionMk2(ref bool removeswap, ref int removegfxindex)
@@ -755,9 +871,18 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The code's graphic picked in GFXPickerArea.
+        /// </summary>
         public void ESCODE_GraphicChanged(escodetype graphic)
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            bool wasstarted = ec.Started;
+            // a circle or rectangle that has its nodes already closes now
+            if (ec.processRequest_ChangeGraphic(graphic) && wasstarted && !ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         public void ESCODE_ManagePointCode(GeneralSignal signal)
