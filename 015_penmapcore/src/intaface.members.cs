@@ -286,9 +286,19 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// A new, empty survey named filename with the code library, GIS tables and layers of
+        /// the template. (Made real by area #16 only as far as the template goes; the survey
+        /// file itself is area #14's.)
+        /// </summary>
         public void NewProject(string filename, string comments, string tags, TemplateInfo template)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            ApplyTemplate(template);
+            global.lastfilename = PDTfilename(filename);
+            global.modified = true;
+            zoomlimits();
+            RedrawMap(RedrawMapMode.full, 0);
         }
 
         public void ClearSurvey(string filename, bool redraw)
@@ -874,6 +884,40 @@ namespace penmapcore.net
         /// <summary>
         /// The code's graphic picked in GFXPickerArea.
         /// </summary>
+        /// <summary>
+        /// The template's files (in the configfiles folder) become the survey's: its code
+        /// library (.txt), its GIS tables (.xsd, empty) and its layers (.lay, a layer name at the
+        /// start of each line, before any '|' or ',').
+        /// </summary>
+        public void ApplyTemplate(TemplateInfo template)
+        {
+            gismain = new GISmain();
+            st.codebank = new escodedefbank();
+            st.FileName_Codes = "";
+            st.FileName_Template = template == null ? "" : template.fullfilename;
+            if (template == null) return;
+            string folder = PEFolders.PE_folders.Folder_Configfiles + "\\";
+            if (template.codefilename != "") st.LoadCodes(folder + template.codefilename + ".txt");
+            if (template.GISfilename != "" && File.Exists(folder + template.GISfilename + ".xsd"))
+            {
+                gismain.LoadSchema(folder + template.GISfilename + ".xsd");
+                st.FileName_Schema = folder + template.GISfilename + ".xsd";
+            }
+            if (template.layfilename != "" && File.Exists(folder + template.layfilename + ".lay"))
+            {
+                st.layers.Clear();
+                foreach (string line in File.ReadAllLines(folder + template.layfilename + ".lay"))
+                {
+                    string name = line.Split('|', ',')[0].Trim();
+                    if (name.Length == 0 || st.GetLayerIndex(name) >= 0) continue;
+                    layerrec l = new layerrec();
+                    l.name = name;
+                    st.layers.Add(l);
+                }
+                st.FileName_Layer = folder + template.layfilename + ".lay";
+            }
+        }
+
         public void ESCODE_GraphicChanged(escodetype graphic)
         {
             escode ec = ESCODE_GetCurrentCode();
@@ -890,24 +934,58 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The stake-out feature: code row of page of the stake-out code bank (codes_PMSOF.txt);
+        /// -1 indexes clear it.
+        /// </summary>
         public void SOFeature_Start(int row, int page, bool anymode)
         {
-            throw new NotImplementedException();
+            escodedef def = SOFeature_Definition(row, page);
+            SOFeature_escode = def == null ? null : new escode(this, def, ESCODE_ProvideUniqueID);
+            Send_ESChange_Event();
+        }
+
+        escodedef SOFeature_Definition(int row, int page)
+        {
+            if (page < 0 || page >= st.SOFcodebank.Bank.Count) return null;
+            List<escodedef> list = st.SOFcodebank.Bank[page].List;
+            if (row < 0 || row >= list.Count) return null;
+            return list[row];
         }
 
         public escodefeature SOFeature_EnquireType(int row, int page)
         {
-            throw new NotImplementedException();
+            escodedef def = SOFeature_Definition(row, page);
+            return def == null ? escodefeature.NONE : def.FeatureType;
         }
 
         public void SOFeature_Finish()
         {
-            throw new NotImplementedException();
+            if (SOFeature_escode != null && SOFeature_escode.Started) SOFeature_escode.EndClose(false);
+            SOFeature_escode = null;
+            Send_ESChange_Event();
         }
 
-        public void ProcessFeatureSave(List<string> names, bool silent)
+        /// <summary>
+        /// The code library edited in Form_Features (its script) becomes the survey's; with
+        /// tofile it is also written to the code file the survey's codes came from (so new
+        /// projects of the template get it). Codes in use take their new definitions.
+        /// </summary>
+        public void ProcessFeatureSave(List<string> names, bool tofile)
         {
-            throw new NotImplementedException();
+            st.codebank = new escodedefbank(names);
+            foreach (escode ec in escodes)
+            {
+                escodedef d = st.codebank.GetCode(ec.Name);
+                if (d != null) ec.Definition = d;
+            }
+            if (tofile)
+            {
+                if (st.FileName_Codes == "") st.FileName_Codes = PEFolders.PE_folders.Folder_Configfiles + "\\codes_default.txt";
+                st.SaveCodes(st.FileName_Codes);
+            }
+            global.modified = true;
+            Send_ESChange_Event();
         }
 
         public void SelectFromGIS(M_buttonbarfunc function)
@@ -925,14 +1003,62 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Asks the window to show a GIS record: a new one for code, else row of tablename (-1
+        /// new); read only unless edit; zoomed to its graphics with zoom.
+        /// </summary>
         public void SendGISpresentEvent1(intaface iface, escode code, string tablename, int row, bool edit, bool show, bool zoom, List<int> gfxindices)
         {
-            throw new NotImplementedException();
+            if (!show || GISpresentEvent == null) return;
+            if (zoom && gfxindices != null && gfxindices.Count > 0)
+            {
+                rboxrec box = st.GetBoundsForGraphics(gfxindices);
+                if (box != null) setzoomtocoordpair(box.mincoord, box.maxcoord, 20);
+            }
+            GISpresentEventArgs e = new GISpresentEventArgs();
+            e.esc = code;
+            e.isreadonly = !edit;
+            e.pickedtable = code != null ? code.GISname : tablename;
+            e.i_row = row;
+            if (gfxindices != null) e.gfxlist = new List<int>(gfxindices);
+            e.automatic_close = true;
+            e.dataonly = e.gfxlist.Count == 0;
+            e.FeatureType = code != null ? code.FeatureType : gismain.GIS_Get_Feature_Type(tablename);
+            e.preexist = row >= 0;
+            GISpresentEvent(iface ?? this, e);
         }
 
+        /// <summary>
+        /// Edit, add GIS: the record of the last graphic coded with a GIS table (the current
+        /// code's, else the survey's latest), new or as it stands.
+        /// </summary>
         public void respond_menu_addGIS()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null && ec.HasGIS && ec.LastGFXindex >= 0)
+            {
+                ESCODE_AddGIS();
+                return;
+            }
+            for (int gi = st.WRAP.GFX_ListCount - 1; gi >= 0; gi--)
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (g == null || !g.valid) continue;
+                List<GISmain.tablepick> found = gismain.REA_GIS_find_matching(gi);
+                if (found.Count > 0)
+                {
+                    SendGISpresentEvent1(this, null, found[0].tablename, found[0].row, true, true, false, found[0].gfxindices);
+                    return;
+                }
+                escodedef d = st.codebank.GetCode(g.codename);
+                if (d != null && d.HasGIS)
+                {
+                    escode c = new escode(this, d, ESCODE_ProvideUniqueID);
+                    c.LastGFXindex = gi;
+                    SendGISpresentEvent1(this, c, d.GISname, -1, true, true, false, new List<int> { gi });
+                    return;
+                }
+            }
         }
 
         public void respond_menu_buildGISGFX()

@@ -124,21 +124,6 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Picks an entry of a GIS column's value tree (area #16): selectedPath is the path of the
-    /// entry, its levels joined by '^'; speclayername the layer the tree names, if any.
-    /// </summary>
-    public class form_TreePick : AAForm
-    {
-        public string selectedPath = "";
-        public string speclayername = "";
-
-        public form_TreePick(ref GIStreelist tree, string caption, string current)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
     /// The options of a text export template (area #15); ExpTemp is the template edited.
     /// </summary>
     public class FormExp_Text : AAForm
@@ -159,36 +144,6 @@ namespace penmapcore.net
         }
 
         public FormExp_Text(intaface iface, string filename)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// Takes a photo with the device camera into TargetDirectory\TargetFileName.jpg (area #16);
-    /// FileName is the file written, hasactivated true when it finished while being created.
-    /// </summary>
-    public class form_camera : form_parent
-    {
-        public string FileName = "";
-        public string TargetDirectory = "";
-        public string TargetFileName = "";
-        public bool hasactivated = false;
-
-        public form_camera(string leafname, string folder)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// Draws a sketch into the folder; FileName is the file written (area #16).
-    /// </summary>
-    public class form_sketch : form_parent
-    {
-        public string FileName = "";
-
-        public form_sketch(string leafname, string folder, sketchmode mode)
         {
             throw new NotImplementedException();
         }

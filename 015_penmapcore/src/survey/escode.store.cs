@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 
 namespace penmapcore.net
 {
@@ -301,6 +302,28 @@ namespace penmapcore.net
                 if (NodesToFinish > 0 && g.nodes.Count >= NodesToFinish) EndClose(true);
             }
             return true;
+        }
+    }
+
+    /// <summary>
+    /// The survey's code library file: the script of escodedefbank, one line each.
+    /// </summary>
+    public partial class store
+    {
+        /// <summary>
+        /// Takes the codes of a code file as the survey's; false when there is no such file.
+        /// </summary>
+        public bool LoadCodes(string path)
+        {
+            if (!File.Exists(path)) return false;
+            codebank = new escodedefbank(new List<string>(File.ReadAllLines(path)));
+            FileName_Codes = path;
+            return true;
+        }
+
+        public void SaveCodes(string path)
+        {
+            File.WriteAllLines(path, codebank.GetScript().ToArray());
         }
     }
 
