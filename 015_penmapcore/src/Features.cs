@@ -166,7 +166,7 @@ namespace penmapcore.net
 
     /// <summary>
     /// The feature codes of a survey, by page. A code stands on its own page and, when it is a
-    /// favourite, on the favourites page too.
+    /// favourite, on the favourites page too, which is the first page.
     /// </summary>
     public class escodedefbank
     {
@@ -220,6 +220,19 @@ namespace penmapcore.net
                 d.AdjustAfterPlace = f[15] == "1";
                 page.Add(d);
             }
+            if (Bank.Count == 0) return;
+            // The favourites page comes first (Picker_Feature opens on Bank[0]) and holds the
+            // same codes as the pages they stand on.
+            escodedeflist fav = GetList(escodeGlobals.favourites);
+            for (int i = 0; i < fav.List.Count; i++)
+            {
+                foreach (escodedeflist other in Bank)
+                {
+                    if (other == fav) continue;
+                    escodedef same = other.List.Find(x => x.Name == fav.List[i].Name);
+                    if (same != null) fav.List[i] = same;
+                }
+            }
         }
 
         private static double ParseDouble(string s)
@@ -272,7 +285,8 @@ namespace penmapcore.net
                 if (page.Name == name) return page;
             }
             escodedeflist added = new escodedeflist(name);
-            Bank.Add(added);
+            if (name == escodeGlobals.favourites) Bank.Insert(0, added);
+            else Bank.Add(added);
             return added;
         }
 

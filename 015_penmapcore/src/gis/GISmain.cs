@@ -261,7 +261,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// The kind of control of a type name: .NET data types, the generated (PECHANGEBY_*) and
-        /// calculated (PECALC_*) types, the attachments; any other name is free text.
+        /// calculated (PECALC_*, and the operations of calculation fields) types, the
+        /// attachments; any other name is free text.
         /// </summary>
         public GIScontroltype GIS_whichtype(string typename)
         {
@@ -283,6 +284,20 @@ namespace penmapcore.net
                 case "sketch": return GIScontroltype.sketch;
                 case "fingerprint": return GIScontroltype.fingerprint;
                 case "xfile": return GIScontroltype.file;
+                // the calculations of a "calculation" field (its ADVANCED TYPE "operation;columns;...")
+                case "volume":
+                case "area rectangle":
+                case "area circle":
+                case "diameter circle (from circumference)":
+                case "sum":
+                case "average":
+                case "multiply":
+                case "divide":
+                case "subtract":
+                case "accumulative total":
+                case "cubic feet lumber":
+                case "board feet":
+                    return GIScontroltype.PECALC_DECLENGTHUNIT;
             }
             try
             {

@@ -345,10 +345,31 @@ namespace penmapcore.net
             return runs;
         }
 
-        // Drawing one graphic with its style (area #14).
+        /// <summary>
+        /// Draws the graphic through view t: its runs (closed ones as areas), highlighted in
+        /// orange with the highlight pen's thickness, its nodes as small squares with withnodes.
+        /// (Made real minimally by area #16, which highlights the feature of a GIS record; its
+        /// styles are area #14's.)
+        /// </summary>
         public void draw(Graphics g, transform t, store st, bool highlight, bool withnodes)
         {
-            throw new NotImplementedException();
+            if (!valid) return;
+            using (Pen pen = new Pen(highlight ? Color.Orange : Color.Blue, highlight ? global.hilitepenthickness : 1))
+            {
+                foreach (KeyValuePair<List<int>, bool> run in Runs())
+                {
+                    List<PointF> pts = new List<PointF>();
+                    foreach (int ni in run.Key)
+                    {
+                        coord c = st.coordAtIndex(ni);
+                        if (c.IsValid()) pts.Add(t.UserToPixelF(c.x, c.y));
+                    }
+                    if (pts.Count > 2 && run.Value) g.DrawPolygon(pen, pts.ToArray());
+                    else if (pts.Count > 1) g.DrawLines(pen, pts.ToArray());
+                    if (!withnodes) continue;
+                    foreach (PointF p in pts) g.DrawRectangle(pen, p.X - 2, p.Y - 2, 4, 4);
+                }
+            }
         }
     }
 
