@@ -162,12 +162,12 @@ namespace galnevex {
                                                             }
                                                             break;
                                                         default:
-                                                            // The column receives the ComboboxItem object
-                                                            // itself. Its non-empty Value also becomes the layer
-                                                            // name used below.
-                                                            dr[bk.columnindex] = cb.Items[cb.SelectedIndex];
-                                                            ComboboxItem ci = (ComboboxItem)cb.Items[cb.SelectedIndex];
-                                                            string dumValue = (string)ci.Value;
+                                                            // The column receives the item's text. A ComboboxItem's
+                                                            // non-empty Value also becomes the layer name used below;
+                                                            // items read from a .txt or .dbf list are plain text.
+                                                            dr[bk.columnindex] = cb.Items[cb.SelectedIndex].ToString();
+                                                            ComboboxItem ci = cb.Items[cb.SelectedIndex] as ComboboxItem;
+                                                            string dumValue = ci == null ? null : (string)ci.Value;
                                                             if (dumValue != null && dumValue != "") {
                                                                 useflag = dumValue;
                                                             }

@@ -284,6 +284,7 @@ namespace penmapcore.net
                 case "sketch": return GIScontroltype.sketch;
                 case "fingerprint": return GIScontroltype.fingerprint;
                 case "xfile": return GIScontroltype.file;
+                case "radio button": return GIScontroltype.ShowHideOption;
                 // the calculations of a "calculation" field (its ADVANCED TYPE "operation;columns;...")
                 case "volume":
                 case "area rectangle":
