@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using galnevex;
+using penmapcore.net;
+using PEFolders;
+using Xunit;
+
+namespace Tests.Features
+{
+    /// <summary>
+    /// The jobs of feature coding, the code library, templates and the GIS attribute editor, run
+    /// through MainWindow and the core as the program joins them, on the "a16Roads" template.
+    /// </summary>
+    public class FeatureTests : IDisposable
+    {
+        MainWindow mw;
+        intaface pi;
+
+        public FeatureTests()
+        {
+            FeatureFixture.Write();
+        }
+
+        public void Dispose()
+        {
+            if (mw != null) mw.Dispose();
+            FeatureFixture.Remove();
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            MethodInfo mi = o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            return mi.Invoke(o, args);
+        }
+
+        static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (fi != null) return fi.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        static Control Find(Control root, Func<Control, bool> match)
+        {
+            foreach (Control c in root.Controls)
+            {
+                if (match(c)) return c;
+                Control r = Find(c, match);
+                if (r != null) return r;
+            }
+            return null;
+        }
+
+        static Form OpenForm(string typename)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typename && f.Visible);
+        }
+
+        /// <summary>
+        /// Runs the steps, one per timer tick, while modal forms are up (each step returns false
+        /// until it can act); a step not done within 20 s closes every dialog and fails the test.
+        /// </summary>
+        static void WhileModal(Action modal, params Func<bool>[] steps)
+        {
+            int next = 0;
+            DateTime limit = DateTime.Now.AddSeconds(20);
+            string failed = null;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                if (next < steps.Length && DateTime.Now < limit && failed == null)
+                {
+                    try
+                    {
+                        if (steps[next]()) next++;
+                    }
+                    catch (Exception x)
+                    {
+                        failed = "step " + next + ": " + x.Message;
+                    }
+                    return;
+                }
+                if (next < steps.Length && failed == null) failed = "step " + next + " not done";
+                timer.Stop();
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f.Modal) f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            modal();
+            while (timer.Enabled && DateTime.Now < limit.AddSeconds(2)) Application.DoEvents();
+            timer.Dispose();
+            Assert.Null(failed);
+        }
+
+        /// <summary>
+        /// The GIS editor's control of a column.
+        /// </summary>
+        static Control Field(Form ed, string column)
+        {
+            DataTable dt = global.intface.gismain.GetDataTable((string)Get(ed, "pickedtable"));
+            return Find(ed, c => c.Tag is buttgisinfo && !(c is Label) && ((buttgisinfo)c.Tag).columnindex == dt.Columns.IndexOf(column));
+        }
+
+        void StartProject()
+        {
+            mw = new MainWindow(new string[0]);
+            mw.Show();
+            pi = (intaface)Get(mw, "pm_interface");
+            TemplateInfo ti = new TemplateInfo();
+            Assert.True(ti.Load(FeatureFixture.Template));
+            pi.NewProject(PE_folders.Folder_MyDocuments + "\\a16street", "", "", ti);
+        }
+
+        void PickCode(string name)
+        {
+            Call(mw, "SelectCode", mw, CodePickerMode.addCode, -1, 0);
+            Picker_Feature picker = (Picker_Feature)Find(mw, c => c is Picker_Feature && c.Visible);
+            picker.Send_CodePicker_Event(name, false, false, false, false);
+        }
+
+        [Fact]
+        public void CodingBarMeasuresALineThenAClosedCircleUnderASecondCode()
+        {
+            StartProject();
+            PickCode("KERB#*~1");
+            Assert.True(pi.codingactive);
+            foreach (double x in new double[] { 0, 10, 20 }) pi.ESCODE_AddNode(new coord(x, x / 2, 0));
+            int kerb = pi.ESCODE_GetCurrentCode().LastGFXindex;
+            Assert.True(pi.ESCODE_GetCurrentCode().Started);
+            Call(mw, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+            graphics line = pi.st.WRAP.GFX_GetData(kerb);
+            Assert.Equal(graphic.line, line.id);
+            Assert.Equal(3, line.nodes.Count);
+            Assert.Equal("Kerbs", pi.st.layers[line.layerindex].name);
+
+            // a second code, its graphic changed to a circle through three points
+            PickCode("HEDGE#*~4");
+            Assert.Equal(new List<string> { "KERB#*~1" }, pi.ESCODE_GetNonCurrentCodeNames());
+            Type args = typeof(MainWindow).Assembly.GetType("galnevex.GFXPicker_EventArgs");
+            Call(mw, "GFXPicker_Event", null, Activator.CreateInstance(args, escodetype.circle3));
+            pi.ESCODE_AddNode(new coord(100, 0, 0));
+            pi.ESCODE_AddNode(new coord(110, 10, 0));
+            pi.ESCODE_AddNode(new coord(120, 0, 0));
+            escode hedge = pi.ESCODE_GetCurrentCode();
+            Assert.False(hedge.Started);
+            graphics circle = pi.st.WRAP.GFX_GetData(hedge.LastGFXindex);
+            Assert.Equal(graphic.area, circle.id);
+            Assert.Equal(escodetype.circle3, circle.drawtype);
+            LineAreaInfo la = trig.REAGetPolygonData(circle.Exploded()[0]);
+            Assert.InRange(la.Area, 0.99 * Math.PI * 100, Math.PI * 100);
+            Assert.InRange(la.Centroid.x, 109.99, 110.01);
+        }
+
+        [Fact]
+        public void CodeLibraryEditedInFormFeaturesIsSavedToTheTemplateCodeFileAndReadBack()
+        {
+            StartProject();
+            Form_Features ff = new Form_Features();
+            ff.Show();
+            ListView list = (ListView)Get(ff, "listView1");
+            List<string> names = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+            Assert.Contains("HEDGE", names);
+            // favourite HEDGE, delete KERB
+            list.Items[names.IndexOf("HEDGE")].Selected = true;
+            Call(ff, "button_fav_Click", null, EventArgs.Empty);
+            list.SelectedItems.Cast<ListViewItem>().ToList().ForEach(i => i.Selected = false);
+            names = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+            list.Items[names.IndexOf("KERB")].Selected = true;
+            Call(ff, "button_delete_Click", null, EventArgs.Empty);
+            pi.ProcessFeatureSave(ff.tempbank.GetScript(), true);
+            ff.Dispose();
+
+            Assert.Null(pi.st.codebank.GetCode("KERB#*~1"));
+            store again = new store(pi);
+            Assert.True(again.LoadCodes(pi.st.FileName_Codes));
+            Assert.Equal(escodeGlobals.favourites, again.codebank.Bank[0].Name);
+            Assert.Equal(new List<string> { "TREE#*~2", "HEDGE#*~4" }, again.codebank.Bank[0].List.Select(d => d.Name).ToList());
+            Assert.Null(again.codebank.GetCode("KERB#*~1"));
+            Assert.Equal(pi.st.codebank.GetScript(), again.codebank.GetScript());
+        }
+
+        [Fact]
+        public void TemplateMadeInFormTemplateGivesANewProjectItsCodesTablesAndLayers()
+        {
+            bool allow = global.AllowConfigInTemplate;
+            global.AllowConfigInTemplate = false;
+            try
+            {
+                Form_Template ft = new Form_Template();
+                ((TextBox)Get(ft, "textBox_name")).Text = "a16Made";
+                foreach (string n in new string[] { "butlist_lay", "butlist_sym", "butlist_gis", "butlist_code" })
+                {
+                    GalsaNor.SOL_ListButton b = (GalsaNor.SOL_ListButton)Get(ft, n);
+                    b.SelectedIndex = b.Items.FindIndex(i => i.Contains("a16"));
+                }
+                Call(ft, "menuItem1_Click", null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, ft.DialogResult);
+                ft.Dispose();
+
+                mw = new MainWindow(new string[0]);
+                pi = (intaface)Get(mw, "pm_interface");
+                TemplateInfo ti = new TemplateInfo();
+                Assert.True(ti.Load("a16Made"));
+                pi.NewProject(PE_folders.Folder_MyDocuments + "\\a16made", "", "", ti);
+                Assert.Equal(ti.fullfilename, pi.st.FileName_Template);
+                Assert.Equal(new List<string> { "Trees", "Parcels" }, pi.gismain.GIS_GetAvailableTableNames(true, false, true, true, true));
+                Assert.Equal(escodefeature.area, pi.gismain.GIS_Get_Feature_Type("Parcels"));
+                Assert.Equal("Trees", pi.st.codebank.GetCode("TREE#*~2").GISname);
+                Assert.Equal(5, pi.st.layers.Count);
+            }
+            finally
+            {
+                global.AllowConfigInTemplate = allow;
+                File.Delete(PE_folders.Folder_Configfiles + "\\template.a16Made.txt");
+            }
+        }
+
+        [Fact]
+        public void TreePointRecordIsFilledAcceptedAfterTheCompulsoryCheckAndReopened()
+        {
+            StartProject();
+            PickCode("TREE#*~2");
+            Form ed = null;
+            string photo = null;
+            WhileModal(() => pi.ESCODE_AddNode(new coord(5, 5, 0)),
+                () => (ed = OpenForm("GIS_Editor")) != null,
+                () => { mw.BeginInvoke((Action)(() => Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty))); return true; },
+                () => { Form box = OpenForm("MessageBoxForm"); if (box == null) return false; box.DialogResult = DialogResult.OK; return true; },
+                () =>
+                {
+                    ((ComboBox)Field(ed, "Species")).SelectedIndex = 1;
+                    Field(ed, "Girth").Text = "1.5";
+                    Field(ed, "Count").Text = "4";
+                    ((CheckBox)Field(ed, "Protected")).Checked = true;
+                    ((RadioButton)Find(ed, c => c is RadioButton && c.Text == "Poor")).Checked = true;
+                    ((ComboBox)Field(ed, "Condition")).SelectedItem = "dead";
+                    ComboBox owner = (ComboBox)Field(ed, "Owner");
+                    // the .dbf list without its deleted record
+                    Assert.Equal("Council|Private", string.Join("|", owner.Items.Cast<object>().Where(i => i.ToString() != "")));
+                    owner.SelectedItem = "Council";
+                    Field(ed, "Note").Text = "by the gate";
+                    Call(ed, "buttonCalc_Click", Field(ed, "Spread"), EventArgs.Empty);
+                    Assert.Equal("6.000", Field(ed, "Spread").Text);
+                    mw.BeginInvoke((Action)(() => Call(ed, "buttonTree_Click", Field(ed, "Kind"), EventArgs.Empty)));
+                    return true;
+                },
+                () => { Form tp = OpenForm("form_TreePick"); if (tp == null) return false; Call(tp, "Pick", "Broadleaf^Oak"); return true; },
+                () =>
+                {
+                    Call(ed, "button_photo_Click", Field(ed, "Photo"), EventArgs.Empty);
+                    mw.BeginInvoke((Action)(() => Call(ed, "button_Capture_Click", null, EventArgs.Empty)));
+                    return true;
+                },
+                () => { Form cam = OpenForm("form_camera"); if (cam == null) return false; Call(cam, "Capture"); photo = ((form_camera)cam).FileName; return true; },
+                () => { if (OpenForm("form_camera") != null) return false; Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty); return true; });
+            try
+            {
+                DataTable trees = pi.gismain.GetDataTable("Trees");
+                Assert.Equal(1, trees.Rows.Count);
+                DataRow row = trees.Rows[0];
+                int gi = pi.ESCODE_GetCurrentCode().LastGFXindex;
+                Assert.Equal(gi.ToString(), row["PM_GFX"]);
+                Assert.Equal("Ash", row["Species"]);
+                Assert.Equal(1.5, row["Girth"]);
+                Assert.Equal(4, row["Count"]);
+                Assert.Equal(true, row["Protected"]);
+                Assert.Equal("Poor", row["Health"]);
+                Assert.Equal("dead", row["Condition"]);
+                Assert.Equal("Council", row["Owner"]);
+                Assert.Equal("Oak", row["Kind"]);
+                Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), row["Created"]);
+                Assert.Equal(6.0, row["Spread"]);
+                Assert.Equal(Path.GetFileName(photo.Replace('\\', '/')), row["Photo"]);
+                Assert.True(File.Exists(photo));
+                // the species' list names the layer the graphic moves to
+                Assert.Equal("AshLayer", pi.st.layers[pi.st.WRAP.GFX_GetData(gi).layerindex].name);
+
+                // the GIS button reopens the record as it stands
+                string shown = null;
+                WhileModal(() => Call(mw, "ButtonCodeGIS_Click", null, EventArgs.Empty),
+                    () => (ed = OpenForm("GIS_Editor")) != null,
+                    () => { shown = Field(ed, "Note").Text + "/" + Field(ed, "Species").Text; Call(ed, "menuItem_CANCEL_Click", null, EventArgs.Empty); return true; });
+                Assert.Equal("by the gate/Ash", shown);
+                Assert.Equal(1, trees.Rows.Count);
+            }
+            finally
+            {
+                if (photo != null && File.Exists(photo)) File.Delete(photo);
+            }
+        }
+    }
+}
