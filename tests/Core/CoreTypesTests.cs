@@ -30,7 +30,7 @@ namespace Tests.Core
 
             var back = new escodedefbank(bank.GetScript());
 
-            Assert.Equal(new List<string> { "Nature", escodeGlobals.favourites, "Notes" }, back.GetPageNames(true));
+            Assert.Equal(new List<string> { escodeGlobals.favourites, "Nature", "Notes" }, back.GetPageNames(true));
             Assert.Equal(bank.GetScript(), back.GetScript());
             escodedef t = back.GetList(escodeGlobals.favourites).List[0];
             Assert.Equal(escodetype.symbol, t.DefaultGraphic);
