@@ -228,6 +228,46 @@ namespace Tests.Features
         }
 
         [Fact]
+        public void ExportTemplateIsCreatedFromMainWindowAndReadBackForEditing()
+        {
+            StartProject();
+            string file = PE_folders.Folder_Configfiles + "\\export.a16pts.txt";
+            string saved = global.ExportTemplateName;
+            try
+            {
+                WhileModal(() => Call(mw, "CreateNewExportTemplate"),
+                    () =>
+                    {
+                        Form et = OpenForm("Form_ExpTemplate");
+                        if (et == null) return false;
+                        ((Control)Get(et, "textBox_name")).Text = "a16pts";
+                        ((GalsaNor.SOL_ListButton)Get(et, "LB_filetype")).SelectedIndex = 1;
+                        Call(et, "menuItem1_Click", null, EventArgs.Empty);
+                        return true;
+                    },
+                    () =>
+                    {
+                        FormExp_Text ft = (FormExp_Text)OpenForm("FormExp_Text");
+                        if (ft == null) return false;
+                        ft.SetField("Code", false);
+                        ft.SetField("Note1", true);
+                        ft.Accept();
+                        return true;
+                    });
+                Assert.Equal("a16pts", global.ExportTemplateName);
+                FormExp_Text.ExpTemplate back = new FormExp_Text(pi, file).ExpTemp;
+                Assert.Equal("\t", back.Separator);
+                Assert.Equal(new List<string> { "PointNumber", "East", "North", "Height", "Note1" }, back.Fields);
+            }
+            finally
+            {
+                if (File.Exists(file)) File.Delete(file);
+                global.ExportTemplateName = saved;
+                global.saveExportTemplateName();
+            }
+        }
+
+        [Fact]
         public void TreePointRecordIsFilledAcceptedAfterTheCompulsoryCheckAndReopened()
         {
             StartProject();

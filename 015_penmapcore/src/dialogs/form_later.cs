@@ -124,32 +124,6 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The options of a text export template (area #15); ExpTemp is the template edited.
-    /// </summary>
-    public class FormExp_Text : AAForm
-    {
-        public class ExpTemplate
-        {
-            public void SaveExpTemplate(string filename)
-            {
-                throw new NotImplementedException();
-            }
-        }
-
-        public ExpTemplate ExpTemp = new ExpTemplate();
-
-        public FormExp_Text(intaface iface, int encodemodeindex, int ftypeindex)
-        {
-            throw new NotImplementedException();
-        }
-
-        public FormExp_Text(intaface iface, string filename)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
     /// Takes a fingerprint into the folder; FileName is the file written (area #16).
     /// </summary>
     public class form_fingerprint : form_parent
