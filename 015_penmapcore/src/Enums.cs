@@ -710,6 +710,7 @@ namespace penmapcore.net
         polygons,
         area,
         line,
+        point,
     }
 
     public enum polymixtype
@@ -1174,6 +1175,7 @@ namespace penmapcore.net
     /// </summary>
     public enum GIScontroltype
     {
+        // A field's data type (dan*, gisbool) is the control that edits and stores it.
         GISTYPE_GEOCALC = 1,
         secondarydistbuttton = 2,
         diameterbutton = 3,
@@ -1217,17 +1219,17 @@ namespace penmapcore.net
         PECALC_INTTOMILE = 41,
         PECALC_INTTOUSINCH = 42,
         PECALC_COORD = 43,
-        danatetime = 44,
-        gisbool = 45,
+        danatetime = DateTimePicker,
+        gisbool = CheckBox,
         danstring = 46,
         danmemo = 47,
-        danshort = 48,
-        danlong = 49,
-        danbyte = 50,
-        danint64 = 51,
-        danfloat = 52,
-        dandecimal = 53,
-        dandouble = 54,
+        danshort = ShortIntegerBox,
+        danlong = IntegerValueBox,
+        danbyte = BytevalueBox,
+        danint64 = LongValueBox,
+        danfloat = FloatValueBox,
+        dandecimal = DecimalValueBox,
+        dandouble = DoubleValueBox,
         CheckBox = 55,
         BytevalueBox = 56,
         ShortIntegerBox = 57,

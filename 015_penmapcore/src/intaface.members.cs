@@ -670,8 +670,9 @@ namespace penmapcore.net
 
         /// <summary>
         /// Starts a new survey named filename (its folder and name, without ending): the store
-        /// is emptied, the template's code and layer files become the survey's, and the empty
-        /// survey is saved at once with the comments and tags in its info.
+        /// is emptied, the template's code library, GIS tables and layers become the survey's
+        /// (ApplyTemplate), and the empty survey is saved at once with the comments and tags in
+        /// its info.
         /// </summary>
         public void NewProject(string filename, string comments, string tags, TemplateInfo template)
         {
@@ -679,15 +680,10 @@ namespace penmapcore.net
             surveyinfo = new PenmapInfo();
             surveyinfo.Description = comments ?? "";
             surveyinfo.Tags = tags ?? "";
+            ApplyTemplate(template);
             if (template != null && !string.IsNullOrEmpty(template.name))
             {
-                string cf = PEFolders.PE_folders.Folder_Configfiles + "\\";
-                st.FileName_Template = template.fullfilename;
-                st.FileName_Layer = cf + template.layfilename + ".lay";
-                st.FileName_Symbol = cf + template.symfilename + ".sdn";
-                st.FileName_Schema = cf + template.GISfilename + ".xsd";
-                st.FileName_Codes = cf + template.codefilename + ".txt";
-                if (File.Exists(st.FileName_Codes)) st.codebank = new escodedefbank(new List<string>(File.ReadAllLines(st.FileName_Codes)));
+                st.FileName_Symbol = PEFolders.PE_folders.Folder_Configfiles + "\\" + template.symfilename + ".sdn";
             }
             string folder = SafePath.GetDirectoryName(filename);
             if (folder != "") PEFolders.PE_folders.Folder_MyPenmap = folder;
@@ -1355,24 +1351,65 @@ namespace penmapcore.net
 
         // ---- #16 feature codes, templates, GIS ----
 
+        int escodeuniqueid;
+
+        /// <summary>
+        /// A new number for each code taken into use.
+        /// </summary>
         public int ESCODE_ProvideUniqueID
         {
-            get { throw new NotImplementedException(); }
+            get { return ++escodeuniqueid; }
         }
 
+        /// <summary>
+        /// A code may always be given up: the graphic it is measuring is ended first, so no
+        /// measured node is lost.
+        /// </summary>
         public bool ESCODE_CanBeAborted(int index)
         {
-            throw new NotImplementedException();
+            if (index < 0 || index >= escodes.Count) return false;
+            if (escodes[index].Started) ESCODE_End(escodes[index], false);
+            return true;
         }
 
+        /// <summary>
+        /// Going to the home menu while coding: with home the running graphics are ended (and
+        /// their GIS records asked for), else they are dropped.
+        /// </summary>
         public void ESCODE_ChangingToHomeMenu(bool home)
         {
-            throw new NotImplementedException();
+            foreach (escode ec in escodes)
+            {
+                if (!ec.Started) continue;
+                if (home)
+                {
+                    ESCODE_End(ec, false);
+                }
+                else
+                {
+                    graphics g = st.WRAP.GFX_GetData(ec.GFXindex);
+                    if (g != null) g.valid = false;
+                    ec.GFXindex = -1;
+                    ec.Started = false;
+                }
+            }
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// Coding switched on or off (codingactive): switching off ends what is being measured.
+        /// </summary>
         public void ESCODE_ChangeState()
         {
-            throw new NotImplementedException();
+            if (!codingactive)
+            {
+                foreach (escode ec in escodes)
+                {
+                    if (ec.Started) ESCODE_End(ec, false);
+                }
+            }
+            Send_ESChange_Event();
         }
 
         /// <summary>
@@ -1380,15 +1417,24 @@ namespace penmapcore.net
         /// </summary>
         public void ESCODE_UndoRequested()
         {
-            if (!st.UndoEntry()) return;
             escode ec = ESCODE_GetCurrentCode();
-            if (ec != null)
+            if (st.UndoEntry())
             {
-                if (ec.PointsPlaced > 0) ec.PointsPlaced--;
-                ec.CanUndo = st.CanUndo;
-                ec.CanRedo = st.CanRedo;
+                // a point entered on the map (the store's journal)
+                if (ec != null)
+                {
+                    if (ec.PointsPlaced > 0) ec.PointsPlaced--;
+                    ec.CanUndo = st.CanUndo;
+                    ec.CanRedo = st.CanRedo;
+                }
+                RedrawMap(RedrawMapMode.full, 0);
+                return;
             }
-            RedrawMap(RedrawMapMode.full, 0);
+            // else the last node the code's graphic took
+            if (ec == null) return;
+            ec.Undo();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         /// <summary>
@@ -1396,40 +1442,114 @@ namespace penmapcore.net
         /// </summary>
         public void ESCODE_RedoRequested()
         {
-            if (!st.RedoEntry()) return;
             escode ec = ESCODE_GetCurrentCode();
-            if (ec != null)
+            if (st.RedoEntry())
             {
-                ec.PointsPlaced++;
-                ec.CanUndo = st.CanUndo;
-                ec.CanRedo = st.CanRedo;
+                if (ec != null)
+                {
+                    ec.PointsPlaced++;
+                    ec.CanUndo = st.CanUndo;
+                    ec.CanRedo = st.CanRedo;
+                }
+                RedrawMap(RedrawMapMode.addition, 0);
+                return;
             }
-            RedrawMap(RedrawMapMode.addition, 0);
+            if (ec == null) return;
+            ec.Redo();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// A piped code switches between straight (poly) and arc runs.
+        /// </summary>
         public void ESCODE_RequestPolyArcToggle()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            ec.processRequest_ChangeGraphic(ec.CurrentGraphic == escodetype.arc ? escodetype.poly : escodetype.arc);
+            Send_ESChange_Event();
         }
 
+        /// <summary>
+        /// Carries on the last graphic the current code made from its end.
+        /// </summary>
         public void ESCODE_RequestExtend()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || ec.Started || ec.LastGFXindex < 0) return;
+            ESCODE_StartExtend(ec.LastGFXindex, -1, true);
         }
 
         public void ESCODE_StartExtend(int gfxindex, int nodeindex, bool endnode)
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            if (ec.Started) ESCODE_End(ec, false);
+            ec.Extend(gfxindex, endnode);
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// A node measured or entered while a code is current: it goes to the code's graphic (a
+        /// point code's own graphic); without a current code it is a free node. Point codes and
+        /// graphics that close by themselves ask for their GIS record.
+        /// </summary>
+        public int ESCODE_AddNode(coord c)
+        {
+            escode ec = codingactive ? ESCODE_GetCurrentCode() : null;
+            if (ec == null)
+            {
+                st.Addfreenode(c, true);
+                return -1;
+            }
+            int gi = ec.AddNode(c);
+            if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.addition, 0);
+            return gi;
+        }
+
+        void ESCODE_End(escode ec, bool close)
+        {
+            int gi = ec.EndClose(close);
+            if (gi >= 0 && ec.HasGIS && ESCODE_GetCurrentCode() == ec) ESCODE_AddGIS();
+        }
+
+        /// <summary>
+        /// The end (close) button: ends the graphic of the current code, closing it into an area
+        /// when the code closes on end; then its GIS record is asked for.
+        /// </summary>
         public void ESCODE_EndClose()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || !ec.Started) return;
+            ESCODE_End(ec, false);
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// The GIS record of the current code's last graphic: a new record, or the record the
+        /// graphic already has.
+        /// </summary>
         public void ESCODE_AddGIS()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || !ec.HasGIS) return;
+            List<int> gfx = new List<int>();
+            if (ec.LastGFXindex >= 0) gfx.Add(ec.LastGFXindex);
+            if (ec.LastGFXindex >= 0)
+            {
+                foreach (GISmain.tablepick tp in gismain.REA_GIS_find_matching(ec.LastGFXindex))
+                {
+                    if (tp.tablename != ec.GISname) continue;
+                    SendGISpresentEvent1(this, null, tp.tablename, tp.row, true, true, false, tp.gfxindices);
+                    return;
+                }
+            }
+            SendGISpresentEvent1(this, ec, ec.GISname, -1, true, true, false, gfx);
         }
 
         public bool ESCODE_EndReplaceSectionMk2(ref bool removeswap, ref int removegfxindex)
@@ -1471,9 +1591,49 @@ namespace penmapcore.net
             return true;
         }
 
+        /// <summary>
+        /// The template's files (in the configfiles folder) become the survey's: its code
+        /// library (.txt), its GIS tables (.xsd, empty) and its layers (.lay, a layer name at the
+        /// start of each line, before any '|' or ',').
+        /// </summary>
+        public void ApplyTemplate(TemplateInfo template)
+        {
+            gismain = new GISmain();
+            st.codebank = new escodedefbank();
+            st.FileName_Codes = "";
+            st.FileName_Template = template == null ? "" : template.fullfilename;
+            if (template == null) return;
+            string folder = PEFolders.PE_folders.Folder_Configfiles + "\\";
+            if (template.codefilename != "") st.LoadCodes(folder + template.codefilename + ".txt");
+            if (template.GISfilename != "" && File.Exists(folder + template.GISfilename + ".xsd"))
+            {
+                gismain.LoadSchema(folder + template.GISfilename + ".xsd");
+                st.FileName_Schema = folder + template.GISfilename + ".xsd";
+            }
+            if (template.layfilename != "" && File.Exists(folder + template.layfilename + ".lay"))
+            {
+                st.layers.Clear();
+                foreach (string line in File.ReadAllLines(folder + template.layfilename + ".lay"))
+                {
+                    string name = line.Split('|', ',')[0].Trim();
+                    if (name.Length == 0 || st.GetLayerIndex(name) >= 0) continue;
+                    layerrec l = new layerrec();
+                    l.name = name;
+                    st.layers.Add(l);
+                }
+                st.FileName_Layer = folder + template.layfilename + ".lay";
+            }
+        }
+
         public void ESCODE_GraphicChanged(escodetype graphic)
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            bool wasstarted = ec.Started;
+            // a circle or rectangle that has its nodes already closes now
+            if (ec.processRequest_ChangeGraphic(graphic) && wasstarted && !ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         public void ESCODE_ManagePointCode(GeneralSignal signal)
@@ -1481,24 +1641,58 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The stake-out feature: code row of page of the stake-out code bank (codes_PMSOF.txt);
+        /// -1 indexes clear it.
+        /// </summary>
         public void SOFeature_Start(int row, int page, bool anymode)
         {
-            throw new NotImplementedException();
+            escodedef def = SOFeature_Definition(row, page);
+            SOFeature_escode = def == null ? null : new escode(this, def, ESCODE_ProvideUniqueID);
+            Send_ESChange_Event();
+        }
+
+        escodedef SOFeature_Definition(int row, int page)
+        {
+            if (page < 0 || page >= st.SOFcodebank.Bank.Count) return null;
+            List<escodedef> list = st.SOFcodebank.Bank[page].List;
+            if (row < 0 || row >= list.Count) return null;
+            return list[row];
         }
 
         public escodefeature SOFeature_EnquireType(int row, int page)
         {
-            throw new NotImplementedException();
+            escodedef def = SOFeature_Definition(row, page);
+            return def == null ? escodefeature.NONE : def.FeatureType;
         }
 
         public void SOFeature_Finish()
         {
-            throw new NotImplementedException();
+            if (SOFeature_escode != null && SOFeature_escode.Started) SOFeature_escode.EndClose(false);
+            SOFeature_escode = null;
+            Send_ESChange_Event();
         }
 
-        public void ProcessFeatureSave(List<string> names, bool silent)
+        /// <summary>
+        /// The code library edited in Form_Features (its script) becomes the survey's; with
+        /// tofile it is also written to the code file the survey's codes came from (so new
+        /// projects of the template get it). Codes in use take their new definitions.
+        /// </summary>
+        public void ProcessFeatureSave(List<string> names, bool tofile)
         {
-            throw new NotImplementedException();
+            st.codebank = new escodedefbank(names);
+            foreach (escode ec in escodes)
+            {
+                escodedef d = st.codebank.GetCode(ec.Name);
+                if (d != null) ec.Definition = d;
+            }
+            if (tofile)
+            {
+                if (st.FileName_Codes == "") st.FileName_Codes = PEFolders.PE_folders.Folder_Configfiles + "\\codes_default.txt";
+                st.SaveCodes(st.FileName_Codes);
+            }
+            global.modified = true;
+            Send_ESChange_Event();
         }
 
         public void SelectFromGIS(M_buttonbarfunc function)
@@ -1516,14 +1710,62 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Asks the window to show a GIS record: a new one for code, else row of tablename (-1
+        /// new); read only unless edit; zoomed to its graphics with zoom.
+        /// </summary>
         public void SendGISpresentEvent1(intaface iface, escode code, string tablename, int row, bool edit, bool show, bool zoom, List<int> gfxindices)
         {
-            throw new NotImplementedException();
+            if (!show || GISpresentEvent == null) return;
+            if (zoom && gfxindices != null && gfxindices.Count > 0)
+            {
+                rboxrec box = st.GetBoundsForGraphics(gfxindices);
+                if (box != null) setzoomtocoordpair(box.mincoord, box.maxcoord, 20);
+            }
+            GISpresentEventArgs e = new GISpresentEventArgs();
+            e.esc = code;
+            e.isreadonly = !edit;
+            e.pickedtable = code != null ? code.GISname : tablename;
+            e.i_row = row;
+            if (gfxindices != null) e.gfxlist = new List<int>(gfxindices);
+            e.automatic_close = true;
+            e.dataonly = e.gfxlist.Count == 0;
+            e.FeatureType = code != null ? code.FeatureType : gismain.GIS_Get_Feature_Type(tablename);
+            e.preexist = row >= 0;
+            GISpresentEvent(iface ?? this, e);
         }
 
+        /// <summary>
+        /// Edit, add GIS: the record of the last graphic coded with a GIS table (the current
+        /// code's, else the survey's latest), new or as it stands.
+        /// </summary>
         public void respond_menu_addGIS()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null && ec.HasGIS && ec.LastGFXindex >= 0)
+            {
+                ESCODE_AddGIS();
+                return;
+            }
+            for (int gi = st.WRAP.GFX_ListCount - 1; gi >= 0; gi--)
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (g == null || !g.valid) continue;
+                List<GISmain.tablepick> found = gismain.REA_GIS_find_matching(gi);
+                if (found.Count > 0)
+                {
+                    SendGISpresentEvent1(this, null, found[0].tablename, found[0].row, true, true, false, found[0].gfxindices);
+                    return;
+                }
+                escodedef d = st.codebank.GetCode(g.codename);
+                if (d != null && d.HasGIS)
+                {
+                    escode c = new escode(this, d, ESCODE_ProvideUniqueID);
+                    c.LastGFXindex = gi;
+                    SendGISpresentEvent1(this, c, d.GISname, -1, true, true, false, new List<int> { gi });
+                    return;
+                }
+            }
         }
 
         public void respond_menu_buildGISGFX()
