@@ -56,7 +56,7 @@ namespace penmapcore.net
             Mode = c.Mode;
         }
 
-        private int BaudRate
+        public int BaudRate
         {
             get { return int.Parse(baud.ToString().TrimStart('_'), CultureInfo.InvariantCulture); }
         }

@@ -1022,6 +1022,8 @@ namespace penmapcore.net
     public enum ResectionType
     {
         known,
+        resection,
+        traverse,
     }
 
     public enum rangefindermode

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace penmapcore.net
@@ -256,11 +257,23 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// A total-station setup found by resection.
+    /// A total-station set-up: on a known point with a backsight, by resection, or carried on a
+    /// traverse. The station and the instrument height above it, the orientation of the
+    /// horizontal circle (bearing = Hz + orientation, radians), the backsight or known points
+    /// used, and for a resection its fitted scale and plan residual.
     /// </summary>
     public class resnode
     {
         public ResectionType TypeOfResection;
+        public coord station = coord.Invalid;
+        public double instht;
+        public double orientation;
+        public coord backsight = coord.Invalid;
+        public List<coord> knownpoints = new List<coord>();
+        public double scale = 1;
+        public double residual;
+        /// <summary>Order in which the set-ups were made (the latest is the highest).</summary>
+        public int made;
     }
 
     /// <summary>

@@ -215,6 +215,7 @@ namespace penmapcore.net
             polarmode = enm("polarmode", rangefindermode.normal);
             bilaterationmode = enm("bilaterationmode", rangefindermode.normal);
             ins2type = num("Instrument2Key", 0);
+            inst2 = primitives.getrangefinderinst(ins2type);
             RFdeclination = dbl("RF_declination", 0);
             RFconvergence = dbl("RF_convergence", 0);
             RFgma = dbl("RF_gma", 0);

@@ -440,6 +440,11 @@ namespace penmapcore.net
 
         public void BroadcastMainButtonEvent(M_buttonbarfunc function)
         {
+            if (function >= M_buttonbarfunc.totstn_connect && function <= M_buttonbarfunc.totstn_goto)
+            {
+                TSbutton(function);
+                return;
+            }
             throw new NotImplementedException();
         }
 
@@ -901,92 +906,160 @@ namespace penmapcore.net
 
         public bool TSnotbusy
         {
-            get { throw new NotImplementedException(); }
+            get { return !tsbusy; }
         }
 
+        /// <summary>
+        /// True while the total station runs on a set-up of the survey.
+        /// </summary>
         public bool InTSresection
         {
-            get { throw new NotImplementedException(); }
+            get { return TSunit != null && TSunit.Running && st.GetResectionNode(TSunit.ResectionIndex) != null; }
         }
 
         public bool TSvalidForProduct
         {
-            get { throw new NotImplementedException(); }
+            get { return TSunit != null && TSvalidInProduct(TSunit.TS_manufacturer, TSunit.TS_model); }
         }
 
+        /// <summary>
+        /// Any make and model the instrument form offers; "none" and "unknown" are not.
+        /// </summary>
         public bool TSvalidInProduct(tsmanufacturer manu, tsmodel model)
         {
-            throw new NotImplementedException();
+            return manu != tsmanufacturer.None && manu != tsmanufacturer.unknown
+                && model != tsmodel.NoTotalStation && model != tsmodel.unknown;
         }
 
         public void SetTSdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, BrimetoPrecisionSDKparams trm, int caller)
         {
-            throw new NotImplementedException();
+            SetTSdevice(manu, model, portname, cp, trm, intface_tsdetail.device);
         }
 
         public void SetTS_RFdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, int caller)
         {
-            throw new NotImplementedException();
+            SetTS_RFdevice(manu, model, portname, cp, intface_tsdetail.device);
         }
 
+        /// <summary>
+        /// Makes TSunit the instrument of that make, model and port (a running one of the same
+        /// stays), or none for "no total station".
+        /// </summary>
         public void SetTSdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, BrimetoPrecisionSDKparams trm, intface_tsdetail detail)
         {
-            throw new NotImplementedException();
+            TSunit = ChooseTSdevice(TSunit, manu, model, portname, cp);
         }
 
         public void SetTS_RFdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, intface_tsdetail detail)
         {
-            throw new NotImplementedException();
+            TSRFunit = ChooseTSdevice(TSRFunit, manu, model, portname, cp);
         }
 
+        /// <summary>
+        /// An instrument of that make and model, not connected, to read what it offers.
+        /// </summary>
         public TS_DeviceParent LoadAnyTSForProperties(tsmanufacturer manu, tsmodel model)
         {
-            throw new NotImplementedException();
+            return NewTSdevice(manu, model, "", new comparams());
         }
 
+        /// <summary>
+        /// Shows what an instrument said about itself as a table: keys and texts pair by index.
+        /// </summary>
         public void SendGetInstrumentInfoSignal(object sender, List<string> values, List<string> items)
         {
-            throw new NotImplementedException();
+            InstrumentInfos info = new InstrumentInfos();
+            info.Items.AddRange(values);
+            info.SubItems.AddRange(items);
+            LastInstrumentInfo = info;
+            SendGeneralSignalPlus(sender, GeneralSignalPlus.CalibrationOpenTable, info);
         }
 
+        /// <summary>
+        /// The set-up functions of the total-station buttons.
+        /// </summary>
         public void FireNewTS(M_buttonbarfunc function)
         {
-            throw new NotImplementedException();
+            switch (function)
+            {
+                case M_buttonbarfunc.MA1_TOPO_SET_AR:
+                case M_buttonbarfunc.BS2_REF_SET_AR:
+                case M_buttonbarfunc.BS2_REF_SET_AR_INSTR:
+                    addTSresectiontoolbox(-1);
+                    break;
+                case M_buttonbarfunc.MA1_TOPO_3D_TS:
+                case M_buttonbarfunc.MA1_TOPO_3D_TS_L1:
+                    addTStraversetoolbox();
+                    break;
+                default:
+                    addTSsetupKnowntoolbox(-1);
+                    break;
+            }
         }
 
+        /// <summary>
+        /// A set-up of the survey by resection: index -1 makes a new one (the set-up dialog),
+        /// another the set-up on that station node the current one again.
+        /// </summary>
         public void addTSresectiontoolbox(int index)
         {
-            throw new NotImplementedException();
+            TSsetupDialog(ResectionType.resection, index);
         }
 
         public void addTSsetupKnowntoolbox(int index)
         {
-            throw new NotImplementedException();
+            TSsetupDialog(ResectionType.known, index);
         }
 
         public void addTStraversetoolbox()
         {
-            throw new NotImplementedException();
+            TSsetupDialog(ResectionType.traverse, -1);
         }
 
+        /// <summary>
+        /// Connects the instruments whose settings name one: the total station and the sensor.
+        /// </summary>
         public void ProcessWaitingInstruments()
         {
-            throw new NotImplementedException();
+            if (TSunit == null && TSvalidInProduct(global.ts7_manu, global.ts7_model))
+            {
+                SetTSdevice(global.ts7_manu, global.ts7_model, global.ts7_portname, TSportparams(), global.TrmPSDK_TS, intface_tsdetail.device);
+            }
+            if (sensor == null) sensor = Sensor.Create(this, global.Sensor_model);
         }
 
+        /// <summary>
+        /// Closes the port of the main instrument (all) or of the second one, the rangefinder.
+        /// </summary>
         public void CloseInstrumentPort(bool all)
         {
-            throw new NotImplementedException();
+            BaseTerm t = all ? (BaseTerm)global.inst : global.inst2;
+            if (t != null) t.Close();
         }
 
+        /// <summary>
+        /// The reading of the depth/height sensor; NaN without one or without an answer.
+        /// </summary>
         public double SensorGetValue()
         {
-            throw new NotImplementedException();
+            if (sensor == null) sensor = Sensor.Create(this, global.Sensor_model);
+            return sensor.GetValue();
         }
 
+        /// <summary>
+        /// Asks for the serial port and its speed of an instrument.
+        /// </summary>
         public void primary_comms_dialog(ref CommPortSettings settings)
         {
-            throw new NotImplementedException();
+            comparams cp = new comparams();
+            foreach (baudratemodes b in Enum.GetValues(typeof(baudratemodes)))
+            {
+                if (b.ToString() == "_" + settings.baudrate.ToString(System.Globalization.CultureInfo.InvariantCulture)) cp.baud = b;
+            }
+            form_commsform f = new form_commsform(this, cp, settings.port, GalsaNor.AATools.GetTrText("_serconf"), "Port", commsform_mode.managedFixedSerialAndBT);
+            if (global.Show_Dialog(f) != DialogResult.OK) return;
+            settings.port = f.portnameback;
+            settings.baudrate = f.new_settings.BaudRate;
         }
 
         // ---- #19 stake-out and methods ----

@@ -23,6 +23,11 @@ namespace penmapcore.net
         public class HiddenPointParams
         {
             public HiddenPointMode Mode = HiddenPointMode.none;
+            /// <summary>Dual-prism pole: distance between the prism centres, from the lower
+            /// prism to the pole tip, and the allowed misfit of the measured separation.</summary>
+            public double PrismSeparation = 0.5;
+            public double TipDistance = 1.3;
+            public double Tolerance = 0.02;
         }
 
         /// <summary>
@@ -56,6 +61,12 @@ namespace penmapcore.net
         public HiddenPointParams HiddenPointSettings = new HiddenPointParams();
         public TSdeviceInfo deviceInfo = new TSdeviceInfo();
         public CompensatorReading CompensatorValues = new CompensatorReading();
+        /// <summary>
+        /// The first (upper) prism of a dual-prism hidden point, until the second is measured;
+        /// the hidden point waiting for the user's word.
+        /// </summary>
+        public coord HiddenPointFirst;
+        public coord HiddenPointPending;
 
         public TS_DeviceParent(intaface parent)
             : this(parent, tsmanufacturer.unknown, tsmodel.unknown)
@@ -152,34 +163,52 @@ namespace penmapcore.net
             return M_buttonbarfunc.totstn_connect;
         }
 
+        /// <summary>
+        /// The instrument's own settings; an instrument with no driver has none to show.
+        /// </summary>
         public virtual void ShowConfig()
         {
-            throw new NotImplementedException();
+            intface.messx_Simple(intface.TSmodelName(model), intface.TSmanuName(manufacturer));
         }
 
+        /// <summary>
+        /// What the instrument says about itself; with no driver only its make and model.
+        /// </summary>
         public virtual DeviceInfo GetInfo()
         {
-            throw new NotImplementedException();
+            DeviceInfo di = new DeviceInfo();
+            di.Manufacturer = intface.TSmanuName(manufacturer);
+            di.DeviceName = intface.TSmodelName(model);
+            return di;
         }
 
+        /// <summary>
+        /// Forgets a Bluetooth pairing; a serial instrument has none.
+        /// </summary>
         public virtual void ForceBTunpair()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// One measurement: Hz, V and, with distance, SD; null when the instrument does not
+        /// answer or finds no prism.
+        /// </summary>
+        public virtual totstnnode Measure(bool distance)
+        {
+            return null;
+        }
+
+        // The controls of a robotic instrument; an instrument with no driver has nothing to move.
         public virtual void LockControl(bool on)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void LaserControl(bool on)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void SearchControl()
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -187,12 +216,10 @@ namespace penmapcore.net
         /// </summary>
         public virtual void CompensatorControl(bool display, bool on)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void SpecialFunction(SpecialFunctions function, int param1, int param2)
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -200,7 +227,6 @@ namespace penmapcore.net
         /// </summary>
         public virtual void JoystickControl(JoystickCommand command, double? horizontalSpeed, double? verticalSpeed)
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -208,12 +234,17 @@ namespace penmapcore.net
         /// </summary>
         public virtual void TurnControl(double hangle, double vangle, bool relative)
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The hidden point waiting for the user's word (its prisms were out of tolerance) is
+        /// stored or dropped.
+        /// </summary>
         public virtual void AcceptHiddenPoint(bool accept, bool fromuser)
         {
-            throw new NotImplementedException();
+            coord c = HiddenPointPending;
+            HiddenPointPending = null;
+            if (accept && c != null) intface.TSstorePoint(c);
         }
 
         protected void RaiseBubble(TSBubbleEventArgs e)

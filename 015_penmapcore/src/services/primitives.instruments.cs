@@ -17,7 +17,18 @@ namespace penmapcore.net
     {
       NONE = 0,
       RECEIVER = 1,
+      LASER = 2,
     }
+
+    /// <summary>
+    /// The second instruments by key: the name shown, whether it is a rangefinder, and its line
+    /// settings.
+    /// </summary>
+    static instparameters[] instrumentlist = new instparameters[] {
+      new instparameters { name = "None", rangefinder = false },
+      new instparameters { name = "GNSS receiver laser", rangefinder = true, baud = 38400 },
+      new instparameters { name = "Laser rangefinder", rangefinder = true, baud = 9600 },
+    };
 
     /// <summary>
     /// True when no start password is set (settings entry "password"); otherwise the user is
@@ -41,34 +52,62 @@ namespace penmapcore.net
       throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// The second instrument of the key with its saved port settings; null for none.
+    /// </summary>
     public static instrum getrangefinderinst(int key)
     {
-      throw new NotImplementedException();
+      if (key <= (int)Instruments.NONE || key >= instrumentlist.Length) return null;
+      instrum inst = new instrum();
+      inst.LoadSettings(instrumentlist[key]);
+      return inst;
     }
 
     public static string GetInstrumentName(int key)
     {
-      throw new NotImplementedException();
+      if (key < 0 || key >= instrumentlist.Length) return "";
+      return instrumentlist[key].name;
     }
 
+    /// <summary>
+    /// The key of the instrument of that name; NONE for a name it doesn't know.
+    /// </summary>
     public static int GetInstrumentKey(string name)
     {
-      throw new NotImplementedException();
+      for (int i = 0; i < instrumentlist.Length; i++)
+      {
+        if (instrumentlist[i].name == name) return i;
+      }
+      return (int)Instruments.NONE;
     }
 
     public static bool GetInstrumentParameterList(ref ArrayList list)
     {
-      throw new NotImplementedException();
+      list = GetInstrumentParameterList();
+      return list.Count > 0;
     }
 
     public static ArrayList GetInstrumentParameterList()
     {
-      throw new NotImplementedException();
+      ArrayList list = new ArrayList();
+      foreach (instparameters p in instrumentlist)
+      {
+        list.Add(GetInstrumentParameters(p.name));
+      }
+      return list;
     }
 
+    /// <summary>
+    /// A copy of the parameters of the instrument of that name; null for a name it doesn't know.
+    /// </summary>
     public static instparameters GetInstrumentParameters(string name)
     {
-      throw new NotImplementedException();
+      foreach (instparameters p in instrumentlist)
+      {
+        if (p.name != name) continue;
+        return new instparameters { name = p.name, rangefinder = p.rangefinder, baud = p.baud, data_bits = p.data_bits, stop_bits = p.stop_bits, parity = p.parity };
+      }
+      return null;
     }
 
     /// <summary>

@@ -48,6 +48,7 @@ namespace penmapcore.net
             pointsystem = new ESCode_PointSystem();
             lastgfxrendered = -1;
             lastnoderendered = -1;
+            resections.Clear();
             if (!keepcodes) codebank = new escodedefbank();
             if (!keeplayers) layers.Clear();
         }
@@ -138,14 +139,44 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The total-station set-ups of the survey, by the index of their station's node.
+        /// </summary>
+        public SortedDictionary<int, resnode> resections = new SortedDictionary<int, resnode>();
+
+        /// <summary>
+        /// The set-up whose station is the node of that index; null when it is none.
+        /// </summary>
         public resnode GetResectionNode(int index)
         {
-            throw new NotImplementedException();
+            resnode r;
+            return resections.TryGetValue(index, out r) ? r : null;
         }
 
+        /// <summary>
+        /// The node index of the latest set-up's station, -1 when the survey has none.
+        /// </summary>
         public int GetLastResectionIndex()
         {
-            throw new NotImplementedException();
+            int last = -1;
+            foreach (KeyValuePair<int, resnode> kv in resections)
+            {
+                if (last < 0 || kv.Value.made >= resections[last].made) last = kv.Key;
+            }
+            return last;
+        }
+
+        /// <summary>
+        /// Keeps a set-up: on the node stationnode when it stands on one, else on a new free node
+        /// at its station. Returns the station's node index.
+        /// </summary>
+        public int AddResection(resnode r, int stationnode)
+        {
+            if (!IsValidNodeIndex(stationnode)) stationnode = WRAP.NODE_Add(r.station, true);
+            r.made = resections.Count == 0 ? 1 : resections.Count + 1;
+            foreach (resnode o in resections.Values) r.made = Math.Max(r.made, o.made + 1);
+            resections[stationnode] = r;
+            return stationnode;
         }
 
         /// <summary>
