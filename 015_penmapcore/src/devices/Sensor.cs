@@ -85,24 +85,18 @@ namespace penmapcore.net
         public override double GetValue()
         {
             comparams cp = new comparams(false, global.Sensor_baud, global.Sensor_parity, global.Sensor_data, global.Sensor_stop, global.Sensor_flow);
+            SerialLink port = SerialLink.Open(global.Sensor_portname, cp.BaudRate, Parity.None, 8, StopBits.One, Handshake.None);
+            if (port == null) return double.NaN;
             try
             {
-                using (SerialPort port = new SerialPort(global.Sensor_portname, cp.BaudRate, Parity.None, 8, StopBits.One))
-                {
-                    port.NewLine = "\n";
-                    port.ReadTimeout = AnswerTimeout;
-                    port.WriteTimeout = AnswerTimeout;
-                    port.Open();
-                    port.DiscardInBuffer();
-                    port.Write("READ\r\n");
-                    string[] a = port.ReadLine().Trim().Split(',');
-                    if (a.Length < 2 || a[0] != "READ") return double.NaN;
-                    return double.Parse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture);
-                }
+                string[] a = port.Ask("READ", AnswerTimeout);
+                double v;
+                if (a == null || a.Length < 2 || a[0] != "READ") return double.NaN;
+                return double.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : double.NaN;
             }
-            catch (Exception)
+            finally
             {
-                return double.NaN;
+                port.Close();
             }
         }
     }

@@ -19,7 +19,7 @@ namespace penmapcore.net
     /// </summary>
     public class TS_PlainSerial : TS_DeviceParent
     {
-        SerialPort port;
+        SerialLink port;
         string portname;
         comparams cp = new comparams();
         readonly object portlock = new object();
@@ -75,34 +75,13 @@ namespace penmapcore.net
         bool OpenPort()
         {
             if (port != null && port.IsOpen) return true;
-            if (portname == null || portname.Length == 0) return false;
-            try
-            {
-                port = new SerialPort(portname, cp.BaudRate, Parity.None, 8, StopBits.One);
-                port.NewLine = "\n";
-                port.ReadTimeout = AnswerTimeout;
-                port.WriteTimeout = AnswerTimeout;
-                port.Open();
-                port.DiscardInBuffer();
-                return true;
-            }
-            catch (Exception)
-            {
-                port = null;
-                return false;
-            }
+            port = SerialLink.Open(portname, cp.BaudRate, Parity.None, 8, StopBits.One, Handshake.None);
+            return port != null;
         }
 
         void ClosePort()
         {
-            if (port == null) return;
-            try
-            {
-                port.Close();
-            }
-            catch (Exception)
-            {
-            }
+            if (port != null) port.Close();
             port = null;
         }
 
@@ -114,16 +93,7 @@ namespace penmapcore.net
             lock (portlock)
             {
                 if (!OpenPort()) return null;
-                try
-                {
-                    port.Write(command + "\r\n");
-                    string line = port.ReadLine().Trim();
-                    return line.Split(',');
-                }
-                catch (Exception)
-                {
-                    return null;
-                }
+                return port.Ask(command, AnswerTimeout);
             }
         }
 

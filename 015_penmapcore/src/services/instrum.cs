@@ -10,7 +10,7 @@ namespace penmapcore.net
   public class BaseTerm
   {
     public CommPortSettings settings = new CommPortSettings();
-    protected SerialPort port;
+    protected SerialLink port;
     /// <summary>The key of the settings entries ("Instrument2_" for the second instrument).</summary>
     protected string key = "Instrument_";
 
@@ -24,14 +24,7 @@ namespace penmapcore.net
 
     public void Close()
     {
-      if (port == null) return;
-      try
-      {
-        port.Close();
-      }
-      catch (Exception)
-      {
-      }
+      if (port != null) port.Close();
       port = null;
     }
 
@@ -41,22 +34,8 @@ namespace penmapcore.net
     public bool Open()
     {
       if (IsOnLine()) return true;
-      try
-      {
-        port = new SerialPort(settings.port, settings.baudrate, settings.parity, settings.databits, settings.stopbits);
-        port.Handshake = settings.handshake;
-        port.NewLine = "\n";
-        port.ReadTimeout = AnswerTimeout;
-        port.WriteTimeout = AnswerTimeout;
-        port.Open();
-        port.DiscardInBuffer();
-        return true;
-      }
-      catch (Exception)
-      {
-        port = null;
-        return false;
-      }
+      port = SerialLink.Open(settings.port, settings.baudrate, settings.parity, settings.databits, settings.stopbits, settings.handshake);
+      return port != null;
     }
 
     /// <summary>
@@ -65,16 +44,7 @@ namespace penmapcore.net
     public string[] Ask(string command)
     {
       if (!Open()) return null;
-      try
-      {
-        port.Write(command + "\r\n");
-        return port.ReadLine().Trim().Split(',');
-      }
-      catch (Exception)
-      {
-        Close();
-        return null;
-      }
+      return port.Ask(command, AnswerTimeout);
     }
 
     public void SaveSettings()
