@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using galnevex;
+using penmapcore.net;
+using PEFolders;
+using Xunit;
+
+namespace Tests.TotalStation
+{
+    /// <summary>
+    /// The total-station, rangefinder and sensor jobs as the main window runs them (its
+    /// instrument-setup picker handler, the bar's broadcast, the levelling signal), with the
+    /// stand-in instruments named in the settings. The settings file and lang.txt are put back.
+    /// </summary>
+    public class TSMainWindowTests
+    {
+        const string TS = "{\"station\":[1000,2000,50],\"instht\":1.55,\"orientation\":37.5,\"prismht\":1.8," +
+            "\"prisms\":[[1100,2000,51],[1050,2080,49.3],[960,1940,52.25]],\"tilt\":[0.004,-0.002]}";
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, All).Invoke(o, args);
+        }
+
+        static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, All).GetValue(o);
+        }
+
+        /// <summary>
+        /// When a form of the type shows (within 10 s), act on it; a form left open after that
+        /// is cancelled so that no modal loop waits for ever.
+        /// </summary>
+        static void When(string type, Action<Form> act)
+        {
+            Timer t = new Timer();
+            DateTime end = DateTime.Now.AddSeconds(10);
+            bool done = false;
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name != type || !f.Visible) continue;
+                    if (!done)
+                    {
+                        done = true;
+                        end = DateTime.Now.AddSeconds(10);
+                        act(f);
+                    }
+                    else if (DateTime.Now > end)
+                    {
+                        f.DialogResult = DialogResult.Cancel;
+                    }
+                    return;
+                }
+                if (done || DateTime.Now > end) t.Dispose();
+            };
+            t.Start();
+        }
+
+        /// <summary>
+        /// The main window as StartUp.Main makes it, on settings that name the stand-ins, for act.
+        /// </summary>
+        static void WithMainWindow(Dictionary<string, string> settings, Action<MainWindow, intaface> act)
+        {
+            Directory.CreateDirectory(PE_folders.Folder_Settings);
+            string lang = PE_folders.Folder_Settings + "\\lang.txt";
+            bool haslang = File.Exists(lang);
+            string cfg = config.FileName;
+            string oldcfg = File.Exists(cfg) ? File.ReadAllText(cfg) : null;
+            if (!haslang) File.WriteAllText(lang, "English.txt\r\n");
+            List<string> lines = new List<string>();
+            if (oldcfg != null) lines.AddRange(File.ReadAllLines(cfg));
+            foreach (KeyValuePair<string, string> kv in settings) lines.Add(kv.Key + "=" + kv.Value);
+            File.WriteAllLines(cfg, lines.ToArray());
+            config.Load();
+            MainWindow mw = null;
+            try
+            {
+                mw = new MainWindow(new string[0]);
+                mw.Show();
+                Application.DoEvents();
+                intaface pm = Get<intaface>(mw, "pm_interface");
+                act(mw, pm);
+                if (pm.TSunit != null && pm.TSunit.Running) pm.TSunit.StopTS();
+            }
+            finally
+            {
+                if (mw != null) mw.Hide();
+                if (!haslang) File.Delete(lang);
+                if (oldcfg != null) File.WriteAllText(cfg, oldcfg);
+                else File.Delete(cfg);
+                config.Load();
+            }
+        }
+
+        static Dictionary<string, string> TSsettings(string port)
+        {
+            return new Dictionary<string, string> { { "TS7_manu", ((int)tsmanufacturer.brimeto).ToString() },
+                { "TS7_model", ((int)tsmodel.brimeto_NetCom).ToString() }, { "TS7_port", port },
+                { "TS7_" + (int)tsmanufacturer.brimeto + "_" + (int)tsmodel.brimeto_NetCom + "_port", port } };
+        }
+
+        static void Pick(MainWindow mw, InstSetupfunc f)
+        {
+            Call(mw, "InstSetupPicker_Event", null, new InstSetupPicker_EventArgs(f));
+        }
+
+        /// <summary>
+        /// A known set-up made in the set-up dialog the picker opens (station node 0, backsight 1).
+        /// </summary>
+        static void KnownSetup(MainWindow mw, intaface pm)
+        {
+            pm.st.Addfreenode(new coord(1000, 2000, 50), false);
+            pm.st.Addfreenode(new coord(1100, 2000, 51), false);
+            When("form_TSsetup", f =>
+            {
+                Get<ComboBox>(f, "CB_Station").SelectedIndex = 0;
+                Get<ComboBox>(f, "CB_Target").SelectedIndex = 1;
+                Get<TextBox>(f, "TB_InstHt").Text = "1.55";
+                Get<TextBox>(f, "TB_PrismHt").Text = "1.8";
+                Get<Button>(f, "BT_Measure").PerformClick();
+                f.DialogResult = DialogResult.OK;
+            });
+            Pick(mw, InstSetupfunc.totstnknown);
+        }
+
+        [Fact]
+        public void InstrumentFormChoosesTheStandInAndItsTestShowsItsInfoTable()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    List<string> table = new List<string>();
+                    When("Form_TotalStation", f =>
+                    {
+                        When("Form_TableView", tv => { tv.DialogResult = DialogResult.OK; });
+                        Call(f, "but_test_Click", null, EventArgs.Empty);
+                        Call(f, "but_ok_Click", null, EventArgs.Empty);
+                    });
+                    pm.GeneralSignalPlus_Event += (o, e) => { if (e.Signal == GeneralSignalPlus.CalibrationOpenTable) table.AddRange(((InstrumentInfos)e.data).SubItems); };
+                    Pick(mw, InstSetupfunc.totstnsettings);
+                    Assert.Contains("TS stand-in", table);
+                    Assert.Equal(tsmodel.brimeto_NetCom, global.ts7_model);
+                    Assert.IsType<TS_PlainSerial>(pm.TSunit);
+                });
+            }
+        }
+
+        [Fact]
+        public void KnownStationSetUpFromThePickerThenTheBarMeasuresPoints()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    pm.ProcessWaitingInstruments();
+                    KnownSetup(mw, pm);
+                    Assert.True(pm.InTSresection);
+                    Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
+                    pm.BroadcastMainButtonEvent(pm.TSunit.GetTSbuttonfunc(true));
+                    coord c = pm.st.coordAtIndex(pm.st.WRAP.NODE_Count - 1);
+                    Assert.Equal(1050, c.x, 3);
+                    Assert.Equal(2080, c.y, 3);
+                    Assert.Equal(49.3, c.z, 3);
+                });
+            }
+        }
+
+        [Fact]
+        public void ResectionFromTwoKnownPointsInThePickersDialog()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    pm.ProcessWaitingInstruments();
+                    pm.st.Addfreenode(new coord(1100, 2000, 51), false);
+                    pm.st.Addfreenode(new coord(1050, 2080, 49.3), false);
+                    When("form_TSsetup", f =>
+                    {
+                        Get<TextBox>(f, "TB_InstHt").Text = "1.55";
+                        Get<TextBox>(f, "TB_PrismHt").Text = "1.8";
+                        ComboBox known = Get<ComboBox>(f, "CB_Target");
+                        known.SelectedIndex = 0;
+                        Get<Button>(f, "BT_Measure").PerformClick();
+                        known.SelectedIndex = 1;
+                        Get<Button>(f, "BT_Measure").PerformClick();
+                        Get<Button>(f, "BT_Compute").PerformClick();
+                        f.DialogResult = DialogResult.OK;
+                    });
+                    Pick(mw, InstSetupfunc.totstnresec);
+                    resnode r = pm.CurrentTSsetup;
+                    Assert.Equal(ResectionType.resection, r.TypeOfResection);
+                    Assert.Equal(1000, r.station.x, 3);
+                    Assert.Equal(2000, r.station.y, 3);
+                    Assert.Equal(50, r.station.z, 3);
+                });
+            }
+        }
+
+        [Fact]
+        public void LevellingShowsTheInstrumentsTilt()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    pm.ProcessWaitingInstruments();
+                    pm.TSunit.StartTS();
+                    string sighting = null;
+                    When("Levelling", f =>
+                    {
+                        Timer later = new Timer();
+                        later.Interval = 1500;
+                        later.Tick += delegate
+                        {
+                            later.Dispose();
+                            sighting = Get<Control>(f, "label_sighting_val").Text;
+                            f.DialogResult = DialogResult.OK;
+                        };
+                        later.Start();
+                    });
+                    pm.SendGeneralSignal(mw, GeneralSignal.LEVELLING_ON_REQUEST);
+                    Assert.Contains("14", sighting);   // 0.004 degrees is 14.4"
+                });
+            }
+        }
+
+        [Fact]
+        public void HiddenPointOutOfToleranceIsStoredWhenThePanelIsAccepted()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    pm.ProcessWaitingInstruments();
+                    KnownSetup(mw, pm);
+                    pm.TSunit.HiddenPointSettings.Mode = HiddenPointMode.Dualpoint;
+                    int before = pm.st.WRAP.NODE_Count;
+                    pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
+                    pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
+                    Control panel = null;
+                    foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls)
+                    {
+                        if (c.GetType().Name == "Info_HiddenPoint") panel = c;
+                    }
+                    Assert.NotNull(panel);
+                    Assert.Equal(before, pm.st.WRAP.NODE_Count);
+                    Call(panel, "BI_OK_Click", null, EventArgs.Empty);
+                    Assert.Equal(before + 1, pm.st.WRAP.NODE_Count);
+                });
+            }
+        }
+
+        [Fact]
+        public void RangefinderAndSensorSettingsThenTheirReadings()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string rf = s.Start("rf", "rf", "{\"readings\":[[25,25,0,90]]}");
+                string dep = s.Start("sensor", "sensor", "{\"readings\":[3.25]}");
+                Dictionary<string, string> set = new Dictionary<string, string> { { "Instrument2Key", "2" },
+                    { "Instrument2_port", rf }, { "RF_gma", "0" }, { "RF_poleht", "1.5" },
+                    { "Sensor_model", ((int)SensorModel.HT100).ToString() }, { "Sensor_port", dep } };
+                WithMainWindow(set, (mw, pm) =>
+                {
+                    When("Form_Rangefinder", f => Call(f, "but_ok_Click", null, EventArgs.Empty));
+                    Call(mw, "DoRangefinderConfigure");
+                    coord c = pm.RFmeasureFrom(new coord(0, 0, 10));
+                    Assert.Equal(25, c.x, 6);
+                    Assert.Equal(0, c.y, 6);
+                    Assert.Equal(11.5, c.z, 6);
+
+                    When("Form_Sensor", f => Call(f, "but_ok_Click", null, EventArgs.Empty));
+                    Pick(mw, InstSetupfunc.depthsensorsettings);
+                    Assert.Equal(SensorModel.HT100, global.Sensor_model);
+                    Assert.Equal(3.25, pm.SensorGetValue());
+                });
+            }
+        }
+    }
+}
