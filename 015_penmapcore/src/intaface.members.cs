@@ -960,7 +960,8 @@ namespace penmapcore.net
         /// </summary>
         public TS_DeviceParent LoadAnyTSForProperties(tsmanufacturer manu, tsmodel model)
         {
-            return NewTSdevice(manu, model, "", new comparams());
+            TS_DeviceParent ts = NewTSdevice(manu, model, "", new comparams());
+            return ts != null ? ts : new TS_DeviceParent(this, manu, model);
         }
 
         /// <summary>
@@ -1017,15 +1018,20 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Connects the instruments whose settings name one: the total station and the sensor.
+        /// Before closing down: what the instruments still have in hand ends. A running total
+        /// station stops (a hidden point waiting for the user's word is dropped) and the second
+        /// instrument's port closes.
         /// </summary>
         public void ProcessWaitingInstruments()
         {
-            if (TSunit == null && TSvalidInProduct(global.ts7_manu, global.ts7_model))
+            foreach (TS_DeviceParent ts in new TS_DeviceParent[] { TSunit, TSRFunit })
             {
-                SetTSdevice(global.ts7_manu, global.ts7_model, global.ts7_portname, TSportparams(), global.TrmPSDK_TS, intface_tsdetail.device);
+                if (ts == null) continue;
+                ts.HiddenPointFirst = null;
+                ts.HiddenPointPending = null;
+                if (ts.Running) ts.StopTS();
             }
-            if (sensor == null) sensor = Sensor.Create(this, global.Sensor_model);
+            CloseInstrumentPort(false);
         }
 
         /// <summary>

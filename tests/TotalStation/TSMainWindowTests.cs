@@ -106,6 +106,15 @@ namespace Tests.TotalStation
                 { "TS7_" + (int)tsmanufacturer.brimeto + "_" + (int)tsmodel.brimeto_NetCom + "_port", port } };
         }
 
+        /// <summary>
+        /// The instrument the settings name, taken with OK in the instrument form.
+        /// </summary>
+        static void Configure(MainWindow mw)
+        {
+            When("Form_TotalStation", f => Call(f, "but_ok_Click", null, EventArgs.Empty));
+            Pick(mw, InstSetupfunc.totstnsettings);
+        }
+
         static void Pick(MainWindow mw, InstSetupfunc f)
         {
             Call(mw, "InstSetupPicker_Event", null, new InstSetupPicker_EventArgs(f));
@@ -162,7 +171,7 @@ namespace Tests.TotalStation
                 string port = s.Start("ts", "ts", TS);
                 WithMainWindow(TSsettings(port), (mw, pm) =>
                 {
-                    pm.ProcessWaitingInstruments();
+                    Configure(mw);
                     KnownSetup(mw, pm);
                     Assert.True(pm.InTSresection);
                     Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
@@ -183,7 +192,7 @@ namespace Tests.TotalStation
                 string port = s.Start("ts", "ts", TS);
                 WithMainWindow(TSsettings(port), (mw, pm) =>
                 {
-                    pm.ProcessWaitingInstruments();
+                    Configure(mw);
                     pm.st.Addfreenode(new coord(1100, 2000, 51), false);
                     pm.st.Addfreenode(new coord(1050, 2080, 49.3), false);
                     When("form_TSsetup", f =>
@@ -216,7 +225,7 @@ namespace Tests.TotalStation
                 string port = s.Start("ts", "ts", TS);
                 WithMainWindow(TSsettings(port), (mw, pm) =>
                 {
-                    pm.ProcessWaitingInstruments();
+                    Configure(mw);
                     pm.TSunit.StartTS();
                     string sighting = null;
                     When("Levelling", f =>
@@ -245,7 +254,7 @@ namespace Tests.TotalStation
                 string port = s.Start("ts", "ts", TS);
                 WithMainWindow(TSsettings(port), (mw, pm) =>
                 {
-                    pm.ProcessWaitingInstruments();
+                    Configure(mw);
                     KnownSetup(mw, pm);
                     pm.TSunit.HiddenPointSettings.Mode = HiddenPointMode.Dualpoint;
                     int before = pm.st.WRAP.NODE_Count;

@@ -67,9 +67,21 @@ namespace penmapcore.net
     {
         public TS_RoboticSettings Settings = new TS_RoboticSettings();
 
+        CheckBox CB_Level = new CheckBox();
+
+        /// <summary>
+        /// The robotic control: here the choice of the levelling display (Special 1).
+        /// </summary>
         public form_TScontrol(intaface iface, tsmanufacturer manufacturer, bool specialsearch, TS_RoboticSettings settings)
         {
-            throw new NotImplementedException();
+            Settings = new TS_RoboticSettings(settings);
+            dlgparts.MakeDialog(this, "form_TScontrol", AATools.GetTrText("_tsm_control", "Control"), Point.Empty);
+            CB_Level.Bounds = new Rectangle(8, 8, 240, 24);
+            CB_Level.Text = AATools.GetTrText("_tsm_level", "Levelling display");
+            CB_Level.Checked = Settings.Special == 1;
+            Controls.Add(CB_Level);
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 40, 260) + 8);
+            FormClosing += delegate { if (DialogResult == DialogResult.OK) Settings.Special = CB_Level.Checked ? 1 : 0; };
         }
     }
 
@@ -83,9 +95,49 @@ namespace penmapcore.net
             tspage_basic,
         }
 
+        ComboBox CB_Mode = new ComboBox();
+        ComboBox CB_Hidden = new ComboBox();
+        TextBox TB_Sep = new TextBox();
+        TextBox TB_Tip = new TextBox();
+        TextBox TB_Tol = new TextBox();
+
+        /// <summary>
+        /// The measuring settings of the total station: the read mode, and the dual-prism hidden
+        /// point with its prism separation, pole tip distance and tolerance (survey units).
+        /// </summary>
         public form_TSsettings(intaface iface, TSsettingsStartPage page)
         {
-            throw new NotImplementedException();
+            TS_DeviceParent ts = iface.TSunit;
+            dlgparts.MakeDialog(this, "form_TSsettings", AATools.GetTrText("_tsm_settings", "Total station"), Point.Empty);
+            CB_Mode.DropDownStyle = CB_Hidden.DropDownStyle = ComboBoxStyle.DropDownList;
+            CB_Mode.Items.AddRange(new object[] { TS_ReadMode.single, TS_ReadMode.single_repeat, TS_ReadMode.continuous });
+            CB_Hidden.Items.AddRange(new object[] { HiddenPointMode.none, HiddenPointMode.Dualpoint });
+            CB_Mode.SelectedItem = ts.ReadMode;
+            CB_Hidden.SelectedItem = ts.HiddenPointSettings.Mode == HiddenPointMode.Dualpoint ? HiddenPointMode.Dualpoint : HiddenPointMode.none;
+            TB_Sep.Text = ts.HiddenPointSettings.PrismSeparation.ToString("F3", global.expCult);
+            TB_Tip.Text = ts.HiddenPointSettings.TipDistance.ToString("F3", global.expCult);
+            TB_Tol.Text = ts.HiddenPointSettings.Tolerance.ToString("F3", global.expCult);
+            string[] labels = { "Read mode", "Hidden point", "Prism separation", "Tip distance", "Tolerance" };
+            Control[] boxes = { CB_Mode, CB_Hidden, TB_Sep, TB_Tip, TB_Tol };
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                Label l = new Label();
+                l.Bounds = new Rectangle(8, 8 + 30 * i, 120, 24);
+                l.Text = AATools.GetTrText("_tss_" + labels[i].Replace(" ", ""), labels[i]);
+                boxes[i].Bounds = new Rectangle(132, 8 + 30 * i, 120, 24);
+                Controls.Add(l);
+                Controls.Add(boxes[i]);
+            }
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 8 + 30 * boxes.Length, 260) + 8);
+            FormClosing += delegate
+            {
+                if (DialogResult != DialogResult.OK) return;
+                ts.ReadMode = (TS_ReadMode)CB_Mode.SelectedItem;
+                ts.HiddenPointSettings.Mode = (HiddenPointMode)CB_Hidden.SelectedItem;
+                ts.HiddenPointSettings.PrismSeparation = primitives.getdouble(TB_Sep.Text, ts.HiddenPointSettings.PrismSeparation);
+                ts.HiddenPointSettings.TipDistance = primitives.getdouble(TB_Tip.Text, ts.HiddenPointSettings.TipDistance);
+                ts.HiddenPointSettings.Tolerance = primitives.getdouble(TB_Tol.Text, ts.HiddenPointSettings.Tolerance);
+            };
         }
     }
 
@@ -94,9 +146,30 @@ namespace penmapcore.net
     /// </summary>
     public class form_PrismSelect : AAForm
     {
+        TextBox TB_Height = new TextBox();
+
+        /// <summary>
+        /// The prism height (survey units) of the measurements; OK sets it for the instrument and
+        /// as the pole height.
+        /// </summary>
         public form_PrismSelect(intaface iface, Point at)
         {
-            throw new NotImplementedException();
+            dlgparts.MakeDialog(this, "form_PrismSelect", AATools.GetTrText("_tsm_prism", "Prism"), at);
+            Label l = new Label();
+            l.Bounds = new Rectangle(8, 8, 120, 24);
+            l.Text = AATools.GetTrText("_tss_PrismHeight", "Prism height");
+            TB_Height.Bounds = new Rectangle(132, 8, 120, 24);
+            double h = iface.TSunit != null ? iface.TSunit.PrismHeightStored : store.staffht;
+            TB_Height.Text = h.ToString("F3", global.expCult);
+            Controls.Add(l);
+            Controls.Add(TB_Height);
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 40, 260) + 8);
+            FormClosing += delegate
+            {
+                if (DialogResult != DialogResult.OK) return;
+                store.staffht = primitives.getdouble(TB_Height.Text, h);
+                if (iface.TSunit != null) iface.TSunit.PrismHeightStored = store.staffht;
+            };
         }
     }
 
