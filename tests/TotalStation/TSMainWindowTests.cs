@@ -218,6 +218,42 @@ namespace Tests.TotalStation
         }
 
         [Fact]
+        public void TSPickerSwitchesLaserSearchesAndSetsHiddenPointAndPrism()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    Configure(mw);
+                    pm.TSunit.StartTS();
+                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.laser));
+                    Assert.True(pm.TSunit.LaserIsOn);
+                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.search));
+                    Assert.True(pm.TSunit.LockedToTarget);
+                    When("form_TSsettings", f =>
+                    {
+                        foreach (Control c in f.Controls)
+                        {
+                            ComboBox cb = c as ComboBox;
+                            if (cb != null && cb.Items.Contains(HiddenPointMode.Dualpoint)) cb.SelectedItem = HiddenPointMode.Dualpoint;
+                        }
+                        f.DialogResult = DialogResult.OK;
+                    });
+                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settings));
+                    Assert.Equal(HiddenPointMode.Dualpoint, pm.TSunit.HiddenPointSettings.Mode);
+                    When("form_PrismSelect", f =>
+                    {
+                        foreach (Control c in f.Controls) if (c is TextBox) c.Text = "2.1";
+                        f.DialogResult = DialogResult.OK;
+                    });
+                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settingstop));
+                    Assert.Equal(2.1, pm.TSunit.PrismHeightStored, 6);
+                });
+            }
+        }
+
+        [Fact]
         public void LevellingShowsTheInstrumentsTilt()
         {
             using (StandIns s = new StandIns())
