@@ -190,9 +190,14 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The total station's SDK connection: the maker's SDK is not here, so it is not licensed
+        /// and the dialog is not shown.
+        /// </summary>
         public form_TrmConnection(intaface iface, tsmodel model, BrimetoPrecisionSDKparams current)
         {
-            throw new NotImplementedException();
+            Parameters.CopyFrom(current);
+            LicenseOK = false;
         }
     }
 
