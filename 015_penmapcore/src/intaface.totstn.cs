@@ -78,6 +78,15 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// The total station started or stopped: its button and the top strip follow.
+        /// </summary>
+        public void SendTSrunningEvent(bool running)
+        {
+            SendTotalStationStateEvent(running);
+            if (TSrunningEvent != null) TSrunningEvent(this, new MultiPurposeEventArgs(running, 0));
+        }
+
+        /// <summary>
         /// The set-up the total station measures from; null when it has none.
         /// </summary>
         public resnode CurrentTSsetup

@@ -96,6 +96,7 @@ namespace Tests.TotalStation
                 if (oldcfg != null) File.WriteAllText(cfg, oldcfg);
                 else File.Delete(cfg);
                 config.Load();
+                global.loadsettings();
             }
         }
 

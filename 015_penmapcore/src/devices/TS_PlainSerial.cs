@@ -122,7 +122,7 @@ namespace penmapcore.net
             running = a != null && a[0] == "INFO";
             if (running && a.Length > 5) int.TryParse(a[5], out battery);
             if (!running) ClosePort();
-            intface.SendTotalStationStateEvent(running);
+            intface.SendTSrunningEvent(running);
         }
 
         public override void StopTS()
@@ -134,7 +134,7 @@ namespace penmapcore.net
             }
             running = false;
             tracking = false;
-            intface.SendTotalStationStateEvent(false);
+            intface.SendTSrunningEvent(false);
         }
 
         public override DeviceInfo GetInfo()
