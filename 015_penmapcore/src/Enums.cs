@@ -1030,6 +1030,8 @@ namespace penmapcore.net
     public enum ResectionType
     {
         known,
+        resection,
+        traverse,
     }
 
     public enum rangefindermode

@@ -40,6 +40,8 @@ namespace Tests.Editing
                 Window = new MainWindow(new string[0]);
             }
             Window.Show();
+            // a fresh survey, whatever the last test left named
+            global.intface.ClearSurvey("", false);
             foreach (Control c in All(Window))
             {
                 Picker_StartUp p = c as Picker_StartUp;
