@@ -53,6 +53,7 @@ namespace penmapcore.net
             }
             global.intface = this;
             NewSurveyStore();
+            ShareConfig.Load();
             if (canvas != null)
             {
                 canvas.Resize += new EventHandler(canvas_Resize);

@@ -440,6 +440,12 @@ namespace penmapcore.net
 
         public void BroadcastMainButtonEvent(M_buttonbarfunc function)
         {
+            // The share buttons (#20) send the survey to the share account.
+            if (function == M_buttonbarfunc.share || function == M_buttonbarfunc.hishare || function == M_buttonbarfunc.s_hishare)
+            {
+                respond_menu_share();
+                return;
+            }
             throw new NotImplementedException();
         }
 
@@ -618,9 +624,30 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The tolerance limits of a GNSS position (elevation mask, the RMS limits of a green and
+        /// of an amber position, the tilt tolerance); OK applies them within their limits and
+        /// saves them.
+        /// </summary>
         public void respond_menu_tollim()
         {
-            throw new NotImplementedException();
+            form_tollim f = new form_tollim();
+            if (global.Show_Dialog(f) != DialogResult.OK) return;
+            ApplyToleranceLimits(f.values[0], f.values[1], f.values[2], f.values[3]);
+        }
+
+        /// <summary>
+        /// The elevation mask stays within 0 to 90 degrees, the RMS limits and the tilt tolerance
+        /// within 0.001 to 100 m, and the amber limit not below the green one.
+        /// </summary>
+        public static void ApplyToleranceLimits(double elevmask, double green, double amber, double tilt)
+        {
+            global.gpselevmask = Math.Max(0, Math.Min(90, elevmask));
+            global.gpsmaxrms_green = Math.Max(0.001, Math.Min(100, green));
+            global.gpsmaxrms_amber = Math.Max(global.gpsmaxrms_green, Math.Min(100, amber));
+            global.gpscoll_tiltTolerance = Math.Max(0.001, Math.Min(100, tilt));
+            global.savePenmap7gpsQuality();
+            global.savePenmap7gpsCollect();
         }
 
         public void respond_selectroute(ReplaceSectionSpec spec)
@@ -790,14 +817,42 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The GIS table and field the search looks in (settings GPN_table, GPN_field); empty
+        /// when none is chosen.
+        /// </summary>
+        public string GPN_Table = "";
+        public string GPN_Field = "";
+
+        /// <summary>
+        /// Picks the GIS table of the survey, then its field, that the search uses. Without GIS
+        /// tables it says so; a cancel keeps the present choice.
+        /// </summary>
         public void SelectSetupGISfield()
         {
-            throw new NotImplementedException();
+            System.Collections.ArrayList tables = new System.Collections.ArrayList();
+            foreach (DataTable t in gismain.dataSet.Tables) tables.Add(t.TableName);
+            if (tables.Count == 0)
+            {
+                global.Show_Dialog(new messageboxblue(GalsaNor.AATools.GetTrText("_P_search", "Search"), GalsaNor.AATools.GetTrText("_gl_noGIStables", "The survey has no GIS tables.")));
+                return;
+            }
+            Form_GeneralChoose ft = new Form_GeneralChoose(tables, GalsaNor.AATools.GetTrText("_gl_table", "Table"), 9F, Math.Max(0, tables.IndexOf(GPN_Table)));
+            if (global.Show_Dialog(ft) != DialogResult.OK || ft.selection < 0) return;
+            DataTable table = gismain.dataSet.Tables[(string)tables[ft.selection]];
+            System.Collections.ArrayList fields = new System.Collections.ArrayList();
+            foreach (DataColumn c in table.Columns) fields.Add(c.ColumnName);
+            if (fields.Count == 0) return;
+            Form_GeneralChoose ff = new Form_GeneralChoose(fields, table.TableName, 9F, Math.Max(0, fields.IndexOf(GPN_Field)));
+            if (global.Show_Dialog(ff) != DialogResult.OK || ff.selection < 0) return;
+            GPN_Table = table.TableName;
+            GPN_Field = (string)fields[ff.selection];
         }
 
         public void GPN_TableSelectionStore_WriteSettings()
         {
-            throw new NotImplementedException();
+            config.UpdateEntry("GPN_table", GPN_Table);
+            config.UpdateEntry("GPN_field", GPN_Field);
         }
 
         public void SendGISpresentEvent1(intaface iface, escode code, string tablename, int row, bool edit, bool show, bool zoom, List<int> gfxindices)
@@ -1028,24 +1083,150 @@ namespace penmapcore.net
 
         // ---- #20 properties, licence, share, external programs ----
 
+        /// <summary>
+        /// The program, its version, the licence and the memory.
+        /// </summary>
         public void respond_menu_about()
         {
-            throw new NotImplementedException();
+            int pc = 100, avail = 0, vtot = 0, vavail = 0;
+            GetMemory(ref pc, ref avail, ref vtot, ref vavail);
+            model m = currentmodel;
+            string text = "Penmap encore " + typeof(intaface).Assembly.GetName().Version.ToString() + "\r\n"
+                + GalsaNor.AATools.GetTrText("_P_licence", "Licence") + ": " + (m == model.UNKNOWN ? GalsaNor.AATools.GetTrText("_P_nolicence", "No licence key") : m.ToString());
+            if (DealerVersionString.Length > 0) text += "\r\n" + DealerVersionString;
+            text += "\r\n" + GalsaNor.AATools.GetTrText("_gl_memory", "Memory") + ": " + avail.ToString() + " Mb (" + pc.ToString() + "%)";
+            global.Show_Dialog(new messageboxblue(GalsaNor.AATools.GetTrText("_gl_about", "About"), text));
         }
 
+        /// <summary>
+        /// Shares the survey: without a share account the account set-up is asked for (the
+        /// SEND_RIGHTCLICK signal); otherwise the survey is saved when changed or not yet on disk,
+        /// and its .pdt file is uploaded into the account's folder. The result shows on the top
+        /// strip.
+        /// </summary>
         public void respond_menu_share()
         {
-            throw new NotImplementedException();
+            ShareConfig.Load();
+            if (!ShareConfig.UseCloud || ShareConfig.Mode == PMWDwrap.CloudMode.UnSet || ShareConfig.URL.Length == 0)
+            {
+                SendGeneralSignal(this, GeneralSignal.SEND_RIGHTCLICK);
+                return;
+            }
+            string file = PDTfilename(global.lastfilename);
+            if (global.lastfilename.Length == 0 || global.modified || !File.Exists(file))
+            {
+                if (!savesurvey(false, true)) return;
+                file = PDTfilename(global.lastfilename);
+            }
+            string error;
+            if (ShareUpload(ShareConfig, file, out error))
+            {
+                SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_gl_shared", "Shared") + ": " + Path.GetFileName(file), false, 5, true);
+            }
+            else
+            {
+                global.Show_Dialog(new messageboxblue("SHARE", GalsaNor.AATools.GetTrText("_gl_Failed", "Failed") + ": " + error));
+            }
         }
 
+        /// <summary>
+        /// Uploads the file into the account's folder (made when missing), over WebDAV or FTP;
+        /// true when the server lists it afterwards, else false with the reason.
+        /// </summary>
+        public static bool ShareUpload(SHAREconfig account, string file, out string error)
+        {
+            error = "";
+            PMWDwrap.CloudIO cloud;
+            switch (account.Mode)
+            {
+                case PMWDwrap.CloudMode.WebDAV: cloud = new PMWDwrap.CloudIOWebDAV(); break;
+                case PMWDwrap.CloudMode.FTP: cloud = new PMWDwrap.CloudIOFTP(); break;
+                default:
+                    error = account.Mode.ToString() + ": " + GalsaNor.AATools.GetTrText("_gl_notsupported", "not supported");
+                    return false;
+            }
+            try
+            {
+                if (cloud.Connect(account.URL, account.UserID, account.Password) != 0)
+                {
+                    error = cloud.ErrorMessage;
+                    return false;
+                }
+                string folder = account.Folder.Trim('/');
+                if (folder.Length > 0)
+                {
+                    if (!cloud.Exists(folder) && !cloud.CreateFolder(folder))
+                    {
+                        error = cloud.ErrorMessage;
+                        return false;
+                    }
+                    cloud.ChangeFolder(folder);
+                }
+                string name = Path.GetFileName(file);
+                cloud.UploadFile(cloud.Folder + name, file);
+                if (!cloud.Exists(name))
+                {
+                    error = name + " " + cloud.ErrorMessage;
+                    return false;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+                return false;
+            }
+            finally
+            {
+                cloud.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// The machine's memory in Mb (from /proc/meminfo where there is one, else what the
+        /// runtime knows): physical available, and as virtual the physical plus swap; the
+        /// percentage is the physical memory used.
+        /// </summary>
         public void GetMemory(ref int memorypercent, ref int availablephysical, ref int totalvirtual, ref int availablevirtual)
         {
-            throw new NotImplementedException();
+            try
+            {
+                Dictionary<string, long> kb = new Dictionary<string, long>();
+                if (File.Exists("/proc/meminfo"))
+                {
+                    foreach (string line in File.ReadAllLines("/proc/meminfo"))
+                    {
+                        string[] parts = line.Split(new char[] { ':', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        long v;
+                        if (parts.Length >= 2 && long.TryParse(parts[1], out v)) kb[parts[0]] = v;
+                    }
+                }
+                if (!kb.ContainsKey("MemTotal") || !kb.ContainsKey("MemAvailable"))
+                {
+                    long used = GC.GetTotalMemory(false) / 1024;
+                    kb["MemTotal"] = Math.Max(used, Environment.WorkingSet / 1024);
+                    kb["MemAvailable"] = kb["MemTotal"] - used;
+                }
+                long total = kb["MemTotal"], avail = kb["MemAvailable"];
+                long swaptotal = kb.ContainsKey("SwapTotal") ? kb["SwapTotal"] : 0;
+                long swapfree = kb.ContainsKey("SwapFree") ? kb["SwapFree"] : 0;
+                memorypercent = total > 0 ? (int)((total - avail) * 100 / total) : 100;
+                availablephysical = (int)(avail / 1024);
+                totalvirtual = (int)((total + swaptotal) / 1024);
+                availablevirtual = (int)((avail + swapfree) / 1024);
+            }
+            catch (Exception ex)
+            {
+                primitives.diagnostic("GetMemory: " + ex.Message);
+            }
         }
 
+        /// <summary>
+        /// The shutter sound of a timed screen capture.
+        /// </summary>
         public void Noise()
         {
-            throw new NotImplementedException();
+            Sound(oursounds.beep);
         }
     }
 }

@@ -9,44 +9,6 @@ namespace penmapcore.net
     // their constructors are left for that area.
 
     /// <summary>
-    /// The preferences dialog (settings, licence, backup and restore; area #20). Its result says
-    /// the action chosen: Yes upgrade, Ignore backup, Retry full restore, Abort partial restore,
-    /// No reset.
-    /// </summary>
-    public class form_Properties : AAForm
-    {
-        public bool fullredrawneeded = false;
-        public bool point_format_changed = false;
-
-        public form_Properties(intaface iface)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// All preferences on one form (area #20).
-    /// </summary>
-    public class form_Properties2 : AAForm
-    {
-        public form_Properties2(intaface iface)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// The hidden service menu; Abort asks for generated test nodes (area #20).
-    /// </summary>
-    public class form_secret : AAForm
-    {
-        public form_secret()
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
     /// The settings of the point numbering (area #14).
     /// </summary>
     public class Form_PNconfig : AAForm

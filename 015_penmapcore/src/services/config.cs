@@ -259,9 +259,54 @@ namespace penmapcore.net
       return decodekey(KeyFileName, cud);
     }
 
+    /// <summary>
+    /// The maker's public key the licence keys are signed with; the program holds no means of
+    /// signing one.
+    /// </summary>
+    const string keyModulus = "slTDKElBwFpzjSJjeDEm4cnpmprD4ydIJ2j2aTaDozLFaQoFY30IaPUjEi7htWjND2Bt9KiVmhfiomrVbpnscu7dH8DaKTsj21GhPX+q0xpHNUf1L5RpAhOUcaK5Ln4sSOEqK0dqswfDOUBcn63F4fomtoaisojiQ72+3xml6f5cTNgjqxeWqhs7mFSPPegJ1Him33etlkah6MJGIyCOHusSZTOoDtiC2+UEKDen0eRHiE+i38lRZtMZ9SPRmx/6zQDxU2Hf7Ln7+6mWa9E75TM4mvuyiaHpdvPXqTGTmpjlxnHzIuvnz1QMSEJk/TX966ifMLtx1+Lixhe1LRCnVQ==";
+
+    /// <summary>
+    /// A key file is "name=value" lines: model (a licensed model's name), serial (the serial
+    /// number it was issued for), any further custom values, and last signature: the base64
+    /// RSA SHA-256 signature of all the lines before it (joined by "\n"). A key whose signature
+    /// fails, whose serial is not the one in the serial file, or whose model is not known gives
+    /// UNKNOWN; a valid key gives its model and its lines other than the signature go to cud.
+    /// </summary>
     static intaface.model decodekey(string keyfile, List<string> cud)
     {
-      throw new NotImplementedException();
+      try
+      {
+        List<string> lines = new List<string>();
+        string signature = "", model = "", serial = "";
+        foreach (string raw in File.ReadAllLines(keyfile, Encoding.UTF8))
+        {
+          string line = raw.Trim();
+          if (line.Length == 0) continue;
+          if (line.StartsWith("signature=")) { signature = line.Substring(10); break; }
+          lines.Add(line);
+          if (line.StartsWith("model=")) model = line.Substring(6);
+          if (line.StartsWith("serial=")) serial = line.Substring(7);
+        }
+        List<string> serialfile = intaface.loadserialfile();
+        if (signature.Length == 0 || serialfile.Count == 0 || serialfile[0] != serial) return intaface.model.UNKNOWN;
+        if (!Enum.IsDefined(typeof(intaface.model), model) || model == intaface.model.UNKNOWN.ToString()) return intaface.model.UNKNOWN;
+        using (System.Security.Cryptography.RSACryptoServiceProvider rsa = new System.Security.Cryptography.RSACryptoServiceProvider())
+        {
+          System.Security.Cryptography.RSAParameters p = new System.Security.Cryptography.RSAParameters();
+          p.Modulus = Convert.FromBase64String(keyModulus);
+          p.Exponent = new byte[] { 1, 0, 1 };
+          rsa.ImportParameters(p);
+          byte[] data = Encoding.UTF8.GetBytes(string.Join("\n", lines.ToArray()));
+          if (!rsa.VerifyData(data, new System.Security.Cryptography.SHA256Managed(), Convert.FromBase64String(signature))) return intaface.model.UNKNOWN;
+        }
+        if (cud != null) cud.AddRange(lines);
+        return (intaface.model)Enum.Parse(typeof(intaface.model), model);
+      }
+      catch (Exception ex)
+      {
+        primitives.diagnostic("decodekey: " + ex.Message);
+        return intaface.model.UNKNOWN;
+      }
     }
     #endregion
   }

@@ -31,9 +31,20 @@ namespace penmapcore.net
       return askpassword(iface, password);
     }
 
+    /// <summary>
+    /// One try: the password typed (hidden) must equal the one set; Cancel is a failed try.
+    /// </summary>
     static bool askpassword(intaface iface, string password)
     {
-      throw new NotImplementedException();
+      form_popkeyboard f = new form_popkeyboard("", "password");
+      f.Text = GalsaNor.AATools.GetTrText("_gl_Password", "Password");
+      foreach (System.Windows.Forms.Control c in f.Controls)
+      {
+        System.Windows.Forms.TextBox t = c as System.Windows.Forms.TextBox;
+        if (t != null) t.PasswordChar = '*';
+      }
+      if (global.Show_Dialog(f) != System.Windows.Forms.DialogResult.OK) return false;
+      return f.backstring == password;
     }
 
     public static coord EnterENL(intaface iface, bool askheight, bool projected, ref int result)
