@@ -61,15 +61,25 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Days left of a demo period of period days, counted from the day the serial file was
-        /// written; 0 when there is no licensed model or no serial file.
+        /// Days left of a demo period of period days, counted from the day the licence key was
+        /// issued (signed into the key, so that it cannot be moved); 0 when there is no licensed
+        /// model or the key names no day.
         /// </summary>
         public static int remdemodays(int period)
         {
             if (currentmodel == model.UNKNOWN) return 0;
-            if (!File.Exists(SerialFileName)) return 0;
-            int used = (DateTime.Now.Date - File.GetCreationTime(SerialFileName).Date).Days;
-            return Math.Max(0, period - used);
+            return demodaysleft(config.KeyIssued, DateTime.Now, period);
+        }
+
+        /// <summary>
+        /// The issue day counts as the first day: a period of 30 days issued today leaves 30, and
+        /// 0 (expired) from the 30th day after; no issue day leaves 0.
+        /// </summary>
+        public static int demodaysleft(DateTime issued, DateTime today, int period)
+        {
+            if (issued == DateTime.MinValue) return 0;
+            int used = (today.Date - issued.Date).Days;
+            return Math.Max(0, Math.Min(period, period - used));
         }
 
         /// <summary>

@@ -266,8 +266,14 @@ namespace penmapcore.net
     const string keyModulus = "slTDKElBwFpzjSJjeDEm4cnpmprD4ydIJ2j2aTaDozLFaQoFY30IaPUjEi7htWjND2Bt9KiVmhfiomrVbpnscu7dH8DaKTsj21GhPX+q0xpHNUf1L5RpAhOUcaK5Ln4sSOEqK0dqswfDOUBcn63F4fomtoaisojiQ72+3xml6f5cTNgjqxeWqhs7mFSPPegJ1Him33etlkah6MJGIyCOHusSZTOoDtiC2+UEKDen0eRHiE+i38lRZtMZ9SPRmx/6zQDxU2Hf7Ln7+6mWa9E75TM4mvuyiaHpdvPXqTGTmpjlxnHzIuvnz1QMSEJk/TX966ifMLtx1+Lixhe1LRCnVQ==";
 
     /// <summary>
+    /// The day the valid key was issued (its "issued" line, yyyy-MM-dd); MinValue without one.
+    /// The demo days are counted from it.
+    /// </summary>
+    public static DateTime KeyIssued = DateTime.MinValue;
+
+    /// <summary>
     /// A key file is "name=value" lines: model (a licensed model's name), serial (the serial
-    /// number it was issued for), any further custom values, and last signature: the base64
+    /// number it was issued for), issued (the day, yyyy-MM-dd), any further custom values, and last signature: the base64
     /// RSA SHA-256 signature of all the lines before it (joined by "\n"). A key whose signature
     /// fails, whose serial is not the one in the serial file, or whose model is not known gives
     /// UNKNOWN; a valid key gives its model and its lines other than the signature go to cud.
@@ -300,6 +306,12 @@ namespace penmapcore.net
           if (!rsa.VerifyData(data, new System.Security.Cryptography.SHA256Managed(), Convert.FromBase64String(signature))) return intaface.model.UNKNOWN;
         }
         if (cud != null) cud.AddRange(lines);
+        KeyIssued = DateTime.MinValue;
+        foreach (string line in lines)
+        {
+          DateTime d;
+          if (line.StartsWith("issued=") && DateTime.TryParseExact(line.Substring(7), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) KeyIssued = d;
+        }
         return (intaface.model)Enum.Parse(typeof(intaface.model), model);
       }
       catch (Exception ex)

@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using galnevex;
+using GalsaNor;
+using penmapcore.net;
+using PEFolders;
+using Tests.PMWDwrap;
+using Xunit;
+
+namespace Tests.Settings
+{
+    /// <summary>
+    /// Properties, licence and first use, share, battery: through MainWindow as StartUp starts it
+    /// (with the settings a finished first-use wizard leaves), and the core beneath. Every file
+    /// of the settings folder a test touches is put back.
+    /// </summary>
+    public class SettingsTests
+    {
+        static readonly string[] touched = { "config.txt", "lang.txt", "serial.txt", "share.txt" };
+
+        /// <summary>
+        /// Runs body with the settings files saved beforehand and put back afterwards, with no
+        /// licence key, and with the settings read again from the file.
+        /// </summary>
+        static void WithSettings(Action body)
+        {
+            Directory.CreateDirectory(PE_folders.Folder_Settings);
+            Dictionary<string, byte[]> saved = new Dictionary<string, byte[]>();
+            foreach (string n in touched)
+            {
+                string f = PE_folders.Folder_Settings + "\\" + n;
+                saved[n] = File.Exists(f) ? File.ReadAllBytes(f) : null;
+            }
+            Assert.False(File.Exists(config.KeyFileName));
+            try
+            {
+                config.Load();
+                global.loadsettings();
+                body();
+            }
+            finally
+            {
+                if (File.Exists(config.KeyFileName)) File.Delete(config.KeyFileName);
+                foreach (string n in touched)
+                {
+                    string f = PE_folders.Folder_Settings + "\\" + n;
+                    if (saved[n] == null) File.Delete(f); else File.WriteAllBytes(f, saved[n]);
+                }
+                config.Load();
+                global.loadsettings();
+            }
+        }
+
+        /// <summary>
+        /// Answers the dialogs a call opens: every 100 ms the newest visible form of a type the
+        /// answers name is handed to its answer (once each, in order), for at most 20 s.
+        /// </summary>
+        static void Answering(Action call, params KeyValuePair<string, Action<Form>>[] answers)
+        {
+            Queue<KeyValuePair<string, Action<Form>>> queue = new Queue<KeyValuePair<string, Action<Form>>>(answers);
+            List<Form> answered = new List<Form>();
+            DateTime end = DateTime.Now.AddSeconds(20);
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                if (queue.Count == 0 || DateTime.Now > end) { t.Stop(); return; }
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.GetType().Name == queue.Peek().Key);
+                // Answered after the tick returns, so that a dialog the answer opens runs its
+                // own loop with this timer still ticking.
+                if (f != null) { Action<Form> a = queue.Dequeue().Value; answered.Add(f); f.BeginInvoke((MethodInvoker)delegate { a(f); }); }
+            };
+            t.Start();
+            try { call(); Pump(600); }
+            finally
+            {
+                t.Stop();
+                t.Dispose();
+                foreach (Form f in answered) f.Dispose();
+            }
+            Assert.Empty(queue);
+        }
+
+        /// <summary>
+        /// Lets the window's timers run (the properties picker comes back 300 ms after a page).
+        /// </summary>
+        static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+        }
+
+        static KeyValuePair<string, Action<Form>> On(string form, Action<Form> answer)
+        {
+            return new KeyValuePair<string, Action<Form>>(form, answer);
+        }
+
+        static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).FirstOrDefault();
+        }
+
+        static void Click(Form f, string name)
+        {
+            ((Button)Find(f, name)).PerformClick();
+        }
+
+        /// <summary>
+        /// A tap on a control that is not a Button.
+        /// </summary>
+        static void Tap(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// The main window as StartUp.Main builds it after a finished first-use wizard.
+        /// </summary>
+        static MainWindow StartMain()
+        {
+            File.WriteAllText(PE_folders.Folder_Settings + "\\lang.txt", "en.txt\r\n");
+            MainWindow w = new MainWindow(new string[0]);
+            w.Show();
+            Application.DoEvents();
+            return w;
+        }
+
+        static void Invoke(MainWindow w, string method, params object[] args)
+        {
+            w.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(w, args);
+        }
+
+        [Fact]
+        public void PropertiesTolerancesPageRefusesANegativeValueAndChangesAndRestoresTheLimit()
+        {
+            WithSettings(delegate
+            {
+                using (MainWindow w = StartMain())
+                {
+                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 5)),
+                        On("FormProp_Tolerances", f => { Find(f, "TX_stakeout_Hlimit").Text = "-1"; Click(f, "but_ok"); }),
+                        On("MessageBoxForm", f => f.Close()),
+                        On("FormProp_Tolerances", f => { Find(f, "TX_stakeout_Hlimit").Text = "0.02"; Click(f, "but_ok"); }));
+                    Assert.Equal(0.02, global.stakeout_Hlimit);
+                    config.Load();
+                    double v = 0;
+                    Assert.True(config.FindEntry("stakeout_Hlimit", ref v), File.Exists(config.FileName) ? File.ReadAllText(config.FileName) : "no file");
+                    Assert.Equal(0.02, v);
+
+                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 5)),
+                        On("FormProp_Tolerances", f => { Find(f, "TX_stakeout_Hlimit").Text = "0.05"; Click(f, "but_ok"); }));
+                    global.loadsettings();
+                    Assert.Equal(0.05, global.stakeout_Hlimit);
+                }
+            });
+        }
+
+        [Fact]
+        public void ToleranceLimitsAreAppliedWithinTheirBoundsAndSaved()
+        {
+            WithSettings(delegate
+            {
+                using (MainWindow w = StartMain())
+                {
+                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 12)),
+                        On("form_tollim", f => { Find(f, "TX_0").Text = "95"; Find(f, "TX_1").Text = "0.03"; Find(f, "TX_2").Text = "0.01"; Find(f, "TX_3").Text = "0"; Click(f, "but_ok"); }));
+                }
+                global.loadsettings();
+                Assert.Equal(90, global.gpselevmask);
+                Assert.Equal(0.03, global.gpsmaxrms_green);
+                Assert.Equal(0.03, global.gpsmaxrms_amber);
+                Assert.Equal(0.001, global.gpscoll_tiltTolerance);
+            });
+        }
+
+        [Fact]
+        public void PreferencesRoundTripThroughBackupAndRestore()
+        {
+            WithSettings(delegate
+            {
+                using (MainWindow w = StartMain())
+                {
+                    bool before = global.HibernateOnExit;
+                    // Backup: the changed switch is saved and then backed up by the window.
+                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 10)),
+                        On("form_Properties", f => { ((CheckBox)Find(f, "CB_HibernateOnExit")).Checked = !before; Click(f, "BN_Backup"); }));
+                    Assert.Equal(!before, global.HibernateOnExit);
+                    Assert.Contains("HibernateOnExit=" + (before ? "0" : "1"), File.ReadAllLines(PE_folders.Folder_Backup_settings + "\\config.txt"));
+
+                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 10)),
+                        On("form_Properties", f => { ((CheckBox)Find(f, "CB_HibernateOnExit")).Checked = before; Click(f, "but_ok"); }));
+                    config.Load();
+                    global.loadsettings();
+                    Assert.Equal(before, global.HibernateOnExit);
+
+                    // The restore the window asks for on Retry (it then restarts the program).
+                    new CopyTools().DoFullRestore(CopyToolsRestoreMode.normal, null);
+                    config.Load();
+                    global.loadsettings();
+                    Assert.Equal(!before, global.HibernateOnExit);
+                }
+            });
+        }
+
+        [Fact]
+        public void KeyUpgradeWritesTheSerialButAnUnsignedKeyOrOneForAnotherSerialGivesNoLicence()
+        {
+            WithSettings(delegate
+            {
+                Directory.CreateDirectory(PE_folders.Folder_Key);
+                using (MainWindow w = StartMain())
+                {
+                    // A serial with one part missing is refused; the page stays until both are given.
+                    Answering(() => Invoke(w, "KeyUpgradeSequence"),
+                        On("Form_FU_1", f => { Find(f, "TX_Part1").Text = "PM-1234"; Find(f, "TX_Part2").Text = ""; Tap(Find(f, "BI_NEXT")); }),
+                        On("Form_FU_1", f => { Find(f, "TX_Part2").Text = "ABCD"; Tap(Find(f, "BI_NEXT")); }),
+                        On("Form_FU_3", f => f.DialogResult = DialogResult.OK),
+                        On("Form_FU_4", f => { Assert.Equal(AATools.GetTrText("_P_nolicence", "No licence key"), Find(f, "TX_Data").Text); f.DialogResult = DialogResult.OK; }),
+                        On("Form_FU_5", f => f.DialogResult = DialogResult.Ignore),
+                        On("Form_FU_6", f => f.DialogResult = DialogResult.OK));
+                }
+                Assert.Equal(new List<string> { "PM-1234", "ABCD" }, intaface.loadserialfile());
+
+                List<string> cud = new List<string>();
+                File.WriteAllLines(config.KeyFileName, new string[] { "model=GPS8LGEGFBA", "serial=PM-1234", "issued=2026-01-01", "signature=" + Convert.ToBase64String(new byte[256]) });
+                Assert.Equal(intaface.model.UNKNOWN, config.getyek(false, false, false, false, false, cud));
+                Assert.Empty(cud);
+                File.WriteAllLines(config.KeyFileName, new string[] { "model=GPS8LGEGFBA", "serial=PM-9999", "signature=AAAA" });
+                Assert.Equal(intaface.model.UNKNOWN, intaface.currentmodel);
+                global.checkbuttons = false;
+                MainWindow.validate();
+                Assert.False(global.checkbuttons);
+                Assert.Equal(0, intaface.remdemodays(30));
+            });
+        }
+
+        [Fact]
+        public void DemoDaysAreCountedFromTheIssueDayOfTheKey()
+        {
+            DateTime issued = new DateTime(2026, 3, 1, 15, 0, 0);
+            Assert.Equal(30, intaface.demodaysleft(issued, issued.Date, 30));
+            Assert.Equal(1, intaface.demodaysleft(issued, issued.AddDays(29), 30));
+            Assert.Equal(0, intaface.demodaysleft(issued, issued.AddDays(30), 30));
+            Assert.Equal(365, intaface.demodaysleft(issued, issued.AddDays(-5), 365));
+            Assert.Equal(0, intaface.demodaysleft(DateTime.MinValue, issued, 365));
+        }
+
+        [Fact]
+        public void StartPasswordIsAskedAndOnlyTheRightOneIsTaken()
+        {
+            WithSettings(delegate
+            {
+                config.UpdateEntry("password", "abc");
+                Form owner = new Form();
+                intaface iface = new intaface(owner);
+                bool ok = true;
+                Answering(() => ok = primitives.VerifyPassword(iface),
+                    On("form_popkeyboard", f => { f.Controls.OfType<TextBox>().First().Text = "abd"; Click(f, "but_ok"); }));
+                Assert.False(ok);
+                Answering(() => ok = primitives.VerifyPassword(iface),
+                    On("form_popkeyboard", f => { f.Controls.OfType<TextBox>().First().Text = "abc"; Click(f, "but_ok"); }));
+                Assert.True(ok);
+            });
+        }
+
+        [Fact]
+        public void ShareButtonAsksForTheAccountThenUploadsTheSurveyToItsFolder()
+        {
+            WithSettings(delegate
+            {
+                string survey = Path.Combine(Path.GetTempPath(), "share" + Guid.NewGuid().ToString("N") + ".pdt");
+                File.WriteAllBytes(survey, LocalServer.Bytes(5000));
+                string lastfile = global.lastfilename;
+                using (WebdavServer server = new WebdavServer())
+                {
+                    try
+                    {
+                        File.Delete(SHAREconfig.FileName);
+                        intaface iface = new intaface(new Form());
+                        List<GeneralSignal> signals = new List<GeneralSignal>();
+                        iface.GeneralSignal_Event += (s, e) => signals.Add(e.Signal);
+                        iface.BroadcastMainButtonEvent(M_buttonbarfunc.hishare);
+                        Assert.Equal(new List<GeneralSignal> { GeneralSignal.SEND_RIGHTCLICK }, signals);
+
+                        // What the account set-up saves on OK.
+                        SHAREconfig account = new SHAREconfig();
+                        account.Name = "WebDAV";
+                        account.URL = server.Url;
+                        account.Mode = global::PMWDwrap.CloudMode.WebDAV;
+                        account.UserID = LocalServer.User;
+                        account.Password = LocalServer.Pass;
+                        account.Folder = "Projects";
+                        account.UseCloud = true;
+                        account.Save();
+
+                        global.lastfilename = survey.Substring(0, survey.Length - 4);
+                        global.modified = false;
+                        iface.BroadcastMainButtonEvent(M_buttonbarfunc.hishare);
+                        Assert.Equal(File.ReadAllBytes(survey), File.ReadAllBytes(Path.Combine(server.Root, "Projects", Path.GetFileName(survey))));
+
+                        string error;
+                        account.Password = "wrong";
+                        Assert.False(intaface.ShareUpload(account, survey, out error));
+                        Assert.NotEqual("", error);
+                    }
+                    finally
+                    {
+                        global.lastfilename = lastfile;
+                        File.Delete(survey);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void BatteryPickerShowsTheControllerBatteryAndCloses()
+        {
+            WithSettings(delegate
+            {
+                using (MainWindow w = StartMain())
+                {
+                    Invoke(w, "BatteryPick", w);
+                    Application.DoEvents();
+                    Control picker = Find(w, "Picker_Battery");
+                    Assert.True(picker.Visible);
+                    Assert.EndsWith("%", Find(picker, "LL_BAT_C").Text);
+                    Tap(Find(picker, "BI_Close"));
+                    Application.DoEvents();
+                    Assert.False(picker.Visible);
+                }
+            });
+        }
+    }
+}
