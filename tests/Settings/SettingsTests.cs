@@ -20,21 +20,37 @@ namespace Tests.Settings
     /// </summary>
     public class SettingsTests
     {
-        static readonly string[] touched = { "config.txt", "lang.txt", "serial.txt", "share.txt" };
+        /// <summary>
+        /// The files of a folder (null when there is no folder).
+        /// </summary>
+        static Dictionary<string, byte[]> Snapshot(string folder)
+        {
+            if (!Directory.Exists(folder)) return null;
+            Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+            foreach (string f in Directory.GetFiles(folder)) files[f] = File.ReadAllBytes(f);
+            return files;
+        }
+
+        static void PutBack(string folder, Dictionary<string, byte[]> files)
+        {
+            if (files == null)
+            {
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                return;
+            }
+            foreach (string f in Directory.GetFiles(folder)) if (!files.ContainsKey(f)) File.Delete(f);
+            foreach (KeyValuePair<string, byte[]> kv in files) File.WriteAllBytes(kv.Key, kv.Value);
+        }
 
         /// <summary>
-        /// Runs body with the settings files saved beforehand and put back afterwards, with no
-        /// licence key, and with the settings read again from the file.
+        /// Runs body with no licence key and the settings read again from the file; the settings,
+        /// their backup and the key folder are put back afterwards as they were.
         /// </summary>
         static void WithSettings(Action body)
         {
             Directory.CreateDirectory(PE_folders.Folder_Settings);
-            Dictionary<string, byte[]> saved = new Dictionary<string, byte[]>();
-            foreach (string n in touched)
-            {
-                string f = PE_folders.Folder_Settings + "\\" + n;
-                saved[n] = File.Exists(f) ? File.ReadAllBytes(f) : null;
-            }
+            string[] folders = { PE_folders.Folder_Settings, PE_folders.Folder_Backup_settings, PE_folders.Folder_Key };
+            List<Dictionary<string, byte[]>> saved = folders.Select(Snapshot).ToList();
             Assert.False(File.Exists(config.KeyFileName));
             try
             {
@@ -44,12 +60,7 @@ namespace Tests.Settings
             }
             finally
             {
-                if (File.Exists(config.KeyFileName)) File.Delete(config.KeyFileName);
-                foreach (string n in touched)
-                {
-                    string f = PE_folders.Folder_Settings + "\\" + n;
-                    if (saved[n] == null) File.Delete(f); else File.WriteAllBytes(f, saved[n]);
-                }
+                for (int i = 0; i < folders.Length; i++) PutBack(folders[i], saved[i]);
                 config.Load();
                 global.loadsettings();
             }
