@@ -287,33 +287,32 @@ namespace Tests.Settings
                 File.WriteAllBytes(survey, LocalServer.Bytes(5000));
                 string lastfile = global.lastfilename;
                 using (WebdavServer server = new WebdavServer())
+                using (MainWindow w = StartMain())
                 {
                     try
                     {
                         File.Delete(SHAREconfig.FileName);
-                        intaface iface = new intaface(new Form());
-                        List<GeneralSignal> signals = new List<GeneralSignal>();
-                        iface.GeneralSignal_Event += (s, e) => signals.Add(e.Signal);
-                        iface.BroadcastMainButtonEvent(M_buttonbarfunc.hishare);
-                        Assert.Equal(new List<GeneralSignal> { GeneralSignal.SEND_RIGHTCLICK }, signals);
-
-                        // What the account set-up saves on OK.
-                        SHAREconfig account = new SHAREconfig();
-                        account.Name = "WebDAV";
-                        account.URL = server.Url;
-                        account.Mode = global::PMWDwrap.CloudMode.WebDAV;
-                        account.UserID = LocalServer.User;
-                        account.Password = LocalServer.Pass;
-                        account.Folder = "Projects";
-                        account.UseCloud = true;
-                        account.Save();
+                        config.UpdateEntry("SHARE_WebDAV_URL", server.Url);
+                        // Without an account the share button opens the account set-up.
+                        Answering(() => global.intface.BroadcastMainButtonEvent(M_buttonbarfunc.hishare),
+                            On("Form_SHAREsetup", f =>
+                            {
+                                ((ComboBox)Find(f, "CX_ServiceName")).SelectedIndex = 1;
+                                Find(f, "TX_UserID").Text = LocalServer.User;
+                                Find(f, "TX_Password").Text = LocalServer.Pass;
+                                Find(f, "TX_Folder").Text = "Projects";
+                                Tap(Find(f, "BI_OK"));
+                            }));
+                        Assert.Contains("URL=" + server.Url, File.ReadAllLines(SHAREconfig.FileName));
 
                         global.lastfilename = survey.Substring(0, survey.Length - 4);
                         global.modified = false;
-                        iface.BroadcastMainButtonEvent(M_buttonbarfunc.hishare);
+                        global.intface.BroadcastMainButtonEvent(M_buttonbarfunc.hishare);
                         Assert.Equal(File.ReadAllBytes(survey), File.ReadAllBytes(Path.Combine(server.Root, "Projects", Path.GetFileName(survey))));
 
                         string error;
+                        SHAREconfig account = new SHAREconfig();
+                        account.Load();
                         account.Password = "wrong";
                         Assert.False(intaface.ShareUpload(account, survey, out error));
                         Assert.NotEqual("", error);
@@ -323,6 +322,27 @@ namespace Tests.Settings
                         global.lastfilename = lastfile;
                         File.Delete(survey);
                     }
+                }
+            });
+        }
+
+        [Fact]
+        public void AboutTellsTheLicenceAndTheCalculatorSaysWhenTheDesktopHasNone()
+        {
+            WithSettings(delegate
+            {
+                using (MainWindow w = StartMain())
+                {
+                    string about = null;
+                    Answering(() => Invoke(w, "LogoPicker_Event", null, new MultiPurposeEventArgs(true, 3)),
+                        On("messageboxblue", f => { about = f.Controls.OfType<Label>().First().Text; f.Close(); }));
+                    Assert.Contains(AATools.GetTrText("_P_nolicence", "No licence key"), about);
+                    Assert.Contains("Mb", about);
+
+                    bool calculator = File.Exists("\\Windows\\MobileCalculator.exe") || File.Exists("\\Windows\\mscalc.exe") || File.Exists("\\Windows\\calc.exe");
+                    Assert.False(calculator);
+                    Answering(() => w.ReactMISC(w, M_buttonbarfunc.MC0_CALCULATOR),
+                        On("MessageBoxForm", f => f.Close()));
                 }
             });
         }

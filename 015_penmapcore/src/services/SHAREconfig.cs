@@ -50,13 +50,16 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The services offered: a WebDAV server on this machine and the BrimetoMobile device, whose
-    /// storage is the BrimetoMobile folder of the documents folder.
+    /// The services offered: a WebDAV server on this machine (its address the settings entry
+    /// SHARE_WebDAV_URL, else port 8080) and the BrimetoMobile device, whose storage is the
+    /// BrimetoMobile folder of the documents folder.
     /// </summary>
     public static List<SHAREservice> GetDefinedServices()
     {
       List<SHAREservice> services = new List<SHAREservice>();
-      services.Add(new SHAREservice("WebDAV", "http://127.0.0.1:8080/", CloudMode.WebDAV));
+      string webdav = "http://127.0.0.1:8080/";
+      config.FindEntry("SHARE_WebDAV_URL", ref webdav);
+      services.Add(new SHAREservice("WebDAV", webdav, CloudMode.WebDAV));
       services.Add(new SHAREservice("BrimetoMobile", PE_folders.Folder_MyDocuments + "\\BrimetoMobile", CloudMode.BrimetoMobile));
       return services;
     }
