@@ -1130,8 +1130,9 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Uploads the file into the account's folder (made when missing), over WebDAV or FTP;
-        /// true when the server lists it afterwards, else false with the reason.
+        /// Uploads the file into the account's folder (made when missing), over WebDAV or FTP (true
+        /// when the server lists it afterwards), or copies it there on a BrimetoMobile device;
+        /// else false with the reason.
         /// </summary>
         public static bool ShareUpload(SHAREconfig account, string file, out string error)
         {
@@ -1141,6 +1142,20 @@ namespace penmapcore.net
             {
                 case PMWDwrap.CloudMode.WebDAV: cloud = new PMWDwrap.CloudIOWebDAV(); break;
                 case PMWDwrap.CloudMode.FTP: cloud = new PMWDwrap.CloudIOFTP(); break;
+                case PMWDwrap.CloudMode.BrimetoMobile:
+                    // The device's storage is a folder of this machine.
+                    try
+                    {
+                        string target = account.URL + (account.Folder.Length > 0 ? "\\" + account.Folder : "");
+                        Directory.CreateDirectory(target);
+                        File.Copy(file, target + "\\" + Path.GetFileName(file), true);
+                        return true;
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex.Message;
+                        return false;
+                    }
                 default:
                     error = account.Mode.ToString() + ": " + GalsaNor.AATools.GetTrText("_gl_notsupported", "not supported");
                     return false;
