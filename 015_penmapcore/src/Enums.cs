@@ -22,7 +22,7 @@ namespace penmapcore.net
         ZM_QUICKDRAW_LATCH_OFF = 19,
         ZM_QUICKDRAW_LATCH_ON = 20,
         ZM_QUICKDRAW = 21,
-        ZOOM_ZOOMBOX = 22,
+        ZOOM_ZOOMBOX = ZM_NEAREST,
         ZOOM_ZOOMCURSOR = 23,
         NODES = 30,
         TRASH = 31,
@@ -64,11 +64,9 @@ namespace penmapcore.net
         CollectionCodes,
         Stakeout,
         MainWork,
-        Home,
         RoadService,
         RTK,
         PointNumberCoding,
-        Survey,
         SurveyInspect,
         Toolbox,
         Virtual,
@@ -148,6 +146,9 @@ namespace penmapcore.net
         Demandstake,
         DemandstakeTS,
         Linework,
+        // Other files' spellings of HOME and SURVEY: the same modes.
+        Home = HOME,
+        Survey = SURVEY,
     }
 
     public enum TopButtonMode
@@ -161,19 +162,21 @@ namespace penmapcore.net
         SurveyReviewMode,
         CodingMode,
         CodingReviewMode,
-        Home,
-        collect,
         stakeout_search,
         stakeout_search_t,
-        map,
         NormalGPS,
         NormalTS,
-        CollectMain,
-        Main,
-        Modal,
-        CollectModal,
         Stakeout,
         Stakeout_TS,
+        // Other files' spellings: home and the main map show the zoom bar (SurveyMode), collecting
+        // the coding bar (CodingMode); a modal tool over either is its review mode.
+        Home = SurveyMode,
+        Main = SurveyMode,
+        map = SurveyMode,
+        CollectMain = CodingMode,
+        collect = CodingMode,
+        Modal = SurveyReviewMode,
+        CollectModal = CodingReviewMode,
     }
 
     /// <summary>
@@ -707,6 +710,7 @@ namespace penmapcore.net
         polygons,
         area,
         line,
+        point,
     }
 
     public enum polymixtype
@@ -721,6 +725,9 @@ namespace penmapcore.net
         Intersection,
         MarkorControl,
         Origo,
+        Detail,
+        Vertex,
+        Unknown,
     }
 
     public enum gpsquality
@@ -1023,6 +1030,8 @@ namespace penmapcore.net
     public enum ResectionType
     {
         known,
+        resection,
+        traverse,
     }
 
     public enum rangefindermode
@@ -1168,6 +1177,7 @@ namespace penmapcore.net
     /// </summary>
     public enum GIScontroltype
     {
+        // A field's data type (dan*, gisbool) is the control that edits and stores it.
         GISTYPE_GEOCALC = 1,
         secondarydistbuttton = 2,
         diameterbutton = 3,
@@ -1211,17 +1221,17 @@ namespace penmapcore.net
         PECALC_INTTOMILE = 41,
         PECALC_INTTOUSINCH = 42,
         PECALC_COORD = 43,
-        danatetime = 44,
-        gisbool = 45,
+        danatetime = DateTimePicker,
+        gisbool = CheckBox,
         danstring = 46,
         danmemo = 47,
-        danshort = 48,
-        danlong = 49,
-        danbyte = 50,
-        danint64 = 51,
-        danfloat = 52,
-        dandecimal = 53,
-        dandouble = 54,
+        danshort = ShortIntegerBox,
+        danlong = IntegerValueBox,
+        danbyte = BytevalueBox,
+        danint64 = LongValueBox,
+        danfloat = FloatValueBox,
+        dandecimal = DecimalValueBox,
+        dandouble = DoubleValueBox,
         CheckBox = 55,
         BytevalueBox = 56,
         ShortIntegerBox = 57,

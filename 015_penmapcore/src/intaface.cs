@@ -56,9 +56,12 @@ namespace penmapcore.net
             // The receiver of the settings (a new one on a first start: the GPS button then asks).
             SetGPSdevice(global.gps7_manu, global.gps7_model, global.gps7_portname, new comparams(global.gps7_portBT, global.gps7_baud,
                 global.gps7_parity, global.gps7_data, global.gps7_stop, global.gps7_flow), new BrimetoPrecisionSDKparams(global.TrmPSDK_GNSS), 0);
+            ShareConfig.Load();
             if (canvas != null)
             {
                 canvas.Resize += new EventHandler(canvas_Resize);
+                pm_tempcursor = new tempcursor();
+                StartAutoSaveTimer();
             }
         }
 
@@ -127,8 +130,8 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Fits the view to everything the store holds; an empty survey shows 100 m about the
-        /// origin.
+        /// Fits the view to everything the store holds and shows it; an empty survey shows 100 m
+        /// about the origin.
         /// </summary>
         public void zoomlimits()
         {
@@ -142,6 +145,7 @@ namespace penmapcore.net
                 box.enlargebypercent(10.0);
             }
             setzoomforareafit(GetClearClientRectangle(), box);
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         /// <summary>
@@ -188,10 +192,15 @@ namespace penmapcore.net
             if (g == null) return;
             global.t.width = canvas.Width;
             global.t.height = canvas.Height;
-            lock (canvas.bitmap)
+            // These only put the buffer on the screen again.
+            if (mode != RedrawMapMode.RepaintImmediately && mode != RedrawMapMode.Invalidate && mode != RedrawMapMode.TransferImage)
             {
-                g.Clear(canvas.BackColor);
-                st.Draw(g, this);
+                lock (canvas.bitmap)
+                {
+                    g.Clear(canvas.BackColor);
+                    if (ValidSectionViewIndex) st.DrawSection(g, SectionViewIndex, GetClearClientRectangle());
+                    else st.Draw(g, this, mode != RedrawMapMode.RedrawMode_GraphicsOnly);
+                }
             }
             canvas.RefreshAll();
             if (RedrawMapEndEvent != null) RedrawMapEndEvent(this, EventArgs.Empty);

@@ -267,54 +267,494 @@ namespace penmapcore.net
             return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix };
         }
 
+        enum canvasmousemode { node, zoomwindow, pan }
+        canvasmousemode canvasmode = canvasmousemode.node;
+        Point pendown;
+        bool penisdown;
+        bool pendragged;
+        transform panfrom;
+
+        /// <summary>
+        /// The info of the survey in memory (description, tags), saved with it.
+        /// </summary>
+        public PenmapInfo surveyinfo = new PenmapInfo();
+
+        System.Windows.Forms.Timer autosavetimer;
+        public const int AutoSaveSeconds = 60;
+
+        /// <summary>
+        /// Enters a point at canvas pixel x, y with the point system's number, code and notes.
+        /// While a line or area code is current, the point is its graphic's next node (the
+        /// graphic is made, on the code's layer, with the first point); else it is a free point.
+        /// </summary>
+        public int EnterNodeAt(int x, int y)
+        {
+            coord c = global.t.PixelToUser(x, y);
+            escode ec = ESCODE_GetCurrentCode();
+            graphics g = null;
+            if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
+            {
+                if (ec.GFXindex < 0 || st.WRAP.GFX_GetData(ec.GFXindex) == null)
+                {
+                    g = new graphics();
+                    g.id = ec.FeatureType == escodefeature.area ? graphic.area : graphic.line;
+                    g.layerindex = st.EnsureLayer(ec.Definition != null && ec.Definition.LayerName != "" ? ec.Definition.LayerName : ec.Name);
+                    ec.GFXindex = st.AddGraphic(g);
+                }
+                g = st.WRAP.GFX_GetData(ec.GFXindex);
+                ec.Started = true;
+                ec.PointsPlaced++;
+                ec.CanUndo = true;
+                ec.CanRedo = false;
+            }
+            int ni = st.AddNode(c, g);
+            RedrawMap(RedrawMapMode.addition, 0);
+            return ni;
+        }
+
+        /// <summary>
+        /// The graphic a section is cut along: the last one shown while it is still a line or
+        /// area of two nodes or more, else the newest such graphic; -1 when there is none.
+        /// </summary>
+        int SectionGraphic()
+        {
+            if (SectionOK(LastSectionViewIndex)) return LastSectionViewIndex;
+            for (int gi = st.WRAP.GFX_ListCount - 1; gi >= 0; gi--)
+            {
+                if (SectionOK(gi)) return gi;
+            }
+            return -1;
+        }
+
+        bool SectionOK(int gi)
+        {
+            graphics g = st.WRAP.GFX_GetData(gi);
+            return g != null && g.valid && !(g is graphicstext) && g.AllNodes().Count >= 2;
+        }
+
+        /// <summary>
+        /// A survey's file beside name with another ending: "C:\p\site.pdt" and "_INFO.xml"
+        /// give "C:\p\site_INFO.xml".
+        /// </summary>
+        public static string SurveySibling(string name, string suffix)
+        {
+            string folder = SafePath.GetDirectoryName(name);
+            return (folder == "" ? "" : folder + "\\") + SafePath.GetFileNameWithoutExtension(name) + suffix;
+        }
+
+        /// <summary>
+        /// The view as "west,north,east,south" (PenmapInfo.ViewAsString).
+        /// </summary>
+        string ViewString()
+        {
+            coord nw = global.t.PixelToUser(0, 0);
+            coord se = global.t.PixelToUser(global.t.width, global.t.height);
+            System.Globalization.CultureInfo ic = System.Globalization.CultureInfo.InvariantCulture;
+            return nw.x.ToString("R", ic) + "," + nw.y.ToString("R", ic) + "," + se.x.ToString("R", ic) + "," + se.y.ToString("R", ic);
+        }
+
+        /// <summary>
+        /// Writes the survey's members beside pdt and packs them into it: the .pdn, with withinfo
+        /// the _INFO.xml, with thumbnail a _THUMB.jpg of the canvas.
+        /// </summary>
+        bool WriteSurveyContainer(string pdt, bool withinfo, bool thumbnail)
+        {
+            try
+            {
+                string folder = SafePath.GetDirectoryName(pdt);
+                if (folder != "") Directory.CreateDirectory(folder);
+                List<string> many = new List<string>();
+                string pdn = SurveySibling(pdt, ".pdn");
+                surveyfile.Write(st, pdn);
+                many.Add(pdn);
+                if (withinfo)
+                {
+                    string infofile = SurveySibling(pdt, onefile.InfoSuffix);
+                    surveyinfo.ViewAsString = ViewString();
+                    surveyinfo.LastModified = DateTime.Now;
+                    surveyinfo.Save(infofile);
+                    many.Add(infofile);
+                }
+                if (thumbnail && canvas != null && canvas.bitmap != null && canvas.Width > 0 && canvas.Height > 0)
+                {
+                    string thumbfile = SurveySibling(pdt, onefile.ThumbnailSuffix);
+                    int w = 120;
+                    int h = Math.Max(1, canvas.bitmap.Height * w / Math.Max(1, canvas.bitmap.Width));
+                    using (Bitmap thumb = new Bitmap(w, h))
+                    {
+                        using (Graphics g = Graphics.FromImage(thumb))
+                        {
+                            lock (canvas.bitmap)
+                            {
+                                g.DrawImage(canvas.bitmap, new Rectangle(0, 0, w, h));
+                            }
+                        }
+                        // Through a stream: GDI+ would take the backslashes of the name literally.
+                        using (FileStream fs = new FileStream(thumbfile, FileMode.Create, FileAccess.Write))
+                        {
+                            thumb.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
+                    }
+                    many.Add(thumbfile);
+                }
+                return new onefile().many2one(pdt, many, true, true);
+            }
+            catch (Exception e)
+            {
+                primitives.diagnostic("WriteSurveyContainer " + pdt + ": " + e.Message);
+                return false;
+            }
+        }
+
+        void StartAutoSaveTimer()
+        {
+            autosavetimer = new System.Windows.Forms.Timer();
+            autosavetimer.Interval = AutoSaveSeconds * 1000;
+            autosavetimer.Tick += delegate { autosave(); };
+            autosavetimer.Enabled = true;
+            // The window gone, nothing is left to back up.
+            canvas.Disposed += delegate { autosavetimer.Enabled = false; };
+        }
+
+        /// <summary>
+        /// Writes a backup of a changed survey into the autosave folder, unless autosave is off
+        /// or inhibited (global.AutoSaveInhibitCounter). The backup list (primitives.backuplistname)
+        /// keeps the two newest as "backup|survey" lines; the start offers them after a crash.
+        /// Returns true when a backup was written.
+        /// </summary>
+        public bool autosave()
+        {
+            if (!AutoSave || !global.allowautosave || !global.modified || global.AutoSaveInhibited) return false;
+            string real = global.lastfilename ?? "";
+            string name = real == "" ? "Untitled" : SafePath.GetFileNameWithoutExtension(real);
+            string backup = PEFolders.PE_folders.Folder_AutoSaveList + "\\" + name + "_bak.pdt";
+            if (!WriteSurveyContainer(backup, true, false)) return false;
+            List<string> list = primitives.ReadTextListFromFile(primitives.backuplistname);
+            list.RemoveAll(l => string.Compare(primitives.SplitLineTextAtBar(l)[0], backup, StringComparison.OrdinalIgnoreCase) == 0);
+            list.Insert(0, backup + "|" + real);
+            if (list.Count > 2) list.RemoveRange(2, list.Count - 2);
+            System.Collections.ArrayList al = new System.Collections.ArrayList(list);
+            primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+            return true;
+        }
+
+        /// <summary>
+        /// The survey pdt was saved: its backups are no longer needed.
+        /// </summary>
+        void DropBackup(string pdt)
+        {
+            List<string> list = primitives.ReadTextListFromFile(primitives.backuplistname);
+            int before = list.Count;
+            list.RemoveAll(delegate(string l)
+            {
+                List<string> parts = primitives.SplitLineTextAtBar(l);
+                if (parts.Count < 2 || string.Compare(parts[1], pdt, StringComparison.OrdinalIgnoreCase) != 0) return false;
+                try { File.Delete(parts[0]); } catch { }
+                return true;
+            });
+            if (list.Count == before) return;
+            if (list.Count == 0)
+            {
+                try { File.Delete(primitives.backuplistname); } catch { }
+                return;
+            }
+            System.Collections.ArrayList al = new System.Collections.ArrayList(list);
+            primitives.WriteTextListToFile(primitives.backuplistname, ref al);
+        }
+
+        /// <summary>
+        /// The first survey of the session is open: the window leaves its start-up bar for Home.
+        /// </summary>
+        void SignalFirstSurvey()
+        {
+            if (global.mainButtonMode == MainButtonMode.normal) SendGeneralSignal(this, GeneralSignal.SWITCHTO_MAINDWINDOW);
+        }
+
+        /// <summary>
+        /// Sends text (a node's number and coordinates) to the window.
+        /// </summary>
+        public void SendCoordsText(string text)
+        {
+            if (SendCoords != null) SendCoords(this, new MultiPurposeEventArgs(true, 0, text));
+        }
+
+        /// <summary>
+        /// Saves the survey as global.lastfilename's .pdt: the survey (.pdn), with withinfo its
+        /// _INFO.xml (description, tags, the view, date) and a _THUMB.jpg of the map, packed by
+        /// onefile. A survey without a name asks for one unless silent. The recording starts
+        /// again from what was saved, and the survey heads the recent list.
+        /// </summary>
         public bool savesurvey(bool withinfo, bool silent)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(global.lastfilename))
+            {
+                if (silent) return false;
+                form_popkeyboard kb = new form_popkeyboard("", "");
+                if (global.Show_Dialog(kb) != DialogResult.OK || kb.backstring.Trim() == "") return false;
+                global.lastfilename = PEFolders.PE_folders.Folder_MyPenmap + "\\" + kb.backstring.Trim() + ".pdt";
+            }
+            string pdt = PDTfilename(global.lastfilename);
+            global.lastfilename = pdt;
+            if (!WriteSurveyContainer(pdt, withinfo, true))
+            {
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_saveerr", "The survey could not be saved") + ": " + pdt);
+                return false;
+            }
+            global.modified = false;
+            global.addrecent(pdt);
+            DropBackup(pdt);
+            st.StartRecording(SurveySibling(pdt, ".rec"));
+            return true;
         }
 
+        /// <summary>
+        /// Lets the user pick a survey in the survey folder and loads it. Returns 0 when nothing
+        /// was opened, 1 when the survey was loaded, 2 when only its recording can be used
+        /// (filename then names the recording to repair from).
+        /// </summary>
         public int loadsurvey(bool askname, ref string filename)
         {
-            throw new NotImplementedException();
+            string name = filename;
+            if (askname || string.IsNullOrEmpty(name))
+            {
+                using (OpenFileDialog dlg = new OpenFileDialog())
+                {
+                    dlg.InitialDirectory = PEFolders.PE_folders.Folder_MyPenmap;
+                    dlg.Filter = "Penmap (*.pdt)|*.pdt|Penmap (*.pdn)|*.pdn";
+                    if (dlg.ShowDialog() != DialogResult.OK) return 0;
+                    name = dlg.FileName;
+                }
+            }
+            string repairname = "";
+            switch (TestIfRepairNeeded(name, ref repairname, false))
+            {
+                case DialogResult.OK:
+                    filename = repairname;
+                    return 2;
+                case DialogResult.No:
+                    return 0;
+            }
+            filename = name;
+            return loadsurveynamedPDNorPDT(name, false) ? 1 : 0;
         }
 
+        /// <summary>
+        /// Loads a survey from its .pdt (or a bare .pdn): the survey replaces the one in memory,
+        /// the view is the one its info saved (else it fits the survey). A survey loaded from
+        /// the autosave folder is a backup: it gets no recording and no recent entry.
+        /// </summary>
         public bool loadsurveynamedPDNorPDT(string filename, bool silent)
         {
-            throw new NotImplementedException();
+            PenmapInfo info = new PenmapInfo();
+            string folder = SafePath.GetDirectoryName(filename);
+            string basename = SafePath.GetFileNameWithoutExtension(filename);
+            bool ok;
+            WipeAll(false);
+            if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+            {
+                ok = surveyfile.Read(st, filename);
+                info.Load(SurveySibling(filename, onefile.InfoSuffix));
+            }
+            else
+            {
+                List<string> many = new onefile().one2many(filename, SurveyFileExtensionList(false));
+                ok = many != null && many.Exists(f => f.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase));
+                if (ok)
+                {
+                    ok = surveyfile.Read(st, SurveySibling(filename, ".pdn"));
+                    info.Load(SurveySibling(filename, onefile.InfoSuffix));
+                }
+                if (many != null)
+                {
+                    foreach (string f in many)
+                    {
+                        try { File.Delete(f); } catch { }
+                    }
+                }
+            }
+            if (!ok)
+            {
+                WipeAll(true);
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
+                return false;
+            }
+            surveyinfo = info;
+            global.lastfilename = PDTfilename(filename);
+            global.modified = false;
+            bool backup = string.Compare(folder, PEFolders.PE_folders.Folder_AutoSaveList, StringComparison.OrdinalIgnoreCase) == 0;
+            if (!backup)
+            {
+                PEFolders.PE_folders.Folder_MyPenmap = folder;
+                global.addrecent(global.lastfilename);
+                st.StartRecording(SurveySibling(global.lastfilename, ".rec"));
+            }
+            if (info.ViewAsString != "" && info.ParseView(info.ViewAsString) && st.WRAP.NODE_Count > 0)
+            {
+                setzoomtocoordpair(info.NorthWest, info.SouthEast);
+            }
+            else
+            {
+                zoomlimits();
+            }
+            RedrawMap(RedrawMapMode.full, 0);
+            SendPointNumberUpdate(this, EventArgs.Empty);
+            SignalFirstSurvey();
+            return true;
         }
 
+        /// <summary>
+        /// Checks a survey before it is opened: Yes when its .pdt holds a readable survey (Cancel
+        /// when the recording beside it is not readable), OK when only the recording can be used
+        /// (repairname names it), No when neither is there (told unless silent).
+        /// </summary>
         public DialogResult TestIfRepairNeeded(string filename, ref string repairname, bool silent)
         {
-            throw new NotImplementedException();
+            string rec = SurveySibling(filename, ".rec");
+            bool recok = File.Exists(rec) && surveyfile.Read(new store(this), rec);
+            bool pdtok = false;
+            if (File.Exists(filename))
+            {
+                if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+                {
+                    pdtok = true;
+                }
+                else
+                {
+                    try
+                    {
+                        using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.OpenRead(filename))
+                        {
+                            foreach (System.IO.Compression.ZipArchiveEntry e in zip.Entries)
+                            {
+                                if (e.FullName.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase)) pdtok = true;
+                            }
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        primitives.diagnostic("TestIfRepairNeeded " + filename + ": " + e.Message);
+                    }
+                }
+            }
+            if (pdtok) return (File.Exists(rec) && !recok) ? DialogResult.Cancel : DialogResult.Yes;
+            if (recok)
+            {
+                repairname = rec;
+                return DialogResult.OK;
+            }
+            if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
+            return DialogResult.No;
         }
 
+        /// <summary>
+        /// Rebuilds the survey in memory by replaying the recording of card; gotfilename is the
+        /// survey's name (the recording's, less a "_bak").
+        /// </summary>
         public bool repairsurvey(librarycard card, string folder, ref string gotfilename, bool silent)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            if (!surveyfile.Read(st, card.filename))
+            {
+                WipeAll(true);
+                if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_RecordingsInvalid", "The recording could not be read") + ": " + card.filename);
+                return false;
+            }
+            string name = SafePath.GetFileNameWithoutExtension(card.filename);
+            if (name.EndsWith("_bak", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 4);
+            gotfilename = name;
+            global.modified = true;
+            zoomlimits();
+            RedrawMap(RedrawMapMode.full, 0);
+            return true;
         }
 
+        /// <summary>
+        /// Starts a new survey named filename (its folder and name, without ending): the store
+        /// is emptied, the template's code library, GIS tables and layers become the survey's
+        /// (ApplyTemplate), and the empty survey is saved at once with the comments and tags in
+        /// its info.
+        /// </summary>
         public void NewProject(string filename, string comments, string tags, TemplateInfo template)
         {
-            throw new NotImplementedException();
+            WipeAll(false);
+            surveyinfo = new PenmapInfo();
+            surveyinfo.Description = comments ?? "";
+            surveyinfo.Tags = tags ?? "";
+            ApplyTemplate(template);
+            if (template != null && !string.IsNullOrEmpty(template.name))
+            {
+                st.FileName_Symbol = PEFolders.PE_folders.Folder_Configfiles + "\\" + template.symfilename + ".sdn";
+            }
+            string folder = SafePath.GetDirectoryName(filename);
+            if (folder != "") PEFolders.PE_folders.Folder_MyPenmap = folder;
+            global.lastfilename = PDTfilename(filename);
+            zoomlimits();
+            savesurvey(true, true);
+            RedrawMap(RedrawMapMode.full, 0);
+            SendPointNumberUpdate(this, EventArgs.Empty);
+            SignalFirstSurvey();
         }
 
+        /// <summary>
+        /// Empties the survey, which from now on is named filename.
+        /// </summary>
         public void ClearSurvey(string filename, bool redraw)
         {
-            throw new NotImplementedException();
+            WipeAll(redraw);
+            surveyinfo = new PenmapInfo();
+            global.lastfilename = filename ?? "";
+            global.modified = false;
         }
 
+        /// <summary>
+        /// Removes files a load or save left unpacked beside the survey (filename, else the
+        /// current one): the .pdn, _INFO.xml and _THUMB.jpg that its .pdt holds.
+        /// </summary>
         public void ClearSurplus(string filename)
         {
-            throw new NotImplementedException();
+            string name = string.IsNullOrEmpty(filename) ? global.lastfilename : filename;
+            if (string.IsNullOrEmpty(name) || !File.Exists(PDTfilename(name))) return;
+            foreach (string ext in SurveyFileExtensionList(false))
+            {
+                try { File.Delete(SurveySibling(name, ext)); } catch { }
+            }
         }
 
+        /// <summary>
+        /// Deletes leftovers of interrupted saves (".pdt.new") in the survey folder.
+        /// </summary>
         public void CleanupOldFiles()
         {
-            throw new NotImplementedException();
+            string folder = PEFolders.PE_folders.Folder_MyPenmap;
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder)) return;
+            foreach (string f in Directory.GetFiles(folder, "*.pdt.new"))
+            {
+                try { File.Delete(f); } catch { }
+            }
         }
 
+        /// <summary>
+        /// Ends the session cleanly: autosave stops and the crash backups go, since nothing is
+        /// left to restore. error tells what could not be closed (enigma: for no known reason).
+        /// </summary>
         public bool CloseDown(ref string error, ref bool enigma)
         {
-            throw new NotImplementedException();
+            if (autosavetimer != null) autosavetimer.Enabled = false;
+            try
+            {
+                foreach (string line in primitives.ReadTextListFromFile(primitives.backuplistname))
+                {
+                    List<string> parts = primitives.SplitLineTextAtBar(line);
+                    if (parts.Count > 0 && File.Exists(parts[0])) File.Delete(parts[0]);
+                }
+                if (File.Exists(primitives.backuplistname)) File.Delete(primitives.backuplistname);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+                return false;
+            }
+            return true;
         }
 
         public void SelectNewCoordSystem(bool ask, bool redraw)
@@ -327,68 +767,114 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// True while the window is in a working mode (collecting, staking out, a tool), whose
+        /// map is drawn in action colours; false at Home and before a survey is open.
+        /// </summary>
         public bool AboveThreshold()
         {
-            throw new NotImplementedException();
+            return AboveThresholdTest(global.mainButtonMode);
         }
 
         public bool AboveThresholdTest(MainButtonMode mode)
         {
-            throw new NotImplementedException();
+            return mode != MainButtonMode.HOME && mode != MainButtonMode.home && mode != MainButtonMode.normal && mode != MainButtonMode.NO_MODE;
         }
 
+        /// <summary>
+        /// Section views are offered while they are allowed and the survey has a line or area
+        /// to cut the section along.
+        /// </summary>
         public bool AllowSectionViewModes
         {
-            get { throw new NotImplementedException(); }
+            get { return global.AllowSectionViews && SectionGraphic() >= 0; }
         }
 
+        /// <summary>
+        /// Coding works in plan only: the coding buttons follow enable (off in a section view).
+        /// </summary>
         public void SetSectionPlanEnables(bool enable)
         {
-            throw new NotImplementedException();
+            if (TopSelectionEnable_Event != null) TopSelectionEnable_Event(this, new MultiPurposeEventArgs(enable, 0));
         }
 
+        /// <summary>
+        /// The plan/section picker: 2 the plan; 3, 4 and 5 the section (heights along the
+        /// distance) of the last section graphic, else of the newest line or area.
+        /// </summary>
         public void zoomplansection(int mode)
         {
-            throw new NotImplementedException();
+            if (mode == 2 || !AllowSectionViewModes)
+            {
+                SectionViewIndex = -1;
+            }
+            else
+            {
+                SectionViewIndex = SectionGraphic();
+                LastSectionViewIndex = SectionViewIndex;
+            }
+            SetSectionPlanEnables(!ValidSectionViewIndex);
+            RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// Scales the view about its centre: 2 shows everything twice as large.
+        /// </summary>
         public void zoomfactor(double factor)
         {
-            throw new NotImplementedException();
+            lastview = new transform(global.t);
+            global.t.scale.scalefactor *= factor;
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// The next drag on the canvas draws the window to zoom to; a tap zooms in twice about
+        /// the tapped point.
+        /// </summary>
         public void zoomwind()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.zoomwindow;
         }
 
         public void zoomdouble()
         {
-            throw new NotImplementedException();
+            zoomfactor(2.0);
         }
 
         public void zoomhalf()
         {
-            throw new NotImplementedException();
+            zoomfactor(0.5);
         }
 
+        /// <summary>
+        /// The next drag on the canvas moves the map with the pen.
+        /// </summary>
         public void zoompan()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.pan;
         }
 
         public void zoomfivetimes()
         {
-            throw new NotImplementedException();
+            zoomfactor(5.0);
         }
 
+        /// <summary>
+        /// Brings the background map (WMS) to the survey view: its centre and the zoom that
+        /// fits the view's corners. Nothing while no background map is shown.
+        /// </summary>
         public void SetWmsZoomAndCenter(bool redraw, int caller)
         {
-            // the background map (when one is shown) follows the view's centre
             if (WMS == null) return;
-            earthcoord ec = CoordinateSystem.DeriveWGS84FromCoord(global.t.centre);
-            WMS.Center = new Solvarix.MapView.Core.Coordinate(ec.lat, ec.lon);
-            if (redraw) RedrawMap(RedrawMapMode.full, caller);
+            Solvarix.MapView.Core.GeographicBoundingBox box = new Solvarix.MapView.Core.GeographicBoundingBox();
+            foreach (coord c in new coord[] { global.t.PixelToUser(0, 0), global.t.PixelToUser(global.t.width, global.t.height) })
+            {
+                earthcoord e = CoordinateSystem.DeriveWGS84FromCoord(c);
+                box.Add(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon));
+            }
+            WMS.Zoom = WMS.GetZoomFitBoundingBox(box);
+            WMS.Center = new Solvarix.MapView.Core.Coordinate((box.MinLatitude + box.MaxLatitude) / 2.0, (box.MinLongitude + box.MaxLongitude) / 2.0);
+            if (redraw) RedrawMap(RedrawMapMode.normal, caller);
         }
 
         public void SetWmsZoomAndCenter(bool redraw)
@@ -396,19 +882,86 @@ namespace penmapcore.net
             SetWmsZoomAndCenter(redraw, 0);
         }
 
+        /// <summary>
+        /// The pen went down on the canvas. With no zoom pending and no tool open the window is
+        /// told (a long press opens the canvas menu).
+        /// </summary>
         public void mousedownLeft(int x, int y)
         {
-            // the map's own drag and pan are #14's; a tap is taken on mouse up
+            pendown = new Point(x, y);
+            penisdown = true;
+            pendragged = false;
+            panfrom = new transform(global.t);
+            if (canvasmode == canvasmousemode.node && MBmodal == null && MouseDownIdleEvent != null)
+            {
+                MouseDownIdleEvent(this, new MultiPurposeEventArgs(true, 0));
+            }
         }
 
+        /// <summary>
+        /// A drag pans the map live, or shows the zoom window being drawn.
+        /// </summary>
         public void mousemove(int x, int y)
         {
-            // the map's own drag and pan are #14's
+            if (!penisdown) return;
+            if (Math.Abs(x - pendown.X) + Math.Abs(y - pendown.Y) > 4) pendragged = true;
+            if (!pendragged) return;
+            if (canvasmode == canvasmousemode.pan)
+            {
+                global.t.centre = new coord(panfrom.centre.x - (x - pendown.X) / panfrom.scale.scalefactor,
+                    panfrom.centre.y + (y - pendown.Y) / panfrom.scale.scalefactor, 0.0);
+                RedrawMap(RedrawMapMode.normal, 0);
+            }
+            else if (canvasmode == canvasmousemode.zoomwindow && canvas != null && canvas.bitmapgraphics != null)
+            {
+                RedrawMap(RedrawMapMode.normal, 0);
+                using (Pen p = new Pen(Color.Black, 1))
+                {
+                    p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                    lock (canvas.bitmap)
+                    {
+                        canvas.bitmapgraphics.DrawRectangle(p, Math.Min(x, pendown.X), Math.Min(y, pendown.Y), Math.Abs(x - pendown.X), Math.Abs(y - pendown.Y));
+                    }
+                }
+                canvas.RefreshAll();
+            }
         }
 
+        /// <summary>
+        /// The pen came up: a zoom window is applied (a tap zooms in twice about it), a pan ends,
+        /// and otherwise a tap enters a point there (see EnterNodeAt).
+        /// </summary>
         public void mouseup(int x, int y)
         {
-            EditToolTap(x, y);
+            if (EditToolTap(x, y)) return;
+            if (!penisdown) return;
+            penisdown = false;
+            if (MouseUpEvent != null) MouseUpEvent(this, new MultiPurposeEventArgs(true, 0));
+            canvasmousemode mode = canvasmode;
+            canvasmode = canvasmousemode.node;
+            switch (mode)
+            {
+                case canvasmousemode.zoomwindow:
+                    lastview = new transform(global.t);
+                    if (pendragged)
+                    {
+                        setzoomtocoordpair(global.t.PixelToUser(pendown.X, pendown.Y), global.t.PixelToUser(x, y));
+                    }
+                    else
+                    {
+                        global.t.centre = global.t.PixelToUser(x, y);
+                        global.t.scale.scalefactor *= 2.0;
+                    }
+                    RedrawMap(RedrawMapMode.normal, 0);
+                    break;
+                case canvasmousemode.pan:
+                    if (pendragged) lastview = panfrom;
+                    RedrawMap(RedrawMapMode.normal, 0);
+                    break;
+                default:
+                    if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
+                    break;
+            }
         }
 
         public void Request_Mouse_Coord_for_Nearest_backgroundgraphic()
@@ -416,31 +969,51 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The next tap on the canvas identifies the nearest point: its number, code and
+        /// coordinates go to the window (SendCoords and the top message).
+        /// </summary>
         public void respond_menu_id_node()
         {
             StartTool(edittool.id_node);
         }
 
+        /// <summary>
+        /// The next tap on the canvas identifies the nearest line or area: it is drawn
+        /// highlighted and its kind, layer and node count go to the top message.
+        /// </summary>
         public void respond_menu_id_graphic()
         {
             StartTool(edittool.id_graphic);
         }
 
+        /// <summary>
+        /// The next pen stroke measures: the measure picker shows the distance and bearing from
+        /// where the pen went down (snapped to a point within reach) to where it is.
+        /// </summary>
         public void respond_menu_id_measure()
         {
             StartTool(edittool.id_measure);
             SendGeneralSignal(this, GeneralSignal.SHOW_MEASURE_PICKER_HEIGHT);
         }
 
+        /// <summary>
+        /// The next pen stroke measures orthogonally: where the pen goes down picks the baseline
+        /// (the nearest edge of a line or area), then the picker shows the pen's chainage from
+        /// its start, the distance to its end and the offset (right of the baseline positive).
+        /// </summary>
         public void respond_menu_id_orthogonal()
         {
             StartTool(edittool.id_orthogonal);
             SendGeneralSignal(this, GeneralSignal.SHOW_ORTHOPHOTO_PICKER);
         }
 
+        /// <summary>
+        /// Back to entering points with the pen.
+        /// </summary>
         public void respond_menu_normal()
         {
-            throw new NotImplementedException();
+            canvasmode = canvasmousemode.node;
         }
 
         public void ResultFromPointManager(M_buttonbarfunc source, int nodeindex)
@@ -452,6 +1025,17 @@ namespace penmapcore.net
 
         public void BroadcastMainButtonEvent(M_buttonbarfunc function)
         {
+            if (function >= M_buttonbarfunc.totstn_connect && function <= M_buttonbarfunc.totstn_goto)
+            {
+                TSbutton(function);
+                return;
+            }
+            // The share buttons (#20) send the survey to the share account.
+            if (function == M_buttonbarfunc.share || function == M_buttonbarfunc.hishare || function == M_buttonbarfunc.s_hishare)
+            {
+                respond_menu_share();
+                return;
+            }
             throw new NotImplementedException();
         }
 
@@ -634,9 +1218,30 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The tolerance limits of a GNSS position (elevation mask, the RMS limits of a green and
+        /// of an amber position, the tilt tolerance); OK applies them within their limits and
+        /// saves them.
+        /// </summary>
         public void respond_menu_tollim()
         {
-            throw new NotImplementedException();
+            form_tollim f = new form_tollim();
+            if (global.Show_Dialog(f) != DialogResult.OK) return;
+            ApplyToleranceLimits(f.values[0], f.values[1], f.values[2], f.values[3]);
+        }
+
+        /// <summary>
+        /// The elevation mask stays within 0 to 90 degrees, the RMS limits and the tilt tolerance
+        /// within 0.001 to 100 m, and the amber limit not below the green one.
+        /// </summary>
+        public static void ApplyToleranceLimits(double elevmask, double green, double amber, double tilt)
+        {
+            global.gpselevmask = Math.Max(0, Math.Min(90, elevmask));
+            global.gpsmaxrms_green = Math.Max(0.001, Math.Min(100, green));
+            global.gpsmaxrms_amber = Math.Max(global.gpsmaxrms_green, Math.Min(100, amber));
+            global.gpscoll_tiltTolerance = Math.Max(0.001, Math.Min(100, tilt));
+            global.savePenmap7gpsQuality();
+            global.savePenmap7gpsCollect();
         }
 
         public void respond_selectroute(ReplaceSectionSpec spec)
@@ -669,14 +1274,65 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Drops the background data shown under the survey. This core keeps none beside the
+        /// store yet (background maps, #15, add theirs here), so the exit finds nothing to drop.
+        /// </summary>
         public void clearbackgrounddata()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Adds the survey of path (a .pdt or .pdn) to the one in memory: its layers, nodes and
+        /// graphics are appended, the name and state of the survey in memory stay. The exit uses
+        /// it to show a copy of the survey just saved.
+        /// </summary>
         public void Combine(string path, bool redraw, bool zoom)
         {
-            throw new NotImplementedException();
+            store other = new store(this);
+            string pdn = path;
+            List<string> many = null;
+            if (!path.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
+            {
+                many = new onefile().one2many(path, SurveyFileExtensionList(false));
+                pdn = SurveySibling(path, ".pdn");
+            }
+            bool ok = File.Exists(pdn) && surveyfile.Read(other, pdn);
+            if (many != null)
+            {
+                foreach (string f in many)
+                {
+                    try { File.Delete(f); } catch { }
+                }
+            }
+            global.thestore = st;
+            if (!ok) return;
+            int nodebase = st.WRAP.NODE_Count;
+            for (int i = 0; i < other.WRAP.NODE_Count; i++)
+            {
+                int ni = st.WRAP.NODE_Add(other.WRAP.NODE_Get(i), other.WRAP.NODE_IsFree(i));
+                nodedata from = other.WRAP.NODE_Data(i), to = st.WRAP.NODE_Data(ni);
+                to.id = from.id;
+                to.code = from.code;
+                to.notes = (string[])from.notes.Clone();
+            }
+            for (int i = 0; i < other.WRAP.GFX_ListCount; i++)
+            {
+                graphics g = other.WRAP.GFX_GetData(i);
+                if (g.layerindex >= 0 && g.layerindex < other.layers.Count) g.layerindex = st.EnsureLayer(other.layers[g.layerindex].name);
+                g.nodes = g.nodes.ConvertAll(n => n + nodebase);
+                graphicspolymix pm = g as graphicspolymix;
+                if (pm != null)
+                {
+                    foreach (polymixelement e in pm.pmelist) e.nodelist = e.nodelist.ConvertAll(n => n + nodebase);
+                }
+                if (g.layerindex >= 0 && g.layerindex < st.layers.Count) g.layer = st.layers[g.layerindex];
+                st.WRAP.GFX_Add(g);
+            }
+            // The recording goes on from the combined survey.
+            if (st.RecordingFile != "") st.StartRecording(st.RecordingFile);
+            if (zoom) zoomlimits();
+            if (redraw) RedrawMap(RedrawMapMode.full, 0);
         }
 
         public bool unvexok()
@@ -727,59 +1383,205 @@ namespace penmapcore.net
 
         // ---- #16 feature codes, templates, GIS ----
 
+        int escodeuniqueid;
+
+        /// <summary>
+        /// A new number for each code taken into use.
+        /// </summary>
         public int ESCODE_ProvideUniqueID
         {
-            get { throw new NotImplementedException(); }
+            get { return ++escodeuniqueid; }
         }
 
+        /// <summary>
+        /// A code may always be given up: the graphic it is measuring is ended first, so no
+        /// measured node is lost.
+        /// </summary>
         public bool ESCODE_CanBeAborted(int index)
         {
-            throw new NotImplementedException();
+            if (index < 0 || index >= escodes.Count) return false;
+            if (escodes[index].Started) ESCODE_End(escodes[index], false);
+            return true;
         }
 
+        /// <summary>
+        /// Going to the home menu while coding: with home the running graphics are ended (and
+        /// their GIS records asked for), else they are dropped.
+        /// </summary>
         public void ESCODE_ChangingToHomeMenu(bool home)
         {
-            throw new NotImplementedException();
+            foreach (escode ec in escodes)
+            {
+                if (!ec.Started) continue;
+                if (home)
+                {
+                    ESCODE_End(ec, false);
+                }
+                else
+                {
+                    graphics g = st.WRAP.GFX_GetData(ec.GFXindex);
+                    if (g != null) g.valid = false;
+                    ec.GFXindex = -1;
+                    ec.Started = false;
+                }
+            }
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// Coding switched on or off (codingactive): switching off ends what is being measured.
+        /// </summary>
         public void ESCODE_ChangeState()
         {
-            throw new NotImplementedException();
+            if (!codingactive)
+            {
+                foreach (escode ec in escodes)
+                {
+                    if (ec.Started) ESCODE_End(ec, false);
+                }
+            }
+            Send_ESChange_Event();
         }
 
+        /// <summary>
+        /// Takes back the newest entered point (of the current code's graphic or a free one).
+        /// </summary>
         public void ESCODE_UndoRequested()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (st.UndoEntry())
+            {
+                // a point entered on the map (the store's journal)
+                if (ec != null)
+                {
+                    if (ec.PointsPlaced > 0) ec.PointsPlaced--;
+                    ec.CanUndo = st.CanUndo;
+                    ec.CanRedo = st.CanRedo;
+                }
+                RedrawMap(RedrawMapMode.full, 0);
+                return;
+            }
+            // else the last node the code's graphic took
+            if (ec == null) return;
+            ec.Undo();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// Puts back the point the last undo took.
+        /// </summary>
         public void ESCODE_RedoRequested()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (st.RedoEntry())
+            {
+                if (ec != null)
+                {
+                    ec.PointsPlaced++;
+                    ec.CanUndo = st.CanUndo;
+                    ec.CanRedo = st.CanRedo;
+                }
+                RedrawMap(RedrawMapMode.addition, 0);
+                return;
+            }
+            if (ec == null) return;
+            ec.Redo();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// A piped code switches between straight (poly) and arc runs.
+        /// </summary>
         public void ESCODE_RequestPolyArcToggle()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            ec.processRequest_ChangeGraphic(ec.CurrentGraphic == escodetype.arc ? escodetype.poly : escodetype.arc);
+            Send_ESChange_Event();
         }
 
+        /// <summary>
+        /// Carries on the last graphic the current code made from its end.
+        /// </summary>
         public void ESCODE_RequestExtend()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || ec.Started || ec.LastGFXindex < 0) return;
+            ESCODE_StartExtend(ec.LastGFXindex, -1, true);
         }
 
         public void ESCODE_StartExtend(int gfxindex, int nodeindex, bool endnode)
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            if (ec.Started) ESCODE_End(ec, false);
+            ec.Extend(gfxindex, endnode);
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// A node measured or entered while a code is current: it goes to the code's graphic (a
+        /// point code's own graphic); without a current code it is a free node. Point codes and
+        /// graphics that close by themselves ask for their GIS record.
+        /// </summary>
+        public int ESCODE_AddNode(coord c)
+        {
+            escode ec = codingactive ? ESCODE_GetCurrentCode() : null;
+            if (ec == null)
+            {
+                st.Addfreenode(c, true);
+                return -1;
+            }
+            int gi = ec.AddNode(c);
+            if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.addition, 0);
+            return gi;
+        }
+
+        void ESCODE_End(escode ec, bool close)
+        {
+            int gi = ec.EndClose(close);
+            if (gi >= 0 && ec.HasGIS && ESCODE_GetCurrentCode() == ec) ESCODE_AddGIS();
+        }
+
+        /// <summary>
+        /// The end (close) button: ends the graphic of the current code, closing it into an area
+        /// when the code closes on end; then its GIS record is asked for.
+        /// </summary>
         public void ESCODE_EndClose()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || !ec.Started) return;
+            ESCODE_End(ec, false);
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// The GIS record of the current code's last graphic: a new record, or the record the
+        /// graphic already has.
+        /// </summary>
         public void ESCODE_AddGIS()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null || !ec.HasGIS) return;
+            List<int> gfx = new List<int>();
+            if (ec.LastGFXindex >= 0) gfx.Add(ec.LastGFXindex);
+            if (ec.LastGFXindex >= 0)
+            {
+                foreach (GISmain.tablepick tp in gismain.REA_GIS_find_matching(ec.LastGFXindex))
+                {
+                    if (tp.tablename != ec.GISname) continue;
+                    SendGISpresentEvent1(this, null, tp.tablename, tp.row, true, true, false, tp.gfxindices);
+                    return;
+                }
+            }
+            SendGISpresentEvent1(this, ec, ec.GISname, -1, true, true, false, gfx);
         }
 
         public bool ESCODE_EndReplaceSectionMk2(ref bool removeswap, ref int removegfxindex)
@@ -821,9 +1623,49 @@ namespace penmapcore.net
             return true;
         }
 
+        /// <summary>
+        /// The template's files (in the configfiles folder) become the survey's: its code
+        /// library (.txt), its GIS tables (.xsd, empty) and its layers (.lay, a layer name at the
+        /// start of each line, before any '|' or ',').
+        /// </summary>
+        public void ApplyTemplate(TemplateInfo template)
+        {
+            gismain = new GISmain();
+            st.codebank = new escodedefbank();
+            st.FileName_Codes = "";
+            st.FileName_Template = template == null ? "" : template.fullfilename;
+            if (template == null) return;
+            string folder = PEFolders.PE_folders.Folder_Configfiles + "\\";
+            if (template.codefilename != "") st.LoadCodes(folder + template.codefilename + ".txt");
+            if (template.GISfilename != "" && File.Exists(folder + template.GISfilename + ".xsd"))
+            {
+                gismain.LoadSchema(folder + template.GISfilename + ".xsd");
+                st.FileName_Schema = folder + template.GISfilename + ".xsd";
+            }
+            if (template.layfilename != "" && File.Exists(folder + template.layfilename + ".lay"))
+            {
+                st.layers.Clear();
+                foreach (string line in File.ReadAllLines(folder + template.layfilename + ".lay"))
+                {
+                    string name = line.Split('|', ',')[0].Trim();
+                    if (name.Length == 0 || st.GetLayerIndex(name) >= 0) continue;
+                    layerrec l = new layerrec();
+                    l.name = name;
+                    st.layers.Add(l);
+                }
+                st.FileName_Layer = folder + template.layfilename + ".lay";
+            }
+        }
+
         public void ESCODE_GraphicChanged(escodetype graphic)
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec == null) return;
+            bool wasstarted = ec.Started;
+            // a circle or rectangle that has its nodes already closes now
+            if (ec.processRequest_ChangeGraphic(graphic) && wasstarted && !ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            Send_ESChange_Event();
+            RedrawMap(RedrawMapMode.normal, 0);
         }
 
         public void ESCODE_ManagePointCode(GeneralSignal signal)
@@ -831,24 +1673,58 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The stake-out feature: code row of page of the stake-out code bank (codes_PMSOF.txt);
+        /// -1 indexes clear it.
+        /// </summary>
         public void SOFeature_Start(int row, int page, bool anymode)
         {
-            throw new NotImplementedException();
+            escodedef def = SOFeature_Definition(row, page);
+            SOFeature_escode = def == null ? null : new escode(this, def, ESCODE_ProvideUniqueID);
+            Send_ESChange_Event();
+        }
+
+        escodedef SOFeature_Definition(int row, int page)
+        {
+            if (page < 0 || page >= st.SOFcodebank.Bank.Count) return null;
+            List<escodedef> list = st.SOFcodebank.Bank[page].List;
+            if (row < 0 || row >= list.Count) return null;
+            return list[row];
         }
 
         public escodefeature SOFeature_EnquireType(int row, int page)
         {
-            throw new NotImplementedException();
+            escodedef def = SOFeature_Definition(row, page);
+            return def == null ? escodefeature.NONE : def.FeatureType;
         }
 
         public void SOFeature_Finish()
         {
-            throw new NotImplementedException();
+            if (SOFeature_escode != null && SOFeature_escode.Started) SOFeature_escode.EndClose(false);
+            SOFeature_escode = null;
+            Send_ESChange_Event();
         }
 
-        public void ProcessFeatureSave(List<string> names, bool silent)
+        /// <summary>
+        /// The code library edited in Form_Features (its script) becomes the survey's; with
+        /// tofile it is also written to the code file the survey's codes came from (so new
+        /// projects of the template get it). Codes in use take their new definitions.
+        /// </summary>
+        public void ProcessFeatureSave(List<string> names, bool tofile)
         {
-            throw new NotImplementedException();
+            st.codebank = new escodedefbank(names);
+            foreach (escode ec in escodes)
+            {
+                escodedef d = st.codebank.GetCode(ec.Name);
+                if (d != null) ec.Definition = d;
+            }
+            if (tofile)
+            {
+                if (st.FileName_Codes == "") st.FileName_Codes = PEFolders.PE_folders.Folder_Configfiles + "\\codes_default.txt";
+                st.SaveCodes(st.FileName_Codes);
+            }
+            global.modified = true;
+            Send_ESChange_Event();
         }
 
         public void SelectFromGIS(M_buttonbarfunc function)
@@ -856,24 +1732,100 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The GIS table and field the search looks in (settings GPN_table, GPN_field); empty
+        /// when none is chosen.
+        /// </summary>
+        public string GPN_Table = "";
+        public string GPN_Field = "";
+
+        /// <summary>
+        /// Picks the GIS table of the survey, then its field, that the search uses. Without GIS
+        /// tables it says so; a cancel keeps the present choice.
+        /// </summary>
         public void SelectSetupGISfield()
         {
-            throw new NotImplementedException();
+            System.Collections.ArrayList tables = new System.Collections.ArrayList();
+            foreach (DataTable t in gismain.dataSet.Tables) tables.Add(t.TableName);
+            if (tables.Count == 0)
+            {
+                global.Show_Dialog(new messageboxblue(GalsaNor.AATools.GetTrText("_P_search", "Search"), GalsaNor.AATools.GetTrText("_gl_noGIStables", "The survey has no GIS tables.")));
+                return;
+            }
+            Form_GeneralChoose ft = new Form_GeneralChoose(tables, GalsaNor.AATools.GetTrText("_gl_table", "Table"), 9F, Math.Max(0, tables.IndexOf(GPN_Table)));
+            if (global.Show_Dialog(ft) != DialogResult.OK || ft.selection < 0) return;
+            DataTable table = gismain.dataSet.Tables[(string)tables[ft.selection]];
+            System.Collections.ArrayList fields = new System.Collections.ArrayList();
+            foreach (DataColumn c in table.Columns) fields.Add(c.ColumnName);
+            if (fields.Count == 0) return;
+            Form_GeneralChoose ff = new Form_GeneralChoose(fields, table.TableName, 9F, Math.Max(0, fields.IndexOf(GPN_Field)));
+            if (global.Show_Dialog(ff) != DialogResult.OK || ff.selection < 0) return;
+            GPN_Table = table.TableName;
+            GPN_Field = (string)fields[ff.selection];
         }
 
         public void GPN_TableSelectionStore_WriteSettings()
         {
-            throw new NotImplementedException();
+            config.UpdateEntry("GPN_table", GPN_Table);
+            config.UpdateEntry("GPN_field", GPN_Field);
         }
 
+        /// <summary>
+        /// Asks the window to show a GIS record: a new one for code, else row of tablename (-1
+        /// new); read only unless edit; zoomed to its graphics with zoom.
+        /// </summary>
         public void SendGISpresentEvent1(intaface iface, escode code, string tablename, int row, bool edit, bool show, bool zoom, List<int> gfxindices)
         {
-            throw new NotImplementedException();
+            if (!show || GISpresentEvent == null) return;
+            if (zoom && gfxindices != null && gfxindices.Count > 0)
+            {
+                rboxrec box = st.GetBoundsForGraphics(gfxindices);
+                if (box != null) setzoomtocoordpair(box.mincoord, box.maxcoord, 20);
+            }
+            GISpresentEventArgs e = new GISpresentEventArgs();
+            e.esc = code;
+            e.isreadonly = !edit;
+            e.pickedtable = code != null ? code.GISname : tablename;
+            e.i_row = row;
+            if (gfxindices != null) e.gfxlist = new List<int>(gfxindices);
+            e.automatic_close = true;
+            e.dataonly = e.gfxlist.Count == 0;
+            e.FeatureType = code != null ? code.FeatureType : gismain.GIS_Get_Feature_Type(tablename);
+            e.preexist = row >= 0;
+            GISpresentEvent(iface ?? this, e);
         }
 
+        /// <summary>
+        /// Edit, add GIS: the record of the last graphic coded with a GIS table (the current
+        /// code's, else the survey's latest), new or as it stands.
+        /// </summary>
         public void respond_menu_addGIS()
         {
-            throw new NotImplementedException();
+            escode ec = ESCODE_GetCurrentCode();
+            if (ec != null && ec.HasGIS && ec.LastGFXindex >= 0)
+            {
+                ESCODE_AddGIS();
+                return;
+            }
+            for (int gi = st.WRAP.GFX_ListCount - 1; gi >= 0; gi--)
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (g == null || !g.valid) continue;
+                List<GISmain.tablepick> found = gismain.REA_GIS_find_matching(gi);
+                if (found.Count > 0)
+                {
+                    SendGISpresentEvent1(this, null, found[0].tablename, found[0].row, true, true, false, found[0].gfxindices);
+                    return;
+                }
+                escodedef d = st.codebank.GetCode(g.codename);
+                if (d != null && d.HasGIS)
+                {
+                    escode c = new escode(this, d, ESCODE_ProvideUniqueID);
+                    c.LastGFXindex = gi;
+                    SendGISpresentEvent1(this, c, d.GISname, -1, true, true, false, new List<int> { gi });
+                    return;
+                }
+            }
         }
 
         public void respond_menu_buildGISGFX()
@@ -1051,101 +2003,166 @@ namespace penmapcore.net
 
         public bool TSnotbusy
         {
-            get { throw new NotImplementedException(); }
+            get { return !tsbusy; }
         }
 
+        /// <summary>
+        /// True while the total station runs on a set-up of the survey.
+        /// </summary>
         public bool InTSresection
         {
-            get { throw new NotImplementedException(); }
+            get { return TSunit != null && TSunit.Running && st.GetResectionNode(TSunit.ResectionIndex) != null; }
         }
 
         public bool TSvalidForProduct
         {
-            get { throw new NotImplementedException(); }
+            get { return TSunit != null && TSvalidInProduct(TSunit.TS_manufacturer, TSunit.TS_model); }
         }
 
+        /// <summary>
+        /// Any make and model the instrument form offers; "none" and "unknown" are not.
+        /// </summary>
         public bool TSvalidInProduct(tsmanufacturer manu, tsmodel model)
         {
-            throw new NotImplementedException();
+            return manu != tsmanufacturer.None && manu != tsmanufacturer.unknown
+                && model != tsmodel.NoTotalStation && model != tsmodel.unknown;
         }
 
         public void SetTSdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, BrimetoPrecisionSDKparams trm, int caller)
         {
-            throw new NotImplementedException();
+            SetTSdevice(manu, model, portname, cp, trm, intface_tsdetail.device);
         }
 
         public void SetTS_RFdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, int caller)
         {
-            throw new NotImplementedException();
+            SetTS_RFdevice(manu, model, portname, cp, intface_tsdetail.device);
         }
 
+        /// <summary>
+        /// Makes TSunit the instrument of that make, model and port (a running one of the same
+        /// stays), or none for "no total station".
+        /// </summary>
         public void SetTSdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, BrimetoPrecisionSDKparams trm, intface_tsdetail detail)
         {
-            throw new NotImplementedException();
+            TSunit = ChooseTSdevice(TSunit, manu, model, portname, cp);
         }
 
         public void SetTS_RFdevice(tsmanufacturer manu, tsmodel model, string portname, comparams cp, intface_tsdetail detail)
         {
-            throw new NotImplementedException();
-        }
-
-        public TS_DeviceParent LoadAnyTSForProperties(tsmanufacturer manu, tsmodel model)
-        {
-            throw new NotImplementedException();
+            TSRFunit = ChooseTSdevice(TSRFunit, manu, model, portname, cp);
         }
 
         /// <summary>
-        /// Shows an instrument's information table (names, then their values) in the window.
+        /// An instrument of that make and model, not connected, to read what it offers.
+        /// </summary>
+        public TS_DeviceParent LoadAnyTSForProperties(tsmanufacturer manu, tsmodel model)
+        {
+            TS_DeviceParent ts = NewTSdevice(manu, model, "", new comparams());
+            return ts != null ? ts : new TS_DeviceParent(this, manu, model);
+        }
+
+        /// <summary>
+        /// Shows what an instrument said about itself as a table: keys and texts pair by index.
         /// </summary>
         public void SendGetInstrumentInfoSignal(object sender, List<string> values, List<string> items)
         {
             InstrumentInfos info = new InstrumentInfos();
-            info.Items = values;
-            info.SubItems = items;
+            info.Items.AddRange(values);
+            info.SubItems.AddRange(items);
+            LastInstrumentInfo = info;
             SendGeneralSignalPlus(sender, GeneralSignalPlus.CalibrationOpenTable, info);
         }
 
+        /// <summary>
+        /// The set-up functions of the total-station buttons.
+        /// </summary>
         public void FireNewTS(M_buttonbarfunc function)
         {
-            throw new NotImplementedException();
+            switch (function)
+            {
+                case M_buttonbarfunc.MA1_TOPO_SET_AR:
+                case M_buttonbarfunc.BS2_REF_SET_AR:
+                case M_buttonbarfunc.BS2_REF_SET_AR_INSTR:
+                    addTSresectiontoolbox(-1);
+                    break;
+                case M_buttonbarfunc.MA1_TOPO_3D_TS:
+                case M_buttonbarfunc.MA1_TOPO_3D_TS_L1:
+                    addTStraversetoolbox();
+                    break;
+                default:
+                    addTSsetupKnowntoolbox(-1);
+                    break;
+            }
         }
 
+        /// <summary>
+        /// A set-up of the survey by resection: index -1 makes a new one (the set-up dialog),
+        /// another the set-up on that station node the current one again.
+        /// </summary>
         public void addTSresectiontoolbox(int index)
         {
-            throw new NotImplementedException();
+            TSsetupDialog(ResectionType.resection, index);
         }
 
         public void addTSsetupKnowntoolbox(int index)
         {
-            throw new NotImplementedException();
+            TSsetupDialog(ResectionType.known, index);
         }
 
         public void addTStraversetoolbox()
         {
-            throw new NotImplementedException();
-        }
-
-        public void ProcessWaitingInstruments()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void CloseInstrumentPort(bool all)
-        {
-            throw new NotImplementedException();
+            TSsetupDialog(ResectionType.traverse, -1);
         }
 
         /// <summary>
-        /// The depth/height sensor's reading; 0 with no sensor (none of the kinds reads yet).
+        /// Before closing down: what the instruments still have in hand ends. A running total
+        /// station stops (a hidden point waiting for the user's word is dropped) and the second
+        /// instrument's port closes.
+        /// </summary>
+        public void ProcessWaitingInstruments()
+        {
+            foreach (TS_DeviceParent ts in new TS_DeviceParent[] { TSunit, TSRFunit })
+            {
+                if (ts == null) continue;
+                ts.HiddenPointFirst = null;
+                ts.HiddenPointPending = null;
+                if (ts.Running) ts.StopTS();
+            }
+            CloseInstrumentPort(false);
+        }
+
+        /// <summary>
+        /// Closes the port of the main instrument (all) or of the second one, the rangefinder.
+        /// </summary>
+        public void CloseInstrumentPort(bool all)
+        {
+            BaseTerm t = all ? (BaseTerm)global.inst : global.inst2;
+            if (t != null) t.Close();
+        }
+
+        /// <summary>
+        /// The reading of the depth/height sensor; NaN without one or without an answer.
         /// </summary>
         public double SensorGetValue()
         {
-            return 0.0;
+            if (sensor == null) sensor = Sensor.Create(this, global.Sensor_model);
+            return sensor.GetValue();
         }
 
+        /// <summary>
+        /// Asks for the serial port and its speed of an instrument.
+        /// </summary>
         public void primary_comms_dialog(ref CommPortSettings settings)
         {
-            throw new NotImplementedException();
+            comparams cp = new comparams();
+            foreach (baudratemodes b in Enum.GetValues(typeof(baudratemodes)))
+            {
+                if (b.ToString() == "_" + settings.baudrate.ToString(System.Globalization.CultureInfo.InvariantCulture)) cp.baud = b;
+            }
+            form_commsform f = new form_commsform(this, cp, settings.port, GalsaNor.AATools.GetTrText("_serconf"), "Port", commsform_mode.managedFixedSerialAndBT);
+            if (global.Show_Dialog(f) != DialogResult.OK) return;
+            settings.port = f.portnameback;
+            settings.baudrate = f.new_settings.BaudRate;
         }
 
         // ---- #19 stake-out and methods ----
@@ -1188,29 +2205,167 @@ namespace penmapcore.net
         // ---- #20 properties, licence, share, external programs ----
 
         /// <summary>
-        /// The about box: the program and its version, the licensed model and the serial.
+        /// The program, its version, the licence (with the dealer text and the days left where
+        /// the start set them), the memory and the survey open.
         /// </summary>
         public void respond_menu_about()
         {
-            List<string> serial = loadserialfile();
-            string text = "Penmap " + typeof(intaface).Assembly.GetName().Version + DealerVersionString + "\n"
-                + currentmodel + "\n" + (serial.Count > 0 ? serial[0] : "");
-            messx_Simple(parentform, text, GalsaNor.AATools.GetTrText("Picker_Logo.but_about"));
+            int pc = 100, avail = 0, vtot = 0, vavail = 0;
+            GetMemory(ref pc, ref avail, ref vtot, ref vavail);
+            model m = currentmodel;
+            string text = "Penmap encore " + typeof(intaface).Assembly.GetName().Version.ToString() + "\r\n"
+                + GalsaNor.AATools.GetTrText("_P_licence", "Licence") + ": " + (m == model.UNKNOWN ? GalsaNor.AATools.GetTrText("_P_nolicence", "No licence key") : m.ToString());
+            if (DealerVersionString.Length > 0) text += "\r\n" + DealerVersionString;
+            if (DaysRemainString.Length > 0) text += "\r\n" + DaysRemainString;
+            text += "\r\n" + GalsaNor.AATools.GetTrText("_gl_memory", "Memory") + ": " + avail.ToString() + " Mb (" + pc.ToString() + "%)";
+            if (!string.IsNullOrEmpty(global.lastfilename)) text += "\r\n\r\n" + global.lastfilename;
+            global.Show_Dialog(new messageboxblue(GalsaNor.AATools.GetTrText("_gl_about", "About"), text));
         }
 
+        /// <summary>
+        /// Shares the survey: without a share account the account set-up is asked for (the
+        /// SEND_RIGHTCLICK signal); otherwise the survey is saved when changed or not yet on disk,
+        /// and its .pdt file is uploaded into the account's folder. The result shows on the top
+        /// strip.
+        /// </summary>
         public void respond_menu_share()
         {
-            throw new NotImplementedException();
+            ShareConfig.Load();
+            if (!ShareConfig.UseCloud || ShareConfig.Mode == PMWDwrap.CloudMode.UnSet || ShareConfig.URL.Length == 0)
+            {
+                SendGeneralSignal(this, GeneralSignal.SEND_RIGHTCLICK);
+                return;
+            }
+            string file = PDTfilename(global.lastfilename);
+            if (global.lastfilename.Length == 0 || global.modified || !File.Exists(file))
+            {
+                if (!savesurvey(false, true)) return;
+                file = PDTfilename(global.lastfilename);
+            }
+            string error;
+            if (ShareUpload(ShareConfig, file, out error))
+            {
+                SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_gl_shared", "Shared") + ": " + Path.GetFileName(file), false, 5, true);
+            }
+            else
+            {
+                global.Show_Dialog(new messageboxblue("SHARE", GalsaNor.AATools.GetTrText("_gl_Failed", "Failed") + ": " + error));
+            }
         }
 
+        /// <summary>
+        /// Uploads the file into the account's folder (made when missing), over WebDAV or FTP (true
+        /// when the server lists it afterwards), or copies it there on a BrimetoMobile device;
+        /// else false with the reason.
+        /// </summary>
+        public static bool ShareUpload(SHAREconfig account, string file, out string error)
+        {
+            error = "";
+            PMWDwrap.CloudIO cloud;
+            switch (account.Mode)
+            {
+                case PMWDwrap.CloudMode.WebDAV: cloud = new PMWDwrap.CloudIOWebDAV(); break;
+                case PMWDwrap.CloudMode.FTP: cloud = new PMWDwrap.CloudIOFTP(); break;
+                case PMWDwrap.CloudMode.BrimetoMobile:
+                    // The device's storage is a folder of this machine.
+                    try
+                    {
+                        string target = account.URL + (account.Folder.Length > 0 ? "\\" + account.Folder : "");
+                        Directory.CreateDirectory(target);
+                        File.Copy(file, target + "\\" + Path.GetFileName(file), true);
+                        return true;
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex.Message;
+                        return false;
+                    }
+                default:
+                    error = account.Mode.ToString() + ": " + GalsaNor.AATools.GetTrText("_gl_notsupported", "not supported");
+                    return false;
+            }
+            try
+            {
+                if (cloud.Connect(account.URL, account.UserID, account.Password) != 0)
+                {
+                    error = cloud.ErrorMessage;
+                    return false;
+                }
+                string folder = account.Folder.Trim('/');
+                if (folder.Length > 0)
+                {
+                    if (!cloud.Exists(folder) && !cloud.CreateFolder(folder))
+                    {
+                        error = cloud.ErrorMessage;
+                        return false;
+                    }
+                    cloud.ChangeFolder(folder);
+                }
+                string name = Path.GetFileName(file);
+                cloud.UploadFile(cloud.Folder + name, file);
+                if (!cloud.Exists(name))
+                {
+                    error = name + " " + cloud.ErrorMessage;
+                    return false;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+                return false;
+            }
+            finally
+            {
+                cloud.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// The machine's memory in Mb (from /proc/meminfo where there is one, else what the
+        /// runtime knows): physical available, and as virtual the physical plus swap; the
+        /// percentage is the physical memory used.
+        /// </summary>
         public void GetMemory(ref int memorypercent, ref int availablephysical, ref int totalvirtual, ref int availablevirtual)
         {
-            throw new NotImplementedException();
+            try
+            {
+                Dictionary<string, long> kb = new Dictionary<string, long>();
+                if (File.Exists("/proc/meminfo"))
+                {
+                    foreach (string line in File.ReadAllLines("/proc/meminfo"))
+                    {
+                        string[] parts = line.Split(new char[] { ':', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        long v;
+                        if (parts.Length >= 2 && long.TryParse(parts[1], out v)) kb[parts[0]] = v;
+                    }
+                }
+                if (!kb.ContainsKey("MemTotal") || !kb.ContainsKey("MemAvailable"))
+                {
+                    long used = GC.GetTotalMemory(false) / 1024;
+                    kb["MemTotal"] = Math.Max(used, Environment.WorkingSet / 1024);
+                    kb["MemAvailable"] = kb["MemTotal"] - used;
+                }
+                long total = kb["MemTotal"], avail = kb["MemAvailable"];
+                long swaptotal = kb.ContainsKey("SwapTotal") ? kb["SwapTotal"] : 0;
+                long swapfree = kb.ContainsKey("SwapFree") ? kb["SwapFree"] : 0;
+                memorypercent = total > 0 ? (int)((total - avail) * 100 / total) : 100;
+                availablephysical = (int)(avail / 1024);
+                totalvirtual = (int)((total + swaptotal) / 1024);
+                availablevirtual = (int)((avail + swapfree) / 1024);
+            }
+            catch (Exception ex)
+            {
+                primitives.diagnostic("GetMemory: " + ex.Message);
+            }
         }
 
+        /// <summary>
+        /// A short beep (the timed screen capture announces each shot with it).
+        /// </summary>
         public void Noise()
         {
-            throw new NotImplementedException();
+            Sounds.PlayBeep(oursounds.beep);
         }
     }
 }

@@ -195,14 +195,12 @@ namespace Tests.Editing
                 Assert.Equal(exchange.Length(new List<coord> { new coord(990, 1990, 0), new coord(1020, 2000, 0), new coord(1050, 2025, 0) }, false), exchange.Length(st.CoordsOf(path.nodes), false), 6);
 
                 // replace the field's section from (1000,2050) round to (1040,2080) by a run through
-                // (1060,2050); the window's handler stops before placing the start node (its
-                // AboveThresholdTest is another area's), so that step is done here
+                // (1060,2050); the window's handler places the start node
                 int fieldgi = 1;
                 rig.Pick("EditPicker_Event", 12);
                 rig.Tap(1000, 2050);
                 rig.Tap(1040, 2080);
                 Assert.True(global.ReplaceSectionPending);
-                st.SendNodeIndex(global.ReplaceSectionData.StartNodeIndex);
                 st.SendNodeIndex(st.AddNamedNode(new coord(1060, 2050, 0), "", "", "Keyed", false));
                 EditingRig.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
                 Assert.False(global.ReplaceSectionPending);
@@ -215,7 +213,6 @@ namespace Tests.Editing
                 rig.Tap(1000, 2050);
                 rig.Tap(1040, 2080);
                 Assert.True(global.SplitPending);
-                st.SendNodeIndex(global.ReplaceSectionData.StartNodeIndex);
                 EditingRig.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
                 Assert.False(global.SplitPending);
                 double a1 = Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes))) / 2.0;

@@ -9,44 +9,6 @@ namespace penmapcore.net
     // their constructors are left for that area.
 
     /// <summary>
-    /// The preferences dialog (settings, licence, backup and restore; area #20). Its result says
-    /// the action chosen: Yes upgrade, Ignore backup, Retry full restore, Abort partial restore,
-    /// No reset.
-    /// </summary>
-    public class form_Properties : AAForm
-    {
-        public bool fullredrawneeded = false;
-        public bool point_format_changed = false;
-
-        public form_Properties(intaface iface)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// All preferences on one form (area #20).
-    /// </summary>
-    public class form_Properties2 : AAForm
-    {
-        public form_Properties2(intaface iface)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// The hidden service menu; Abort asks for generated test nodes (area #20).
-    /// </summary>
-    public class form_secret : AAForm
-    {
-        public form_secret()
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
     /// The settings of the point numbering (area #14).
     /// </summary>
     public class Form_PNconfig : AAForm
@@ -67,9 +29,21 @@ namespace penmapcore.net
     {
         public TS_RoboticSettings Settings = new TS_RoboticSettings();
 
+        CheckBox CB_Level = new CheckBox();
+
+        /// <summary>
+        /// The robotic control: here the choice of the levelling display (Special 1).
+        /// </summary>
         public form_TScontrol(intaface iface, tsmanufacturer manufacturer, bool specialsearch, TS_RoboticSettings settings)
         {
-            throw new NotImplementedException();
+            Settings = new TS_RoboticSettings(settings);
+            dlgparts.MakeDialog(this, "form_TScontrol", AATools.GetTrText("_tsm_control", "Control"), Point.Empty);
+            CB_Level.Bounds = new Rectangle(8, 8, 240, 24);
+            CB_Level.Text = AATools.GetTrText("_tsm_level", "Levelling display");
+            CB_Level.Checked = Settings.Special == 1;
+            Controls.Add(CB_Level);
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 40, 260) + 8);
+            FormClosing += delegate { if (DialogResult == DialogResult.OK) Settings.Special = CB_Level.Checked ? 1 : 0; };
         }
     }
 
@@ -83,9 +57,49 @@ namespace penmapcore.net
             tspage_basic,
         }
 
+        ComboBox CB_Mode = new ComboBox();
+        ComboBox CB_Hidden = new ComboBox();
+        TextBox TB_Sep = new TextBox();
+        TextBox TB_Tip = new TextBox();
+        TextBox TB_Tol = new TextBox();
+
+        /// <summary>
+        /// The measuring settings of the total station: the read mode, and the dual-prism hidden
+        /// point with its prism separation, pole tip distance and tolerance (survey units).
+        /// </summary>
         public form_TSsettings(intaface iface, TSsettingsStartPage page)
         {
-            throw new NotImplementedException();
+            TS_DeviceParent ts = iface.TSunit;
+            dlgparts.MakeDialog(this, "form_TSsettings", AATools.GetTrText("_tsm_settings", "Total station"), Point.Empty);
+            CB_Mode.DropDownStyle = CB_Hidden.DropDownStyle = ComboBoxStyle.DropDownList;
+            CB_Mode.Items.AddRange(new object[] { TS_ReadMode.single, TS_ReadMode.single_repeat, TS_ReadMode.continuous });
+            CB_Hidden.Items.AddRange(new object[] { HiddenPointMode.none, HiddenPointMode.Dualpoint });
+            CB_Mode.SelectedItem = ts.ReadMode;
+            CB_Hidden.SelectedItem = ts.HiddenPointSettings.Mode == HiddenPointMode.Dualpoint ? HiddenPointMode.Dualpoint : HiddenPointMode.none;
+            TB_Sep.Text = ts.HiddenPointSettings.PrismSeparation.ToString("F3", global.expCult);
+            TB_Tip.Text = ts.HiddenPointSettings.TipDistance.ToString("F3", global.expCult);
+            TB_Tol.Text = ts.HiddenPointSettings.Tolerance.ToString("F3", global.expCult);
+            string[] labels = { "Read mode", "Hidden point", "Prism separation", "Tip distance", "Tolerance" };
+            Control[] boxes = { CB_Mode, CB_Hidden, TB_Sep, TB_Tip, TB_Tol };
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                Label l = new Label();
+                l.Bounds = new Rectangle(8, 8 + 30 * i, 120, 24);
+                l.Text = AATools.GetTrText("_tss_" + labels[i].Replace(" ", ""), labels[i]);
+                boxes[i].Bounds = new Rectangle(132, 8 + 30 * i, 120, 24);
+                Controls.Add(l);
+                Controls.Add(boxes[i]);
+            }
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 8 + 30 * boxes.Length, 260) + 8);
+            FormClosing += delegate
+            {
+                if (DialogResult != DialogResult.OK) return;
+                ts.ReadMode = (TS_ReadMode)CB_Mode.SelectedItem;
+                ts.HiddenPointSettings.Mode = (HiddenPointMode)CB_Hidden.SelectedItem;
+                ts.HiddenPointSettings.PrismSeparation = primitives.getdouble(TB_Sep.Text, ts.HiddenPointSettings.PrismSeparation);
+                ts.HiddenPointSettings.TipDistance = primitives.getdouble(TB_Tip.Text, ts.HiddenPointSettings.TipDistance);
+                ts.HiddenPointSettings.Tolerance = primitives.getdouble(TB_Tol.Text, ts.HiddenPointSettings.Tolerance);
+            };
         }
     }
 
@@ -94,9 +108,30 @@ namespace penmapcore.net
     /// </summary>
     public class form_PrismSelect : AAForm
     {
+        TextBox TB_Height = new TextBox();
+
+        /// <summary>
+        /// The prism height (survey units) of the measurements; OK sets it for the instrument and
+        /// as the pole height.
+        /// </summary>
         public form_PrismSelect(intaface iface, Point at)
         {
-            throw new NotImplementedException();
+            dlgparts.MakeDialog(this, "form_PrismSelect", AATools.GetTrText("_tsm_prism", "Prism"), at);
+            Label l = new Label();
+            l.Bounds = new Rectangle(8, 8, 120, 24);
+            l.Text = AATools.GetTrText("_tss_PrismHeight", "Prism height");
+            TB_Height.Bounds = new Rectangle(132, 8, 120, 24);
+            double h = iface.TSunit != null ? iface.TSunit.PrismHeightStored : store.staffht;
+            TB_Height.Text = h.ToString("F3", global.expCult);
+            Controls.Add(l);
+            Controls.Add(TB_Height);
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 40, 260) + 8);
+            FormClosing += delegate
+            {
+                if (DialogResult != DialogResult.OK) return;
+                store.staffht = primitives.getdouble(TB_Height.Text, h);
+                if (iface.TSunit != null) iface.TSunit.PrismHeightStored = store.staffht;
+            };
         }
     }
 
@@ -117,80 +152,14 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The total station's SDK connection: the maker's SDK is not here, so it is not licensed
+        /// and the dialog is not shown.
+        /// </summary>
         public form_TrmConnection(intaface iface, tsmodel model, BrimetoPrecisionSDKparams current)
         {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// Picks an entry of a GIS column's value tree (area #16): selectedPath is the path of the
-    /// entry, its levels joined by '^'; speclayername the layer the tree names, if any.
-    /// </summary>
-    public class form_TreePick : AAForm
-    {
-        public string selectedPath = "";
-        public string speclayername = "";
-
-        public form_TreePick(ref GIStreelist tree, string caption, string current)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// The options of a text export template (area #15); ExpTemp is the template edited.
-    /// </summary>
-    public class FormExp_Text : AAForm
-    {
-        public class ExpTemplate
-        {
-            public void SaveExpTemplate(string filename)
-            {
-                throw new NotImplementedException();
-            }
-        }
-
-        public ExpTemplate ExpTemp = new ExpTemplate();
-
-        public FormExp_Text(intaface iface, int encodemodeindex, int ftypeindex)
-        {
-            throw new NotImplementedException();
-        }
-
-        public FormExp_Text(intaface iface, string filename)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// Takes a photo with the device camera into TargetDirectory\TargetFileName.jpg (area #16);
-    /// FileName is the file written, hasactivated true when it finished while being created.
-    /// </summary>
-    public class form_camera : form_parent
-    {
-        public string FileName = "";
-        public string TargetDirectory = "";
-        public string TargetFileName = "";
-        public bool hasactivated = false;
-
-        public form_camera(string leafname, string folder)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>
-    /// Draws a sketch into the folder; FileName is the file written (area #16).
-    /// </summary>
-    public class form_sketch : form_parent
-    {
-        public string FileName = "";
-
-        public form_sketch(string leafname, string folder, sketchmode mode)
-        {
-            throw new NotImplementedException();
+            Parameters.CopyFrom(current);
+            LicenseOK = false;
         }
     }
 

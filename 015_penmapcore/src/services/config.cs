@@ -259,9 +259,13 @@ namespace penmapcore.net
       return decodekey(KeyFileName, cud);
     }
 
+    /// <summary>
+    /// The maker's key format is not known here, so no key file gives a licensed model: every
+    /// key reads as UNKNOWN and the start stays behind the licence check.
+    /// </summary>
     static intaface.model decodekey(string keyfile, List<string> cud)
     {
-      throw new NotImplementedException();
+      return intaface.model.UNKNOWN;
     }
     #endregion
   }

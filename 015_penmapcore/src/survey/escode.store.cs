@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 
 namespace penmapcore.net
 {
@@ -39,15 +40,290 @@ namespace penmapcore.net
             Section = section;
         }
 
-        // Coding in the field (area #16).
-        public void AddSnapRoute(List<partholder> parts)
+        /// <summary>The graphic being measured by this code, -1 when none is open.</summary>
+        public int GFXindex = -1;
+        /// <summary>The last graphic this code made (for its GIS record).</summary>
+        public int LastGFXindex = -1;
+        List<int> redonodes = new List<int>();
+
+        /// <summary>
+        /// Nodes each graphic kind takes before it closes by itself: circles and rectangles.
+        /// </summary>
+        int NodesToFinish
         {
-            throw new NotImplementedException();
+            get
+            {
+                switch (CurrentGraphic)
+                {
+                    case escodetype.circle1: return 1;
+                    case escodetype.circle2:
+                    case escodetype.rect2: return 2;
+                    case escodetype.circle3:
+                    case escodetype.rect3: return 3;
+                }
+                return 0;
+            }
         }
 
+        /// <summary>
+        /// A measured or entered point under this code: a point code makes a point graphic of
+        /// its own; a line or area code adds the node to the graphic it is measuring, opening one
+        /// at the first node. Circles and rectangles close by themselves once they have their
+        /// nodes. Returns the graphic's index.
+        /// </summary>
+        public int AddNode(coord c)
+        {
+            store st = iface.st;
+            redonodes.Clear();
+            if (FeatureType == escodefeature.point || FeatureType == escodefeature.NONE)
+            {
+                graphics pg = NewGraphic(graphic.point);
+                pg.nodes.Add(st.WRAP.NODE_Add(c, false));
+                LastGFXindex = st.WRAP.GFX_Add(pg);
+                PointsPlaced++;
+                CanUndo = false;
+                CanRedo = false;
+                return LastGFXindex;
+            }
+            int ni = st.WRAP.NODE_Add(c, false);
+            if (GFXindex < 0)
+            {
+                GFXindex = st.WRAP.GFX_Add(NewGraphic(graphic.line));
+                PointsPlaced = 0;
+            }
+            graphics g = st.WRAP.GFX_GetData(GFXindex);
+            g.nodes.Add(ni);
+            PointsPlaced++;
+            Started = true;
+            CanUndo = true;
+            CanRedo = false;
+            LastGFXindex = GFXindex;
+            int gi = GFXindex;
+            if (NodesToFinish > 0 && g.nodes.Count >= NodesToFinish) EndClose(true);
+            return gi;
+        }
+
+        graphics NewGraphic(graphic kind)
+        {
+            graphics g = new graphics();
+            g.id = kind;
+            g.drawtype = CurrentGraphic;
+            if (Definition != null)
+            {
+                g.layer.name = Definition.LayerName;
+                g.layerindex = iface.st.GetLayerIndex(Definition.LayerName);
+            }
+            g.codename = Name;
+            return g;
+        }
+
+        /// <summary>
+        /// Ends the graphic being measured: an area code (or close-on-end) closes it into an
+        /// area; circles and rectangles get their outline. A line of less than two nodes, or an
+        /// area of less than three, is dropped. Returns the finished graphic's index, -1 if none.
+        /// </summary>
+        public int EndClose(bool close)
+        {
+            int gi = GFXindex;
+            GFXindex = -1;
+            Started = false;
+            CanUndo = false;
+            CanRedo = false;
+            redonodes.Clear();
+            store st = iface.st;
+            graphics g = st.WRAP.GFX_GetData(gi);
+            if (g == null) return -1;
+            g.drawtype = CurrentGraphic;
+            List<coord> outline = Outline(g);
+            if (outline != null)
+            {
+                g.nodes.Clear();
+                foreach (coord c in outline) g.nodes.Add(st.WRAP.NODE_Add(c, false));
+                g.id = graphic.area;
+            }
+            else if (close || CloseOnEnd || FeatureType == escodefeature.area || FeatureType == escodefeature.Boundary)
+            {
+                g.id = graphic.area;
+            }
+            if (g.nodes.Count < (g.id == graphic.area ? 3 : 2))
+            {
+                g.valid = false;
+                LastGFXindex = -1;
+                return -1;
+            }
+            LastGFXindex = gi;
+            return gi;
+        }
+
+        /// <summary>
+        /// The outline of a circle or rectangle from its measured nodes, null for other graphics:
+        /// circle1 round its centre with the code's radius, circle2 over a diameter, circle3
+        /// through three points, rect2 a square on a side, rect3 a side and a point of the
+        /// opposite side.
+        /// </summary>
+        List<coord> Outline(graphics g)
+        {
+            store st = iface.st;
+            List<coord> p = new List<coord>();
+            foreach (int ni in g.nodes) p.Add(st.coordAtIndex(ni));
+            double cx, cy, r;
+            switch (CurrentGraphic)
+            {
+                case escodetype.circle1:
+                    if (p.Count < 1) return null;
+                    return Circle(p[0].x, p[0].y, Definition == null ? 1.0 : Definition.SafeCircleRadius, p[0].z);
+                case escodetype.circle2:
+                    if (p.Count < 2) return null;
+                    cx = (p[0].x + p[1].x) / 2;
+                    cy = (p[0].y + p[1].y) / 2;
+                    return Circle(cx, cy, Math.Sqrt((p[0].x - cx) * (p[0].x - cx) + (p[0].y - cy) * (p[0].y - cy)), p[0].z);
+                case escodetype.circle3:
+                    if (p.Count < 3) return null;
+                    double ax = p[0].x, ay = p[0].y, bx = p[1].x, by = p[1].y, qx = p[2].x, qy = p[2].y;
+                    double d = 2 * (ax * (by - qy) + bx * (qy - ay) + qx * (ay - by));
+                    if (Math.Abs(d) < 1e-12) return null;
+                    cx = ((ax * ax + ay * ay) * (by - qy) + (bx * bx + by * by) * (qy - ay) + (qx * qx + qy * qy) * (ay - by)) / d;
+                    cy = ((ax * ax + ay * ay) * (qx - bx) + (bx * bx + by * by) * (ax - qx) + (qx * qx + qy * qy) * (bx - ax)) / d;
+                    r = Math.Sqrt((ax - cx) * (ax - cx) + (ay - cy) * (ay - cy));
+                    return Circle(cx, cy, r, p[0].z);
+                case escodetype.rect2:
+                case escodetype.rect3:
+                    if (p.Count < 2) return null;
+                    double sx = p[1].x - p[0].x, sy = p[1].y - p[0].y;
+                    double len = Math.Sqrt(sx * sx + sy * sy);
+                    if (len <= 0) return null;
+                    // the unit normal to the left of the first side
+                    double nx = -sy / len, ny = sx / len;
+                    double w = len;
+                    if (CurrentGraphic == escodetype.rect3)
+                    {
+                        if (p.Count < 3) return null;
+                        w = (p[2].x - p[1].x) * nx + (p[2].y - p[1].y) * ny;
+                    }
+                    List<coord> rc = new List<coord>();
+                    rc.Add(new coord(p[0]));
+                    rc.Add(new coord(p[1]));
+                    rc.Add(new coord(p[1].x + nx * w, p[1].y + ny * w, p[1].z));
+                    rc.Add(new coord(p[0].x + nx * w, p[0].y + ny * w, p[0].z));
+                    return rc;
+            }
+            return null;
+        }
+
+        static List<coord> Circle(double cx, double cy, double r, double z)
+        {
+            List<coord> cl = new List<coord>();
+            const int steps = 36;
+            for (int i = 0; i < steps; i++)
+            {
+                double a = 2 * Math.PI * i / steps;
+                cl.Add(new coord(cx + r * Math.Cos(a), cy + r * Math.Sin(a), z));
+            }
+            return cl;
+        }
+
+        /// <summary>
+        /// Takes back the last node of the graphic being measured; Redo puts it back.
+        /// </summary>
+        public void Undo()
+        {
+            graphics g = iface.st.WRAP.GFX_GetData(GFXindex);
+            if (g == null || g.nodes.Count == 0) return;
+            redonodes.Add(g.nodes[g.nodes.Count - 1]);
+            g.nodes.RemoveAt(g.nodes.Count - 1);
+            PointsPlaced--;
+            CanUndo = g.nodes.Count > 0;
+            CanRedo = true;
+        }
+
+        public void Redo()
+        {
+            graphics g = iface.st.WRAP.GFX_GetData(GFXindex);
+            if (g == null || redonodes.Count == 0) return;
+            g.nodes.Add(redonodes[redonodes.Count - 1]);
+            redonodes.RemoveAt(redonodes.Count - 1);
+            PointsPlaced++;
+            CanUndo = true;
+            CanRedo = redonodes.Count > 0;
+        }
+
+        /// <summary>
+        /// Carries on measuring graphic gfxindex from one of its ends: from its first node when
+        /// endnode is false (the graphic's nodes are turned round so that new nodes follow it).
+        /// </summary>
+        public void Extend(int gfxindex, bool endnode)
+        {
+            graphics g = iface.st.WRAP.GFX_GetData(gfxindex);
+            if (g == null) return;
+            if (!endnode) g.nodes.Reverse();
+            g.id = graphic.line;
+            GFXindex = gfxindex;
+            LastGFXindex = gfxindex;
+            PointsPlaced = g.nodes.Count;
+            Started = true;
+            CanUndo = true;
+            redonodes.Clear();
+        }
+
+        /// <summary>
+        /// Adds the nodes of a snapped route (parts of other graphics) to the graphic being
+        /// measured, in order.
+        /// </summary>
+        public void AddSnapRoute(List<partholder> parts)
+        {
+            if (FeatureType == escodefeature.point || FeatureType == escodefeature.NONE) return;
+            store st = iface.st;
+            if (GFXindex < 0) GFXindex = st.WRAP.GFX_Add(NewGraphic(graphic.line));
+            graphics g = st.WRAP.GFX_GetData(GFXindex);
+            foreach (partholder ph in parts)
+            {
+                foreach (int ni in ph.nodes)
+                {
+                    if (g.nodes.Count > 0 && g.nodes[g.nodes.Count - 1] == ni) continue;
+                    g.nodes.Add(ni);
+                    PointsPlaced++;
+                }
+            }
+            Started = g.nodes.Count > 0;
+            LastGFXindex = GFXindex;
+        }
+
+        /// <summary>
+        /// Changes the graphic the code draws; false for point codes, which draw no line.
+        /// </summary>
         public bool processRequest_ChangeGraphic(escodetype newgraphic)
         {
-            throw new NotImplementedException();
+            if (FeatureType == escodefeature.point || FeatureType == escodefeature.NONE) return false;
+            CurrentGraphic = newgraphic;
+            graphics g = iface.st.WRAP.GFX_GetData(GFXindex);
+            if (g != null)
+            {
+                g.drawtype = newgraphic;
+                if (NodesToFinish > 0 && g.nodes.Count >= NodesToFinish) EndClose(true);
+            }
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// The survey's code library file: the script of escodedefbank, one line each.
+    /// </summary>
+    public partial class store
+    {
+        /// <summary>
+        /// Takes the codes of a code file as the survey's; false when there is no such file.
+        /// </summary>
+        public bool LoadCodes(string path)
+        {
+            if (!File.Exists(path)) return false;
+            codebank = new escodedefbank(new List<string>(File.ReadAllLines(path)));
+            FileName_Codes = path;
+            return true;
+        }
+
+        public void SaveCodes(string path)
+        {
+            File.WriteAllLines(path, codebank.GetScript().ToArray());
         }
     }
 
@@ -69,50 +345,116 @@ namespace penmapcore.net
             return runs;
         }
 
-        // Drawing one graphic with its style (area #14).
+        /// <summary>
+        /// Draws the graphic in view t with its kind's style: an area filled light green with a
+        /// dark green edge, a line blue; highlighted, a thick orange outline over it; withnodes,
+        /// a small square on each of its nodes.
+        /// </summary>
         public void draw(Graphics g, transform t, store st, bool highlight, bool withnodes)
         {
-            throw new NotImplementedException();
+            if (!valid) return;
+            using (Brush areabrush = new SolidBrush(Color.FromArgb(255, 200, 230, 200)))
+            using (Pen areapen = new Pen(Color.DarkGreen, 1))
+            using (Pen linepen = new Pen(Color.Blue, 2))
+            using (Pen hilitepen = new Pen(Color.Orange, Math.Max(3f, global.hilitepenthickness * 2f)))
+            {
+                foreach (KeyValuePair<List<int>, bool> run in Runs())
+                {
+                    List<PointF> pl = new List<PointF>();
+                    foreach (int ni in run.Key)
+                    {
+                        coord c = st.coordAtIndex(ni);
+                        if (c.IsValid()) pl.Add(t.UserToPixelF(c.x, c.y));
+                    }
+                    PointF[] pts = pl.ToArray();
+                    if (withnodes)
+                    {
+                        foreach (PointF p in pts) g.DrawRectangle(areapen, p.X - 2, p.Y - 2, 4, 4);
+                    }
+                    if (pts.Length < 2) continue;
+                    bool closed = run.Value && pts.Length > 2;
+                    if (closed)
+                    {
+                        g.FillPolygon(areabrush, pts);
+                        g.DrawPolygon(areapen, pts);
+                    }
+                    else
+                    {
+                        g.DrawLines(linepen, pts);
+                    }
+                    if (highlight)
+                    {
+                        if (closed) g.DrawPolygon(hilitepen, pts);
+                        else g.DrawLines(hilitepen, pts);
+                    }
+                }
+            }
         }
     }
 
     /// <summary>
-    /// The point numbers, point codes and notes of the survey's points (store.pointsystem).
-    /// Their work belongs to area #14.
+    /// The point numbers, point codes and notes of the survey's points (store.pointsystem): the
+    /// current values are those the next entered point takes; node -1 asks for them, a node
+    /// index for that node's own.
     /// </summary>
     public partial class ESCode_PointSystem
     {
-        public bool supportsCodePlus3Notes;
+        public bool supportsCodePlus3Notes = true;
         public PointFormat currentformat = PointFormat.bookcollect_J;
 
+        PNholder currentid = new PNholder(1);
+        string currentcode = "";
+        string[] currentnotes = new string[] { "", "", "" };
+
+        static nodedata NodeData(int node)
+        {
+            store st = global.thestore;
+            if (st == null || !st.IsValidNodeIndex(node)) return null;
+            return st.WRAP.NODE_Data(node);
+        }
+
+        /// <summary>
+        /// Note 1, 2 or 3 of node (-1: the current one).
+        /// </summary>
         public string GetNote(int noteindex, int node)
         {
-            throw new NotImplementedException();
+            if (noteindex < 1 || noteindex > 3) return "";
+            if (node < 0) return currentnotes[noteindex - 1];
+            nodedata d = NodeData(node);
+            return d == null ? "" : d.notes[noteindex - 1];
         }
 
         public void PutNote(int noteindex, string note)
         {
-            throw new NotImplementedException();
+            if (noteindex < 1 || noteindex > 3) return;
+            currentnotes[noteindex - 1] = note ?? "";
         }
 
         public void PutNotes(List<string> notes)
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < 3; i++) currentnotes[i] = (notes != null && i < notes.Count && notes[i] != null) ? notes[i] : "";
         }
 
         public string GetCode(int node)
         {
-            throw new NotImplementedException();
+            if (node < 0) return currentcode;
+            nodedata d = NodeData(node);
+            return d == null ? "" : d.code;
         }
 
         public void PutCode(string code)
         {
-            throw new NotImplementedException();
+            currentcode = code ?? "";
         }
 
+        /// <summary>
+        /// The point number the strip shows: the current one for -1, else the node's.
+        /// </summary>
         public string getdisplaystrip(int node)
         {
-            throw new NotImplementedException();
+            if (node < 0) return currentid.ToString();
+            nodedata d = NodeData(node);
+            return d == null ? "" : d.id;
         }
 
         public int getdisplaymaxlength()
@@ -126,27 +468,76 @@ namespace penmapcore.net
 
         public PNholder GetCurrentPointID()
         {
-            throw new NotImplementedException();
+            return currentid;
         }
 
         public void SetCurrentPointID(PNholder id)
         {
-            throw new NotImplementedException();
+            if (id != null && id.HasValidValue) currentid = id;
         }
 
+        /// <summary>
+        /// True when no point of the survey has that number yet.
+        /// </summary>
         public bool ID_Available(PNholder id)
         {
-            throw new NotImplementedException();
+            store st = global.thestore;
+            if (id == null || !id.HasValidValue) return false;
+            if (st == null) return true;
+            string s = id.ToString();
+            for (int i = 0; i < st.WRAP.NODE_Count; i++)
+            {
+                if (string.Compare(st.WRAP.NODE_Data(i).id, s, StringComparison.OrdinalIgnoreCase) == 0) return false;
+            }
+            return true;
         }
 
+        /// <summary>
+        /// The next number after the current one that no point has: numbers count up; a text
+        /// counts up its trailing digits ("A9" gives "A10", "A" gives "A1"); numeric starts over
+        /// from 1 for a text. With set it becomes current.
+        /// </summary>
         public PNholder getnextfreeID(bool numeric, bool set)
         {
-            throw new NotImplementedException();
+            PNholder next = currentid;
+            for (int guard = 0; guard < 1000000; guard++)
+            {
+                next = Increment(next, numeric);
+                if (ID_Available(next)) break;
+            }
+            if (set) currentid = next;
+            return next;
         }
 
+        static PNholder Increment(PNholder id, bool numeric)
+        {
+            if (!id.HasValidValue) return new PNholder(1);
+            if (!id.IsAlphaNumeric) return new PNholder(id.NumericID + 1);
+            if (numeric) return new PNholder(1);
+            string s = id.AlphanumID;
+            int k = s.Length;
+            while (k > 0 && char.IsDigit(s[k - 1])) k--;
+            long n = 0;
+            if (k < s.Length) long.TryParse(s.Substring(k), out n);
+            return new PNholder(s.Substring(0, k) + (n + 1).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Asks for the current point number on the pop-up keyboard; a number that a point
+        /// already has is refused with a message.
+        /// </summary>
         public void editdata()
         {
-            throw new NotImplementedException();
+            form_popkeyboard kb = new form_popkeyboard(currentid.ToString(), "");
+            if (global.Show_Dialog(kb) != System.Windows.Forms.DialogResult.OK) return;
+            PNholder id = new PNholder(kb.backstring);
+            if (!id.HasValidValue) return;
+            if (!ID_Available(id))
+            {
+                System.Windows.Forms.MessageBox.Show(GalsaNor.AATools.GetTrText("_pnused", "Point number in use") + ": " + id.ToString());
+                return;
+            }
+            currentid = id;
         }
     }
 }
