@@ -319,13 +319,13 @@ namespace Tests.Launcher
             {
                 string text = null;
                 Answer(Tr("Picker_Logo.but_about"));
-                OnForm("form_messx", f =>
+                OnForm("messageboxblue", f =>
                 {
                     text = string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text));
-                    f.Controls.OfType<Button>().First().PerformClick();
+                    f.DialogResult = DialogResult.OK;
                 });
                 Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
-                Assert.Contains("Penmap " + typeof(penmapcore.net.intaface).Assembly.GetName().Version, text);
+                Assert.Contains("Penmap encore " + typeof(penmapcore.net.intaface).Assembly.GetName().Version, text);
             }
         }
 
