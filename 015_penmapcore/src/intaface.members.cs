@@ -964,11 +964,6 @@ namespace penmapcore.net
             }
         }
 
-        public void Request_Mouse_Coord_for_Nearest_backgroundgraphic()
-        {
-            throw new NotImplementedException();
-        }
-
         /// <summary>
         /// The next tap on the canvas identifies the nearest point: its number, code and
         /// coordinates go to the window (SendCoords and the top message).
@@ -1039,70 +1034,10 @@ namespace penmapcore.net
             throw new NotImplementedException();
         }
 
-        public void respond_menu_snapnode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_freenode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_freehandNEW()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_enterdatanode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_bearnode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_bilatnode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_chainnode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_constructionnode()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_extend(bool fromend)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_walk()
-        {
-            throw new NotImplementedException();
-        }
-
         public void respond_menu_deleteitem(bool ask)
         {
             StartTool(edittool.delete);
             EditToolAsk = ask;
-        }
-
-        public void respond_menu_textadjust()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_symboladjust()
-        {
-            throw new NotImplementedException();
         }
 
         public void respond_menu_offsets()
@@ -1113,11 +1048,6 @@ namespace penmapcore.net
         public void respond_menu_getpolypath()
         {
             StartTool(edittool.polypath);
-        }
-
-        public void respond_menu_snaptopolypath()
-        {
-            throw new NotImplementedException();
         }
 
         public void respond_menu_splitdistance()
@@ -1173,16 +1103,6 @@ namespace penmapcore.net
             ExportFile(ExportPath("_report.txt"), delegate(string f, List<exchangeitem> items) { File.WriteAllLines(f, exchange.Report(st, ExportBaseName()).ToArray()); }, false);
         }
 
-        public void respond_menu_DTM()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_gfxsymbol()
-        {
-            throw new NotImplementedException();
-        }
-
         public void respond_menu_importunv()
         {
             ImportFile(ImportPick("UNV|*.unv"), exchange.ReadUNV, "UNV");
@@ -1198,24 +1118,9 @@ namespace penmapcore.net
             ImportFile(ImportPick("CSV|*.csv;*.txt"), exchange.ReadCSV, "CSV");
         }
 
-        public void respond_menu_shapelist()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_backgroundmaps()
-        {
-            throw new NotImplementedException();
-        }
-
         public void respond_menu_importshapeforeground()
         {
             ImportFile(ImportPick("SHP|*.shp"), exchange.ReadShape, "SHP");
-        }
-
-        public void respond_menu_geophysics()
-        {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -1242,31 +1147,6 @@ namespace penmapcore.net
             global.gpscoll_tiltTolerance = Math.Max(0.001, Math.Min(100, tilt));
             global.savePenmap7gpsQuality();
             global.savePenmap7gpsCollect();
-        }
-
-        public void respond_selectroute(ReplaceSectionSpec spec)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void addlayertoolbox()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void addgfxselectortool(List<int> gfxindices, GeneralSignalPlus returnsignal, ReplaceSectionSpec spec)
-        {
-            throw new NotImplementedException();
-        }
-
-        public List<int> Request_PolyGraphics_ContainingStartEndNodes(ReplaceSectionSpec spec, bool reversewind, bool collectfirst)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void remote_textadjust2(int gfxindex, graphicstext text, object source)
-        {
-            throw new NotImplementedException();
         }
 
         public void arrangeminimisedtools()
@@ -1358,11 +1238,6 @@ namespace penmapcore.net
                 fdr.FileName = files[fgc.selection];
             }
             return fdr;
-        }
-
-        public rboxrec GetDbackObjectBounds(int index)
-        {
-            throw new NotImplementedException();
         }
 
         public void GenerateDescriptions(bool all)
@@ -1668,11 +1543,6 @@ namespace penmapcore.net
             RedrawMap(RedrawMapMode.normal, 0);
         }
 
-        public void ESCODE_ManagePointCode(GeneralSignal signal)
-        {
-            throw new NotImplementedException();
-        }
-
         /// <summary>
         /// The stake-out feature: code row of page of the stake-out code bank (codes_PMSOF.txt);
         /// -1 indexes clear it.
@@ -1725,11 +1595,6 @@ namespace penmapcore.net
             }
             global.modified = true;
             Send_ESChange_Event();
-        }
-
-        public void SelectFromGIS(M_buttonbarfunc function)
-        {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -1826,31 +1691,6 @@ namespace penmapcore.net
                     return;
                 }
             }
-        }
-
-        public void respond_menu_buildGISGFX()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void addGISheighttool(bool aux, buttgisinfo info)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void addGISwidthtool(bool aux, buttgisinfo info)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void addGISsepDisttool(bool aux, buttgisinfo info)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void GenerateInVeKoSReport(long betriebsnummer, long feldnummer)
-        {
-            throw new NotImplementedException();
         }
 
         // ---- #17 GNSS ----
@@ -1982,21 +1822,6 @@ namespace penmapcore.net
         {
             gpsnode node = (gpsunit == null) ? null : gpsunit.CurrentNode;
             if (node != null) GPS_StoreNode(node);
-        }
-
-        public void respond_menu_gnssbasesetup()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void respond_menu_gpscalib()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void addTransformationtoolbox()
-        {
-            throw new NotImplementedException();
         }
 
         // ---- #18 total station and sensors ----
@@ -2166,41 +1991,6 @@ namespace penmapcore.net
         }
 
         // ---- #19 stake-out and methods ----
-
-        public void zoomstakelast()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void force_stakeautosave(bool force)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void DrawStakeoutMarkers()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void DrawVerifiedMarkers()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void remotelogStakeoutGPSpoint(gpsnode node, stakeoutoptype optype, verifyacceptmode mode)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void remotelogStakeoutTSpoint(totstnnode node, coord c, stakeoutoptype optype, verifyacceptmode mode)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void remotelogSurfNavGPSpoint(gpsnode node, bool wasaveraged)
-        {
-            throw new NotImplementedException();
-        }
 
         // ---- #20 properties, licence, share, external programs ----
 
