@@ -20,6 +20,7 @@ namespace penmapcore.net
 
         SerialPort port;
         Stream stream;
+        Stream output;
         Thread reader;
         readonly BlockingCollection<string> lines = new BlockingCollection<string>();
         volatile bool open;
@@ -41,14 +42,16 @@ namespace penmapcore.net
                 l.port = new SerialPort(name, baud, parity, databits, stopbits);
                 l.port.Handshake = handshake;
                 l.port.Open();
-                l.stream = l.port.BaseStream;
+                l.stream = l.output = l.port.BaseStream;
             }
             catch (Exception)
             {
                 l.port = null;
                 try
                 {
-                    l.stream = new FileStream(name, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+                    // A FileStream is not safe to read and write from two threads: one for each way.
+                    l.stream = new FileStream(name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+                    l.output = new FileStream(name, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
                 }
                 catch (Exception)
                 {
@@ -116,8 +119,8 @@ namespace penmapcore.net
         public void WriteLine(string text)
         {
             byte[] b = Encoding.ASCII.GetBytes(text + "\r\n");
-            stream.Write(b, 0, b.Length);
-            stream.Flush();
+            output.Write(b, 0, b.Length);
+            output.Flush();
         }
 
         /// <summary>
