@@ -27,7 +27,7 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a GNSS point (its grid coordinate) as a point of the survey and redraws.
+        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and redraws.
         /// </summary>
         internal void GPS_StoreNode(gpsnode node)
         {
@@ -35,6 +35,7 @@ namespace penmapcore.net
             GPS_UI(delegate
             {
                 st.Addfreenode(n.grec.newc, true);
+                st.NodeInfo(st.WRAP.NODE_Count - 1).method = "GNSS";
                 GPSpointsStored++;
                 Location.Coordinates = new coord(n.grec.newc);
             });

@@ -757,14 +757,56 @@ namespace penmapcore.net
             return true;
         }
 
+        /// <summary>
+        /// The coordinate system choice: the coordinate system files (HeXML, *.xml) in the folder
+        /// "Coordinate systems" of My Penmap are offered; the one chosen becomes the survey's (see
+        /// ChangeCoordSystem). ask first asks whether to change; redraw redraws the map after.
+        /// </summary>
         public void SelectNewCoordSystem(bool ask, bool redraw)
         {
-            throw new NotImplementedException();
+            if (ask && MessageBox.Show(GalsaNor.AATools.GetTrText("_csask", "Choose a new coordinate system?"), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes) return;
+            string folder = Path.Combine(PEFolders.PE_folders.Folder_MyPenmap, "Coordinate systems");
+            if (!Directory.Exists(folder)) Directory.CreateDirectory(folder);
+            FileDialogResult fdr = OpenDialog(folder, "HeXML|*.xml", 0);
+            if (fdr.Dialogresult != DialogResult.OK) return;
+            if (!ChangeCoordSystem(fdr.FileName))
+            {
+                show_top_messagetimed(GalsaNor.AATools.GetTrText("_csbad", "No coordinate system to use in") + " " + SafePath.GetFileName(fdr.FileName), 5, true);
+                return;
+            }
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_csnew", "Coordinate system") + ": " + CoordinateSystem.System.Name, 5, false);
+            if (redraw) RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// Makes the system of the file the survey's, also for later starts: the GNSS points
+        /// (method GNSS) are projected anew from their WGS84 position in the old system; points
+        /// keyed, entered or measured otherwise keep their coordinates. False (nothing changed)
+        /// when the file holds no system this core projects.
+        /// </summary>
+        public bool ChangeCoordSystem(string filename)
+        {
+            CoordinateSystem cs = new CoordinateSystem();
+            if (!cs.Load(filename)) return false;
+            for (int i = 0; i < st.WRAP.NODE_Count; i++)
+            {
+                if (st.IsLiveNode(i) && st.NodeInfo(i).method == "GNSS") st.WRAP.NODE_Get(i).copyfrom(cs.CoordFromWGS84(CoordinateSystem.DeriveWGS84FromCoord(st.WRAP.NODE_Get(i))));
+            }
+            CoordinateSystem = cs;
+            config.UpdateEntry("coordsystem", filename);
+            global.modified = true;
+            return true;
+        }
+
+        /// <summary>
+        /// The coordinate system may change while no GNSS point is being collected and no line
+        /// or area of a code is being measured; else the top strip says why not.
+        /// </summary>
         public bool OKtoSelectCoordSystem()
         {
-            throw new NotImplementedException();
+            if (GPSnotbusy && !ESCODE_SomethingIsRunning()) return true;
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_csbusy", "Finish the measurement before changing the coordinate system"), 5, true);
+            return false;
         }
 
         /// <summary>
@@ -1011,9 +1053,31 @@ namespace penmapcore.net
             canvasmode = canvasmousemode.node;
         }
 
+        /// <summary>
+        /// The point picked in the point manager for the button that opened it: MEASURE adds it
+        /// to the measuring (as a tap on it would), DIRECTION measures to it from the current
+        /// position (the map's centre without one), PLOT centres the map on it.
+        /// </summary>
         public void ResultFromPointManager(M_buttonbarfunc source, int nodeindex)
         {
-            throw new NotImplementedException();
+            if (!st.IsLiveNode(nodeindex)) return;
+            coord c = st.coordAtIndex(nodeindex);
+            switch (source)
+            {
+                case M_buttonbarfunc.DIRECTION:
+                    respond_menu_id_measure();
+                    toolcoords.Add(Location.HasAnyValidPosition() ? new coord(Location.Coordinates) : new coord(global.t.centre));
+                    goto case M_buttonbarfunc.MEASURE;
+                case M_buttonbarfunc.MEASURE:
+                    if (EditTool != edittool.id_measure) respond_menu_id_measure();
+                    toolcoords.Add(c);
+                    SendGeneralSignalPlus(this, GeneralSignalPlus.InfoPicker_Measure, Measure(toolcoords[0], c));
+                    break;
+                case M_buttonbarfunc.PLOT:
+                    global.t.centre = new coord(c);
+                    RedrawMap(RedrawMapMode.full, 0);
+                    break;
+            }
         }
 
         // ---- #15 editing, import/export, managers, background maps ----
@@ -1025,13 +1089,48 @@ namespace penmapcore.net
                 TSbutton(function);
                 return;
             }
-            // The share buttons (#20) send the survey to the share account.
-            if (function == M_buttonbarfunc.share || function == M_buttonbarfunc.hishare || function == M_buttonbarfunc.s_hishare)
+            // The share buttons (#20) send the survey to the share account, also while they show
+            // the progress of a share (Share_Idle to Share_UploadFailed).
+            if (function >= M_buttonbarfunc.share && function <= M_buttonbarfunc.Share_UploadFailed)
             {
                 respond_menu_share();
                 return;
             }
-            throw new NotImplementedException();
+            // The buttons of the home, collect and stake bars (MainWindow's MainHomeSet,
+            // MainCollectSet, MainStakeSet) start the method or tool they name; the empty slots
+            // do nothing, and a button whose tool this core lacks says so on the top strip.
+            switch (function)
+            {
+                case M_buttonbarfunc.prepolar:
+                case M_buttonbarfunc.c_polar:
+                case M_buttonbarfunc.s_prepolar:
+                    respond_menu_bearnode();
+                    return;
+                case M_buttonbarfunc.prebilateration:
+                case M_buttonbarfunc.prebilateration2D:
+                case M_buttonbarfunc.c_bilateration:
+                case M_buttonbarfunc.c_bilateration2D:
+                case M_buttonbarfunc.s_prebilateration:
+                case M_buttonbarfunc.s_prebilateration2D:
+                    respond_menu_bilatnode();
+                    return;
+                case M_buttonbarfunc.transform:
+                case M_buttonbarfunc.s_transform:
+                    respond_menu_gpscalib();
+                    return;
+                case M_buttonbarfunc.p_measuring:
+                    respond_menu_id_measure();
+                    return;
+                case M_buttonbarfunc.p_ortho:
+                    respond_menu_id_orthogonal();
+                    return;
+                case M_buttonbarfunc.default_button:
+                case M_buttonbarfunc.blank:
+                case M_buttonbarfunc.stakedefault:
+                case M_buttonbarfunc.sc_default:
+                    return;
+            }
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_notavail", "Not available") + ": " + function.ToString(), 3, false);
         }
 
         public void respond_menu_deleteitem(bool ask)
@@ -1149,9 +1248,13 @@ namespace penmapcore.net
             global.savePenmap7gpsCollect();
         }
 
+        /// <summary>
+        /// After the window was resized. This core's toolboxes stand in the main button bar
+        /// (MBmodal), which the window lays out itself; none is a window of its own that could be
+        /// minimised, so there is nothing to arrange.
+        /// </summary>
         public void arrangeminimisedtools()
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>

@@ -259,7 +259,7 @@ namespace penmapcore.net
                     lastfix = DateTime.Now;
                     node = new gpsnode();
                     node.grec.wgs84 = new earthcoord(state.Latitude, state.Longitude, state.Altitude);
-                    node.grec.newc = ToGrid(state.Latitude, state.Longitude, state.Altitude);
+                    node.grec.newc = intface.CoordinateSystem.CoordFromWGS84(node.grec.wgs84);
                     node.grec.rms2D = double.IsNaN(rms) ? 0 : rms;
                 }
             }

@@ -170,6 +170,8 @@ namespace penmapcore.net
                 d.id = given.id;
                 d.code = given.code;
                 d.notes = (string[])given.notes.Clone();
+                d.method = given.method;
+                d.time = given.time;
                 pointsystem.SetCurrentPointID(new PNholder(given.id));
             }
             else
@@ -177,6 +179,7 @@ namespace penmapcore.net
                 d.id = pointsystem.GetCurrentPointID().ToString();
                 d.code = pointsystem.GetCode(-1);
                 for (int n = 0; n < 3; n++) d.notes[n] = pointsystem.GetNote(n + 1, -1);
+                d.time = DateTime.Now;
             }
             pointsystem.getnextfreeID(false, true);
             Record(surveyfile.NodeLine(this, ni));

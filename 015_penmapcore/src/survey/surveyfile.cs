@@ -15,6 +15,7 @@ namespace penmapcore.net
     /// NEXT	&lt;point number&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
     /// LAYER	&lt;name&gt;	&lt;1 visible / 0 hidden&gt;
     /// NODE	&lt;point number&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;	&lt;1 free / 0 in a graphic&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
+    ///      	&lt;method&gt;	&lt;time, ISO 8601, empty if unknown&gt;	&lt;1 deleted / 0&gt;   (files without them read as "", unknown, 0)
     /// GFX	&lt;G plain / P polymix / T text&gt;	&lt;graphic&gt;	&lt;layer index&gt;	&lt;1 valid / 0&gt;	&lt;node,node,...&gt;
     /// ELEM	&lt;polymixtype&gt;	&lt;node,node,...&gt;     (an element of the GFX before it)
     /// </code>
@@ -83,7 +84,8 @@ namespace penmapcore.net
             coord c = st.WRAP.NODE_Get(i);
             nodedata d = st.WRAP.NODE_Data(i);
             return "NODE\t" + Esc(d.id) + "\t" + N(c.x) + "\t" + N(c.y) + "\t" + N(c.z) + "\t" + (st.WRAP.NODE_IsFree(i) ? "1" : "0")
-                + "\t" + Esc(d.code) + "\t" + Esc(d.notes[0]) + "\t" + Esc(d.notes[1]) + "\t" + Esc(d.notes[2]);
+                + "\t" + Esc(d.code) + "\t" + Esc(d.notes[0]) + "\t" + Esc(d.notes[1]) + "\t" + Esc(d.notes[2])
+                + "\t" + Esc(d.method) + "\t" + (d.time == DateTime.MinValue ? "" : d.time.ToString("o", CultureInfo.InvariantCulture)) + "\t" + (d.deleted ? "1" : "0");
         }
 
         public static List<string> GraphicLines(graphics g)
@@ -173,6 +175,10 @@ namespace penmapcore.net
                             d.id = Unesc(f[1]);
                             d.code = Unesc(f[6]);
                             for (int n = 0; n < 3; n++) d.notes[n] = Unesc(f[7 + n]);
+                            if (f.Length < 13) break;
+                            d.method = Unesc(f[10]);
+                            if (f[11] != "") d.time = DateTime.Parse(f[11], CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+                            d.deleted = f[12] == "1";
                             break;
                         case "GFX":
                             last = f[1] == "P" ? new graphicspolymix() : f[1] == "T" ? new graphicstext() : new graphics();
