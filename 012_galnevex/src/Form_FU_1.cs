@@ -63,7 +63,11 @@ namespace galnevex
 			try
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(intaface.SerialFileName));
+				// a serial entered again keeps the file's date, from which the demo days count
+				DateTime first = File.Exists(intaface.SerialFileName) ? File.GetCreationTime(intaface.SerialFileName) : DateTime.Now;
 				File.WriteAllLines(intaface.SerialFileName, new string[] { part1, part2 });
+				File.SetCreationTime(intaface.SerialFileName, first);
+				File.SetLastWriteTime(intaface.SerialFileName, first);
 				this.DialogResult = DialogResult.OK;
 			}
 			catch (Exception ex)

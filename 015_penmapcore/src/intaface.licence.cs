@@ -61,12 +61,12 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Days left of a demo period of period days, counted from the day the serial file was
-        /// written; 0 when there is no licensed model or no serial file.
+        /// Days left of a demo period of period days, counted from the day the serial was first
+        /// entered (the serial file's date, which a later entry keeps); 0 when there is no serial
+        /// file. Whether a period applies is the licensed model's (validate).
         /// </summary>
         public static int remdemodays(int period)
         {
-            if (currentmodel == model.UNKNOWN) return 0;
             if (!File.Exists(SerialFileName)) return 0;
             int used = (DateTime.Now.Date - File.GetCreationTime(SerialFileName).Date).Days;
             return Math.Max(0, period - used);

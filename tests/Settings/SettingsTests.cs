@@ -171,6 +171,81 @@ namespace Tests.Settings
             });
         }
 
+        static T Field<T>(Form f, string name)
+        {
+            return (T)f.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+        }
+
+        [Fact]
+        public void GeneralPageChangesTheUnitAndItsLibraryChoiceTakesACoordinateSystemThatReprojectsTheGnssPoints()
+        {
+            string folder = Path.Combine(PE_folders.Folder_MyPenmap, "Coordinate systems");
+            bool had = Directory.Exists(folder);
+            string file = Tests.Survey.CoordSystemTests.HeXML(folder, "s14 GK3", "", "", "<TransverseMercatorProjection falseE=\"3500000\" lambda0=\"9\" scale0=\"1\" />");
+            try
+            {
+                WithSettings(delegate
+                {
+                    using (MainWindow w = StartMain())
+                    {
+                        intaface pm = global.intface;
+                        int gnss = pm.st.AddNamedNode(pm.CoordinateSystem.CoordFromWGS84(new earthcoord(50, 9, 10)), "G", "", "GNSS", true);
+                        int keyed = pm.st.AddNamedNode(new coord(1000, 2000, 5), "K", "", "Keyed", true);
+                        Assert.Equal(5538630.70, pm.st.coordAtIndex(gnss).y, 1);   // UTM zone 32 of the first position
+                        Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 3)),
+                            On("FormProp_General", f => { Field<ComboBox>(f, "CX_Distance").SelectedItem = "feet"; Field<CheckBox>(f, "CB_Library").Checked = true; Click(f, "but_ok"); }),
+                            On("Form_GeneralChoose", f => { ListBox l = f.Controls.OfType<ListBox>().First(); l.SelectedIndex = l.Items.IndexOf("s14 GK3.xml"); f.DialogResult = DialogResult.OK; }));
+                        Assert.Equal(distunittype.feet, global.distanceunit);
+                        Assert.Equal("UNITS\tfeet", pm.st.WRAP.Report[pm.st.WRAP.Report.Count - 1]);
+                        Assert.Equal("s14 GK3", pm.CoordinateSystem.System.Name);
+                        Assert.Equal(3500000, pm.st.coordAtIndex(gnss).x, 2);
+                        Assert.Equal(5540847.04, pm.st.coordAtIndex(gnss).y, 1);
+                        Assert.Equal(10, pm.st.coordAtIndex(gnss).z);
+                        Assert.Equal(1000, pm.st.coordAtIndex(keyed).x);
+                        Assert.Equal(2000, pm.st.coordAtIndex(keyed).y);
+                        config.Load();
+                        string chosen = "";
+                        Assert.True(config.FindEntry("coordsystem", ref chosen));
+                        Assert.Equal("s14 GK3", new CoordinateSystem().System.Name);   // and on the next start
+                    }
+                });
+            }
+            finally
+            {
+                if (had) File.Delete(file); else Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void DemoDaysCountFromTheFirstSerialEntryThroughAReentryAndAPreferencesReset()
+        {
+            WithSettings(delegate
+            {
+                File.WriteAllLines(intaface.SerialFileName, new string[] { "PM-1", "R-1" });
+                File.SetLastWriteTime(intaface.SerialFileName, DateTime.Now.AddDays(-10));
+                File.SetCreationTime(intaface.SerialFileName, DateTime.Now.AddDays(-10));
+                Assert.Equal(20, intaface.remdemodays(30));
+                using (MainWindow w = StartMain())
+                {
+                    Answering(() => Invoke(w, "KeyUpgradeSequence"),
+                        On("Form_FU_1", f => { Find(f, "TX_Part1").Text = "PM-2"; Find(f, "TX_Part2").Text = "R-2"; Tap(Find(f, "BI_NEXT")); }),
+                        On("Form_FU_3", f => f.DialogResult = DialogResult.OK),
+                        On("Form_FU_4", f => f.DialogResult = DialogResult.OK),
+                        On("Form_FU_5", f => f.DialogResult = DialogResult.Ignore),
+                        On("Form_FU_6", f => f.DialogResult = DialogResult.OK));
+                }
+                Assert.Equal(new List<string> { "PM-2", "R-2" }, intaface.loadserialfile());
+                Assert.Equal(20, intaface.remdemodays(30));
+                new CopyTools().DoFullRestore(CopyToolsRestoreMode.reset, null);
+                Assert.Equal(20, intaface.remdemodays(30));
+                Assert.False(File.Exists(config.FileName));
+                // counted, yet without a key nothing is licensed
+                global.checkbuttons = false;
+                MainWindow.validate();
+                Assert.False(global.checkbuttons);
+            });
+        }
+
         [Fact]
         public void ToleranceLimitsAreAppliedWithinTheirBoundsAndSaved()
         {
@@ -246,7 +321,6 @@ namespace Tests.Settings
                 global.checkbuttons = false;
                 MainWindow.validate();
                 Assert.False(global.checkbuttons);
-                Assert.Equal(0, intaface.remdemodays(30));
             });
         }
 

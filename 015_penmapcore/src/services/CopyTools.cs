@@ -31,7 +31,7 @@ namespace penmapcore.net
     /// <summary>
     /// normal: the settings and configfiles folders become the last backup.
     /// old: the files of the last backup are copied over the present ones; files made since stay.
-    /// reset: both folders become the original backup; without one the settings are emptied, so
+    /// reset: both folders become the original backup; without one the settings are emptied but for the serial file, so
     /// that the program starts with its defaults.
     /// The program restarts afterwards (the caller's exit timer), so nothing is reloaded here.
     /// </summary>
@@ -56,8 +56,9 @@ namespace penmapcore.net
             }
             else if (Directory.Exists(PE_folders.Folder_Settings))
             {
-              Directory.Delete(PE_folders.Folder_Settings, true);
-              Directory.CreateDirectory(PE_folders.Folder_Settings);
+              // the serial file is the licence's, not a preference: its date counts the demo days
+              foreach (string f in Directory.GetFiles(PE_folders.Folder_Settings)) if (SafePath.GetFileName(f) != SafePath.GetFileName(intaface.SerialFileName)) File.Delete(f);
+              foreach (string d in Directory.GetDirectories(PE_folders.Folder_Settings)) Directory.Delete(d, true);
             }
             if (Directory.Exists(PE_folders.Folder_OrigBackup_PM9_configfiles)) Mirror(PE_folders.Folder_OrigBackup_PM9_configfiles, PE_folders.Folder_Configfiles);
             break;
