@@ -60,7 +60,7 @@ namespace Tests.CoreIntaface
         }
 
         [Fact]
-        public void WithNoLicenceKeyThereIsNoModelAndNoDemoDaysEvenWithASerialFile()
+        public void WithNoLicenceKeyThereIsNoModelThoughTheDemoDaysCountFromTheSerialFile()
         {
             Directory.CreateDirectory(PE_folders.Folder_Settings);
             string serial = intaface.SerialFileName;
@@ -71,13 +71,13 @@ namespace Tests.CoreIntaface
             {
                 Assert.Equal(new List<string> { "PM-1234", "ABCD-EFGH" }, intaface.loadserialfile());
                 Assert.Equal(intaface.model.UNKNOWN, intaface.currentmodel);
-                Assert.Equal(0, intaface.remdemodays(30));
-                Assert.Equal(0, intaface.remdemodays(365));
+                Assert.Equal(30, intaface.remdemodays(30));
             }
             finally
             {
                 File.Delete(serial);
             }
+            Assert.Equal(0, intaface.remdemodays(30));
         }
     }
 }

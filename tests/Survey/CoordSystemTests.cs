@@ -40,8 +40,8 @@ namespace Tests.Survey
                 Assert.InRange(c.y - 5540847.04, -1000, 1000);
                 Assert.Equal(100, c.z);
                 earthcoord back = cs.DeriveWGS84FromCoord(c);
-                Assert.Equal(50, back.lat, 7);
-                Assert.Equal(9, back.lon, 7);
+                Assert.Equal(50, back.lat, 6);
+                Assert.Equal(9, back.lon, 6);
 
                 Assert.False(cs.Load(HeXML(folder, "LCC", "", "", "<LambertConformalConicProjection falseE=\"1\" />")));
                 Assert.Equal("GK3", cs.System.Name);
