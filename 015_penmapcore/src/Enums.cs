@@ -1065,6 +1065,13 @@ namespace penmapcore.net
         bilaterate1,
         bilaterate1reflectorless,
         bilaterate1prism,
+        snapnode,
+        freenode,
+        chain1,
+        construction1,
+        walk1,
+        extend1,
+        snappolypath,
         SYMADJUST,
     }
 

@@ -289,7 +289,14 @@ namespace penmapcore.net
         /// </summary>
         public int EnterNodeAt(int x, int y)
         {
-            coord c = global.t.PixelToUser(x, y);
+            return EnterNodeAt(global.t.PixelToUser(x, y));
+        }
+
+        /// <summary>
+        /// Enters a point at the survey coordinate c (the methods' points), as a tap does.
+        /// </summary>
+        public int EnterNodeAt(coord c)
+        {
             escode ec = ESCODE_GetCurrentCode();
             graphics g = null;
             if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
@@ -906,6 +913,7 @@ namespace penmapcore.net
             if (!penisdown) return;
             if (Math.Abs(x - pendown.X) + Math.Abs(y - pendown.Y) > 4) pendragged = true;
             if (!pendragged) return;
+            if (MethodPenMove(x, y)) return;
             if (canvasmode == canvasmousemode.pan)
             {
                 global.t.centre = new coord(panfrom.centre.x - (x - pendown.X) / panfrom.scale.scalefactor,
@@ -960,6 +968,7 @@ namespace penmapcore.net
                     break;
                 default:
                     if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
+                    else if (!ValidSectionViewIndex && MBmodal == null) MethodPenUp(x, y, pendragged);
                     break;
             }
         }
@@ -1029,6 +1038,17 @@ namespace penmapcore.net
             if (function == M_buttonbarfunc.share || function == M_buttonbarfunc.hishare || function == M_buttonbarfunc.s_hishare)
             {
                 respond_menu_share();
+                return;
+            }
+            // The collect bar's polar and bilateration buttons (#19) start their methods.
+            if (function == M_buttonbarfunc.prepolar || function == M_buttonbarfunc.c_polar)
+            {
+                respond_menu_bearnode();
+                return;
+            }
+            if (function == M_buttonbarfunc.prebilateration || function == M_buttonbarfunc.prebilateration2D || function == M_buttonbarfunc.c_bilateration || function == M_buttonbarfunc.c_bilateration2D)
+            {
+                respond_menu_bilatnode();
                 return;
             }
             throw new NotImplementedException();

@@ -58,9 +58,18 @@ namespace penmapcore.net
       return f.backstring == password;
     }
 
+    /// <summary>
+    /// A coordinate typed: easting, northing and, with askheight, level (else 0). result is 1
+    /// for a coordinate taken, 0 when cancelled (the coordinate is then invalid).
+    /// </summary>
+    /// <param name="projected">kept for the callers; no effect on this screen</param>
     public static coord EnterENL(intaface iface, bool askheight, bool projected, ref int result)
     {
-      throw new NotImplementedException();
+      result = 0;
+      form_enterENL f = new form_enterENL(askheight);
+      if (global.Show_Dialog(f) != System.Windows.Forms.DialogResult.OK) return coord.Invalid;
+      result = 1;
+      return f.value;
     }
 
     /// <summary>
