@@ -253,6 +253,8 @@ namespace galnevex
 					catch{}
 					break;
 				case GeneralSignalPlus.PolyGraphics_ReturnSnapRoute:
+					// the snap menu's route is back: grabbing goes on
+					In_GrabSuspend=false;
 					try
 					{
 						List<partholder> parts=(List<partholder>)e.data;

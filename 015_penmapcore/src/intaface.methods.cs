@@ -126,7 +126,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// Snap to a poly path: taps pick two vertices; the path between them along the
-        /// graphics goes into the current code's graphic.
+        /// graphics goes into the current code's graphic (the route goes back to the window when
+        /// the method closes).
         /// </summary>
         public void respond_menu_snaptopolypath()
         {
@@ -226,7 +227,7 @@ namespace penmapcore.net
                             MethodPrompt("_MTpointB", "Tap the second point");
                             return;
                         }
-                        SnapPath(m.refnodes[0], m.refnodes[1]);
+                        SnapPath(m, m.refnodes[0], m.refnodes[1]);
                         killNonModalMethod();
                         return;
                     }
@@ -402,7 +403,10 @@ namespace penmapcore.net
             SendGeneralSignalPlus(this, GeneralSignalPlus.EscodeExtend, new EscodeExtend(gi, ni, endnode));
         }
 
-        void SnapPath(int a, int b)
+        /// <summary>
+        /// The path from a to b as the route the method hands back when it closes.
+        /// </summary>
+        void SnapPath(MBmethod m, int a, int b)
         {
             escode ec = ESCODE_GetCurrentCode();
             if (ec == null || (ec.FeatureType != escodefeature.line && ec.FeatureType != escodefeature.area))
@@ -418,8 +422,7 @@ namespace penmapcore.net
             }
             partholder ph = new partholder();
             ph.nodes.AddRange(path);
-            SendGeneralSignalPlus(this, GeneralSignalPlus.PolyGraphics_ReturnSnapRoute, new List<partholder> { ph });
-            RedrawMap(RedrawMapMode.full, 0);
+            m.route.Add(ph);
         }
 
         bool AskDistance(string prompt, out double value)
@@ -598,6 +601,7 @@ namespace penmapcore.net
         public List<coord> solutions = new List<coord>();
         public List<coord> walked = new List<coord>();
         public List<int> walkednodes = new List<int>();
+        public List<partholder> route = new List<partholder>();
         public bool fromend;
         public bool closurepending;
         public Point lastpixel = new Point(-1, -1);
@@ -639,6 +643,8 @@ namespace penmapcore.net
         {
             iface.GeneralSignal_Event -= new intaface.GeneralSignalEventHandler(iface_GeneralSignal_Event);
             if (iface.NonModalMethod == this) iface.NonModalMethod = null;
+            // the snap answers the window with its route, empty when it found none
+            if (toolboxtype == toolboxtypes.snappolypath) iface.SendGeneralSignalPlus(iface, GeneralSignalPlus.PolyGraphics_ReturnSnapRoute, route);
             refs.Clear();
             solutions.Clear();
             iface.RedrawMap(RedrawMapMode.normal, 0);

@@ -296,11 +296,14 @@ namespace Tests.Methods
                 rig.Core.EnterNodeAt(new coord(1010, 2010, 0));
                 rig.Core.ESCODE_EndClose();
                 escode kerb = LineCode(rig.Core);
+                // as the snap button's menu starts it: grabbing waits for the route
+                rig.Window.In_GrabSuspend = true;
                 rig.Core.respond_menu_snaptopolypath();
                 rig.Tap(1000, 2000);
                 rig.Tap(1010, 2010);
                 Assert.Equal(new List<int> { 0, 1, 2 }, rig.Core.st.WRAP.GFX_GetData(kerb.GFXindex).nodes);
                 Assert.NotEqual(road.LastGFXindex, kerb.GFXindex);
+                Assert.Equal(false, EditingRig.Field(rig.Window, "GrabSuspend"));
             }
         }
     }
