@@ -289,7 +289,14 @@ namespace penmapcore.net
         /// </summary>
         public int EnterNodeAt(int x, int y)
         {
-            coord c = global.t.PixelToUser(x, y);
+            return EnterNodeAt(global.t.PixelToUser(x, y));
+        }
+
+        /// <summary>
+        /// Enters a point at the survey coordinate c (the methods' points), as a tap does.
+        /// </summary>
+        public int EnterNodeAt(coord c)
+        {
             escode ec = ESCODE_GetCurrentCode();
             graphics g = null;
             if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
@@ -948,6 +955,7 @@ namespace penmapcore.net
             if (!penisdown) return;
             if (Math.Abs(x - pendown.X) + Math.Abs(y - pendown.Y) > 4) pendragged = true;
             if (!pendragged) return;
+            if (MethodPenMove(x, y)) return;
             if (canvasmode == canvasmousemode.pan)
             {
                 global.t.centre = new coord(panfrom.centre.x - (x - pendown.X) / panfrom.scale.scalefactor,
@@ -1002,6 +1010,7 @@ namespace penmapcore.net
                     break;
                 default:
                     if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
+                    else if (!ValidSectionViewIndex && MBmodal == null) MethodPenUp(x, y, pendragged);
                     break;
             }
         }
