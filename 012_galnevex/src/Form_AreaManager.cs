@@ -802,10 +802,10 @@ namespace galnevex
                     {
                         if (foreground)
                         {
-                            List<int> search = new List<int>(1);
-                            search.Add(n);
+                            // n is the record's row: its graphics give the bounds
+                            List<int> search = intface.GISRowGraphics(AreaManGlobal.dbname, n);
                             rboxrec ar = intface.st.GetBoundsForGraphics(search);
-                            if (ar.isvalidrect())
+                            if (ar != null && ar.isvalidrect())
                             {
                                 // exitmode -1 together with an OK result tells the caller the map
                                 // was already zoomed.

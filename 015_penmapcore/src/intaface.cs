@@ -181,8 +181,9 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Draws what the store holds into the canvas buffer (areas, then lines, then points) and
-        /// shows it. Nothing is drawn while rendering is inhibited.
+        /// Draws what the store holds into the canvas buffer (areas, then lines, then points) over
+        /// the background map when one is shown, and shows it. Nothing is drawn while rendering
+        /// is inhibited.
         /// </summary>
         public void RedrawMap(RedrawMapMode mode, int caller)
         {
@@ -198,6 +199,7 @@ namespace penmapcore.net
                 lock (canvas.bitmap)
                 {
                     g.Clear(canvas.BackColor);
+                    if (WMS != null && !ValidSectionViewIndex) DrawBackgroundMap();
                     if (ValidSectionViewIndex) st.DrawSection(g, SectionViewIndex, GetClearClientRectangle());
                     else st.Draw(g, this, mode != RedrawMapMode.RedrawMode_GraphicsOnly);
                 }

@@ -860,20 +860,17 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Brings the background map (WMS) to the survey view: its centre and the zoom that
-        /// fits the view's corners. Nothing while no background map is shown.
+        /// Brings the background map (WMS) to the survey view: its centre, and the zoom whose
+        /// 256-pixel tiles show at least 256 canvas pixels wide (the map places each tile on the
+        /// view itself, BackgroundMapTransforms). Nothing while no background map is shown.
         /// </summary>
         public void SetWmsZoomAndCenter(bool redraw, int caller)
         {
             if (WMS == null) return;
-            Solvarix.MapView.Core.GeographicBoundingBox box = new Solvarix.MapView.Core.GeographicBoundingBox();
-            foreach (coord c in new coord[] { global.t.PixelToUser(0, 0), global.t.PixelToUser(global.t.width, global.t.height) })
-            {
-                earthcoord e = CoordinateSystem.DeriveWGS84FromCoord(c);
-                box.Add(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon));
-            }
-            WMS.Zoom = WMS.GetZoomFitBoundingBox(box);
-            WMS.Center = new Solvarix.MapView.Core.Coordinate((box.MinLatitude + box.MaxLatitude) / 2.0, (box.MinLongitude + box.MaxLongitude) / 2.0);
+            earthcoord e = CoordinateSystem.DeriveWGS84FromCoord(global.t.PixelToUser(global.t.width / 2, global.t.height / 2));
+            double worldpixels = 2 * Math.PI * 6378137.0 * Math.Cos(e.lat) * global.t.scale.scalefactor / 256.0;
+            WMS.Zoom = worldpixels >= 1 ? (int)Math.Floor(Math.Log(worldpixels, 2)) : 0;
+            WMS.Center = new Solvarix.MapView.Core.Coordinate(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon));
             if (redraw) RedrawMap(RedrawMapMode.normal, caller);
         }
 

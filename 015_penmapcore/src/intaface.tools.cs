@@ -27,6 +27,8 @@ namespace penmapcore.net
             replacesection,
             splitarea,
             clipboard,
+            gfxselect,
+            backgroundgraphic,
         }
 
         public edittool EditTool = edittool.none;
@@ -269,7 +271,8 @@ namespace penmapcore.net
                 case edittool.splitarea:
                     {
                         // two nodes of one graphic: the section between them is replaced (or the
-                        // area split) by what is measured next, from the first to the second
+                        // area split) by what is measured next, from the first to the second; the
+                        // window asks which graphics hold both (Request_PolyGraphics_...)
                         int ni = NearestNode(x, y, false, true);
                         if (ni < 0) break;
                         toolnodes.Add(ni);
@@ -277,15 +280,32 @@ namespace penmapcore.net
                         ReplaceSectionSpec spec = new ReplaceSectionSpec();
                         spec.StartNodeIndex = toolnodes[0];
                         spec.EndNodeIndex = toolnodes[1];
-                        spec.GFXindex = GraphicOfNodes(spec.StartNodeIndex, spec.EndNodeIndex, EditTool == edittool.splitarea);
                         bool split = EditTool == edittool.splitarea;
                         EndTool();
-                        if (spec.GFXindex < 0 || spec.StartNodeIndex == spec.EndNodeIndex)
+                        if (spec.StartNodeIndex == spec.EndNodeIndex)
                         {
                             SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_Notavail", "Not available"), false, 3, true);
                             break;
                         }
-                        SendGeneralSignalPlus(this, split ? GeneralSignalPlus.PolyGraphics_SelectedGFXsection : GeneralSignalPlus.PolyGraphics_ConfirmEscodeResult, spec);
+                        SendGeneralSignalPlus(this, split ? GeneralSignalPlus.PolyGraphics_SelectGFXsection : GeneralSignalPlus.PolyGraphics_SelectFinished, spec);
+                        break;
+                    }
+                case edittool.gfxselect:
+                    {
+                        // one of the graphics offered by addgfxselectortool
+                        int gi = NearestGraphic(x, y);
+                        if (gi < 0 || !gfxselect.Contains(gi)) break;
+                        EndTool();
+                        gfxselectspec.GFXindex = gi;
+                        SendGeneralSignalPlus(this, gfxselectsignal, gfxselectspec);
+                        break;
+                    }
+                case edittool.backgroundgraphic:
+                    {
+                        int gi = NearestGraphic(x, y);
+                        if (gi < 0 || !BackgroundGraphics().Contains(gi)) break;
+                        EndTool();
+                        ShowLines(GraphicDetails(gi), GalsaNor.AATools.GetTrText("_IDgraphic", "Graphic"));
                         break;
                     }
                 case edittool.clipboard:
@@ -421,20 +441,6 @@ namespace penmapcore.net
                 if (g.AllNodes().Contains(ni)) return g.layer;
             }
             return null;
-        }
-
-        /// <summary>
-        /// A live graphic holding both nodes (an area when area), -1 for none.
-        /// </summary>
-        int GraphicOfNodes(int a, int b, bool area)
-        {
-            foreach (int gi in st.LiveGraphics())
-            {
-                graphics g = st.WRAP.GFX_GetData(gi);
-                if (area && g.id != graphic.area) continue;
-                if (g.nodes.Contains(a) && g.nodes.Contains(b)) return gi;
-            }
-            return -1;
         }
 
         /// <summary>

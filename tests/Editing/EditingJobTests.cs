@@ -197,6 +197,13 @@ namespace Tests.Editing
                 // replace the field's section from (1000,2050) round to (1040,2080) by a run through
                 // (1060,2050); the window's handler places the start node
                 int fieldgi = 1;
+                rig.Answer(delegate(Form f)
+                {
+                    // the route chooser: the first way round, from the start node on
+                    if (f.GetType().Name != "form_messx") return false;
+                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
+                    return true;
+                });
                 rig.Pick("EditPicker_Event", 12);
                 rig.Tap(1000, 2050);
                 rig.Tap(1040, 2080);

@@ -654,6 +654,8 @@ namespace penmapcore.net
             double e2 = f * (2 - f), ep2 = e2 / (1 - e2);
             int zone = (int)Math.Floor((lon + 180.0) / 6.0) + 1;
             double lon0 = (zone - 1) * 6 - 180 + 3;
+            // the survey's coordinate system follows the zone (the background map is placed by it)
+            if (global.intface != null) global.intface.CoordinateSystem.SetUTMZone(zone, lat < 0);
             double phi = lat * Math.PI / 180, dl = (lon - lon0) * Math.PI / 180;
             double sin = Math.Sin(phi), cos = Math.Cos(phi), tan = Math.Tan(phi);
             double N = a / Math.Sqrt(1 - e2 * sin * sin);
