@@ -36,7 +36,8 @@ namespace penmapcore.net
     /// (HeXML: ellipsoid, datum transformation from WGS84 as a Helmert 3D of shifts in m,
     /// rotations in radians and a scale factor, transverse Mercator or UTM projection, angles of
     /// the projection in degrees); while none is chosen, UTM on WGS84 in the zone of the first
-    /// position. Heights pass unchanged.
+    /// position (32 north, where the background map control starts, before any). Heights pass
+    /// unchanged. DeriveWGS84FromCoord gives radians; CoordFromWGS84 takes the receiver's degrees.
     /// </summary>
     public class CoordinateSystem
     {
@@ -104,7 +105,25 @@ namespace penmapcore.net
                 + (61 + 90 * T + 298 * C + 45 * T * T - 252 * ep2 - 3 * C * C) * Math.Pow(D, 6) / 720);
             double lam = lon0 + (D - (1 + 2 * T + C) * Math.Pow(D, 3) / 6 + (5 - 2 * C + 28 * T - 3 * C * C + 8 * ep2 + 24 * T * T) * Math.Pow(D, 5) / 120) / cos;
             Datum(ref phi, ref lam, -1);
-            return new earthcoord(phi * 180 / Math.PI, lam * 180 / Math.PI, c.z);
+            return new earthcoord(phi, lam, c.z);
+        }
+
+        /// <summary>
+        /// WGS84 latitude and longitude in radians (as DeriveWGS84FromCoord gives them) as a grid
+        /// coordinate of this system.
+        /// </summary>
+        public coord DeriveCoordFromWGS84(earthcoord e)
+        {
+            return CoordFromWGS84(new earthcoord(e.lat * 180 / Math.PI, e.lon * 180 / Math.PI, e.alt));
+        }
+
+        /// <summary>
+        /// The UTM zone used while no system is chosen (the receiver's zone).
+        /// </summary>
+        public void SetUTMZone(int zone, bool south)
+        {
+            this.zone = zone;
+            this.south = south;
         }
 
         // meridian arc from the equator to latitude phi
@@ -122,7 +141,7 @@ namespace penmapcore.net
             f = el == null ? 1 / 298.257223563 : 1 / el.ReciprocFlattening;
             TransverseMercatorProjection tm = System == null ? null : System.Projection as TransverseMercatorProjection;
             UTMProjection utm = System == null ? null : System.Projection as UTMProjection;
-            int z = utm != null ? utm.ZoneNumber : zone == 0 ? 31 : zone;
+            int z = utm != null ? utm.ZoneNumber : zone == 0 ? 32 : zone;
             lon0 = (tm != null ? tm.Lambda0 : z * 6 - 183) * Math.PI / 180;
             lat0 = tm != null ? tm.Phi0 * Math.PI / 180 : 0;
             k0 = tm != null ? tm.Scale0 : 0.9996;
