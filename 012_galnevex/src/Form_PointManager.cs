@@ -475,7 +475,7 @@ namespace galnevex {
 			{
 				// The resection columns are fixed here and do not follow V1 to V6. The sort still
 				// decides numeric compare from V1 to V3.
-				ListViewItem i = pmt.GetResectionDescription(ix, PointManGlobal.PtMan_Mode < 1, PointManColumn.heighttype, PointManColumn.method, PointManColumn.resection_type, PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
+				ListViewItem i = pmt.GetResectionDescription(ix, PointManGlobal.PtMan_Mode < 1, PointManColumn.method, PointManColumn.heighttype, PointManColumn.resection_type, PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
 				if (i != null)
 					lvinew.Add(i);
 			}

@@ -1832,11 +1832,12 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// True while the total station runs on a set-up of the survey.
+        /// True while the total station is being set up (the set-up dialog is open): the TS
+        /// picker then offers neither the measure mode nor stop.
         /// </summary>
         public bool InTSresection
         {
-            get { return TSunit != null && TSunit.Running && st.GetResectionNode(TSunit.ResectionIndex) != null; }
+            get { return TSunit != null && tssetupopen; }
         }
 
         public bool TSvalidForProduct

@@ -12,6 +12,7 @@ namespace penmapcore.net
     public partial class intaface
     {
         bool tsbusy;
+        bool tssetupopen;
 
         /// <summary>
         /// The table SendGetInstrumentInfoSignal showed last.
@@ -171,12 +172,15 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a point the total station found.
+        /// Stores a point the total station found as a measured node: into the current feature
+        /// code, else a free point, with the point number, code and notes of the point strip.
         /// </summary>
         public void TSstorePoint(coord c)
         {
-            LastTSnode = st.WRAP.NODE_Add(c, true);
-            SendPointNumberUpdate(this, EventArgs.Empty);
+            ESCODE_AddNode(c);
+            LastTSnode = st.WRAP.NODE_Count - 1;
+            st.NodeInfo(LastTSnode).method = "TS";
+            st.NodeInfo(LastTSnode).time = DateTime.Now;
             RedrawMap(RedrawMapMode.addition, 0);
         }
 
@@ -194,6 +198,8 @@ namespace penmapcore.net
             try
             {
                 totstnnode m = TSunit.Measure(true);
+                // the measure mode "single, repeat" measures once more when the first one fails
+                if (m == null && TSunit.ReadMode == TS_ReadMode.single_repeat) m = TSunit.Measure(true);
                 if (m == null)
                 {
                     show_top_messagetimed(international.GetString("ra_noinst"), 3, true);
@@ -309,7 +315,15 @@ namespace penmapcore.net
                 return;
             }
             form_TSsetup f = new form_TSsetup(this, type);
-            global.Show_Dialog(f);
+            tssetupopen = true;
+            try
+            {
+                global.Show_Dialog(f);
+            }
+            finally
+            {
+                tssetupopen = false;
+            }
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
+using GalsaNor;
 using penmapcore.net;
 using Xunit;
 
@@ -75,12 +76,13 @@ namespace Tests.TotalStation
                 Assert.NotNull(r);
                 Assert.Equal(37.5, primitives.RadiansToDegrees(r.orientation), 4);
                 Assert.InRange(r.residual, 0, 0.001);
-                Assert.True(iface.InTSresection);
+                Assert.True(iface.TSunit.Running);
                 Assert.Equal(iface.TSunit.ResectionIndex, iface.st.GetLastResectionIndex());
                 Assert.Equal(M_buttonbarfunc.totstn_fetchstore, iface.TSunit.GetTSbuttonfunc(true));
 
                 iface.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
                 Same(new coord(1050, 2080, 49.3), iface.st.coordAtIndex(iface.LastTSnode));
+                Assert.Equal("TS", iface.st.NodeInfo(iface.LastTSnode).method);
                 Same(new coord(960, 1940, 52.25), iface.TSmeasure());
 
                 // The traverse goes on to the last point; the stand-in there sees the old
@@ -94,7 +96,7 @@ namespace Tests.TotalStation
                 Assert.Equal(200, primitives.RadiansToDegrees(t.orientation), 4);
                 Same(new coord(900, 1900, 55), iface.TSmeasure());
                 iface.TSunit.StopTS();
-                Assert.False(iface.InTSresection);
+                Assert.False(iface.TSunit.Running);
             }
         }
 
@@ -114,6 +116,32 @@ namespace Tests.TotalStation
                 Assert.Equal(37.5, primitives.RadiansToDegrees(r.orientation), 4);
                 Assert.Same(r, iface.st.GetResectionNode(iface.TSunit.ResectionIndex));
                 Same(new coord(960, 1940, 52.25), iface.TSmeasure());
+                iface.TSunit.StopTS();
+            }
+        }
+
+        [Fact]
+        public void PointManagerStationingListsEachSetUpWithItsKindAndInstrumentHeight()
+        {
+            using (StandIns s = new StandIns())
+            using (Form f = new Form())
+            {
+                string port = s.Start("ts", "ts", TS);
+                intaface iface = Core(f);
+                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
+                iface.TSmeasure();
+                iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.4, new coord(1100, 2000, 51), 1.8, ResectionType.traverse);
+                PointManTools pmt = new PointManTools(iface);
+                List<string> rows = new List<string>();
+                for (int i = 0; i < iface.st.WRAP.NODE_FreenodeCount; i++)
+                {
+                    ListViewItem it = pmt.GetResectionDescription(i, false, PointManColumn.method, PointManColumn.heighttype, PointManColumn.resection_type,
+                        PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
+                    if (it != null) rows.Add(it.SubItems[1].Text + " " + it.SubItems[2].Text + " " + it.SubItems[3].Text + " " + it.SubItems[6].Text);
+                }
+                Assert.Equal(new List<string> { "1.550m " + AATools.GetTrText("Picker_InstrumentSetup.But_KnownStn") + " 1000.000 0",
+                    "1.400m " + AATools.GetTrText("Picker_InstrumentSetup.But_TStrav") + " 1000.000 2" }, rows);
                 iface.TSunit.StopTS();
             }
         }

@@ -174,7 +174,7 @@ namespace Tests.TotalStation
                 {
                     Configure(mw);
                     KnownSetup(mw, pm);
-                    Assert.True(pm.InTSresection);
+                    Assert.True(pm.TSunit.Running);
                     Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
                     pm.BroadcastMainButtonEvent(pm.TSunit.GetTSbuttonfunc(true));
                     coord c = pm.st.coordAtIndex(pm.st.WRAP.NODE_Count - 1);
@@ -250,6 +250,28 @@ namespace Tests.TotalStation
                     });
                     Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settingstop));
                     Assert.Equal(2.1, pm.TSunit.PrismHeightStored, 6);
+                });
+            }
+        }
+
+        [Fact]
+        public void TSPickerAfterASetUpOffersMeasureModeAndStopAndStopEndsTheInstrument()
+        {
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(TSsettings(port), (mw, pm) =>
+                {
+                    Configure(mw);
+                    KnownSetup(mw, pm);
+                    Call(mw, "DoNewTotStnfunctionPicker", mw);
+                    Control picker = null;
+                    foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls) if (c is Picker_TS) picker = c;
+                    Assert.True(Get<Control>(picker, "But_Off").Enabled);
+                    Call(mw, "TSmethodPicker_Event", picker, new TSmethodPicker_EventArgs(TSmethodfunc.measuremode));
+                    Assert.Equal(TS_ReadMode.single_repeat, pm.TSunit.ReadMode);
+                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.stop));
+                    Assert.False(pm.TSunit.Running);
                 });
             }
         }

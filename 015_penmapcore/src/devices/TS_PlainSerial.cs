@@ -39,6 +39,7 @@ namespace penmapcore.net
         {
             this.portname = portname;
             if (cp != null) this.cp.CopyFrom(cp);
+            deviceInfo.SupportsRobotic = true;
         }
 
         public string PortName
@@ -57,7 +58,7 @@ namespace penmapcore.net
         public override bool IsTracking { get { return tracking; } }
         public override bool PrismSignal { get { return running; } }
         public override int GetBattery { get { return battery; } }
-        public override bool InResection { get { return ResectionIndex >= 0; } }
+        public override bool InResection { get { return intface.InTSresection; } }
 
         public override double CurrentHangle
         {

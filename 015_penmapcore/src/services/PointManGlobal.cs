@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using GalsaNor;
 using PEFolders;
 
 namespace penmapcore.net
@@ -138,8 +139,12 @@ namespace penmapcore.net
 
     public ListViewItem GetResectionDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
-      // a survey holds no stationing (resection) points until a total station is set up (#18)
-      return null;
+      // index counts the survey's points as GetDescription does; only set-up stations are listed
+      List<int> points = iface.st.PointNodes();
+      if (index < 0 || index >= points.Count) return null;
+      int ni = points[index];
+      if (iface.st.GetResectionNode(ni) == null) return null;
+      return Item(ni, v1, v2, v3, v4, v5, v6);
     }
 
     public string[] GetDescriptionArray(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
@@ -180,6 +185,24 @@ namespace penmapcore.net
     }
 
     /// <summary>
+    /// The columns of a total-station set-up on its station node ni: the instrument height, and
+    /// the kind as the instrument set-up picker names it (the point manager tells a known
+    /// station by that text). Empty for other nodes.
+    /// </summary>
+    string SetupColumn(int ni, PointManColumn col)
+    {
+      resnode r = iface.st.GetResectionNode(ni);
+      if (r == null) return "";
+      if (col == PointManColumn.heighttype) return r.instht.ToString("F3", CultureInfo.InvariantCulture) + iface.GetSurveyUnitSuffix();
+      switch (r.TypeOfResection)
+      {
+        case ResectionType.known: return AATools.GetTrText("Picker_InstrumentSetup.But_KnownStn");
+        case ResectionType.traverse: return AATools.GetTrText("Picker_InstrumentSetup.But_TStrav");
+        default: return AATools.GetTrText("Picker_InstrumentSetup.But_TSresec");
+      }
+    }
+
+    /// <summary>
     /// One column's text for node ni; what the survey does not record is empty.
     /// </summary>
     string Column(int ni, PointManColumn col)
@@ -196,6 +219,8 @@ namespace penmapcore.net
         case PointManColumn.eastings: return c.IsValid() ? c.xformatted() : "";
         case PointManColumn.northings: return c.IsValid() ? c.yformatted() : "";
         case PointManColumn.level: return c.IsValid() ? c.zformatted() : "";
+        case PointManColumn.heighttype: return SetupColumn(ni, col);
+        case PointManColumn.resection_type: return SetupColumn(ni, col);
         default: return "";
       }
     }
