@@ -34,7 +34,7 @@ namespace penmapcore.net
             gpsnode n = new gpsnode(node);
             GPS_UI(delegate
             {
-                st.Addfreenode(n.grec.newc, true);
+                st.Addfreenode(SensorLevel(n.grec.newc), true);
                 GPSpointsStored++;
                 Location.Coordinates = new coord(n.grec.newc);
             });

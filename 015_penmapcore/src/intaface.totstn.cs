@@ -300,6 +300,21 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// A point's level with the depth/height sensor of the settings (Form_Sensor): its
+        /// reading added to or taken from the point's own level, or from the fixed reference
+        /// level. Without a sensor or a reading the point is kept as it is.
+        /// </summary>
+        public coord SensorLevel(coord c)
+        {
+            if (global.Sensor_model == SensorModel.NONE) return c;
+            double v = SensorGetValue();
+            if (double.IsNaN(v)) return c;
+            coord r = new coord(c);
+            r.z = (global.Sensor_UseRef ? global.Sensor_RefLevel : c.z) + (global.Sensor_Add ? v : -v);
+            return r;
+        }
+
+        /// <summary>
         /// The set-up dialog of the kind, or (index a set-up's station node) that set-up again.
         /// </summary>
         void TSsetupDialog(ResectionType type, int index)

@@ -223,6 +223,8 @@ namespace Tests.TotalStation
                 intaface iface = Core(f);
                 instrum old = global.inst2;
                 SensorModel oldmodel = global.Sensor_model;
+                bool useref = global.Sensor_UseRef, add = global.Sensor_Add;
+                double reflevel = global.Sensor_RefLevel;
                 string oldport = global.Sensor_portname;
                 double gma = global.RFgma, pole = global.RFpoleht;
                 try
@@ -243,6 +245,11 @@ namespace Tests.TotalStation
                     global.Sensor_portname = dep;
                     iface.sensor = null;
                     Assert.Equal(3.25, iface.SensorGetValue());
+                    // a point's level: the depth taken from its own level, or added to the fixed level
+                    Assert.Equal(6.75, iface.SensorLevel(new coord(1, 2, 10)).z, 6);
+                    global.Sensor_UseRef = global.Sensor_Add = true;
+                    global.Sensor_RefLevel = 100;
+                    Assert.Equal(103.25, iface.SensorLevel(new coord(1, 2, 10)).z, 6);
                     iface.sensor = Sensor.Create(iface, SensorModel.SIMULATOR);
                     Assert.InRange(iface.SensorGetValue(), 1.7, 2.3);
                     Assert.Equal(2.3, Sensor_Simul.ValueAt(new DateTime(2026, 1, 1, 0, 0, 15)), 6);
@@ -251,6 +258,9 @@ namespace Tests.TotalStation
                 {
                     global.inst2 = old;
                     global.Sensor_model = oldmodel;
+                    global.Sensor_UseRef = useref;
+                    global.Sensor_Add = add;
+                    global.Sensor_RefLevel = reflevel;
                     global.Sensor_portname = oldport;
                     global.RFgma = gma;
                     global.RFpoleht = pole;
