@@ -12,6 +12,7 @@ namespace penmapcore.net
     public partial class intaface
     {
         bool tsbusy;
+        bool tssetupopen;
 
         /// <summary>
         /// The table SendGetInstrumentInfoSignal showed last.
@@ -171,12 +172,15 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a point the total station found.
+        /// Stores a point the total station found as a measured node: into the current feature
+        /// code, else a free point, with the point number, code and notes of the point strip.
         /// </summary>
         public void TSstorePoint(coord c)
         {
-            LastTSnode = st.WRAP.NODE_Add(c, true);
-            SendPointNumberUpdate(this, EventArgs.Empty);
+            ESCODE_AddNode(c);
+            LastTSnode = st.WRAP.NODE_Count - 1;
+            st.NodeInfo(LastTSnode).method = "TS";
+            st.NodeInfo(LastTSnode).time = DateTime.Now;
             RedrawMap(RedrawMapMode.addition, 0);
         }
 
@@ -194,6 +198,8 @@ namespace penmapcore.net
             try
             {
                 totstnnode m = TSunit.Measure(true);
+                // the measure mode "single, repeat" measures once more when the first one fails
+                if (m == null && TSunit.ReadMode == TS_ReadMode.single_repeat) m = TSunit.Measure(true);
                 if (m == null)
                 {
                     show_top_messagetimed(international.GetString("ra_noinst"), 3, true);
@@ -294,6 +300,21 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// A point's level with the depth/height sensor of the settings (Form_Sensor): its
+        /// reading added to or taken from the point's own level, or from the fixed reference
+        /// level. Without a sensor or a reading the point is kept as it is.
+        /// </summary>
+        public coord SensorLevel(coord c)
+        {
+            if (global.Sensor_model == SensorModel.NONE) return c;
+            double v = SensorGetValue();
+            if (double.IsNaN(v)) return c;
+            coord r = new coord(c);
+            r.z = (global.Sensor_UseRef ? global.Sensor_RefLevel : c.z) + (global.Sensor_Add ? v : -v);
+            return r;
+        }
+
+        /// <summary>
         /// The set-up dialog of the kind, or (index a set-up's station node) that set-up again.
         /// </summary>
         void TSsetupDialog(ResectionType type, int index)
@@ -309,7 +330,15 @@ namespace penmapcore.net
                 return;
             }
             form_TSsetup f = new form_TSsetup(this, type);
-            global.Show_Dialog(f);
+            tssetupopen = true;
+            try
+            {
+                global.Show_Dialog(f);
+            }
+            finally
+            {
+                tssetupopen = false;
+            }
         }
     }
 }
