@@ -21,7 +21,7 @@ namespace Tests.Launcher
         public readonly string Projects = Path.Combine(Path.GetTempPath(), "launcher-" + Guid.NewGuid().ToString("N"));
 
         private readonly Dictionary<string, byte[]> saved = new Dictionary<string, byte[]>();
-        private static readonly string[] Touched = { "lang.txt", "share.txt", "StarterConfig.txt", "tags.txt" };
+        private static readonly string[] Touched = { "lang.txt", "share.txt", "StarterConfig.txt", "tags.txt", "config.txt" };
 
         public LauncherFixture()
         {

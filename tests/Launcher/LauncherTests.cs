@@ -311,6 +311,148 @@ namespace Tests.Launcher
             }
         }
 
+        /// <summary>Presses the list button, then the item of its list as the pen does.</summary>
+        private static void Pick(GalsaNor.SOL_ListButton button, string item)
+        {
+            Call(button, "OnClick", EventArgs.Empty);
+            GalsaNor.SOL_List list = button.Parent.Controls.OfType<GalsaNor.SOL_List>().First(l => l.Visible);
+            Control slot = list.Controls.Cast<Control>().First(c => c.Text == item);
+            MouseEventArgs pen = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+            Call(slot, "OnMouseDown", pen);
+            Call(slot, "OnMouseUp", pen);
+        }
+
+        /// <summary>Closes the main window the launcher started, so the next start makes a new one.</summary>
+        private static void CloseMainWindow()
+        {
+            if (galnevex.StartUp.mainWindow != null) galnevex.StartUp.mainWindow.Dispose();
+            galnevex.StartUp.mainWindow = null;
+        }
+
+        [Fact]
+        public void New_project_opens_the_main_window_which_creates_it_and_the_launcher_lists_it()
+        {
+            fx.Reset(null);
+            string template = PEFolders.PE_folders.Folder_Configfiles + "\\template.s13new.txt";
+            Directory.CreateDirectory(PEFolders.PE_folders.Folder_Configfiles);
+            File.WriteAllText(template, "name=s13new\nlayer=layer_empty\nsymbol=symbol_empty\ngis=gis_empty\ncodes=codes_empty\n");
+            // The folder the user chose for projects before.
+            penmapcore.net.config.UpdateEntry("folder_project", fx.Projects);
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer();
+            try
+            {
+                using (MainForm form = LauncherFixture.Start())
+                {
+                    // The user names the project, picks the template from its list, adds tags and a comment, and
+                    // creates it (or gives up after 20 s).
+                    DateTime deadline = DateTime.Now.AddSeconds(20);
+                    user.Interval = 50;
+                    user.Tick += delegate
+                    {
+                        Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "Form_NewProject" && x.Visible);
+                        if (f == null) return;
+                        GalsaNor.SOL_ListButton tb = Field<GalsaNor.SOL_ListButton>(f, "button_template");
+                        if (DateTime.Now > deadline)
+                        {
+                            user.Stop();
+                            Field<MenuItem>(f, "menuItem_cancel").PerformClick();
+                        }
+                        else if (Field<TextBox>(f, "textBox_tag").Text == "")
+                        {
+                            Field<TextBox>(f, "textBox_projname").Text = "Culvert";
+                            Field<TextBox>(f, "textBox_tag").Text = "drain west";
+                            Field<TextBox>(f, "textBox_comment").Text = "Under the road";
+                            Pick(tb, "s13new");
+                        }
+                        else if (tb.SelectedIndex > 0)
+                        {
+                            user.Stop();
+                            Field<MenuItem>(f, "menuItem_create").PerformClick();
+                        }
+                    };
+                    user.Start();
+                    using (new FirstUse())
+                    {
+                        Call(form, "pictureBoxNew_Click", form, EventArgs.Empty);
+                    }
+                    user.Stop();
+                    Assert.True(galnevex.StartUp.mainWindow.Visible);
+                    Assert.Same(penmapcore.net.global.intface, Field<penmapcore.net.intaface>(form, "Intaface"));
+                    Assert.EndsWith("Culvert.pdt", penmapcore.net.global.lastfilename);
+
+                    Call(form, "GetFiles");
+                    Listed(form);
+                    ProjectInfoControl tile = Tile(form, "Culvert");
+                    Assert.Equal("drain west", tile.Info.PMinfo.Tags);
+                    Assert.Equal("Under the road", tile.Info.PMinfo.Description);
+                    Assert.NotNull(tile.Info.Thumbnail);
+                }
+            }
+            finally
+            {
+                user.Dispose();
+                CloseMainWindow();
+                penmapcore.net.config.UpdateEntry("folder_project", "");
+                File.Delete(template);
+            }
+        }
+
+        [Fact]
+        public void A_project_the_main_program_saved_opens_from_its_tile_with_its_stored_view()
+        {
+            fx.Reset(null);
+            // The main program makes the survey: a new project, three points, a closer view, saved.
+            galnevex.MainWindow w;
+            using (new FirstUse())
+            {
+                w = new galnevex.MainWindow(new string[0]);
+            }
+            using (w)
+            {
+                w.Show();
+                penmapcore.net.intaface core = penmapcore.net.global.intface;
+                core.NewProject(fx.Projects + "\\Pit", "North pit", "gravel", new penmapcore.net.TemplateInfo());
+                core.EnterNodeAt(40, 60);
+                core.EnterNodeAt(120, 110);
+                core.EnterNodeAt(200, 150);
+                core.setzoomtocoordpair(penmapcore.net.global.t.PixelToUser(30, 50), penmapcore.net.global.t.PixelToUser(60, 80));
+                Assert.True(core.savesurvey(true, true));
+            }
+            string pdt = Path.Combine(fx.Projects, "Pit.pdt");
+            System.Drawing.Image thumb;
+            penmapcore.net.PenmapInfo stored;
+            new penmapcore.net.onefile().PeekInfoAndThumbnail(pdt, out thumb, out stored);
+            Assert.True(stored.ParseView(stored.ViewAsString));
+            try
+            {
+                using (MainForm form = LauncherFixture.Start())
+                {
+                    Assert.Equal("gravel", Tile(form, "Pit").Info.PMinfo.Tags);
+                    Answer(Tr("_gl_Open"));
+                    using (new FirstUse())
+                    {
+                        Tap(Tile(form, "Pit"));
+                    }
+                    Assert.True(galnevex.StartUp.mainWindow.Visible);
+                    penmapcore.net.intaface opened = penmapcore.net.global.intface;
+                    Assert.Same(opened, Field<penmapcore.net.intaface>(form, "Intaface"));
+                    Assert.EndsWith("Pit.pdt", penmapcore.net.global.lastfilename);
+                    Assert.Equal(3, opened.st.WRAP.NODE_Count);
+                    // The view is the stored one: its centre where the stored view's was.
+                    penmapcore.net.coord nw = penmapcore.net.global.t.PixelToUser(0, 0);
+                    penmapcore.net.coord se = penmapcore.net.global.t.PixelToUser(penmapcore.net.global.t.width, penmapcore.net.global.t.height);
+                    double tolerance = (stored.SouthEast.x - stored.NorthWest.x) / 10;
+                    Assert.InRange((nw.x + se.x) / 2, (stored.NorthWest.x + stored.SouthEast.x) / 2 - tolerance, (stored.NorthWest.x + stored.SouthEast.x) / 2 + tolerance);
+                    Assert.InRange((nw.y + se.y) / 2, (stored.NorthWest.y + stored.SouthEast.y) / 2 - tolerance, (stored.NorthWest.y + stored.SouthEast.y) / 2 + tolerance);
+                    Assert.InRange(se.x - nw.x, (stored.SouthEast.x - stored.NorthWest.x) * 0.9, (stored.SouthEast.x - stored.NorthWest.x) * 1.5);
+                }
+            }
+            finally
+            {
+                CloseMainWindow();
+            }
+        }
+
         [Fact]
         public void About_shows_the_program_and_its_version()
         {

@@ -158,6 +158,11 @@ namespace GalsaNor
 		#endregion
 		#region mouse events - at least basic implementation with clear outside event
 		protected bool clicked = false;
+        ///<summary>A press or release a child passes on, in this selector's coordinates</summary>
+        internal void CapturedMouse(MouseEventArgs e, bool down)
+        {
+            if (down) OnMouseDown(e); else OnMouseUp(e);
+        }
         ///<summary>Mouse down event - the important one for popup selectors</summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
