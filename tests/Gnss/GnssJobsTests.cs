@@ -69,9 +69,9 @@ namespace Tests.Gnss
                 RTKplot rtk = GnssRig.Field<RTKplot>(rig.Window, "rtkplot");
                 Label pdop = GnssRig.Field<Label>(sky, "label_pdop");
                 Label v2d = GnssRig.Field<Label>(pos, "label_V2d");
-                Assert.True(GnssRig.Wait(() => pdop.Text.Contains("1.6") && v2d.Text.StartsWith("1.5"), 6000), pdop.Text + " / " + v2d.Text);
+                Label rtk2d = GnssRig.Field<Label>(rtk, "LL_2dValue");
+                Assert.True(GnssRig.Wait(() => pdop.Text.Contains("1.6") && v2d.Text.StartsWith("1.5") && rtk2d.Text.StartsWith("1.5"), 6000), pdop.Text + " / " + v2d.Text + " / " + rtk2d.Text);
                 Assert.Equal(11, sky.sats.Count);
-                Assert.StartsWith("1.5", GnssRig.Field<Label>(rtk, "LL_2dValue").Text);
             }
         }
     }
