@@ -17,6 +17,16 @@ namespace GalsaNor
 		}
 
 		/// <summary>
+		/// CE activates every form it shows; under X without a window manager no activation
+		/// comes, so a form shown inactive is told here that it is active.
+		/// </summary>
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			if (Form.ActiveForm != this) OnActivated(e);
+		}
+
+		/// <summary>
 		/// Translation left to the derived form. Returns true when it has done its part.
 		/// </summary>
 		protected virtual bool AdditionalManualTranslation()
