@@ -49,7 +49,9 @@ namespace Tests.CoreServices
                 string outdir = Path.Combine(Path.GetTempPath(), "ptz_" + name);
                 List<string> unpacked = GZipContainer.DecompressToDirectory(ptz, outdir, false, null);
                 Directory.Delete(outdir, true);
-                Assert.Equal(2, unpacked.Count);
+                // the template, its layer file and the shipped "_empty" files a start installs
+                int shipped = new List<string> { "symbol_empty.sdn", "gis_empty.xsd", "codes_empty.txt" }.FindAll(f => File.Exists(cfg + "\\" + f)).Count;
+                Assert.Equal(2 + shipped, unpacked.Count);
             }
             finally
             {
