@@ -180,9 +180,13 @@ namespace GalsaNor
             { return; }
         // The first time paint happens, it forces the routine to capture it and subsequent events.
 
-        if (paintcapturedone == false)
+        if (paintcapturedone == false && Parent != null)
             {
                 paintcapturedone = true;
+                // Only a paint in its parent counts (SOL_List draws its page before it is added). A
+                // capture taken before (constructor, Present) may have been released since by the
+                // control whose click opened the selector: take it afresh.
+                Capture = false;
                 Capture = true;
                 return;
             }

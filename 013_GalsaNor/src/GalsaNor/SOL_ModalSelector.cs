@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
@@ -29,6 +30,32 @@ namespace GalsaNor
 			Left = (MainPanel.Width - Width) / 2;
 			base.Present(MainPanel, Creator);
 			Capture = true;
+		}
+
+		/// <summary>
+		/// While the pop-up holds the stylus, a tap on it is handed to the enabled child under the
+		/// point (the innermost one), as SOL_UserSelector does, so its buttons work from the first tap.
+		/// </summary>
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (!clicked)
+				return;
+			clicked = false;
+			Control target = null;
+			Point p = e.Location;
+			Control chld = GetChildAtPoint(p, GetChildAtPointSkip.Invisible);
+			while (chld != null)
+			{
+				p.Offset(-chld.Left, -chld.Top);
+				target = chld;
+				chld = chld.GetChildAtPoint(p, GetChildAtPointSkip.Invisible);
+			}
+			if (target == null || !target.Enabled)
+				return;
+			target.Capture = true;
+			Tools tools = new Tools();
+			tools.SendMouseDownUp(target.Handle, p.X, p.Y);
 		}
 	}
 }

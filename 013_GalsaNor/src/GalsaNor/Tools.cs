@@ -197,13 +197,20 @@ namespace GalsaNor
             // BM_CLICK
             TRIK_Unmanaged.SendMessage(handle, 0x00F5, IntPtr.Zero, IntPtr.Zero);
         }
+        /// <summary>
+        /// Sends a stylus press and release at (XX,YY) straight to the control's own message handling,
+        /// as SendMessage does on the device (the desktop's coredll carries no window messages).
+        /// </summary>
         public void SendMouseDownUp(IntPtr handle, int XX, int YY)
         {
             IntPtr point = (IntPtr)((YY << 16) | (XX & 0xFFFF));
-            // WM_LBUTTONDOWN
-            TRIK_Unmanaged.SendMessage(handle, 0x0201, IntPtr.Zero, point);
+            IWindowTarget target = Control.FromHandle(handle).WindowTarget;
+            // WM_LBUTTONDOWN, with MK_LBUTTON as the system's own press carries it
+            Message msg = Message.Create(handle, 0x0201, (IntPtr)1, point);
+            target.OnMessage(ref msg);
             // WM_LBUTTONUP
-            TRIK_Unmanaged.SendMessage(handle, 0x0202, IntPtr.Zero, point);
+            msg = Message.Create(handle, 0x0202, IntPtr.Zero, point);
+            target.OnMessage(ref msg);
         }
 
      }
