@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -141,6 +142,80 @@ namespace Tests.GalsaNorParts
                 inband.Finish();
                 Assert.False(panel.Controls.Contains(inband));
                 Assert.True(inband.IsDisposed);
+            }
+        }
+
+        /// <summary>A real stylus tap through X (xdotool) at point p of c; pumps until done() or 5 s.</summary>
+        private static void XTap(Control c, Point p, Func<bool> done)
+        {
+            Point s = c.PointToScreen(p);
+            using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove --sync " + s.X + " " + s.Y + " click 1") { UseShellExecute = false }))
+            {
+                x.WaitForExit(5000);
+            }
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        private class OkPicker : SOL_ModalSelector
+        {
+            public SOL_O_PlainButton ok = new SOL_O_PlainButton();
+
+            public OkPicker()
+            {
+                Size = new Size(120, 60);
+                ok.Bounds = new Rectangle(20, 10, 80, 30);
+                Controls.Add(ok);
+            }
+
+            public override void Present(SOL_MainPanel MainPanel, Control Creator)
+            {
+                PresentGeneral(MainPanel, Creator);
+            }
+        }
+
+        [Fact]
+        public void Picker_shown_by_the_program_hands_the_first_real_tap_to_its_button()
+        {
+            using (Form f = ShowForm())
+            {
+                SOL_MainPanel panel = new SOL_MainPanel();
+                panel.Bounds = new Rectangle(0, 0, 240, 200);
+                f.Controls.Add(panel);
+                // Shown by the program (not by a tap), the picker holds the stylus.
+                OkPicker picker = new OkPicker();
+                int oks = 0;
+                picker.ok.Click += delegate { oks++; };
+                picker.Present(panel, panel);
+                XTap(picker.ok, new Point(40, 15), delegate { return oks > 0; });
+                Assert.Equal(1, oks);
+            }
+        }
+
+        [Fact]
+        public void List_opened_by_a_real_tap_takes_the_tap_on_an_item()
+        {
+            using (Form f = ShowForm())
+            {
+                SOL_MainPanel panel = new SOL_MainPanel();
+                panel.Bounds = new Rectangle(0, 0, 240, 200);
+                f.Controls.Add(panel);
+                SOL_ListButton button = new SOL_ListButton();
+                button.Bounds = new Rectangle(10, 10, 100, 30);
+                button.Items.AddRange(new string[] { "alpha", "beta", "gamma" });
+                panel.Controls.Add(button);
+                string chosen = null;
+                button.SelectedIndexChanged += delegate (object s, Sol_ListButtonEventArgs e) { chosen = e.NewIndex + " " + e.NewText; };
+                SOL_List list = null;
+                XTap(button, new Point(50, 15), delegate { list = panel.Controls.Count > 0 ? panel.Controls[0] as SOL_List : null; return list != null; });
+                Assert.NotNull(list);
+                Control gamma = list.Controls[2];
+                XTap(gamma, new Point(gamma.Width / 2, gamma.Height / 2), delegate { return chosen != null; });
+                Assert.Equal("2 gamma", chosen);
             }
         }
 
