@@ -164,15 +164,15 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Takes a fingerprint into the folder; FileName is the file written (area #16).
+    /// Takes a fingerprint into the folder as leafname.jpg; FileName is the file written. No
+    /// fingerprint reader here: the print is drawn on the sketch pad, in every mode.
     /// </summary>
-    public class form_fingerprint : form_parent
+    public class form_fingerprint : form_sketch
     {
-        public string FileName = "";
-
         public form_fingerprint(string leafname, string folder, sketchmode mode)
+            : base(leafname, folder, mode)
         {
-            throw new NotImplementedException();
+            Text = "Fingerprint";
         }
     }
 }

@@ -124,6 +124,49 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// The report of field schlagnummer of farm betriebsnummer, tab-separated: a title line
+        /// (farm, field, date), the "Schlag" table's data column names, then each field of the
+        /// farm with its area worked out again from its graphics (the reported field marked "*"),
+        /// and last the farm's total area in hectares.
+        /// </summary>
+        public List<string> ReportLines(long betriebsnummer, long schlagnummer)
+        {
+            List<string> lines = new List<string>();
+            lines.Add("InVeKoS\tBetrieb\t" + betriebsnummer.ToString(CultureInfo.InvariantCulture) + "\tSchlag\t" + schlagnummer.ToString(CultureInfo.InvariantCulture)
+                + "\t" + DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            DataTable table = intface.gismain.GetDataTable("Schlag");
+            if (table == null) return lines;
+            List<string> head = new List<string> { "" };
+            foreach (DataColumn dc in table.Columns)
+            {
+                if (dc.Ordinal >= GISmain.SystemColumns) head.Add(dc.ColumnName);
+            }
+            lines.Add(string.Join("\t", head.ToArray()));
+            double total = 0;
+            foreach (DataRow row in table.Rows)
+            {
+                long b = -1, s = -1;
+                if (row.RowState == DataRowState.Deleted || !GetCurrentBetriebAndSchlag(row, ref b, ref s) || b != betriebsnummer) continue;
+                List<int> gfx = new List<int>();
+                foreach (string p in row[1].ToString().Split(','))
+                {
+                    int g;
+                    if (int.TryParse(p, out g)) gfx.Add(g);
+                }
+                UpdateSchlag(row, gfx, s);
+                total += Hectares(gfx);
+                List<string> values = new List<string> { s == schlagnummer ? "*" : "" };
+                foreach (DataColumn dc in table.Columns)
+                {
+                    if (dc.Ordinal >= GISmain.SystemColumns) values.Add(Convert.ToString(row[dc], CultureInfo.InvariantCulture));
+                }
+                lines.Add(string.Join("\t", values.ToArray()));
+            }
+            lines.Add("ha\t" + Math.Round(total, 4).ToString(CultureInfo.InvariantCulture));
+            return lines;
+        }
+
+        /// <summary>
         /// The values of the generated fields (PECHANGEBY_*) for the graphics of a record, one
         /// per generated type, named by the type: area and length of the graphics, their node
         /// count, the date (ON), time (AT) and date and time, and the user (BY).

@@ -34,9 +34,38 @@ namespace penmapcore.net
     /// </summary>
     public class CoordinateSystem
     {
+        /// <summary>
+        /// The survey's grid: UTM on WGS84 (as the GNSS driver's GPS_NMEA.ToGrid makes it), zone
+        /// ZoneNumber of the northern or (South) southern hemisphere, as solvarix.core's
+        /// UTMProjection names them.
+        /// </summary>
+        public int ZoneNumber = 31;
+        public bool South;
+
+        /// <summary>
+        /// The WGS84 position (radians, height kept) of a grid coordinate: the inverse of the
+        /// transverse Mercator of the zone.
+        /// </summary>
         public earthcoord DeriveWGS84FromCoord(coord c)
         {
-            throw new NotImplementedException();
+            const double a = 6378137.0, f = 1 / 298.257223563, k0 = 0.9996;
+            double e2 = f * (2 - f), ep2 = e2 / (1 - e2);
+            double lon0 = ((ZoneNumber - 1) * 6 - 180 + 3) * Math.PI / 180;
+            double x = c.x - 500000.0, y = South ? c.y - 10000000.0 : c.y;
+            double mu = y / k0 / (a * (1 - e2 / 4 - 3 * e2 * e2 / 64 - 5 * e2 * e2 * e2 / 256));
+            double e1 = (1 - Math.Sqrt(1 - e2)) / (1 + Math.Sqrt(1 - e2));
+            double phi1 = mu + (3 * e1 / 2 - 27 * Math.Pow(e1, 3) / 32) * Math.Sin(2 * mu)
+                + (21 * e1 * e1 / 16 - 55 * Math.Pow(e1, 4) / 32) * Math.Sin(4 * mu)
+                + (151 * Math.Pow(e1, 3) / 96) * Math.Sin(6 * mu) + (1097 * Math.Pow(e1, 4) / 512) * Math.Sin(8 * mu);
+            double sin = Math.Sin(phi1), cos = Math.Cos(phi1), tan = Math.Tan(phi1);
+            double C1 = ep2 * cos * cos, T1 = tan * tan;
+            double N1 = a / Math.Sqrt(1 - e2 * sin * sin), R1 = a * (1 - e2) / Math.Pow(1 - e2 * sin * sin, 1.5);
+            double D = x / (N1 * k0);
+            double lat = phi1 - (N1 * tan / R1) * (D * D / 2 - (5 + 3 * T1 + 10 * C1 - 4 * C1 * C1 - 9 * ep2) * Math.Pow(D, 4) / 24
+                + (61 + 90 * T1 + 298 * C1 + 45 * T1 * T1 - 252 * ep2 - 3 * C1 * C1) * Math.Pow(D, 6) / 720);
+            double lon = lon0 + (D - (1 + 2 * T1 + C1) * Math.Pow(D, 3) / 6
+                + (5 - 2 * C1 + 28 * T1 - 3 * C1 * C1 + 8 * ep2 + 24 * T1 * T1) * Math.Pow(D, 5) / 120) / cos;
+            return new earthcoord(lat, lon, c.z);
         }
     }
 

@@ -368,9 +368,20 @@ namespace penmapcore.net
             owner.RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// The GIS record of graphic gfxindex in code's table (after its symbol was adjusted):
+        /// the record it has, else a new one for it.
+        /// </summary>
         public void REA_AddGIS(int gfxindex, escode code)
         {
-            throw new NotImplementedException();
+            foreach (GISmain.tablepick tp in owner.gismain.REA_GIS_find_matching(gfxindex))
+            {
+                if (tp.tablename != code.GISname) continue;
+                owner.SendGISpresentEvent1(owner, null, tp.tablename, tp.row, true, true, false, tp.gfxindices);
+                return;
+            }
+            code.LastGFXindex = gfxindex;
+            owner.SendGISpresentEvent1(owner, code, code.GISname, -1, true, true, false, new List<int> { gfxindex });
         }
 
         /// <summary>
