@@ -94,7 +94,8 @@ namespace penmapcore.net
         /// <summary>
         /// Builds the GIS records the survey's graphics lack: each live graphic whose feature
         /// code has a GIS table and that no record of that table describes gets a new record with
-        /// its fields' default values and its generated values (area, length, date...). The top
+        /// its fields' default values, its generated values (area, length, date...) and today in
+        /// its dates without default. The top
         /// strip tells how many were made.
         /// </summary>
         public void respond_menu_buildGISGFX()
@@ -121,6 +122,8 @@ namespace penmapcore.net
                     string kind = primitives.FindProperty(dc, "ADVANCED TYPE").Trim();
                     PenmapGeneratedField f = generated.Find(x => x.ColumnName == kind);
                     if (f != null) v = f.Value;
+                    // a date without default takes the day it was made, as the editor's picker
+                    if (v == "" && dc.DataType == typeof(DateTime)) row[dc] = DateTime.Now;
                     if (v == "") continue;
                     try
                     {

@@ -86,7 +86,7 @@ namespace Tests.Features
                     }
                     catch (Exception x)
                     {
-                        failed = "step " + next + ": " + x.Message;
+                        failed = "step " + next + ": " + (x.InnerException ?? x).Message;
                     }
                     return;
                 }
@@ -101,7 +101,7 @@ namespace Tests.Features
             modal();
             while (timer.Enabled && DateTime.Now < limit.AddSeconds(2)) Application.DoEvents();
             timer.Dispose();
-            Assert.Null(failed);
+            Assert.True(failed == null, failed);
         }
 
         /// <summary>
@@ -111,6 +111,19 @@ namespace Tests.Features
         {
             DataTable dt = global.intface.gismain.GetDataTable((string)Get(ed, "pickedtable"));
             return Find(ed, c => c.Tag is buttgisinfo && !(c is Label) && ((buttgisinfo)c.Tag).columnindex == dt.Columns.IndexOf(column));
+        }
+
+        /// <summary>
+        /// Degrees of an Exif GPS latitude (tag 2) or longitude (4): three rationals, in the byte
+        /// order of the file's Exif block (Mono hands them over as stored).
+        /// </summary>
+        static double ExifDegrees(System.Drawing.Image img, int tag, bool bigendian)
+        {
+            byte[] v = img.GetPropertyItem(tag).Value;
+            Func<int, double> u = o => bigendian ? (double)((uint)v[o] << 24 | (uint)v[o + 1] << 16 | (uint)v[o + 2] << 8 | v[o + 3]) : BitConverter.ToUInt32(v, o);
+            double d = 0;
+            for (int i = 0; i < 3; i++) d += u(i * 8) / u(i * 8 + 4) / Math.Pow(60, i);
+            return d;
         }
 
         void StartProject()
@@ -274,7 +287,9 @@ namespace Tests.Features
             PickCode("TREE#*~2");
             Form ed = null;
             string photo = null;
-            WhileModal(() => pi.ESCODE_AddNode(new coord(5, 5, 0)),
+            // the survey's grid is UTM zone 33: the photo is geotagged with the tree's position
+            pi.CoordinateSystem.ZoneNumber = 33;
+            WhileModal(() => pi.ESCODE_AddNode(GPS_NMEA.ToGrid(52.5, 13.4, 40)),
                 () => (ed = OpenForm("GIS_Editor")) != null,
                 () => { mw.BeginInvoke((Action)(() => Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty))); return true; },
                 () => { Form box = OpenForm("MessageBoxForm"); if (box == null) return false; box.DialogResult = DialogResult.OK; return true; },
@@ -323,7 +338,13 @@ namespace Tests.Features
                 Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), row["Created"]);
                 Assert.Equal(6.0, row["Spread"]);
                 Assert.Equal(Path.GetFileName(photo.Replace('\\', '/')), row["Photo"]);
-                Assert.True(File.Exists(photo));
+                bool mm = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(photo.Replace('\\', '/'))).Contains("Exif\0\0MM");
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(photo.Replace('\\', '/')))
+                {
+                    Assert.Equal(52.5, ExifDegrees(img, 2, mm), 5);
+                    Assert.Equal(13.4, ExifDegrees(img, 4, mm), 5);
+                    Assert.Equal("N", System.Text.Encoding.ASCII.GetString(img.GetPropertyItem(1).Value).TrimEnd('\0'));
+                }
                 // the species' list names the layer the graphic moves to
                 Assert.Equal("AshLayer", pi.st.layers[pi.st.WRAP.GFX_GetData(gi).layerindex].name);
 
@@ -338,6 +359,187 @@ namespace Tests.Features
             finally
             {
                 if (photo != null && File.Exists(photo)) File.Delete(photo);
+            }
+        }
+
+        [Fact]
+        public void CodingOnGivesTheStripTheFeaturePointCodeAndNextCodeSwitches()
+        {
+            StartProject();
+            PickCode("KERB#*~1");
+            pi.ESCODE_GetCurrentCode().CurrentPointCode = "KB";
+            PickCode("HEDGE#*~4");
+            pi.ESCODE_GetCurrentCode().CurrentPointCode = "HG";
+            pi.SendGeneralSignal(mw, GeneralSignal.PNCOMMENT_BUT_ESCODE);
+            Control strip = (Control)Get(mw, "PNStrip_Comment");
+            Assert.Equal("HG", pi.st.pointsystem.GetCode(-1));
+            Assert.Equal("HG", strip.Text);
+            pi.SendGeneralSignal(mw, GeneralSignal.NEXT_CODE);
+            Assert.Equal("KERB#*~1", pi.ESCODE_GetCurrentCode().Name);
+            Assert.Equal("KB", strip.Text);
+            // coding off: points take the code of points without a feature
+            pi.nonfeaturePointCode = "FREE";
+            pi.codingactive = false;
+            pi.SendGeneralSignal(mw, GeneralSignal.PTCODE_REFRESH_NEW);
+            Assert.Equal("FREE", strip.Text);
+        }
+
+        /// <summary>
+        /// Two trees and a field coded without asking for their records, as imported graphics are.
+        /// </summary>
+        void CodedGraphicsWithoutRecords()
+        {
+            escode tree = new escode(pi, pi.st.codebank.GetCode("TREE#*~2"), 1);
+            tree.AddNode(new coord(5, 5, 0));
+            tree.AddNode(new coord(8, 5, 0));
+            escode field = new escode(pi, pi.st.codebank.GetCode("FIELD#*~3"), 2);
+            foreach (coord c in new coord[] { new coord(0, 0, 0), new coord(10, 0, 0), new coord(10, 10, 0), new coord(0, 10, 0) }) field.AddNode(c);
+            field.EndClose(true);
+        }
+
+        [Fact]
+        public void GISRecordsAreBuiltForCodedGraphicsAndOneIsSelectedFromGIS()
+        {
+            StartProject();
+            CodedGraphicsWithoutRecords();
+            pi.respond_menu_buildGISGFX();
+            DataTable trees = pi.gismain.GetDataTable("Trees"), parcels = pi.gismain.GetDataTable("Parcels");
+            Assert.Equal(new[] { "0", "1" }, trees.Rows.Cast<DataRow>().Select(r => (string)r["PM_GFX"]));
+            Assert.Equal("100", parcels.Rows[0]["Area"]);
+            // a second build finds nothing left to do
+            pi.respond_menu_buildGISGFX();
+            Assert.Equal(2, trees.Rows.Count);
+
+            string shown = null;
+            WhileModal(() => pi.SelectFromGIS(M_buttonbarfunc.MH1_ADJ_ARP_H_FROMGIS),
+                () => Choose(pi.gismain.GIS_GetAvailableTableNames(true, false, true, true, true).IndexOf("Parcels")),
+                () => Choose(0),
+                () =>
+                {
+                    Form ed = OpenForm("GIS_Editor");
+                    if (ed == null) return false;
+                    shown = (string)Get(ed, "pickedtable") + "/" + Get(ed, "editrow");
+                    Call(ed, "menuItem_CANCEL_Click", null, EventArgs.Empty);
+                    return true;
+                });
+            Assert.Equal("Parcels/0", shown);
+        }
+
+        static bool Choose(int index)
+        {
+            Form f = OpenForm("Form_GeneralChoose");
+            if (f == null) return false;
+            ((ListBox)Get(f, "LB_List")).SelectedIndex = index;
+            f.DialogResult = DialogResult.OK;
+            return true;
+        }
+
+        [Fact]
+        public void AdjustedSymbolOpensTheRecordItAlreadyHas()
+        {
+            StartProject();
+            CodedGraphicsWithoutRecords();
+            pi.respond_menu_buildGISGFX();
+            pi.gismain.GetDataTable("Trees").Rows[1]["Note"] = "second";
+            string shown = null;
+            WhileModal(() => pi.SendGeneralSignalPlus(pi, GeneralSignalPlus.AdjGISreturn, new SymbolPostGIS(1, new escode(pi, pi.st.codebank.GetCode("TREE#*~2"), 3))),
+                () =>
+                {
+                    Form ed = OpenForm("GIS_Editor");
+                    if (ed == null) return false;
+                    shown = Field(ed, "Note").Text;
+                    Call(ed, "menuItem_CANCEL_Click", null, EventArgs.Empty);
+                    return true;
+                });
+            Assert.Equal("second", shown);
+            Assert.Equal(2, pi.gismain.GetDataTable("Trees").Rows.Count);
+        }
+
+        [Fact]
+        public void TreeHeightAndCrownWidthAreMeasuredWithTheLaserRangefinder()
+        {
+            StartProject();
+            using (Tests.TotalStation.StandIns s = new Tests.TotalStation.StandIns())
+            {
+                // foot and top of the tree, then both edges of its crown
+                string rf = s.Start("rf", "rf", "{\"readings\":[[20,20.08,-5,0],[20,23.09,30,0],[10,10,0,350],[10,10,0,10]]}");
+                instrum old = global.inst2;
+                global.inst2 = primitives.getrangefinderinst(primitives.GetInstrumentKey("Laser rangefinder"));
+                global.inst2.settings.port = rf;
+                try
+                {
+                    PickCode("TREE#*~2");
+                    Form ed = null;
+                    WhileModal(() => pi.ESCODE_AddNode(new coord(5, 5, 0)),
+                        () => (ed = OpenForm("GIS_Editor")) != null,
+                        () =>
+                        {
+                            ((ComboBox)Field(ed, "Species")).SelectedIndex = 0;
+                            Field(ed, "Girth").Text = "1";
+                            Field(ed, "Count").Text = "1";
+                            Call(ed, "buttonCalc_Click", Field(ed, "Spread"), EventArgs.Empty);
+                            Call(ed, "button_height_click", Laser(ed, "ht_laser"), EventArgs.Empty);
+                            Call(ed, "button_diameter3_click", Laser(ed, "laser_width"), EventArgs.Empty);
+                            Assert.True(ed.Visible);
+                            Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty);
+                            return true;
+                        });
+                    DataRow row = pi.gismain.GetDataTable("Trees").Rows[0];
+                    Assert.Equal(20 * (Math.Tan(Math.PI / 6) + Math.Tan(Math.PI / 36)), (double)row["Height"], 3);
+                    Assert.Equal(2 * 10 * Math.Sin(Math.PI / 18), (double)row["Crown"], 3);
+                }
+                finally
+                {
+                    global.inst2.Close();
+                    global.inst2 = old;
+                }
+            }
+        }
+
+        static Control Laser(Form ed, string image)
+        {
+            return Find(ed, c => c is pmBitButton && ((pmBitButton)c).ImageName == image);
+        }
+
+        [Fact]
+        public void InVeKoSReportOfAFieldListsTheFarmsFieldsWithTheirAreas()
+        {
+            StartProject();
+            DataTable t = pi.gismain.dataSet.Tables.Add("Schlag");
+            t.ExtendedProperties["FEATURE TYPE"] = "area";
+            foreach (string c in new[] { "PM_ID", "PM_GFX", "PM_STATUS", "Betrieb", "Schlag" }) t.Columns.Add(c, typeof(string));
+            t.Columns.Add("Flaeche", typeof(double));
+            for (int i = 0; i < 2; i++)
+            {
+                graphics g = new graphics();
+                g.id = graphic.area;
+                foreach (coord c in new[] { new coord(0, 0, 0), new coord(100, 0, 0), new coord(100, 100 * (i + 1), 0), new coord(0, 100 * (i + 1), 0) }) g.nodes.Add(pi.st.WRAP.NODE_Add(c, false));
+                pi.st.WRAP.GFX_Add(g);
+            }
+            t.Rows.Add("1", "0", "1", "7", "1");
+            t.Rows.Add("2", "1", "1", "7", "2");
+            t.Rows.Add("3", "1", "1", "8", "3");
+            string file = pi.ExportPath("_InVeKoS_7_1.txt");
+            WhileModal(() => pi.SendGISpresentEvent1(pi, null, "Schlag", 0, true, true, false, new List<int> { 0 }),
+                () =>
+                {
+                    Form ed = OpenForm("GIS_Editor");
+                    if (ed == null) return false;
+                    mw.BeginInvoke((Action)(() => Call(ed, "BI_Report_Click", null, EventArgs.Empty)));
+                    return true;
+                },
+                () => { Form box = OpenForm("form_messx"); if (box == null) return false; box.DialogResult = DialogResult.OK; return true; },
+                () => { Call(OpenForm("GIS_Editor"), "menuItem_CANCEL_Click", null, EventArgs.Empty); return true; });
+            try
+            {
+                string[] lines = File.ReadAllLines(file);
+                Assert.StartsWith("InVeKoS\tBetrieb\t7\tSchlag\t1\t", lines[0]);
+                Assert.Equal("\tBetrieb\tSchlag\tFlaeche", lines[1]);
+                Assert.Equal(new[] { "*\t7\t1\t1", "\t7\t2\t2", "ha\t3" }, lines.Skip(2));
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
     }

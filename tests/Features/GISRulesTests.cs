@@ -153,5 +153,55 @@ namespace Tests.Features
             w.Write((byte)0x1A);
             return ms.ToArray();
         }
+
+        [Fact]
+        public void GridCoordinatesGoBackToTheirWGS84PositionInTheirUTMZone()
+        {
+            CoordinateSystem cs = new CoordinateSystem();
+            cs.ZoneNumber = 33;
+            earthcoord e = cs.DeriveWGS84FromCoord(GPS_NMEA.ToGrid(52.5, 13.4, 40));
+            Assert.Equal(52.5, primitives.RadiansToDegrees(e.lat), 7);
+            Assert.Equal(13.4, primitives.RadiansToDegrees(e.lon), 7);
+            Assert.Equal(40, e.alt);
+            cs.ZoneNumber = 34;
+            cs.South = true;
+            e = cs.DeriveWGS84FromCoord(GPS_NMEA.ToGrid(-33.9, 18.4, 5));
+            Assert.Equal(-33.9, primitives.RadiansToDegrees(e.lat), 7);
+            Assert.Equal(18.4, primitives.RadiansToDegrees(e.lon), 7);
+        }
+
+        [Fact]
+        public void LaserToolWithoutAReadingGivesTheEditorBackWithNoValueAndTheSensorsReadingOtherwise()
+        {
+            using (System.Windows.Forms.Form f = new System.Windows.Forms.Form())
+            {
+                intaface iface = new intaface(f);
+                instrum old = global.inst2;
+                List<GISsensorEventArgs> got = new List<GISsensorEventArgs>();
+                iface.GISsensorEvent += (s, e) => got.Add(e);
+                buttgisinfo info = new buttgisinfo(null, null, 3, GIScontroltype.diameterbutton);
+                try
+                {
+                    // no second instrument, then one on a port that is not there
+                    global.inst2 = null;
+                    iface.addGISwidthtool(true, info);
+                    global.inst2 = primitives.getrangefinderinst(primitives.GetInstrumentKey("Laser rangefinder"));
+                    global.inst2.settings.port = "/nonexistent/rf";
+                    iface.addGISsepDisttool(true, info);
+                    // the main sensor's reading is the value itself
+                    iface.sensor = Sensor.Create(iface, SensorModel.SIMULATOR);
+                    iface.addGISheighttool(false, info);
+                }
+                finally
+                {
+                    global.inst2 = old;
+                }
+                Assert.Equal(3, got.Count);
+                Assert.Null(got[0].displaytextbuttoninfo);
+                Assert.Null(got[1].displaytextbuttoninfo);
+                Assert.Same(info, got[2].displaytextbuttoninfo);
+                Assert.InRange(got[2].val, 1.7, 2.3);
+            }
+        }
     }
 }

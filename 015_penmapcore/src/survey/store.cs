@@ -648,9 +648,13 @@ namespace mapwrap.net
             get { return nodes.Count; }
         }
 
+        /// <summary>
+        /// The count of node records (a "freenode" is any node's record, as GetAnyFreenode
+        /// hands out): the callers walk node indices up to it.
+        /// </summary>
         public int NODE_FreenodeCount
         {
-            get { return freeflags.FindAll(f => f).Count; }
+            get { return nodes.Count; }
         }
 
         public int NODE_Add(coord c, bool free)
