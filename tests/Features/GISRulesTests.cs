@@ -153,5 +153,39 @@ namespace Tests.Features
             w.Write((byte)0x1A);
             return ms.ToArray();
         }
+
+        [Fact]
+        public void LaserToolWithoutAReadingGivesTheEditorBackWithNoValueAndTheSensorsReadingOtherwise()
+        {
+            using (System.Windows.Forms.Form f = new System.Windows.Forms.Form())
+            {
+                intaface iface = new intaface(f);
+                instrum old = global.inst2;
+                List<GISsensorEventArgs> got = new List<GISsensorEventArgs>();
+                iface.GISsensorEvent += (s, e) => got.Add(e);
+                buttgisinfo info = new buttgisinfo(null, null, 3, GIScontroltype.diameterbutton);
+                try
+                {
+                    // no second instrument, then one on a port that is not there
+                    global.inst2 = null;
+                    iface.addGISwidthtool(true, info);
+                    global.inst2 = primitives.getrangefinderinst(primitives.GetInstrumentKey("Laser rangefinder"));
+                    global.inst2.settings.port = "/nonexistent/rf";
+                    iface.addGISsepDisttool(true, info);
+                    // the main sensor's reading is the value itself
+                    iface.sensor = Sensor.Create(iface, SensorModel.SIMULATOR);
+                    iface.addGISheighttool(false, info);
+                }
+                finally
+                {
+                    global.inst2 = old;
+                }
+                Assert.Equal(3, got.Count);
+                Assert.Null(got[0].displaytextbuttoninfo);
+                Assert.Null(got[1].displaytextbuttoninfo);
+                Assert.Same(info, got[2].displaytextbuttoninfo);
+                Assert.InRange(got[2].val, 1.7, 2.3);
+            }
+        }
     }
 }

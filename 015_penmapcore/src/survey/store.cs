@@ -371,9 +371,20 @@ namespace penmapcore.net
             owner.RedrawMap(RedrawMapMode.full, 0);
         }
 
+        /// <summary>
+        /// The GIS record of graphic gfxindex in code's table (after its symbol was adjusted):
+        /// the record it has, else a new one for it.
+        /// </summary>
         public void REA_AddGIS(int gfxindex, escode code)
         {
-            throw new NotImplementedException();
+            foreach (GISmain.tablepick tp in owner.gismain.REA_GIS_find_matching(gfxindex))
+            {
+                if (tp.tablename != code.GISname) continue;
+                owner.SendGISpresentEvent1(owner, null, tp.tablename, tp.row, true, true, false, tp.gfxindices);
+                return;
+            }
+            code.LastGFXindex = gfxindex;
+            owner.SendGISpresentEvent1(owner, code, code.GISname, -1, true, true, false, new List<int> { gfxindex });
         }
 
         /// <summary>
@@ -640,9 +651,13 @@ namespace mapwrap.net
             get { return nodes.Count; }
         }
 
+        /// <summary>
+        /// The count of node records (a "freenode" is any node's record, as GetAnyFreenode
+        /// hands out): the callers walk node indices up to it.
+        /// </summary>
         public int NODE_FreenodeCount
         {
-            get { return freeflags.FindAll(f => f).Count; }
+            get { return nodes.Count; }
         }
 
         public int NODE_Add(coord c, bool free)
