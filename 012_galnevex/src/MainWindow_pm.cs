@@ -328,6 +328,9 @@ namespace galnevex
 					((Control)sender).Show();
 					break;
 				}
+				case GeneralSignalPlus.GNSSTiltCalibration:
+					global.Show_Dialog(new Form_TrmR10_TiltCalibration(pm_interface, (int)(object)e.data));
+					break;
 				case GeneralSignalPlus.HiddenPointTollerance:
 					PresentHiddenPointTollerance((HiddenPointAcceptEventArgs)(object)e.data);
 					break;

@@ -435,6 +435,7 @@ namespace penmapcore.net
         PickedGraphicTextChanged,
         LowEndDevice_SetMainLatchSave,
         ProjectDataViewImage,
+        GNSSTiltCalibration,
     }
 
     public enum RedrawMapMode

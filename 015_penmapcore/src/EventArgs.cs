@@ -262,6 +262,8 @@ namespace penmapcore.net
     public class BaseStartEventArgs : EventArgs
     {
         public bool valid;
+        /// <summary>The base station's WGS84 position: degrees and ellipsoidal height (m).</summary>
+        public double lat, lon, height;
 
         public BaseStartEventArgs(bool valid)
         {

@@ -549,6 +549,11 @@ namespace penmapcore.net
         {
             put("ExportTemplateName", ExportTemplateName);
         }
+
+        public static void savePNformat()
+        {
+            put("pnformat", pnformat);
+        }
         #endregion
     }
 }

@@ -27,14 +27,16 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a GNSS point (its grid coordinate) as a point of the survey and redraws.
+        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and
+        /// redraws.
         /// </summary>
         internal void GPS_StoreNode(gpsnode node)
         {
             gpsnode n = new gpsnode(node);
             GPS_UI(delegate
             {
-                st.Addfreenode(n.grec.newc, true);
+                st.NodeInfo(st.AddNode(n.grec.newc, null)).method = "GNSS";
+                RedrawMap(RedrawMapMode.addition, 0);
                 GPSpointsStored++;
                 Location.Coordinates = new coord(n.grec.newc);
             });

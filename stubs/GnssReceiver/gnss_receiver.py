@@ -6,6 +6,15 @@
 # file. It answers $PSTND,INFO (its own sentence: maker, name, firmware, serial, antenna, mount
 # height). Every other byte it is sent is taken as corrections: they are counted and reported
 # (stderr and the report file); while they come in, the fix is RTK (rtk_quality, rtk_sd).
+# Its other own sentences (answers in brackets):
+#   $PSTND,BASE,lat,lon,h      base station at that position: it stays there, GGA quality 7
+#                              [$PSTND,BASE,OK,lat,lon,h]
+#   $PSTND,CALSTAT,TILT|MAG    calibration state [$PSTND,CALSTAT,TILT,s or MAG,s,s (magnetometer,
+#                              alignment); s MISSING, OK or EXPIRED]
+#   $PSTND,CAL,TILT|MAG|ALIGN,hours  calibrates, valid for hours [$PSTND,CALPROG,percent ...
+#                              $PSTND,CALEND,OK]; $PSTND,CAL,STOP ends it [$PSTND,CALEND,ABORT]
+#   $PSTND,TILTCFG,n           tilt response setting [$PSTND,TILTCFG,OK,n]
+#   $PSTND,RTX                 RTX subscription [$PSTND,RTX,NONE: not subscribed]
 import math
 import os
 import select
@@ -79,16 +88,31 @@ def main():
     lastcorr = 0.0
     i = 0
     nextt = time.time()
+    base = None
+    cal = {"TILT": 0.0, "MAG": 0.0, "ALIGN": 0.0}   # valid until (time), 0 never calibrated
+    job = None                                        # [sensor, percent, hours, next time]
     fin = sys.stdin.buffer.raw if hasattr(sys.stdin.buffer, "raw") else sys.stdin.buffer
     fout = sys.stdout.buffer
     while True:
         now = time.time()
         if now >= nextt:
             rtk = corrbytes > 0 and now - lastcorr < 10
-            fout.write(epoch(s, track[i % len(track)], rtk, now).encode("ascii"))
+            if base:
+                fout.write(epoch(dict(s, quality="7"), base, False, now).encode("ascii"))
+            else:
+                fout.write(epoch(s, track[i % len(track)], rtk, now).encode("ascii"))
             fout.flush()
             i += 1
             nextt += period
+        if job and now >= job[3]:
+            job[1] += 25
+            job[3] = now + 0.3
+            fout.write(sentence("PSTND,CALPROG,%d" % min(job[1], 100)).encode("ascii"))
+            if job[1] >= 100:
+                cal[job[0]] = now + 3600 * job[2]
+                fout.write(sentence("PSTND,CALEND,OK").encode("ascii"))
+                job = None
+            fout.flush()
         r, _, _ = select.select([fin], [], [], max(0.0, min(0.1, nextt - time.time())))
         if not r:
             continue
@@ -117,6 +141,27 @@ def main():
             inbuf = inbuf[end + 1:]
             if q.startswith("$PSTND,INFO"):
                 fout.write(sentence("PSTND,INFO,%s,%s,%s,%s,%s,%s" % (s["maker"], s["name"], s["firmware"], s["serial"], s["antenna"], s["mount"])).encode("ascii"))
+                fout.flush()
+            f = q.split("*")[0].split(",")
+            a = ""
+            if f[1] == "BASE" and len(f) >= 5:
+                base = [float(x) for x in f[2:5]]
+                a = "PSTND,BASE,OK,%s,%s,%s" % tuple(f[2:5])
+            elif f[1] == "CALSTAT" and len(f) >= 3:
+                st = lambda k: "MISSING" if not cal[k] else ("OK" if time.time() < cal[k] else "EXPIRED")
+                a = "PSTND,CALSTAT,TILT,%s" % st("TILT") if f[2] == "TILT" else "PSTND,CALSTAT,MAG,%s,%s" % (st("MAG"), st("ALIGN"))
+            elif f[1] == "CAL" and len(f) >= 3 and f[2] == "STOP":
+                if job:
+                    a = "PSTND,CALEND,ABORT"
+                job = None
+            elif f[1] == "CAL" and len(f) >= 4 and f[2] in cal:
+                job = [f[2], 0, float(f[3]), time.time() + 0.3]
+            elif f[1] == "TILTCFG" and len(f) >= 3:
+                a = "PSTND,TILTCFG,OK,%s" % f[2]
+            elif f[1] == "RTX":
+                a = "PSTND,RTX,NONE"
+            if a:
+                fout.write(sentence(a).encode("ascii"))
                 fout.flush()
         if corrbytes:
             sys.stderr.write("corrections %d bytes\n" % corrbytes)

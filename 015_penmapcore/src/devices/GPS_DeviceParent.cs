@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using GalsaNor;
 
 namespace penmapcore.net
 {
@@ -303,9 +304,22 @@ namespace penmapcore.net
         {
         }
 
+        /// <summary>
+        /// Sets the receiver up as base station at e's position; with no driver there is no
+        /// receiver to set up.
+        /// </summary>
         public virtual void StartBaseStation(BaseStartEventArgs e)
         {
-            throw new NotImplementedException();
+            intface.messx_SimpleWarning(AATools.GetTrText("_NTRIP_ConnNOT"), AATools.GetTrText("_gl_Warning"));
+        }
+
+        /// <summary>
+        /// Initialises the RTX correction at a known point of the survey; the reason when it
+        /// cannot be, "" when sent. With no driver there is no receiver.
+        /// </summary>
+        public virtual string InitRTX(coord c)
+        {
+            return AATools.GetTrText("_NTRIP_ConnNOT");
         }
 
         /// <summary>
@@ -394,15 +408,20 @@ namespace penmapcore.net
         /// </summary>
         public virtual void SetupSensor(SensorConfigType type, object data, object data2)
         {
-            throw new NotImplementedException();
+            // no tilt sensor: a calibration asked for fails at once
+            if (type == SensorConfigType.CalibrateTiltSensor || type == SensorConfigType.CalibrateMagnetometer || type == SensorConfigType.AlignMagnetometer)
+            {
+                RaiseProgress(new MultiPurposeEventArgs(false, 254, AATools.GetTrText("$_calib_failed")));
+            }
         }
 
         /// <summary>
         /// The device value of a tilt response setting; 0xff when the setting has none.
+        /// Response 0 keeps the receiver's own; 1 to 9 are sent as they are.
         /// </summary>
         public static byte MapTrmR10Smoothness(int tiltresponse)
         {
-            throw new NotImplementedException();
+            return (tiltresponse >= 1 && tiltresponse <= 9) ? (byte)tiltresponse : (byte)0xff;
         }
 
         public virtual void ShowConfig(Form owner)

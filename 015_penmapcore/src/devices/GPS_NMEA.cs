@@ -14,16 +14,14 @@ namespace penmapcore.net
     /// A receiver that speaks NMEA 0183 over a serial port (global.gps7_port*): GGA, GSA, GSV,
     /// RMC and GST feed the display clients and the point collection; each GGA ends an epoch.
     /// Corrections (NTRIP) are written to the same port. What NMEA lacks (what the receiver is)
-    /// comes from $PSTND,INFO, asked for with $PSTND,INFO.
+    /// comes from $PSTND,INFO, asked for with $PSTND,INFO; base station, tilt sensor and RTX
+    /// through the other $PSTND sentences of stubs/GnssReceiver.
     /// </summary>
     public class GPS_NMEA : GPS_DeviceParent
     {
         readonly string portname;
         readonly comparams cp;
-        SerialPort port;
-        // The port's byte stream: the serial port's, or the device opened as a file where the
-        // serial driver cannot take it (Mono's SerialPort refuses a pseudo-terminal).
-        Stream io;
+        SerialLink link;
         Thread reader;
         volatile bool stopreading;
         readonly object portlock = new object();
@@ -59,6 +57,9 @@ namespace penmapcore.net
 
         public override bool supportsSBAS { get { return true; } }
         public override bool gives2Drms { get { return true; } }
+        public override bool supportsBubble { get { return true; } }
+        public override bool supportsMagnetometer { get { return true; } }
+        public override bool supportsRTX { get { return true; } }
 
         /// <summary>
         /// True while a point is being averaged.
@@ -77,34 +78,11 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (io != null) return true;
-                try
-                {
-                    port = new SerialPort(portname, Baud(cp.baud), Parity.None, 8, StopBits.One);
-                    port.Handshake = Handshake.None;
-                    port.ReadTimeout = 500;
-                    port.WriteTimeout = 2000;
-                    port.Open();
-                    io = port.BaseStream;
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    port = null;
-                    intface.WriteDiag("GNSS port " + portname + ": " + ex.Message);
-                }
-                try
-                {
-                    if (!File.Exists(portname)) return false;
-                    io = new FileStream(portname, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1, false);
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    io = null;
-                    intface.WriteDiag("GNSS port " + portname + ": " + ex.Message);
-                    return false;
-                }
+                if (link != null && link.IsOpen) return true;
+                link = SerialLink.Open(portname, Baud(cp.baud), Parity.None, 8, StopBits.One, Handshake.None);
+                if (link == null) intface.WriteDiag("GNSS port " + portname + ": cannot be opened");
+                else link.Discard();
+                return link != null;
             }
         }
 
@@ -112,14 +90,8 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                try
-                {
-                    if (port != null) port.Close();
-                    else if (io != null) io.Close();
-                }
-                catch { }
-                port = null;
-                io = null;
+                if (link != null) link.Close();
+                link = null;
             }
         }
 
@@ -127,12 +99,7 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (io != null)
-                {
-                    byte[] b = Encoding.ASCII.GetBytes(text);
-                    io.Write(b, 0, b.Length);
-                    io.Flush();
-                }
+                if (link != null) link.Write(Encoding.ASCII.GetBytes(text));
             }
         }
 
@@ -184,43 +151,12 @@ namespace penmapcore.net
 
         void ReadLoop()
         {
-            byte[] buf = new byte[1024];
-            StringBuilder sb = new StringBuilder();
             while (!stopreading)
             {
-                int n;
-                try
-                {
-                    Stream s = io;
-                    if (s == null) break;
-                    n = s.Read(buf, 0, buf.Length);
-                }
-                catch (TimeoutException)
-                {
-                    continue;
-                }
-                catch (Exception)
-                {
-                    if (stopreading) break;
-                    Thread.Sleep(200);
-                    continue;
-                }
-                if (n <= 0)
-                {
-                    Thread.Sleep(100);
-                    continue;
-                }
-                for (int i = 0; i < n; i++)
-                {
-                    if (buf[i] != '\n')
-                    {
-                        if (sb.Length < 1024) sb.Append((char)buf[i]);
-                        continue;
-                    }
-                    string line = sb.ToString();
-                    sb.Length = 0;
-                    Line(line);
-                }
+                SerialLink l = link;
+                if (l == null) break;
+                string line = l.ReadLine(500);
+                if (line != null) Line(line);
             }
         }
 
@@ -237,7 +173,162 @@ namespace penmapcore.net
                     try { Epoch(); }
                     catch (Exception ex) { intface.WriteDiag("GNSS epoch: " + ex.Message); }
                 }
+                if (type == "PSTND") StandInAnswer(NMEAsentence.Fields(line));
             }
+        }
+
+        readonly object asklock = new object();
+        string askfor;
+        string[] answer;
+
+        /// <summary>
+        /// Sends the $PSTND question and returns the fields of its answer (that of type reply);
+        /// null when none comes within ms.
+        /// </summary>
+        string[] Ask(string body, string reply, int ms)
+        {
+            lock (asklock)
+            {
+                askfor = reply;
+                answer = null;
+            }
+            try
+            {
+                Write(NMEAsentence.Make(body));
+                DateTime end = DateTime.Now.AddMilliseconds(ms);
+                while (DateTime.Now < end)
+                {
+                    lock (asklock)
+                    {
+                        if (answer != null) return answer;
+                    }
+                    Thread.Sleep(50);
+                }
+            }
+            catch (Exception ex)
+            {
+                intface.WriteDiag("GNSS " + body + ": " + ex.Message);
+            }
+            finally
+            {
+                lock (asklock) askfor = null;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// An answer of the receiver: the one asked for, or the calibration's progress, end and
+        /// state, which go to GPSprogressEvent and GNSSBubbleEvent.
+        /// </summary>
+        void StandInAnswer(string[] f)
+        {
+            lock (asklock)
+            {
+                if (askfor == f[1])
+                {
+                    answer = f;
+                    return;
+                }
+            }
+            switch (f[1])
+            {
+                case "CALPROG":
+                    RaiseProgress(new MultiPurposeEventArgs(true, Math.Min(100, NMEAsentence.Integer(f[2], 0))));
+                    break;
+                case "CALEND":
+                    if (f[2] == "OK") RaiseProgress(new MultiPurposeEventArgs(true, 255, AATools.GetTrText("$_calib_ok")));
+                    else if (f[2] == "ABORT") RaiseProgress(new MultiPurposeEventArgs(false, 253, AATools.GetTrText("$_calib_aborted")));
+                    else RaiseProgress(new MultiPurposeEventArgs(false, 254, AATools.GetTrText("$_calib_failed")));
+                    break;
+                case "CALSTAT":
+                    TSBubbleEventArgs e = new TSBubbleEventArgs();
+                    e.Status = CalibrationStatus(f, ref tiltstate);
+                    intface.GPS_UI(delegate { RaiseBubble(e); });
+                    break;
+            }
+        }
+
+        string tiltstate = "MISSING";
+
+        /// <summary>
+        /// The status code of a CALSTAT answer as the tilt calibration screen reads it: TILT,s
+        /// gives 3 calibrated, 8 expired, 1 missing (and is kept as tilt); MAG,m,a gives 100 all
+        /// three calibrated, 102 the magnetometer calibrated, else 101 tilt expired, 104 tilt
+        /// missing, 103 tilt calibrated.
+        /// </summary>
+        public static int CalibrationStatus(string[] f, ref string tilt)
+        {
+            if (f[2] == "TILT" && f.Length >= 4)
+            {
+                tilt = f[3];
+                return tilt == "OK" ? 3 : tilt == "EXPIRED" ? 8 : 1;
+            }
+            if (f[2] != "MAG" || f.Length < 5) return 0;
+            if (f[3] == "OK") return (f[4] == "OK" && tilt == "OK") ? 100 : 102;
+            return tilt == "EXPIRED" ? 101 : tilt == "OK" ? 103 : 104;
+        }
+
+        /// <summary>
+        /// The tilt sensor: its calibration state, a calibration valid for data2 hours, the stop
+        /// of one, and the tilt response (Config_tilt, data the device value).
+        /// </summary>
+        public override void SetupSensor(SensorConfigType type, object data, object data2)
+        {
+            if (!running)
+            {
+                base.SetupSensor(type, data, data2);
+                return;
+            }
+            string hours = Convert.ToInt32(data2 ?? 0).ToString(CultureInfo.InvariantCulture);
+            switch (type)
+            {
+                case SensorConfigType.TiltSensorCalibrationStatus: Write(NMEAsentence.Make("PSTND,CALSTAT,TILT")); break;
+                case SensorConfigType.MagnetometerCalibrationStatus: Write(NMEAsentence.Make("PSTND,CALSTAT,MAG")); break;
+                case SensorConfigType.StopSensor: Write(NMEAsentence.Make("PSTND,CAL,STOP")); break;
+                case SensorConfigType.CalibrateTiltSensor: Write(NMEAsentence.Make("PSTND,CAL,TILT," + hours)); break;
+                case SensorConfigType.CalibrateMagnetometer: Write(NMEAsentence.Make("PSTND,CAL,MAG," + hours)); break;
+                case SensorConfigType.AlignMagnetometer: Write(NMEAsentence.Make("PSTND,CAL,ALIGN," + hours)); break;
+                case SensorConfigType.Config_tilt: Write(NMEAsentence.Make("PSTND,TILTCFG," + Convert.ToInt32(data).ToString(CultureInfo.InvariantCulture))); break;
+            }
+        }
+
+        /// <summary>
+        /// The receiver becomes a base station at e's position once it says so; else the user is
+        /// told it is not connected.
+        /// </summary>
+        public override void StartBaseStation(BaseStartEventArgs e)
+        {
+            string[] a = running ? Ask("PSTND,BASE," + e.lat.ToString("0.000000000", CultureInfo.InvariantCulture) + "," + e.lon.ToString("0.000000000", CultureInfo.InvariantCulture)
+                + "," + e.height.ToString("0.000", CultureInfo.InvariantCulture), "BASE", 3000) : null;
+            if (a == null || a[2] != "OK")
+            {
+                base.StartBaseStation(e);
+                return;
+            }
+            SwitchToBaseOrRover(false);
+            intface.show_top_messagetimed(AATools.GetTrText("_base_started", "Base station started"), 5, false);
+        }
+
+        /// <summary>
+        /// True when the receiver holds an RTX subscription ($PSTND,RTX answers NONE without).
+        /// </summary>
+        bool RTXsubscribed()
+        {
+            string[] a = running ? Ask("PSTND,RTX", "RTX", 3000) : null;
+            return a != null && a[2] != "NONE";
+        }
+
+        /// <summary>
+        /// Sends the point's WGS84 position ($PSTND,RTXINIT) to a receiver with a subscription.
+        /// </summary>
+        public override string InitRTX(coord c)
+        {
+            if (!running) return base.InitRTX(c);
+            if (!RTXsubscribed()) return AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed");
+            earthcoord e = intface.CoordinateSystem.DeriveWGS84FromCoord(c);
+            Write(NMEAsentence.Make("PSTND,RTXINIT," + primitives.RadiansToDegrees(e.lat).ToString("0.000000000", CultureInfo.InvariantCulture) + ","
+                + primitives.RadiansToDegrees(e.lon).ToString("0.000000000", CultureInfo.InvariantCulture) + "," + e.alt.ToString("0.000", CultureInfo.InvariantCulture)));
+            return "";
         }
 
         /// <summary>
@@ -472,7 +563,7 @@ namespace penmapcore.net
             }
             if (CorrParams.mode == gpscorrmode.RTX || CorrParams.mode == gpscorrmode.RTXMODE)
             {
-                intface.show_top_messagetimed("RTX: not subscribed", 5, true);
+                if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5, true);
                 return;
             }
             WantNTRIPstreamEventArgs e = new WantNTRIPstreamEventArgs();
@@ -520,12 +611,11 @@ namespace penmapcore.net
         {
             lock (portlock)
             {
-                if (io != null)
+                if (link != null)
                 {
                     try
                     {
-                        io.Write(data, 0, count);
-                        io.Flush();
+                        link.Write(data, count);
                         ntripout += count;
                     }
                     catch { }

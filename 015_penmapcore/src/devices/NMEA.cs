@@ -93,7 +93,8 @@ namespace penmapcore.net.GPSandWAAS.NMEA
     /// What a receiver has said in the sentences the driver reads: GGA (position, fix quality,
     /// satellites used, HDOP, correction age), GSA (satellites used, PDOP/HDOP/VDOP), GSV
     /// (satellites in view), RMC (validity, speed, course) and GST (standard deviations), and
-    /// the stand-in receiver's own $PSTND (INFO: what the receiver is).
+    /// the stand-in receiver's own $PSTND (INFO: what the receiver is; its other answers are the
+    /// driver's, see stubs/GnssReceiver).
     /// </summary>
     public class NMEAstate
     {
@@ -239,7 +240,8 @@ namespace penmapcore.net.GPSandWAAS.NMEA
                 Info = di;
                 return true;
             }
-            return false;
+            // its other answers (BASE, CALPROG, CALEND, CALSTAT, TILTCFG, RTX) go to the driver
+            return f.Length >= 3;
         }
 
         static sattype TalkerType(string talker)

@@ -115,8 +115,15 @@ namespace penmapcore.net
 
         public void WriteLine(string text)
         {
-            byte[] b = Encoding.ASCII.GetBytes(text + "\r\n");
-            stream.Write(b, 0, b.Length);
+            Write(Encoding.ASCII.GetBytes(text + "\r\n"));
+        }
+
+        /// <summary>
+        /// Writes bytes as they are (count of them; all with -1).
+        /// </summary>
+        public void Write(byte[] b, int count = -1)
+        {
+            stream.Write(b, 0, count < 0 ? b.Length : count);
             stream.Flush();
         }
 

@@ -9,16 +9,48 @@ namespace penmapcore.net
     // their constructors are left for that area.
 
     /// <summary>
-    /// The settings of the point numbering (area #14).
+    /// The settings of the point numbering: the format (global.pnformat: 0 none; above 0 points
+    /// are numbered, 220 taking the next free number as current), the point number strip shown
+    /// and at the top.
     /// </summary>
     public class Form_PNconfig : AAForm
     {
         public bool point_format_changed = false;
         public bool needsredraw = false;
 
+        static readonly int[] formats = { 0, 1, 220 };
+        ComboBox CB_Format = new ComboBox();
+        CheckBox CB_Strip = new CheckBox();
+        CheckBox CB_Top = new CheckBox();
+
         public Form_PNconfig()
         {
-            throw new NotImplementedException();
+            dlgparts.MakeDialog(this, "Form_PNconfig", AATools.GetTrText("_pn_config", "Point numbers"), Point.Empty);
+            CB_Format.DropDownStyle = ComboBoxStyle.DropDownList;
+            CB_Format.Items.AddRange(new object[] { AATools.GetTrText("_pnformat0", "None"), AATools.GetTrText("_pnformat1", "Numbered"), AATools.GetTrText("_pnformat220", "Numbered, next free") });
+            CB_Format.SelectedIndex = Math.Max(0, Array.IndexOf(formats, global.pnformat));
+            CB_Format.Bounds = new Rectangle(8, 8, 244, 24);
+            CB_Strip.Bounds = new Rectangle(8, 38, 244, 24);
+            CB_Strip.Text = AATools.GetTrText("_pn_strip", "Point number strip");
+            CB_Strip.Checked = global.visiblenumbersystem;
+            CB_Top.Bounds = new Rectangle(8, 68, 244, 24);
+            CB_Top.Text = AATools.GetTrText("_pn_striptop", "Strip at the top");
+            CB_Top.Checked = global.pointnumberstriptop;
+            Controls.Add(CB_Format);
+            Controls.Add(CB_Strip);
+            Controls.Add(CB_Top);
+            ClientSize = new Size(260, dlgparts.AddOkCancel(this, 100, 260) + 8);
+            FormClosing += delegate
+            {
+                if (DialogResult != DialogResult.OK) return;
+                int format = formats[CB_Format.SelectedIndex];
+                point_format_changed = format != global.pnformat;
+                needsredraw = CB_Strip.Checked != global.visiblenumbersystem || CB_Top.Checked != global.pointnumberstriptop;
+                global.pnformat = format;
+                global.visiblenumbersystem = CB_Strip.Checked;
+                global.pointnumberstriptop = CB_Top.Checked;
+                global.savePNformat();
+            };
         }
     }
 
@@ -147,9 +179,14 @@ namespace penmapcore.net
         public int Port = -1;
         public string BluetoothName = "";
 
+        /// <summary>
+        /// The receiver's SDK connection: the maker's SDK is not here either, so it is not
+        /// licensed and the dialog is not shown.
+        /// </summary>
         public form_TrmConnection(intaface iface, gpsmodel model, BrimetoPrecisionSDKparams current)
         {
-            throw new NotImplementedException();
+            Parameters.CopyFrom(current);
+            LicenseOK = false;
         }
 
         /// <summary>

@@ -112,9 +112,15 @@ namespace penmapcore.net
       changed = true;
     }
 
+    /// <summary>
+    /// Starts the receiver's RTX correction at the point's known position; the user is told why
+    /// when it can't (no receiver, no subscription).
+    /// </summary>
     public void DoRTXInit(int index)
     {
-      throw new NotImplementedException();
+      if (!iface.st.IsLiveNode(index)) return;
+      string why = iface.gpsunit == null ? GalsaNor.AATools.GetTrText("_NTRIP_ConnNOT") : iface.gpsunit.InitRTX(iface.st.coordAtIndex(index));
+      if (why.Length > 0) iface.messx_SimpleWarning(why, "RTX");
     }
 
     public ListViewItem GetDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)

@@ -88,20 +88,38 @@ namespace penmapcore.net
     public class RTXManager
     {
         intaface iface;
+        int available;
 
         public RTXManager(intaface iface)
         {
             this.iface = iface;
         }
 
+        /// <summary>
+        /// Counts the survey's GNSS points (those RTX can start from) and redraws the map.
+        /// </summary>
         public void DrawAvailableGNSSNodes()
         {
-            throw new NotImplementedException();
+            available = 0;
+            foreach (int ni in iface.st.PointNodes())
+            {
+                if (iface.st.NodeInfo(ni).method == "GNSS") available++;
+            }
+            iface.RedrawMap(RedrawMapMode.normal, 0);
         }
 
+        /// <summary>
+        /// Opens the point manager on the GNSS points (filter 3); the point picked starts RTX
+        /// (PointManTools.DoRTXInit). With no GNSS point the user is told.
+        /// </summary>
         public void GetCoordinateForInit()
         {
-            throw new NotImplementedException();
+            if (available == 0)
+            {
+                iface.messx_Simple(GalsaNor.AATools.GetTrText("_rtx_nopoints", "No GNSS point to start RTX from"), "RTX");
+                return;
+            }
+            iface.SendGeneralSignalPlus(this, GeneralSignalPlus.PointManager_PreRunFocusOn, 3);
         }
     }
 
