@@ -34,8 +34,8 @@ namespace penmapcore.net
             gpsnode n = new gpsnode(node);
             GPS_UI(delegate
             {
-                st.Addfreenode(SensorLevel(n.grec.newc), true);
-                st.NodeInfo(st.WRAP.NODE_Count - 1).method = "GNSS";
+                st.NodeInfo(st.AddNode(SensorLevel(n.grec.newc), null)).method = "GNSS";
+                RedrawMap(RedrawMapMode.addition, 0);
                 GPSpointsStored++;
                 Location.Coordinates = new coord(n.grec.newc);
             });
