@@ -58,7 +58,9 @@ namespace penmapcore.net
 
         /// <summary>
         /// Polar: a tap picks the station (a point), then each bearing and distance typed enters
-        /// a point from it, until the pad is cancelled; the next tap picks a new station.
+        /// a point from it, until the pad is cancelled; the next tap picks a new station. In a
+        /// rangefinder mode (any but normal) the tap on the station takes the rangefinder's shot
+        /// from it instead: its azimuth, distance and inclination give the point.
         /// </summary>
         public void respond_menu_bearnode()
         {
@@ -70,7 +72,9 @@ namespace penmapcore.net
 
         /// <summary>
         /// Bilateration: taps pick two points A and B, then the distances from A and from B are
-        /// typed; where the circles cross twice, a tap picks the side of the new point.
+        /// typed; where the circles cross twice, a tap picks the side of the new point. In a
+        /// rangefinder mode (reflectorless, prism) the tap on A and on B each takes the
+        /// rangefinder's horizontal distance to it instead.
         /// </summary>
         public void respond_menu_bilatnode()
         {
@@ -251,6 +255,12 @@ namespace penmapcore.net
                 MethodPrompt("_MTnopoint", "No point there");
                 return;
             }
+            if (m.Toolboxtype == toolboxtypes.bilaterate1reflectorless || m.Toolboxtype == toolboxtypes.bilaterate1prism)
+            {
+                rangefinderreading r = RFreading();
+                if (r == null) return;
+                m.ranges.Add(r.hd);
+            }
             m.refs.Add(rn >= 0 ? st.coordAtIndex(rn) : global.t.PixelToUser(x, y));
             bool polar = m.Toolboxtype == toolboxtypes.polar1 || m.Toolboxtype == toolboxtypes.polar1track || m.Toolboxtype == toolboxtypes.polar1reflectorless;
             if (!polar && m.refs.Count < 2)
@@ -275,7 +285,15 @@ namespace penmapcore.net
                 case toolboxtypes.polar1reflectorless:
                     {
                         double brg, dist;
-                        while (AskAngle(AATools.GetTrText("_MTbearing", "Bearing"), out brg) && AskDistance(AATools.GetTrText("_MTdistance", "Distance"), out dist))
+                        if (global.polarmode != rangefindermode.normal)
+                        {
+                            rangefinderreading r = RFreading();
+                            coord from = m.refs[0];
+                            m.refs.Clear();
+                            if (r == null) break;
+                            EnterNodeAt(tsgeometry.RangefinderReduce(from, r, global.RFgma, global.RFpoleht));
+                        }
+                        else while (AskAngle(AATools.GetTrText("_MTbearing", "Bearing"), out brg) && AskDistance(AATools.GetTrText("_MTdistance", "Distance"), out dist))
                         {
                             EnterNodeAt(Polar(m.refs[0], brg, dist));
                             MethodMarks(m);
@@ -290,8 +308,11 @@ namespace penmapcore.net
                     {
                         double ra, rb;
                         List<coord> sol = null;
-                        if (AskDistance(AATools.GetTrText("_MTdistA", "Distance from A"), out ra) && AskDistance(AATools.GetTrText("_MTdistB", "Distance from B"), out rb))
+                        if (m.ranges.Count == 2)
+                            sol = Bilaterate(m.refs[0], m.ranges[0], m.refs[1], m.ranges[1]);
+                        else if (AskDistance(AATools.GetTrText("_MTdistA", "Distance from A"), out ra) && AskDistance(AATools.GetTrText("_MTdistB", "Distance from B"), out rb))
                             sol = Bilaterate(m.refs[0], ra, m.refs[1], rb);
+                        m.ranges.Clear();
                         if (sol != null && sol.Count == 2)
                         {
                             m.solutions.AddRange(sol);
@@ -423,6 +444,16 @@ namespace penmapcore.net
             partholder ph = new partholder();
             ph.nodes.AddRange(path);
             m.route.Add(ph);
+        }
+
+        /// <summary>
+        /// A shot of the rangefinder (global.inst2); null, told on the strip, without one.
+        /// </summary>
+        rangefinderreading RFreading()
+        {
+            rangefinderreading r = global.inst2 == null || global.ins2type == (int)primitives.Instruments.NONE ? null : global.inst2.Measure();
+            if (r == null) MethodPrompt("_MTnoRF", "No rangefinder reading");
+            return r;
         }
 
         bool AskDistance(string prompt, out double value)
@@ -599,6 +630,7 @@ namespace penmapcore.net
         public List<coord> refs = new List<coord>();
         public List<int> refnodes = new List<int>();
         public List<coord> solutions = new List<coord>();
+        public List<double> ranges = new List<double>();
         public List<coord> walked = new List<coord>();
         public List<int> walkednodes = new List<int>();
         public List<partholder> route = new List<partholder>();

@@ -109,6 +109,49 @@ namespace Tests.Methods
         }
 
         [Fact]
+        public void InARangefinderModePolarAndBilaterationTakeTheRangefindersShotsNotThePads()
+        {
+            using (Tests.TotalStation.StandIns s = new Tests.TotalStation.StandIns())
+            using (EditingRig rig = Start(true))
+            {
+                // a shot 10 m north, level; then 6 m to A and 8 m to B
+                string port = s.Start("rf", "rf", "{\"readings\":[[10,10,0,0],[6,6,0,0],[8,8,0,0]]}");
+                try
+                {
+                    global.ins2type = (int)primitives.Instruments.LASER;
+                    global.inst2 = primitives.getrangefinderinst(global.ins2type);
+                    global.inst2.settings.port = port;
+                    global.RFgma = 0;
+                    global.RFpoleht = 0;
+                    rig.Pick("PolarPicker_Event", 2);
+                    rig.Pick("BilaterationPicker_Event", 3);
+                    // a pad shown (the typed way) is cancelled
+                    Pad(rig, null);
+                    Pad(rig, null);
+                    Method(rig, M_buttonbarfunc.MA2_COLLECT_MEASUREMENTS, false);
+                    rig.Tap(1000, 2000);
+                    Assert.Equal(3, rig.Core.st.WRAP.NODE_Count);
+                    Near(1000, 2010, Node(rig, 2));
+
+                    Method(rig, M_buttonbarfunc.MA1_METHOD_FREE_BEARING, false);
+                    rig.Tap(1000, 2000);
+                    rig.Tap(1010, 2000);
+                    rig.Tap(1004, 1996);
+                    Assert.Equal(4, rig.Core.st.WRAP.NODE_Count);
+                    Near(1003.6, 1995.2, Node(rig, 3));
+                }
+                finally
+                {
+                    global.inst2.Close();
+                    global.polarmode = global.bilaterationmode = rangefindermode.normal;
+                    global.savePolar();
+                    global.saveBilateration();
+                    global.loadsettings();
+                }
+            }
+        }
+
+        [Fact]
         public void BilaterationFromTwoPointsTakesTheSolutionOnTheSideTapped()
         {
             using (EditingRig rig = Start(true))

@@ -132,17 +132,55 @@ namespace Tests.TotalStation
                 iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
                 iface.TSmeasure();
                 iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.4, new coord(1100, 2000, 51), 1.8, ResectionType.traverse);
-                PointManTools pmt = new PointManTools(iface);
-                List<string> rows = new List<string>();
-                for (int i = 0; i < iface.st.WRAP.NODE_FreenodeCount; i++)
-                {
-                    ListViewItem it = pmt.GetResectionDescription(i, false, PointManColumn.method, PointManColumn.heighttype, PointManColumn.resection_type,
-                        PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
-                    if (it != null) rows.Add(it.SubItems[1].Text + " " + it.SubItems[2].Text + " " + it.SubItems[3].Text + " " + it.SubItems[6].Text);
-                }
                 Assert.Equal(new List<string> { "1.550m " + AATools.GetTrText("Picker_InstrumentSetup.But_KnownStn") + " 1000.000 0",
-                    "1.400m " + AATools.GetTrText("Picker_InstrumentSetup.But_TStrav") + " 1000.000 2" }, rows);
+                    "1.400m " + AATools.GetTrText("Picker_InstrumentSetup.But_TStrav") + " 1000.000 2" }, Stationing(iface));
                 iface.TSunit.StopTS();
+            }
+        }
+
+        /// <summary>
+        /// The point manager's Stationing list: instrument height, kind, easting, station node.
+        /// </summary>
+        static List<string> Stationing(intaface iface)
+        {
+            PointManTools pmt = new PointManTools(iface);
+            List<string> rows = new List<string>();
+            for (int i = 0; i < iface.st.WRAP.NODE_FreenodeCount; i++)
+            {
+                ListViewItem it = pmt.GetResectionDescription(i, false, PointManColumn.method, PointManColumn.heighttype, PointManColumn.resection_type,
+                    PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
+                if (it != null) rows.Add(it.SubItems[1].Text + " " + it.SubItems[2].Text + " " + it.SubItems[3].Text + " " + it.SubItems[6].Text);
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void SetUpsAreKeptInTheSurveyFileSoTheStationingListComesBackWithTheSurvey()
+        {
+            using (StandIns s = new StandIns())
+            using (Form f = new Form())
+            {
+                string port = s.Start("ts", "ts", TS);
+                intaface iface = Core(f);
+                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
+                iface.TSmeasure();
+                resnode r = new resnode();
+                r.TypeOfResection = ResectionType.resection;
+                r.station = new coord(1000.25, 2000, 50);
+                r.knownpoints.AddRange(new coord[] { new coord(1100, 2000, 51), new coord(1050, 2080, 49.3) });
+                r.residual = 0.0125;
+                iface.st.AddResection(r, -1);
+                iface.TSunit.StopTS();
+                string pdn = System.IO.Path.Combine(s.Dir, "setups.pdn");
+                surveyfile.Write(iface.st, pdn);
+
+                intaface other = Core(f);
+                Assert.True(surveyfile.Read(other.st, pdn));
+                Assert.Equal(surveyfile.Lines(iface.st), surveyfile.Lines(other.st));
+                Assert.Equal(2, Stationing(other).Count);
+                Assert.Equal(Stationing(iface), Stationing(other));
+                Assert.Equal(iface.st.GetLastResectionIndex(), other.st.GetLastResectionIndex());
             }
         }
 

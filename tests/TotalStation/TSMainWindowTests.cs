@@ -333,6 +333,27 @@ namespace Tests.TotalStation
         }
 
         [Fact]
+        public void OnAFreshInstallThePolarPickersRangefinderSetupChoosesTheRangefinder()
+        {
+            WithMainWindow(new Dictionary<string, string> { { "Instrument2Key", "0" } }, (mw, pm) =>
+            {
+                When("Form_Rangefinder", f =>
+                {
+                    GalsaNor.SOL_ListButton make = Get<GalsaNor.SOL_ListButton>(f, "but_make");
+                    make.SelectedIndex = make.Items.IndexOf("Laser rangefinder");
+                    make.SendSOL_ListButtonEvent(make.SelectedIndex, make.SelectedItem);
+                    Call(f, "but_ok_Click", null, EventArgs.Empty);
+                });
+                Call(mw, "PolarPicker_Event", null, new MultiPurposeEventArgs(true, 5));
+                Assert.Equal((int)primitives.Instruments.LASER, global.ins2type);
+                Assert.NotNull(global.inst2);
+                string key = "";
+                Assert.True(config.FindEntry("Instrument2Key", ref key));
+                Assert.Equal("2", key);
+            });
+        }
+
+        [Fact]
         public void RangefinderAndSensorSettingsThenTheirReadings()
         {
             using (StandIns s = new StandIns())

@@ -73,11 +73,14 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The second instrument of the key with its saved port settings; null for none.
+    /// The second instrument of the key with its saved port settings; null for a key the list
+    /// lacks. NONE gives one too (the methods take no reading from it): the pickers open the
+    /// rangefinder setup, where the type is chosen, only with a second instrument, and the setup
+    /// takes a null one as a type it can't have.
     /// </summary>
     public static instrum getrangefinderinst(int key)
     {
-      if (key <= (int)Instruments.NONE || key >= instrumentlist.Length) return null;
+      if (key < (int)Instruments.NONE || key >= instrumentlist.Length) return null;
       instrum inst = new instrum();
       inst.LoadSettings(instrumentlist[key]);
       return inst;

@@ -409,10 +409,16 @@ namespace penmapcore.net
         /// </summary>
         public int AddResection(resnode r, int stationnode)
         {
-            if (!IsValidNodeIndex(stationnode)) stationnode = WRAP.NODE_Add(r.station, true);
+            if (!IsValidNodeIndex(stationnode))
+            {
+                stationnode = WRAP.NODE_Add(r.station, true);
+                Record(surveyfile.NodeLine(this, stationnode));
+            }
             r.made = resections.Count == 0 ? 1 : resections.Count + 1;
             foreach (resnode o in resections.Values) r.made = Math.Max(r.made, o.made + 1);
             resections[stationnode] = r;
+            Record(surveyfile.ResectionLine(stationnode, r));
+            modified();
             return stationnode;
         }
 

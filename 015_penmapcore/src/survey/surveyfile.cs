@@ -18,6 +18,8 @@ namespace penmapcore.net
     ///      	&lt;method&gt;	&lt;time, ISO 8601, empty if unknown&gt;	&lt;1 deleted / 0&gt;   (files without them read as "", unknown, 0)
     /// GFX	&lt;G plain / P polymix / T text&gt;	&lt;graphic&gt;	&lt;layer index&gt;	&lt;1 valid / 0&gt;	&lt;node,node,...&gt;
     /// ELEM	&lt;polymixtype&gt;	&lt;node,node,...&gt;     (an element of the GFX before it)
+    /// RESECT	&lt;station node&gt;	&lt;ResectionType&gt;	&lt;station x,y,z&gt;	&lt;instrument height&gt;	&lt;orientation, radians&gt;	&lt;scale&gt;
+    ///      	&lt;residual&gt;	&lt;order made&gt;	&lt;backsight x,y,z&gt;	&lt;known points x,y,z;x,y,z;...&gt;   (a total-station set-up)
     /// </code>
     /// Nodes and graphics are numbered in the order of their lines, from 0; numbers use '.' as
     /// the decimal point. "name.rec", beside the project, is the recording: the same header, then
@@ -88,6 +90,26 @@ namespace penmapcore.net
                 + "\t" + Esc(d.method) + "\t" + (d.time == DateTime.MinValue ? "" : d.time.ToString("o", CultureInfo.InvariantCulture)) + "\t" + (d.deleted ? "1" : "0");
         }
 
+        static string C(coord c)
+        {
+            return N(c.x) + "," + N(c.y) + "," + N(c.z);
+        }
+
+        static coord C(string s)
+        {
+            string[] p = s.Split(',');
+            return new coord(D(p[0]), D(p[1]), D(p[2]));
+        }
+
+        public static string ResectionLine(int stationnode, resnode r)
+        {
+            List<string> known = new List<string>();
+            foreach (coord k in r.knownpoints) known.Add(C(k));
+            return "RESECT\t" + stationnode.ToString(CultureInfo.InvariantCulture) + "\t" + r.TypeOfResection.ToString() + "\t" + C(r.station) + "\t" + N(r.instht)
+                + "\t" + N(r.orientation) + "\t" + N(r.scale) + "\t" + N(r.residual) + "\t" + r.made.ToString(CultureInfo.InvariantCulture)
+                + "\t" + C(r.backsight) + "\t" + string.Join(";", known.ToArray());
+        }
+
         public static List<string> GraphicLines(graphics g)
         {
             List<string> lines = new List<string>();
@@ -123,6 +145,7 @@ namespace penmapcore.net
             foreach (layerrec l in st.layers) lines.Add(LayerLine(l));
             for (int i = 0; i < st.WRAP.NODE_Count; i++) lines.Add(NodeLine(st, i));
             for (int i = 0; i < st.WRAP.GFX_ListCount; i++) lines.AddRange(GraphicLines(st.WRAP.GFX_GetData(i)));
+            foreach (KeyValuePair<int, resnode> kv in st.resections) lines.Add(ResectionLine(kv.Key, kv.Value));
             return lines;
         }
 
@@ -205,6 +228,19 @@ namespace penmapcore.net
                             break;
                         case "UNDO":
                             st.RemoveNewestNode();
+                            break;
+                        case "RESECT":
+                            resnode r = new resnode();
+                            r.TypeOfResection = (ResectionType)Enum.Parse(typeof(ResectionType), f[2]);
+                            r.station = C(f[3]);
+                            r.instht = D(f[4]);
+                            r.orientation = D(f[5]);
+                            r.scale = D(f[6]);
+                            r.residual = D(f[7]);
+                            r.made = int.Parse(f[8], CultureInfo.InvariantCulture);
+                            r.backsight = C(f[9]);
+                            foreach (string k in f[10].Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries)) r.knownpoints.Add(C(k));
+                            st.resections[int.Parse(f[1], CultureInfo.InvariantCulture)] = r;
                             break;
                     }
                 }
