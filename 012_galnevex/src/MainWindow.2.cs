@@ -494,7 +494,16 @@ namespace galnevex
 
         // Mode 1 starts the new-job picker straight away. Mode 5 opens the named file once loading
         // is done. With no start option the interactive start-up picker is shown.
-        if (startMode == StartUp.StartMode.LaunchpadNew)
+        // Backups an autosave left (the last session did not end cleanly) are offered first, to a
+        // start from the launcher too; not loading one goes on with the start asked for.
+        backups = penmapcore.net.primitives.ReadTextListFromFile(penmapcore.net.primitives.backuplistname);
+        if (backups.Count > 0 && startMode != StartUp.StartMode.CommandLine)
+        {
+          // The launcher's "opening" spinner would cover the choice.
+          DalroRo.PM_SpinnerBox.Stop();
+          RestorePick(this, BackupTitle(0), BackupTitle(1));
+        }
+        else if (startMode == StartUp.StartMode.LaunchpadNew)
         {
           int mode = 1;// 1= just do it
 
@@ -516,12 +525,7 @@ namespace galnevex
         }
         else
         {
-          // Backups an autosave left (the last session did not end cleanly) are offered first.
-          backups = penmapcore.net.primitives.ReadTextListFromFile(penmapcore.net.primitives.backuplistname);
-          if (backups.Count > 0)
-            RestorePick(this, BackupTitle(0), BackupTitle(1));
-          else
-            StartUpPick(this);
+          StartUpPick(this);
 
         }
         penmapcore.net.primitives.diagnostic("MainWindow startup 22 " + (DateTime.Now - t0).TotalSeconds);

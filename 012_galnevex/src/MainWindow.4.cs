@@ -105,7 +105,8 @@ namespace galnevex
 
         /// <summary>
         /// Closes the restore picker, then acts on the choice: 1 or 2 restores the matching entry
-        /// of backups; anything else goes to the normal start-up picker.
+        /// of backups; anything else goes on with the launcher's new or open, else to the normal
+        /// start-up picker.
         /// </summary>
         private void RestoreStartPicker_Event(object sender, MultiPurposeEventArgs e)
         {
@@ -143,7 +144,12 @@ namespace galnevex
 
                 default:
 
-                    StartUpPick(sender);
+                    if (startMode == StartUp.StartMode.LaunchpadNew)
+                        StartUpPicker_Event(this, new MultiPurposeEventArgs(true, 1));
+                    else if (startMode == StartUp.StartMode.LaunchpadOpen)
+                        StartUpPicker_Event(this, new MultiPurposeEventArgs(true, 5, startOpenFile));
+                    else
+                        StartUpPick(sender);
                     global.AutoSaveInhibit_CounterChange("", false, 19);
                     return;
 
