@@ -1185,8 +1185,9 @@ namespace penmapcore.net
     /// </summary>
     public enum GIScontroltype
     {
-        // A field's data type (dan*, gisbool) is the control that edits and stores it.
-        GISTYPE_GEOCALC = 1,
+        // A field's data type (dan*, gisbool) is the control that edits and stores it; a
+        // calculation's button stores its result as a decimal box with a calculator does.
+        GISTYPE_GEOCALC = DecimalValueBoxWithCalculator,
         secondarydistbuttton = 2,
         diameterbutton = 3,
         diam2 = 4,

@@ -496,6 +496,26 @@ namespace Tests.Features
             }
         }
 
+        [Fact]
+        public void EmptyHeightAndAnUncalculatedFieldAreAcceptedIntoTheirNumberColumns()
+        {
+            StartProject();
+            PickCode("TREE#*~2");
+            Form ed = null;
+            WhileModal(() => pi.ESCODE_AddNode(new coord(5, 5, 0)),
+                () => (ed = OpenForm("GIS_Editor")) != null,
+                () =>
+                {
+                    ((ComboBox)Field(ed, "Species")).SelectedIndex = 0;
+                    Field(ed, "Height").Text = "";
+                    Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty);
+                    return true;
+                });
+            DataRow row = pi.gismain.GetDataTable("Trees").Rows[0];
+            Assert.Equal(DBNull.Value, row["Height"]);
+            Assert.Equal(0.0, row["Spread"]);
+        }
+
         static Control Laser(Form ed, string image)
         {
             return Find(ed, c => c is pmBitButton && ((pmBitButton)c).ImageName == image);

@@ -262,7 +262,7 @@ namespace penmapcore.net
         /// <summary>
         /// The kind of control of a type name: .NET data types, the generated (PECHANGEBY_*) and
         /// calculated (PECALC_*, and the operations of calculation fields) types, the
-        /// attachments; any other name is free text.
+        /// attachments, the laser-measured sizes; any other name is free text.
         /// </summary>
         public GIScontroltype GIS_whichtype(string typename)
         {
@@ -285,6 +285,9 @@ namespace penmapcore.net
                 case "fingerprint": return GIScontroltype.fingerprint;
                 case "xfile": return GIScontroltype.file;
                 case "radio button": return GIScontroltype.ShowHideOption;
+                // the measured sizes (their value buttons hold a number or nothing)
+                case "height": return GIScontroltype.HEIGHT_ADJUST;
+                case "distance": case "diameter": return GIScontroltype.WIDTH_ADJUST;
                 // the calculations of a "calculation" field (its ADVANCED TYPE "operation;columns;...")
                 case "volume":
                 case "area rectangle":
