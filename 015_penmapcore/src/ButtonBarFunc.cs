@@ -522,8 +522,10 @@ namespace penmapcore.net
         styles = 1164,
         textNew = 1165,
         textNewRotate = 1166,
-        nodeSelect = 1167,
-        gisSelect = 1168,
+        // the select-by-GIS buttons carry the two functions their right-click menu
+        // (MainWindow.SnapRefByGIS_RightClick) tells apart
+        nodeSelect = MH1_ADJ_ARP_H_FROMGIS,
+        gisSelect = MH2_RESECTION_TO_FEATURENOW_ASK,
         symadj = 1169,
         textBox = 1170,
         text = 1171,

@@ -398,7 +398,7 @@ namespace Tests.Features
         }
 
         [Fact]
-        public void GISRecordsAreBuiltForCodedGraphicsAndOneIsSelectedFromGIS()
+        public void GISRecordsAreBuiltForCodedGraphicsAndOneIsSelectedByTheSelectByGISButtonsRightClick()
         {
             StartProject();
             CodedGraphicsWithoutRecords();
@@ -410,8 +410,11 @@ namespace Tests.Features
             pi.respond_menu_buildGISGFX();
             Assert.Equal(2, trees.Rows.Count);
 
+            // a select-by-GIS button of the main bar, as MainWindow sets one up, held by the pen
+            mw.MB_1.ButtonFunction = (int)M_buttonbarfunc.gisSelect;
+            mw.MB_1.ContextMenu = mw.SMI_SelectNodebyGIS_RightClick;
             string shown = null;
-            WhileModal(() => pi.SelectFromGIS(M_buttonbarfunc.MH1_ADJ_ARP_H_FROMGIS),
+            WhileModal(() => ((GalsaNor.SOL_contextMenuIntercept)mw.MB_1.ContextMenu).Send_SOL_CMIEvent(mw.MB_1),
                 () => Choose(pi.gismain.GIS_GetAvailableTableNames(true, false, true, true, true).IndexOf("Parcels")),
                 () => Choose(0),
                 () =>
