@@ -398,7 +398,7 @@ namespace Tests.Features
         }
 
         [Fact]
-        public void GISRecordsAreBuiltForCodedGraphicsAndOneIsSelectedFromGIS()
+        public void GISRecordsAreBuiltForCodedGraphicsAndOneIsSelectedByTheSelectByGISButtonsRightClick()
         {
             StartProject();
             CodedGraphicsWithoutRecords();
@@ -410,8 +410,11 @@ namespace Tests.Features
             pi.respond_menu_buildGISGFX();
             Assert.Equal(2, trees.Rows.Count);
 
+            // a select-by-GIS button of the main bar, as MainWindow sets one up, held by the pen
+            mw.MB_1.ButtonFunction = (int)M_buttonbarfunc.gisSelect;
+            mw.MB_1.ContextMenu = mw.SMI_SelectNodebyGIS_RightClick;
             string shown = null;
-            WhileModal(() => pi.SelectFromGIS(M_buttonbarfunc.MH1_ADJ_ARP_H_FROMGIS),
+            WhileModal(() => ((GalsaNor.SOL_contextMenuIntercept)mw.MB_1.ContextMenu).Send_SOL_CMIEvent(mw.MB_1),
                 () => Choose(pi.gismain.GIS_GetAvailableTableNames(true, false, true, true, true).IndexOf("Parcels")),
                 () => Choose(0),
                 () =>
@@ -494,6 +497,26 @@ namespace Tests.Features
                     global.inst2 = old;
                 }
             }
+        }
+
+        [Fact]
+        public void EmptyHeightAndAnUncalculatedFieldAreAcceptedIntoTheirNumberColumns()
+        {
+            StartProject();
+            PickCode("TREE#*~2");
+            Form ed = null;
+            WhileModal(() => pi.ESCODE_AddNode(new coord(5, 5, 0)),
+                () => (ed = OpenForm("GIS_Editor")) != null,
+                () =>
+                {
+                    ((ComboBox)Field(ed, "Species")).SelectedIndex = 0;
+                    Field(ed, "Height").Text = "";
+                    Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty);
+                    return true;
+                });
+            DataRow row = pi.gismain.GetDataTable("Trees").Rows[0];
+            Assert.Equal(DBNull.Value, row["Height"]);
+            Assert.Equal(0.0, row["Spread"]);
         }
 
         static Control Laser(Form ed, string image)
