@@ -200,9 +200,9 @@ namespace galnevex
 		{
 			try
 			{
-				// The right-click menu is the sender; the button it was raised for is its
-				// SourceControl. Anything else throws and ends in the message box below.
-				ROOT_Button rb = sender as ROOT_Button ?? (ROOT_Button)((SOL_contextMenuIntercept)sender).SourceControl;
+				// A sender that is not a ROOT_Button throws here and ends in the message box
+				// below, which shows the sender.
+				ROOT_Button rb = (ROOT_Button)sender;
 				switch ((M_buttonbarfunc)rb.ButtonFunction)
 				{
 					case M_buttonbarfunc.MH1_ADJ_ARP_H_FROMGIS:

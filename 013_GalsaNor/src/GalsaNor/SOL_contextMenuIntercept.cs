@@ -5,8 +5,8 @@ namespace GalsaNor
 {
 	/// <summary>
 	/// A context menu that shows nothing: a tap-and-hold or right click on the control that owns it
-	/// (or Send_SOL_CMIEvent) raises SOL_CMIEvent instead, with this menu as sender; SourceControl
-	/// tells which control it was.
+	/// (or Send_SOL_CMIEvent) raises SOL_CMIEvent instead, with that control as sender (the
+	/// handlers take the button from sender; this menu when no control is known).
 	/// </summary>
 	public class SOL_contextMenuIntercept : ContextMenu
 	{
@@ -38,7 +38,7 @@ namespace GalsaNor
 		public void Send_SOL_CMIEvent(Control source)
 		{
 			this.source = source;
-			if (SOL_CMIEvent != null) SOL_CMIEvent(this, EventArgs.Empty);
+			if (SOL_CMIEvent != null) SOL_CMIEvent(Sender, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -48,7 +48,12 @@ namespace GalsaNor
 		{
 			base.OnPopup(e);
 			if (base.SourceControl != null) source = base.SourceControl;
-			if (SOL_CMIEvent != null) SOL_CMIEvent(this, e);
+			if (SOL_CMIEvent != null) SOL_CMIEvent(Sender, e);
+		}
+
+		object Sender
+		{
+			get { return SourceControl != null ? (object)SourceControl : this; }
 		}
 	}
 }
