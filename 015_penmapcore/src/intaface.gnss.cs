@@ -31,6 +31,8 @@ namespace penmapcore.net
         /// </summary>
         internal void GPS_StoreNode(gpsnode node)
         {
+            // While stake-out runs the point is its check, not a point of the survey.
+            if (StakeObject != null && StakeObject.TakeGPSnode(node)) return;
             gpsnode n = new gpsnode(node);
             GPS_UI(delegate
             {

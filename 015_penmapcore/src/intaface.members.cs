@@ -959,6 +959,7 @@ namespace penmapcore.net
                     RedrawMap(RedrawMapMode.normal, 0);
                     break;
                 default:
+                    if (!pendragged && StakeTap(x, y)) break;
                     if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
                     break;
             }

@@ -203,6 +203,8 @@ namespace penmapcore.net
                 if (hp.Mode != HiddenPointMode.Dualpoint)
                 {
                     coord c = tsgeometry.PolarReduce(r.station, r.instht, r.orientation, m, TSunit.PrismHeightStored);
+                    // While stake-out runs the point is its check, not a point of the survey.
+                    if (StakeObject != null && StakeObject.TakeTSnode(m, c, r)) return c;
                     TSstorePoint(c);
                     return c;
                 }

@@ -54,40 +54,59 @@ namespace penmapcore.net
             get { return false; }
         }
 
-        // The tools' own work (editing #15, GIS #16, total station #18, stake-out #19).
+        // The tools' own work (editing #15, GIS #16, total station #18) overrides these; a
+        // toolbox of none of its own has no menu, no undo and nothing to clean up.
+        /// <summary>
+        /// The right-click (long press) on the canvas or a bar button of the toolbox.
+        /// </summary>
         public virtual void RightClick(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void ExecUndo()
         {
-            throw new NotImplementedException();
         }
 
         public virtual void ExecRedo()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The toolbox is left while it still waits for a tap or a search: what it started is
+        /// stopped.
+        /// </summary>
         public virtual void CleanPrematureSearchExit()
         {
-            throw new NotImplementedException();
+            if (iface.EditTool != intaface.edittool.none) iface.EndTool();
         }
 
+        /// <summary>
+        /// The main bar has been laid out: a toolbox may set its own buttons over it.
+        /// </summary>
         public virtual void PostSetMainImages()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The toolbox is about to be closed from outside (the logo, another mode).
+        /// </summary>
         public virtual void PrepareForExternalForcedClose()
         {
-            throw new NotImplementedException();
+            closemenowplease = true;
         }
 
+        /// <summary>
+        /// Closes the toolbox: the engine lets go of it and the main bar returns to the bar it
+        /// came from (stakeoutexiting: left for another screen, which sets the bar itself).
+        /// </summary>
         public virtual void Close(bool stakeoutexiting)
         {
-            throw new NotImplementedException();
+            if (iface.MBmodal == this) iface.MBmodal = null;
+            if (iface.NonModalMethod == this) iface.NonModalMethod = null;
+            if (stakeoutexiting) return;
+            MainModalEventArgs e = new MainModalEventArgs();
+            e.restoremode = (global.mainButtonMode == MainButtonMode.CollectModal) ? global.SurveyCollectionMode : MainButtonMode.Main;
+            iface.SendMainModalStateEvent(e);
         }
     }
 
