@@ -59,6 +59,12 @@ namespace Tests.Stakeout
                 Assert.StartsWith("STAKE 1 dE=-0.010 dN=0.000 dZ=-0.020", d.notes[2]);
                 Assert.Equal(new List<int> { 0 }, rig.Core.StakeObject.StakedTargets);
                 Assert.Contains(rig.Core.st.WRAP.Report, l => l.StartsWith("STAKE\t1\tXY\tsta1\t"));
+
+                // Reset: the same target is taken up again, from the search.
+                int before = rig.Events.Count;
+                rig.Gnss.Call("ResetGPSstakeout");
+                Assert.NotNull(rig.Last(e => rig.Events.IndexOf(e) >= before && e.eventmode == StakeOutEventMode.GoalValue2, 4000));
+                Assert.Equal(0, rig.Core.StakeObject.stakeouttarget);
             }
         }
 
@@ -205,6 +211,23 @@ namespace Tests.Stakeout
                 Assert.Equal(3, core.st.WRAP.NODE_Count);
                 Assert.StartsWith("STAKE " + core.st.NodeInfo(target).name + " dE=-0.020 dN=0.000 dZ=0.000", core.st.WRAP.NODE_Data(2).notes[2]);
                 core.TSunit.StopTS();
+            }
+        }
+
+        [Fact]
+        public void ModalToolboxTakesTheBarAndGivesItBackWhenClosed()
+        {
+            using (StakeRig rig = new StakeRig(There))
+            {
+                intaface core = rig.Core;
+                core.MBmodal = new MBmodal_parent(core, toolboxcategory.PointToolBox, toolboxtypes.SYMADJUST, "Tool");
+                MainModalEventArgs open = new MainModalEventArgs();
+                open.buts.AddRange(new[] { M_buttonbarfunc.CANCEL, M_buttonbarfunc.enter });
+                core.SendMainModalStateEvent(open);
+                Assert.Equal(MainButtonMode.Modal, global.mainButtonMode);
+                core.killtoolbycategory(toolboxcategory.PointToolBox);
+                Assert.Null(core.MBmodal);
+                Assert.Equal(MainButtonMode.Main, global.mainButtonMode);
             }
         }
     }

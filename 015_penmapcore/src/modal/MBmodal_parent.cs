@@ -96,14 +96,17 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Closes the toolbox: the engine lets go of it and the main bar returns to the bar it
-        /// came from (stakeoutexiting: left for another screen, which sets the bar itself).
+        /// Closes the toolbox: the engine lets go of it and the main bar returns from the
+        /// toolbox's buttons to the bar it came from (stakeoutexiting: left for another screen,
+        /// which sets the bar itself).
         /// </summary>
         public virtual void Close(bool stakeoutexiting)
         {
             if (iface.MBmodal == this) iface.MBmodal = null;
             if (iface.NonModalMethod == this) iface.NonModalMethod = null;
+            // Only a toolbox showing its own buttons (the bar in a modal mode) gives the bar back.
             if (stakeoutexiting) return;
+            if (global.mainButtonMode != MainButtonMode.Modal && global.mainButtonMode != MainButtonMode.CollectModal) return;
             MainModalEventArgs e = new MainModalEventArgs();
             e.restoremode = (global.mainButtonMode == MainButtonMode.CollectModal) ? global.SurveyCollectionMode : MainButtonMode.Main;
             iface.SendMainModalStateEvent(e);
