@@ -165,14 +165,15 @@ namespace galnevex
 
         /// <summary>
         /// One-shot handler that reopens the GNSS method picker 100 ms after the previous one
-        /// closed. The timer is unhooked and disposed before the picker opens, because the
-        /// repeatpickertimer field is overwritten with a new timer on the next pass.
+        /// closed. The timer that ticked (the sender: the repeatpickertimer field may already
+        /// hold a newer one) is unhooked and disposed before the picker opens.
         /// </summary>
         private void repeatpickertimer_TickGNSS(object sender, System.EventArgs e)
         {
-            repeatpickertimer.Enabled = false;
-            repeatpickertimer.Tick -= new System.EventHandler(this.repeatpickertimer_TickGNSS);
-            repeatpickertimer.Dispose();
+            Timer ticked = (Timer)sender;
+            ticked.Enabled = false;
+            ticked.Tick -= new System.EventHandler(this.repeatpickertimer_TickGNSS);
+            ticked.Dispose();
             DoGNSSMethodPicker(null);
         }
 

@@ -48,6 +48,8 @@ namespace Tests.Stakeout
             {
                 start.Hide();
                 start.Finish();
+                // What the picker's handler does on its close: autosave may run again.
+                global.AutoSaveInhibit_CounterChange("PickerStartup", false, 17);
             }
             Gnss.UseStandIn();
             Gnss.TurnOnGPS();

@@ -39,10 +39,21 @@ namespace Tests.Stakeout
 
             // Line 1 -> 2 (east): chainage from its start, offset right (south) positive.
             so.StartLineDefine();
-            foreach (int ni in new[] { 1, 2 })
+            transform view = global.t;
+            global.t = new transform();
+            global.t.width = global.t.height = 200;
+            global.t.scale.scalefactor = 10;
+            try
             {
-                System.Drawing.Point p = global.t.UserToPixelXY(core.st.coordAtIndex(ni).x, core.st.coordAtIndex(ni).y);
-                Assert.True(so.MapTap(p.X, p.Y));
+                foreach (int ni in new[] { 1, 2 })
+                {
+                    System.Drawing.Point p = global.t.UserToPixelXY(core.st.coordAtIndex(ni).x, core.st.coordAtIndex(ni).y);
+                    Assert.True(so.MapTap(p.X, p.Y));
+                }
+            }
+            finally
+            {
+                global.t = view;
             }
             e = so.Offsets(new coord(4, -2, 0));
             Assert.Equal(4, e.xoff, 9);
