@@ -1006,6 +1006,7 @@ namespace penmapcore.net
                     RedrawMap(RedrawMapMode.normal, 0);
                     break;
                 default:
+                    if (!pendragged && StakeTap(x, y)) break;
                     if (!pendragged && !ValidSectionViewIndex && MBmodal == null && NonModalMethod == null) EnterNodeAt(x, y);
                     else if (!ValidSectionViewIndex && MBmodal == null) MethodPenUp(x, y, pendragged);
                     break;
