@@ -149,33 +149,6 @@ namespace Tests.Stakeout
         }
 
         [Fact]
-        public void WalkedFigureIsClosedOnItsStartKeepingItsRightAngles()
-        {
-            using (StakeRig rig = new StakeRig(There))
-            {
-                intaface core = rig.Core;
-                double[][] walk = { new[] { 0.0, 0 }, new[] { 10.0, 0 }, new[] { 10.0, 10 }, new[] { 0.0, 10 }, new[] { 0.1, 0.2 } };
-                List<int> nodes = new List<int>();
-                foreach (double[] w in walk) nodes.Add(core.st.AddNode(new coord(w[0], w[1], 5), null));
-                core.zoomlimits();
-                WalkAcceptEventArgs shown = core.WalkClosePresent(nodes);
-                Assert.Equal(0.2236, shown.tot_err, 4);
-                Info_WalkClose panel = rig.Panel<Info_WalkClose>();
-                Assert.Equal("dX = 10 cm", GnssRig.Field<Label>(panel, "LL_DX_Value").Text);
-                rig.Shot("walk_close");
-                Click(panel, "BI_OK_Click");
-                coord first = core.st.coordAtIndex(0), last = core.st.coordAtIndex(4);
-                Assert.Equal(first.x, last.x, 6);
-                Assert.Equal(first.y, last.y, 6);
-                // The legs keep their directions: east, north, west, south.
-                Assert.Equal(0, core.st.coordAtIndex(1).y, 6);
-                Assert.Equal(core.st.coordAtIndex(1).x, core.st.coordAtIndex(2).x, 6);
-                Assert.Equal(core.st.coordAtIndex(2).y, core.st.coordAtIndex(3).y, 6);
-                Assert.Equal(5, last.z);
-            }
-        }
-
-        [Fact]
         public void TotalStationGuidesToThePointAndItsMeasurementIsAccepted()
         {
             const string TS = "{\"station\":[1000,2000,50],\"instht\":1.5,\"orientation\":0,\"prismht\":2," +

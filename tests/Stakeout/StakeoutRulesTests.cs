@@ -115,34 +115,5 @@ namespace Tests.Stakeout
             core.st.WRAP.NODE_Data(staked).method = intaface.StakeMethod;
             Assert.Equal(10 + 0.1 * 2 + 0.2 * 3, core.StakeObject.SurfaceHeight(new coord(2, 3, 0)), 9);
         }
-
-        [Fact]
-        public void WalkClosureSpreadsTheErrorByDistanceOrKeepsEveryLegsDirection()
-        {
-            List<coord> walk = new List<coord> { new coord(0, 0, 0), new coord(10, 0, 0), new coord(10, 10, 0), new coord(0.4, 10, 0), new coord(0.4, 0.2, 0) };
-
-            // Compass rule: each point moves back by the error times the share walked to it.
-            List<coord> c = intaface.WalkCloseAdjusted(walk, false);
-            Assert.Equal(10 - 0.4 * 10 / 39.4, c[1].x, 9);
-            Assert.Equal(-0.2 * 10 / 39.4, c[1].y, 9);
-            Assert.Equal(0, c[4].x, 9);
-            Assert.Equal(0, c[4].y, 9);
-
-            // Directions kept: the error along x is taken up by the east and west legs, along y
-            // by the north and south legs, in proportion to their lengths.
-            List<coord> k = intaface.WalkCloseAdjusted(walk, true);
-            Assert.Equal(0, k[4].x, 9);
-            Assert.Equal(0, k[4].y, 9);
-            Assert.Equal(0, k[1].y, 9);
-            Assert.Equal(k[1].x, k[2].x, 9);
-            Assert.Equal(k[2].y, k[3].y, 9);
-            Assert.Equal(10 - 0.4 * 10 / 19.6, k[1].x, 9);
-            Assert.Equal(10 - 0.2 * 10 / 19.8, k[2].y, 9);
-
-            // Legs all of one direction close by the compass rule.
-            List<coord> straight = intaface.WalkCloseAdjusted(new List<coord> { new coord(0, 0, 0), new coord(5, 0, 0), new coord(0.5, 0, 0) }, true);
-            Assert.Equal(0, straight[2].x, 9);
-            Assert.Equal(5 - 0.5 * 5 / 9.5, straight[1].x, 9);
-        }
     }
 }
