@@ -136,9 +136,14 @@ namespace penmapcore.net
         {
         }
 
+        /// <summary>
+        /// The rotation (degrees) the symbol is to take.
+        /// </summary>
+        public double Rotation;
+
         public void UpdateRotation(double degrees)
         {
-            throw new NotImplementedException();
+            Rotation = degrees;
         }
     }
 }
