@@ -133,6 +133,8 @@ namespace galnevex
                     backups = null;
                     pm_interface.loadsurveynamedPDNorPDT(backup0[0], false);
                     @global.lastfilename = backup0[1];
+                    // The restored survey is recorded under its own name, as a load records it.
+                    if (backup0[1] != "") pm_interface.st.StartRecording(intaface.SurveySibling(backup0[1], ".rec"));
                     Focus();
                     // Each branch releases the auto-save inhibit taken in RestorePick before
                     // returning.

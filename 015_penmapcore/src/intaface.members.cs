@@ -612,18 +612,21 @@ namespace penmapcore.net
         /// <summary>
         /// Checks a survey before it is opened: Yes when its .pdt holds a readable survey (Cancel
         /// when the recording beside it is not readable), OK when only the recording can be used
-        /// (repairname names it), No when neither is there (told unless silent).
+        /// or it holds entries past the saved survey, which it starts as a copy of: the program
+        /// ended without a save (repairname names it), No when neither is there (told unless silent).
         /// </summary>
         public DialogResult TestIfRepairNeeded(string filename, ref string repairname, bool silent)
         {
             string rec = SurveySibling(filename, ".rec");
             bool recok = File.Exists(rec) && surveyfile.Read(new store(this), rec);
             bool pdtok = false;
+            int saved = 0;
             if (File.Exists(filename))
             {
                 if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
                 {
                     pdtok = true;
+                    saved = File.ReadAllLines(filename).Length;
                 }
                 else
                 {
@@ -633,7 +636,9 @@ namespace penmapcore.net
                         {
                             foreach (System.IO.Compression.ZipArchiveEntry e in zip.Entries)
                             {
-                                if (e.FullName.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase)) pdtok = true;
+                                if (!e.FullName.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase)) continue;
+                                pdtok = true;
+                                using (StreamReader r = new StreamReader(e.Open())) while (r.ReadLine() != null) saved++;
                             }
                         }
                     }
@@ -643,6 +648,7 @@ namespace penmapcore.net
                     }
                 }
             }
+            if (pdtok && recok && File.ReadAllLines(rec).Length > saved) pdtok = false;
             if (pdtok) return (File.Exists(rec) && !recok) ? DialogResult.Cancel : DialogResult.Yes;
             if (recok)
             {
