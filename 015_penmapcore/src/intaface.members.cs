@@ -672,6 +672,8 @@ namespace penmapcore.net
                 if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_RecordingsInvalid", "The recording could not be read") + ": " + card.filename);
                 return false;
             }
+            // The recording keeps the numbering of its start: the next point takes a free number.
+            if (!st.pointsystem.ID_Available(st.pointsystem.GetCurrentPointID())) st.pointsystem.getnextfreeID(false, true);
             string name = SafePath.GetFileNameWithoutExtension(card.filename);
             if (name.EndsWith("_bak", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 4);
             gotfilename = name;
