@@ -40,6 +40,8 @@ namespace Tests.Gnss
         readonly HashSet<Form> answered = new HashSet<Form>();
         readonly double green = global.gpsmaxrms_green, epochs = global.gpscoll_ave_epochs, cont = global.gpscoll_cont_interval;
         readonly int collmode = global.gpscoll_mode;
+        // The point manager keeps its filter between openings (RTX init opens it on the GNSS points).
+        readonly int ptmanmode = PointManGlobal.PtMan_Mode;
 
         static string FindRoot()
         {
@@ -259,6 +261,7 @@ namespace Tests.Gnss
             global.gpscoll_ave_epochs = epochs;
             global.gpscoll_cont_interval = cont;
             global.gpscoll_mode = collmode;
+            PointManGlobal.PtMan_Mode = ptmanmode;
             global.gps7_manu = gpsmanufacturer.none;
             global.gps7_model = gpsmodel.NoGPS;
             global.gps7_portname = "";

@@ -274,7 +274,9 @@ namespace Tests.Launcher
                         Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is Form_SyncSelect && x.Visible);
                         if (f == null) return;
                         string page = Field<object>(f, "page").ToString();
-                        bool ready = Field<Control>(f, "BT_OK").Enabled;
+                        // The list shows (OK enabled) just before the launcher's listing thread ends; a sync
+                        // asked for while it still runs is refused, so the user presses OK once it is idle.
+                        bool ready = Field<Control>(f, "BT_OK").Enabled && !Field<bool>(form, "multiProcessRunning");
                         if (step == 0)
                         {
                             Field<CheckBox>(f, "CB_BackgroundMaps").Checked = true;
@@ -292,6 +294,8 @@ namespace Tests.Launcher
                     Answer(Tr("Form_SyncSettings"));
                     Call(form, "pictureBoxOptions_Click", form, EventArgs.Empty);
                     t.Stop();
+                    // The map packs sync goes on in its own thread after the wizard has closed.
+                    PumpUntil(() => File.Exists(Path.Combine(onDevice, "Maps", "s13local.pack")) && File.Exists(Path.Combine(localMaps, "s13remote.pack")));
                     Listed(form);
                     Assert.Equal(3, step);
                     Assert.True(StarterConfig.SyncBackgroundMaps && StarterConfig.SyncMaps);
