@@ -149,8 +149,12 @@ namespace Tests.Gnss
                 List<int> seen = new List<int>();
                 for (int i = 0; i < 3; i++)
                 {
-                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.mode));
+                    // Tapped on the picker the last tap reopened (its repeat timer shows it after 100 ms):
+                    // taps fired before it opens leave timers that reopen pickers for ever.
+                    object picker = GnssRig.Field<object>(rig.Window, "gnsspicker");
+                    rig.Call("GNSSPicker_Event", picker, new GNSSPicker_EventArgs(GNSSfunc.mode));
                     seen.Add(global.gpscoll_mode);
+                    GnssRig.Wait(() => GnssRig.Field<object>(rig.Window, "gnsspicker") != null, 3000);
                 }
                 Assert.Equal(new List<int> { 1, 2, 0 }, seen);
                 Assert.Equal(CollectionMode.single, rig.Core.gpsunit.Mode);

@@ -42,6 +42,8 @@ namespace Tests.Gnss
         readonly int collmode = global.gpscoll_mode;
         // The point manager keeps its filter between openings (RTX init opens it on the GNSS points).
         readonly int ptmanmode = PointManGlobal.PtMan_Mode;
+        // Pickers still open when the window goes keep their autosave inhibit.
+        readonly int inhibit = global.AutoSaveInhibitCounter;
 
         static string FindRoot()
         {
@@ -262,6 +264,7 @@ namespace Tests.Gnss
             global.gpscoll_cont_interval = cont;
             global.gpscoll_mode = collmode;
             PointManGlobal.PtMan_Mode = ptmanmode;
+            global.AutoSaveInhibitCounter = inhibit;
             global.gps7_manu = gpsmanufacturer.none;
             global.gps7_model = gpsmodel.NoGPS;
             global.gps7_portname = "";
