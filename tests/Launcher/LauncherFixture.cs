@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -186,6 +187,9 @@ namespace Tests.Launcher
             t.Interval = 30;
             t.Tick += delegate
             {
+                // A plain MessageBox (an error the job shows) is closed, so the test fails instead of hanging.
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box != null) { box.Close(); return; }
                 if (next >= buttons.Length) { t.Stop(); return; }
                 foreach (Form f in Application.OpenForms)
                 {
