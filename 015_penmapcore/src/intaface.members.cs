@@ -1139,6 +1139,13 @@ namespace penmapcore.net
                 case M_buttonbarfunc.p_ortho:
                     respond_menu_id_orthogonal();
                     return;
+                // stake-point and stake-out open the point manager (MainWindow.RunPointManager with
+                // the button as the call source), whose stake button starts the stake-out
+                case M_buttonbarfunc.prestakepoint:
+                case M_buttonbarfunc.c_stakepoint:
+                case M_buttonbarfunc.s_stakeout:
+                    SendGeneralSignalPlus(this, GeneralSignalPlus.PointManager_PickPoint, (int)function);
+                    return;
                 case M_buttonbarfunc.default_button:
                 case M_buttonbarfunc.blank:
                 case M_buttonbarfunc.stakedefault:

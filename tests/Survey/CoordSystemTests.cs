@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using penmapcore.net;
@@ -120,6 +121,18 @@ namespace Tests.Survey
             Assert.False(iface.OKtoSelectCoordSystem());
             ec.Started = false;
             Assert.True(iface.OKtoSelectCoordSystem());
+        }
+
+        [Fact]
+        public void StakePointBarButtonsOpenThePointManagerWithTheButtonAsCallSource()
+        {
+            intaface iface = new intaface(new Form());
+            List<int> picked = new List<int>();
+            iface.GeneralSignalPlus_Event += delegate(object s, GeneralSignalPlusEventArgs e) { if (e.Signal == GeneralSignalPlus.PointManager_PickPoint) picked.Add((int)e.data); };
+
+            iface.BroadcastMainButtonEvent(M_buttonbarfunc.c_stakepoint);
+            iface.BroadcastMainButtonEvent(M_buttonbarfunc.s_stakeout);
+            Assert.Equal(new int[] { (int)M_buttonbarfunc.c_stakepoint, (int)M_buttonbarfunc.s_stakeout }, picked.ToArray());
         }
     }
 }
