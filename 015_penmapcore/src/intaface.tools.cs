@@ -98,7 +98,7 @@ namespace penmapcore.net
             int bi = -1;
             foreach (int gi in st.LiveGraphics())
             {
-                foreach (exchangeitem it in ItemsOfGraphic(gi))
+                foreach (exchangeitem it in exchange.FromGraphic(st, gi))
                 {
                     double d = DistanceToRun(c, it.coords, it.closed);
                     if (it.closed && Inside(c, it.coords)) d = Math.Min(d, best);
@@ -110,21 +110,6 @@ namespace penmapcore.net
                 }
             }
             return bi;
-        }
-
-        List<exchangeitem> ItemsOfGraphic(int gi)
-        {
-            List<exchangeitem> items = new List<exchangeitem>();
-            graphics g = st.WRAP.GFX_GetData(gi);
-            foreach (KeyValuePair<List<int>, bool> run in g.Runs())
-            {
-                exchangeitem it = new exchangeitem();
-                it.closed = run.Value;
-                it.layer = g.layer == null ? "" : g.layer.name;
-                it.coords = st.CoordsOf(run.Key);
-                items.Add(it);
-            }
-            return items;
         }
 
         static double DistanceToSegment(coord p, coord a, coord b)
@@ -324,7 +309,7 @@ namespace penmapcore.net
                             it.coords.Add(st.coordAtIndex(ni));
                             items.Add(it);
                         }
-                        else items.AddRange(ItemsOfGraphic(gi));
+                        else items.AddRange(exchange.FromGraphic(st, gi));
                         CopyToClipboard(items);
                         break;
                     }
@@ -365,7 +350,7 @@ namespace penmapcore.net
             graphics g = st.WRAP.GFX_GetData(gi);
             List<string> l = new List<string>();
             l.Add(GalsaNor.AATools.GetTrText("_Layer", "Layer") + ": " + (g.layer == null ? "" : g.layer.name));
-            foreach (exchangeitem it in ItemsOfGraphic(gi))
+            foreach (exchangeitem it in exchange.FromGraphic(st, gi))
             {
                 l.Add(GalsaNor.AATools.GetTrText("_Nodes", "Nodes") + ": " + it.coords.Count);
                 if (it.closed)

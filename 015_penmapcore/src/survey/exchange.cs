@@ -47,15 +47,28 @@ namespace penmapcore.net
             }
             foreach (int gi in st.LiveGraphics())
             {
-                graphics g = st.WRAP.GFX_GetData(gi);
-                foreach (KeyValuePair<List<int>, bool> run in g.Runs())
+                foreach (exchangeitem it in FromGraphic(st, gi))
                 {
-                    exchangeitem it = new exchangeitem();
-                    it.closed = run.Value;
-                    it.layer = g.layer == null ? "" : g.layer.name;
-                    it.coords = st.CoordsOf(run.Key);
                     if (it.coords.Count > 0) items.Add(it);
                 }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// One graphic's runs as exchange items.
+        /// </summary>
+        public static List<exchangeitem> FromGraphic(store st, int gi)
+        {
+            List<exchangeitem> items = new List<exchangeitem>();
+            graphics g = st.WRAP.GFX_GetData(gi);
+            foreach (KeyValuePair<List<int>, bool> run in g.Runs())
+            {
+                exchangeitem it = new exchangeitem();
+                it.closed = run.Value;
+                it.layer = g.layer == null ? "" : g.layer.name;
+                it.coords = st.CoordsOf(run.Key);
+                items.Add(it);
             }
             return items;
         }
