@@ -5,8 +5,8 @@ using GalsaNor;
 
 namespace penmapcore.net
 {
-    // Dialogs whose work belongs to a later area: they hold the results their callers read, and
-    // their constructors are left for that area.
+    // Dialogs whose work belongs to a later area, each in its plainest form: the fields, results
+    // and events their callers use.
 
     /// <summary>
     /// The settings of the point numbering: the format (global.pnformat: 0 none; above 0 points
