@@ -1,6 +1,6 @@
 /* Stand-in of the Windows CE system library coredll.dll, for the desktop build under Mono on Linux.
- * Built as libcoredll.so (and under the other spellings the code imports: libCoredll.so,
- * libCoreDll.so) by coredll.targets. Each function the parts import does the desktop's
+ * Built as libcoredll.so by coredll.targets; the other spellings the code imports (Coredll.dll,
+ * CoreDll.dll) are mapped to it by a <dllmap> in the importing assembly's App.config. Each function the parts import does the desktop's
  * equivalent where there is one (free disk space, special folders under the user's home, power
  * status, device id from the machine, platform and OEM names) and nothing where there is none
  * (window, capture and GDI device-context calls, idle timer). Strings without a CharSet come in
@@ -147,7 +147,8 @@ int GetSystemPowerStatusEx(void *ps, int update)
 {
     SYSTEM_POWER_STATUS_EX2 s;
     power_status(&s);
-    memcpy(ps, &s, 20);              /* SYSTEM_POWER_STATUS_EX is the first 20 bytes of EX2 */
+    memcpy(ps, &s, 16);              /* 013 declares SYSTEM_POWER_STATUS_EX up to Reserved3: the
+                                        first 16 bytes of EX2 (the two DWORDs after it are left out) */
     return 1;
 }
 
