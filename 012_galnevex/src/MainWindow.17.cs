@@ -819,10 +819,11 @@ private void ExitRequested()
                 pm_interface.Combine(combpath, true, true);
             }
 
-            if (startMode != StartUp.StartMode.Demo)
+            if (startMode != StartUp.StartMode.Demo && @global.intface.launchpad != null)
             {
-                // Outside Demo mode the window only hides and returns so the launcher carries on;
-                // clearing modified stops the exit question from being asked again.
+                // Started by the launcher (outside Demo mode) the window only hides and returns so
+                // the launcher carries on; clearing modified stops the exit question from being
+                // asked again. A start of the program itself with arguments ends as a plain one.
                 @global.modified = false;     // avoid exit query
                 Hide();
                 return; // let launcher go on

@@ -127,5 +127,39 @@ namespace Tests.Start
                 snapshot.PutBack();
             }
         }
+
+        [Fact]
+        public void AStartWithSlashOOpensTheSurveyAndItsExitEndsTheWindowWithoutALauncher()
+        {
+            DataSnapshot snapshot = new DataSnapshot();
+            string folder = Path.Combine(Path.GetTempPath(), "startO_" + Guid.NewGuid().ToString("N"));
+            MainWindow mw = null;
+            try
+            {
+                Directory.CreateDirectory(PE_folders.Folder_Settings);
+                File.WriteAllText(PE_folders.Folder_Settings + "\\lang.txt", "english.txt\r\n");
+                intaface core = new intaface(new Form());
+                core.NewProject(folder + "\\Site", "", "", new TemplateInfo());
+                core.EnterNodeAt(40, 60);
+                Assert.True(core.savesurvey(true, true));
+
+                using (new FirstUse()) { mw = new MainWindow(new string[] { "/O", folder + "\\Site.pdt" }); }
+                mw.Show();
+                Application.DoEvents();
+                Assert.Equal(folder + "\\Site.pdt", global.lastfilename);
+                Assert.Equal(1, global.thestore.WRAP.NODE_Count);
+
+                // No launcher to go back to: the exit closes the window (Application.Run ends).
+                typeof(MainWindow).GetMethod("ExitRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mw, null);
+                Assert.True(mw.IsDisposed);
+            }
+            finally
+            {
+                GalsaNor.SOL_global.InShutdown = false;
+                if (mw != null) mw.Dispose();
+                snapshot.PutBack();
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
+        }
     }
 }
