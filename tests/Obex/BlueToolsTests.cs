@@ -67,12 +67,13 @@ namespace Tests.Obex
 		}
 
 		[Fact]
-		public void Service_stream_carries_bytes_both_ways_sync_and_async()
+		public void Service_stream_carries_bytes_both_ways_sync_and_async_until_the_client_hangs_up()
 		{
 			LocalService local = new LocalService(ServiceType.OBEXObjectPush, "echo", "test");
 			Session server = null;
-			ManualResetEvent connected = new ManualResetEvent(false);
+			ManualResetEvent connected = new ManualResetEvent(false), disconnected = new ManualResetEvent(false);
 			local.ClientConnected += delegate(object sender, BlueToolsEventArgs e) { server = ((ConnectionEventArgs) e).Session; connected.Set(); };
+			local.ClientDisconnected += delegate(object sender, BlueToolsEventArgs e) { disconnected.Set(); };
 			Network network = Manager.GetManager().Networks[0];
 			network.Server.Advertise(local);
 			try {
@@ -89,7 +90,9 @@ namespace Tests.Obex
 
 				server.Stream.WriteByte(9);
 				Assert.Equal(9, client.Stream.ReadByte());
+				Assert.False(disconnected.WaitOne(200));
 				client.Close();
+				Assert.True(disconnected.WaitOne(10000));
 				Assert.Throws<ObjectDisposedException>(() => server.Stream.ReadByte());
 				server.Close();
 			}

@@ -46,6 +46,37 @@ namespace Tests.Obex
 		}
 
 		[Fact]
+		public void GetPath_keeps_characters_split_between_packets_whole()
+		{
+			using (ObexRig rig = new ObexRig(ObexServiceType.ObexFTP)) {
+				string[] names = new string[100];
+				for (int i = 0; i < names.Length; i++)
+					Directory.CreateDirectory(Path.Combine(rig.Root, names[i] = i.ToString("D2") + new string('\u20AC', 84)));
+				rig.Browser.Connect(rig.Session.Stream);
+				rig.Browser.GetPath();
+				string[] listed = Array.ConvertAll(rig.Browser.Items.ToArray(), i => i.Name);
+				Array.Sort(listed, StringComparer.Ordinal);
+				Assert.Equal(names, listed);
+			}
+		}
+
+		[Fact]
+		public void SetPath_with_no_name_goes_back_to_the_root()
+		{
+			using (ObexRig rig = new ObexRig(ObexServiceType.ObexFTP)) {
+				Directory.CreateDirectory(Path.Combine(rig.Root, "sub", "deeper"));
+				rig.Browser.Connect(rig.Session.Stream);
+				rig.Browser.SetPath("sub");
+				rig.Browser.SetPath("deeper");
+				Stream stream = rig.Session.Stream;
+				stream.Write(new byte[] { 0x85, 0, 5, 0x02, 0 }, 0, 5);		// flags 2, no NAME header
+				Assert.Equal(new int[] { 0xA0, 0, 3 }, new int[] { stream.ReadByte(), stream.ReadByte(), stream.ReadByte() });
+				rig.Browser.GetPath();
+				Assert.Equal("sub", rig.Browser.Items[0].Name);
+			}
+		}
+
+		[Fact]
 		public void SetPath_enters_a_folder_and_goes_back_up_but_not_above_the_root()
 		{
 			using (ObexRig rig = new ObexRig(ObexServiceType.ObexFTP)) {

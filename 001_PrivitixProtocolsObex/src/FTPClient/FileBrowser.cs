@@ -2737,6 +2737,7 @@ namespace Privitix.Protocols.Obex.FTPClient
                 // If the request fails, totalData stays empty and the parse below leaves Items
                 // unchanged.
                 string totalData = "";
+                MemoryStream listing = new MemoryStream();
 
                 try
                 {
@@ -2747,14 +2748,13 @@ namespace Privitix.Protocols.Obex.FTPClient
 
                     if(respmessage != null) m_handleResponse(respmessage.StatusCode);
 
-                    UTF8Encoding ue = new UTF8Encoding();
-
                     // Collect body data.
                     if(respmessage.HeaderExists(Header.BODY))
                     {
                         byte[] bodyData = respmessage.GetHeader(Header.BODY);
-                        // Body chunks are decoded one by one as UTF-8 and joined as text.
-                        totalData = ue.GetString(bodyData, 0, bodyData.Length);
+                        // Body chunks are joined as bytes and decoded as UTF-8 once, so a
+                        // character split between two packets stays whole.
+                        listing.Write(bodyData, 0, bodyData.Length);
                     }
 
                     // Ask for more data if more is found.
@@ -2767,10 +2767,10 @@ namespace Privitix.Protocols.Obex.FTPClient
                         respmessage = new ObexMsg(streamObex, Timeout);
                         
                         // Collect body data.
-                        if(respmessage != null)
+                        if(respmessage != null && respmessage.HeaderExists(Header.BODY))
                         {
                             byte[] bodyData = respmessage.GetHeader(Header.BODY);
-                            totalData += ue.GetString(bodyData, 0, bodyData.Length);
+                            listing.Write(bodyData, 0, bodyData.Length);
                         }                        
                     }
                 }
@@ -2793,6 +2793,7 @@ namespace Privitix.Protocols.Obex.FTPClient
 
                 // The listing is parsed even after a transfer error, using whatever text was
                 // collected.
+                totalData = new UTF8Encoding().GetString(listing.ToArray());
                 try
                 {
                     m_extractFileFolder(totalData.Trim());
@@ -3674,10 +3675,16 @@ namespace Privitix.Protocols.Obex.FTPClient
                     break;
                 }
                 
-                // NoError raises no event. Codes not listed in this switch set ErrorStatus but
-                // raise no event either.
+                // NoError raises no event. Codes not listed in this switch (Conflict,
+                // NotAcceptable, UnsupportedMediaType, OperationsPending) raise it under their name.
                 case ErrorCode.NoError:
                 {
+                    break;
+                }
+
+                default:
+                {
+                    OnError(error, error.ToString(), exc);
                     break;
                 }
 

@@ -53,7 +53,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                     m_manager = BlueTools.Manager.GetManager();
                     m_network = m_manager.Networks[0];
                     m_service = new LocalService((obexServiceType == ObexServiceType.ObexFTP) ? ServiceType.OBEXFileTransfer : ServiceType.OBEXObjectPush, name, description);
-                    m_obexSessions = new System.Collections.Hashtable();
+                    m_obexSessions = System.Collections.Hashtable.Synchronized(new System.Collections.Hashtable());
                     m_rootFolder = rootFolder;
                     m_obexServiceType = obexServiceType;
                     m_FileStreams = new System.Collections.Hashtable();
@@ -139,7 +139,8 @@ namespace Privitix.Protocols.Obex.OBEXService
 		{
 			try
 			{
-				foreach (ObexServiceSession o in m_obexSessions.Values)
+				// A copy, as sessions that end meanwhile remove themselves from the table.
+				foreach (ObexServiceSession o in new System.Collections.ArrayList(m_obexSessions.Values))
 				{
 					o.Shutdown();
 				}
@@ -548,9 +549,10 @@ namespace Privitix.Protocols.Obex.OBEXService
 		private void OnClientDisconnect(object sender, BlueToolsEventArgs eventArgs)
 		{
 			ConnectionEventArgs ce = (ConnectionEventArgs)eventArgs;
-			if (m_obexSessions.ContainsKey(ce.Session.RemoteDevice.Address.GetHashCode()))
+			// Read once: the session's own thread may remove it when the link drops at the same time.
+			ObexServiceSession session = (ObexServiceSession)m_obexSessions[ce.Session.RemoteDevice.Address.GetHashCode()];
+			if (session != null)
 			{
-				ObexServiceSession session = (ObexServiceSession)m_obexSessions[ce.Session.RemoteDevice.Address.GetHashCode()];
 				session.Shutdown();
 				m_obexSessions.Remove(ce.Session.RemoteDevice.Address.GetHashCode());
 			}

@@ -175,6 +175,7 @@ namespace Privitix.Protocols.Obex.OBEXService
         {
             while (m_bConnected)
             {
+                m_currentRxMsg = null;  // a request that fails to parse is not the previous one again
                 try
                 {
                     m_stream = m_session.Stream; //To be able to handle refusal(ObjectDisposed)
@@ -438,7 +439,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                         break;
                     case (0x02):
                         ObexFolder ofRoot = null;
-                        if (name.Length > 0)
+                        if (name != null && name.Length > 0)
                         {
                             UnicodeEncoding enc2 = new UnicodeEncoding(true, false);
                             string s2 = enc2.GetString(name, 0, name.Length - 2);

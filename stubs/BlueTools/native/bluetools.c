@@ -6,6 +6,7 @@
  * The "air" is the loopback interface: an advertised service is a TCP port on 127.0.0.1 and every
  * device in range offers the services advertised here; a service stream (Provider) is a socket.
  */
+#define _GNU_SOURCE
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -15,6 +16,7 @@
 #include <pthread.h>
 #include <sys/ioctl.h>
 #include <sys/socket.h>
+#include <poll.h>
 
 typedef uint16_t wchar16;
 
@@ -418,6 +420,14 @@ int Provider_StreamRead(Obj *o, unsigned char *buffer, int offset, int length)
 	else if (n < 0) set_error(o, ERR_SOCKET, strerror(errno));
 	o->lastRead = n > 0 ? (int)n : 0;
 	return o->lastRead;
+}
+
+/* Blocks until the remote device closes the connection or this end is closed (unread data does not wake it). */
+void Provider_WaitHangup(Obj *o)
+{
+	struct pollfd p;
+	p.fd = o->fd; p.events = POLLRDHUP; p.revents = 0;
+	while (poll(&p, 1, -1) < 0 && errno == EINTR) ;
 }
 
 int Provider_StreamReadByte(Obj *o)

@@ -1,6 +1,7 @@
 // Stand-in of the BlueTools SDK core (stubs/BlueTools): the service server of the local radio.
 // An advertised service listens on a loopback TCP port; a connecting device first sends its own
-// address (17 characters), then the connection is the service's byte stream.
+// address (17 characters), then the connection is the service's byte stream. When the device
+// closes the connection, the service raises ClientDisconnected.
 using System;
 using System.IO;
 using System.Net;
@@ -73,6 +74,13 @@ namespace Privitix.BlueTools
 					socket.ReceiveTimeout = 0;
 					Session session = new Session(m_network.GetRemoteDevice(Encoding.ASCII.GetString(peer)), socket);
 					service.OnEvent(EventType.ClientConnected, new ConnectionEventArgs(EventType.ClientConnected, ConnectionEventType.Connected, session));
+					Thread watch = new Thread(delegate() {
+						session.WaitHangup();
+						if (!session.Closed)
+							service.OnEvent(EventType.ClientDisconnected, new ConnectionEventArgs(EventType.ClientDisconnected, ConnectionEventType.Disconnected, session));
+					});
+					watch.IsBackground = true;
+					watch.Start();
 				}
 				catch (Exception ex) {
 					Console.WriteLine(ex.Message);
@@ -89,9 +97,12 @@ namespace Privitix.BlueTools
 	{
 		[DllImport("BlueTools.dll")]
 		static extern IntPtr Provider_Create(int socket);
+		[DllImport("BlueTools.dll")]
+		static extern void Provider_WaitHangup(IntPtr provider);
 
 		private RemoteDevice m_remoteDevice;
 		private ServiceStream m_stream;
+		private IntPtr m_provider;
 		private Socket m_socket;
 		private bool m_closed = false;
 
@@ -103,7 +114,8 @@ namespace Privitix.BlueTools
 		{
 			m_remoteDevice = remoteDevice;
 			m_socket = socket;
-			m_stream = new ServiceStream(Provider_Create(socket.Handle.ToInt32()));
+			m_provider = Provider_Create(socket.Handle.ToInt32());
+			m_stream = new ServiceStream(m_provider);
 		}
 
 		public RemoteDevice RemoteDevice
@@ -120,6 +132,21 @@ namespace Privitix.BlueTools
 					throw new ObjectDisposedException("Session");
 				return m_stream;
 			}
+		}
+
+		internal bool Closed
+		{
+			get {
+				return m_closed;
+			}
+		}
+
+		/// <summary>
+		/// Returns when the remote device has closed the connection or this session is closed.
+		/// </summary>
+		internal void WaitHangup()
+		{
+			Provider_WaitHangup(m_provider);
 		}
 
 		public void Close()
