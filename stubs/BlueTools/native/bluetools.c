@@ -2,7 +2,8 @@
  * Stand-in of the native BlueTools.dll (a Windows CE Bluetooth stack) for Linux and Mono.
  * Mono loads it for "BlueTools.dll" through Privitix.BlueTools.dll.config (dllmap).
  * Every handle is one Obj; getters hand out copies that the managed wrapper owns and destroys.
- * Errors stay on the handle until Toolkit_GetErrorNumber/Toolkit_ClearError read them.
+ * Errors stay on the handle until Toolkit_GetErrorNumber/Toolkit_ClearError read them, and only
+ * the thread whose call failed sees them (a stream is read on one thread and closed on another).
  * The "air" is the loopback interface: an advertised service is a TCP port on 127.0.0.1 and every
  * device in range offers the services advertised here; a service stream (Provider) is a socket.
  */
@@ -27,7 +28,7 @@ enum { ERR_NONE, ERR_INVALID_ADDRESS, ERR_INVALID_SDP_TYPE, ERR_SDP_RECORD_LOCKE
 enum { T_NULL, T_UINT, T_INT, T_UUID, T_STRING, T_BOOL, T_SEQUENCE, T_ALTERNATIVE, T_URL };
 
 typedef struct Obj {
-	int error; char *message;
+	int error; char *message; pthread_t errorThread;
 	int nap; uint32_t sap; int scn;       /* address */
 	wchar16 *text;                        /* entity name, string or URL value */
 	struct Obj *address;                  /* entity address */
@@ -84,7 +85,7 @@ static void set_error(Obj *o, int code, const char *message)
 {
 	if (!o) return;
 	free(o->message);
-	o->error = code; o->message = strdup(message);
+	o->error = code; o->message = strdup(message); o->errorThread = pthread_self();
 }
 
 /* A BSTR: 4 bytes of byte length, UTF-16 text, a 2-byte terminator; the pointer is to the text. */
@@ -115,9 +116,10 @@ static void *bstr_text(const wchar16 *s)
 }
 
 /* ---- Toolkit (the managed half reads errors and frees strings through these) ---- */
-int Toolkit_GetErrorNumber(Obj *o) { return o ? o->error : 0; }
-void *Toolkit_GetErrorMessage(Obj *o) { return (o && o->message) ? bstr_a(o->message) : NULL; }
-void Toolkit_ClearError(Obj *o) { if (o) { o->error = 0; free(o->message); o->message = NULL; } }
+static int own_error(Obj *o) { return o && o->error && pthread_equal(o->errorThread, pthread_self()); }
+int Toolkit_GetErrorNumber(Obj *o) { return own_error(o) ? o->error : 0; }
+void *Toolkit_GetErrorMessage(Obj *o) { return (own_error(o) && o->message) ? bstr_a(o->message) : NULL; }
+void Toolkit_ClearError(Obj *o) { if (own_error(o)) { o->error = 0; free(o->message); o->message = NULL; } }
 void Toolkit_FreeBstr(char *bstr) { if (bstr) free(bstr - 4); }
 
 /* ---- Address: NAP (16 bits) and SAP (32 bits) of the 48-bit address, plus a channel ---- */
