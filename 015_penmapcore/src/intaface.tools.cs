@@ -577,7 +577,7 @@ namespace penmapcore.net
                 List<int> was = new List<int>(g.nodes);
                 g.nodes = first;
                 graphics g2 = NewLine(second, g.layer);
-                int gi2 = st.WRAP.GFX_Add(g2);
+                st.WRAP.GFX_Add(g2);
                 undelete.Add(delegate { g.nodes = was; g2.valid = false; });
                 return true;
             }

@@ -574,17 +574,6 @@ namespace penmapcore.net
             if (gfx.layerindex < 0 || gfx.layerindex >= layers.Count) return true;
             return layers[gfx.layerindex].visible;
         }
-
-        PointF[] ScreenPoints(List<int> nodes, intaface iface)
-        {
-            List<PointF> pts = new List<PointF>();
-            foreach (int ni in nodes)
-            {
-                coord c = coordAtIndex(ni);
-                if (c.IsValid()) pts.Add(iface.SurveyToScreen(c));
-            }
-            return pts.ToArray();
-        }
     }
 
     /// <summary>
@@ -696,11 +685,6 @@ namespace mapwrap.net
             nodes.RemoveAt(i);
             freeflags.RemoveAt(i);
             data.RemoveAt(i);
-        }
-
-        public void GFX_Remove(int index)
-        {
-            gfx.RemoveAt(index);
         }
 
         public coord NODE_Get(int index)
