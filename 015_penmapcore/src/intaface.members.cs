@@ -478,14 +478,6 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Sends text (a node's number and coordinates) to the window.
-        /// </summary>
-        public void SendCoordsText(string text)
-        {
-            if (SendCoords != null) SendCoords(this, new MultiPurposeEventArgs(true, 0, text));
-        }
-
-        /// <summary>
         /// Saves the survey as global.lastfilename's .pdt: the survey (.pdn), with withinfo its
         /// _INFO.xml (description, tags, the view, date) and a _THUMB.jpg of the map, packed by
         /// onefile. A survey without a name asks for one unless silent. The recording starts

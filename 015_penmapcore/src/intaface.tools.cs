@@ -592,14 +592,8 @@ namespace penmapcore.net
                 foreach (coord c in it.coords)
                     sb.Append(it.point ? it.name + "," : "").Append(c.ToString()).Append(it.point ? "," + it.code : "").Append("\r\n");
             }
-            try
-            {
-                Clipboard.SetText(sb.ToString());
-            }
-            catch (Exception ex)
-            {
-                primitives.diagnostic("clipboard: " + ex.Message);
-            }
+            // the window puts what it is sent on the clipboard
+            if (SendCoords != null) SendCoords(this, new MultiPurposeEventArgs(true, 0, sb.ToString()));
             SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_Copied", "Copied") + " " + items.Count, false, 3, true);
         }
 
