@@ -299,18 +299,7 @@ namespace penmapcore.net
                         int gi = ni < 0 ? NearestGraphic(x, y) : -1;
                         if (ni < 0 && gi < 0) break;
                         EndTool();
-                        List<exchangeitem> items = new List<exchangeitem>();
-                        if (ni >= 0)
-                        {
-                            exchangeitem it = new exchangeitem();
-                            it.point = true;
-                            it.name = st.NodeInfo(ni).name;
-                            it.code = st.NodeInfo(ni).code;
-                            it.coords.Add(st.coordAtIndex(ni));
-                            items.Add(it);
-                        }
-                        else items.AddRange(exchange.FromGraphic(st, gi));
-                        CopyToClipboard(items);
+                        CopyToClipboard(ni >= 0 ? new List<exchangeitem> { exchange.FromNode(st, ni) } : exchange.FromGraphic(st, gi));
                         break;
                     }
             }
@@ -355,8 +344,9 @@ namespace penmapcore.net
                 l.Add(GalsaNor.AATools.GetTrText("_Nodes", "Nodes") + ": " + it.coords.Count);
                 if (it.closed)
                 {
-                    l.Add(GalsaNor.AATools.GetTrText("_Perimeter", "Perimeter") + ": " + exchange.Length(it.coords, true).ToString("F3", CultureInfo.InvariantCulture));
-                    l.Add(GalsaNor.AATools.GetTrText("_Area", "Area") + ": " + (Math.Abs(exchange.SignedArea2(it.coords)) / 2.0).ToString("F3", CultureInfo.InvariantCulture));
+                    LineAreaInfo la = trig.REAGetPolygonData(it.coords);
+                    l.Add(GalsaNor.AATools.GetTrText("_Perimeter", "Perimeter") + ": " + la.Perimeter.ToString("F3", CultureInfo.InvariantCulture));
+                    l.Add(GalsaNor.AATools.GetTrText("_Area", "Area") + ": " + la.Area.ToString("F3", CultureInfo.InvariantCulture));
                 }
                 else
                 {

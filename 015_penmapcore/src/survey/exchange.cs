@@ -36,15 +36,7 @@ namespace penmapcore.net
         public static List<exchangeitem> FromStore(store st)
         {
             List<exchangeitem> items = new List<exchangeitem>();
-            foreach (int ni in st.PointNodes())
-            {
-                exchangeitem it = new exchangeitem();
-                it.point = true;
-                it.name = st.NodeInfo(ni).name;
-                it.code = st.NodeInfo(ni).code;
-                it.coords.Add(st.coordAtIndex(ni));
-                items.Add(it);
-            }
+            foreach (int ni in st.PointNodes()) items.Add(FromNode(st, ni));
             foreach (int gi in st.LiveGraphics())
             {
                 foreach (exchangeitem it in FromGraphic(st, gi))
@@ -53,6 +45,19 @@ namespace penmapcore.net
                 }
             }
             return items;
+        }
+
+        /// <summary>
+        /// One point as an exchange item.
+        /// </summary>
+        public static exchangeitem FromNode(store st, int ni)
+        {
+            exchangeitem it = new exchangeitem();
+            it.point = true;
+            it.name = st.NodeInfo(ni).name;
+            it.code = st.NodeInfo(ni).code;
+            it.coords.Add(st.coordAtIndex(ni));
+            return it;
         }
 
         /// <summary>
@@ -547,7 +552,7 @@ namespace penmapcore.net
                 else if (it.closed && it.coords.Count > 2)
                 {
                     areas.Add(it.coords);
-                    arearows.Add(new string[] { it.layer, (Math.Abs(SignedArea2(it.coords)) / 2.0).ToString("F3", inv) });
+                    arearows.Add(new string[] { it.layer, trig.REAGetPolygonData(it.coords).Area.ToString("F3", inv) });
                 }
                 else if (it.coords.Count > 1)
                 {
@@ -890,7 +895,8 @@ namespace penmapcore.net
                 if (it.closed)
                 {
                     na++;
-                    r.Add("Area " + na + " (" + it.layer + "): perimeter " + Length(it.coords, true).ToString("F3", inv) + ", area " + (Math.Abs(SignedArea2(it.coords)) / 2.0).ToString("F3", inv));
+                    LineAreaInfo la = trig.REAGetPolygonData(it.coords);
+                    r.Add("Area " + na + " (" + it.layer + "): perimeter " + la.Perimeter.ToString("F3", inv) + ", area " + la.Area.ToString("F3", inv));
                 }
                 else
                 {
