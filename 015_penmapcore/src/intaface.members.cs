@@ -488,9 +488,9 @@ namespace penmapcore.net
             if (string.IsNullOrEmpty(global.lastfilename))
             {
                 if (silent) return false;
-                form_popkeyboard kb = new form_popkeyboard("", "");
-                if (global.Show_Dialog(kb) != DialogResult.OK || kb.backstring.Trim() == "") return false;
-                global.lastfilename = PEFolders.PE_folders.Folder_MyPenmap + "\\" + kb.backstring.Trim() + ".pdt";
+                string name = AskText("");
+                if (name == null || name.Trim() == "") return false;
+                global.lastfilename = PEFolders.PE_folders.Folder_MyPenmap + "\\" + name.Trim() + ".pdt";
             }
             string pdt = PDTfilename(global.lastfilename);
             global.lastfilename = pdt;

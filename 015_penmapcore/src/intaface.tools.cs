@@ -313,7 +313,10 @@ namespace penmapcore.net
             global.Show_Dialog(fgc);
         }
 
-        string AskText(string init)
+        /// <summary>
+        /// A line of text from the keyboard, null on cancel.
+        /// </summary>
+        internal string AskText(string init)
         {
             form_popkeyboard kb = new form_popkeyboard(init, "");
             if (global.Show_Dialog(kb) != DialogResult.OK) return null;

@@ -67,7 +67,7 @@ namespace penmapcore.net
       // a new point typed as "name,easting,northing,level", offered at the view's centre
       coord c = global.t.centre;
       string init = (iface.st.WRAP.NODE_Count + 1).ToString() + "," + c.xformatted() + "," + c.yformatted() + "," + c.zformatted();
-      string text = Ask(init);
+      string text = iface.AskText(init);
       if (text == null) return;
       string[] f = text.Split(',');
       if (f.Length < 3) return;
@@ -100,14 +100,14 @@ namespace penmapcore.net
     public void EditPointNumber(int index)
     {
       if (!iface.st.IsLiveNode(index)) return;
-      string text = Ask(iface.st.NodeInfo(index).name);
+      string text = iface.AskText(iface.st.NodeInfo(index).name);
       if (text != null && text.Trim().Length > 0) iface.st.NodeInfo(index).name = text.Trim();
     }
 
     public void EditPointCodeAndNotes(int index, ref bool changed)
     {
       if (!iface.st.IsLiveNode(index)) return;
-      string text = Ask(iface.st.NodeInfo(index).code);
+      string text = iface.AskText(iface.st.NodeInfo(index).code);
       if (text == null || text == iface.st.NodeInfo(index).code) return;
       iface.st.NodeInfo(index).code = text;
       changed = true;
@@ -157,16 +157,6 @@ namespace penmapcore.net
     {
       if (!iface.st.IsValidNodeIndex(index)) return null;
       return new string[] { Column(index, v1), Column(index, v2), Column(index, v3), Column(index, v4), Column(index, v5), Column(index, v6) };
-    }
-
-    /// <summary>
-    /// A line of text from the keyboard, null on cancel.
-    /// </summary>
-    string Ask(string init)
-    {
-      form_popkeyboard kb = new form_popkeyboard(init, "");
-      if (global.Show_Dialog(kb) != DialogResult.OK) return null;
-      return kb.backstring;
     }
 
     bool IsMeasured(int ni)
