@@ -1562,18 +1562,8 @@ namespace penmapcore.net
         {
             escode ec = ESCODE_GetCurrentCode();
             if (ec == null || !ec.HasGIS) return;
-            List<int> gfx = new List<int>();
-            if (ec.LastGFXindex >= 0) gfx.Add(ec.LastGFXindex);
-            if (ec.LastGFXindex >= 0)
-            {
-                foreach (GISmain.tablepick tp in gismain.REA_GIS_find_matching(ec.LastGFXindex))
-                {
-                    if (tp.tablename != ec.GISname) continue;
-                    SendGISpresentEvent1(this, null, tp.tablename, tp.row, true, true, false, tp.gfxindices);
-                    return;
-                }
-            }
-            SendGISpresentEvent1(this, ec, ec.GISname, -1, true, true, false, gfx);
+            if (ec.LastGFXindex >= 0) st.REA_AddGIS(ec.LastGFXindex, ec);
+            else SendGISpresentEvent1(this, ec, ec.GISname, -1, true, true, false, new List<int>());
         }
 
         public bool ESCODE_EndReplaceSectionMk2(ref bool removeswap, ref int removegfxindex)
