@@ -126,7 +126,6 @@ namespace penmapcore.net
         {
             st.Clear(true, true);
             zoomlimits();
-            RedrawMap(RedrawMapMode.full, 0);
         }
 
         /// <summary>

@@ -68,7 +68,6 @@ namespace penmapcore.net
             }
             exchange.ToStore(st, items, method);
             zoomlimits();
-            RedrawMap(RedrawMapMode.full, 0);
             SendTopMessageStripEvent(SafePath.GetFileName(filename) + ": " + items.Count, false, 5, true);
         }
 

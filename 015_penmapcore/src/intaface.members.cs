@@ -167,7 +167,6 @@ namespace penmapcore.net
             if (redraw)
             {
                 zoomlimits();
-                RedrawMap(RedrawMapMode.full, 0);
             }
         }
 
@@ -671,7 +670,6 @@ namespace penmapcore.net
             gotfilename = name;
             global.modified = true;
             zoomlimits();
-            RedrawMap(RedrawMapMode.full, 0);
             return true;
         }
 

@@ -368,7 +368,6 @@ namespace penmapcore.net
             AddNode(new coord(x0 + 19.0, y0 + count * 2.0 - 1.0, 0.0), area);
             AddNode(new coord(x0 - 1.0, y0 + count * 2.0 - 1.0, 0.0), area);
             owner.zoomlimits();
-            owner.RedrawMap(RedrawMapMode.full, 0);
         }
 
         /// <summary>
