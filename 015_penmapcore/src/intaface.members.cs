@@ -412,6 +412,27 @@ namespace penmapcore.net
             }
         }
 
+        /// <summary>
+        /// Reads the survey of a .pdt (its members unpacked beside it while they are read) or of
+        /// a bare .pdn into into, and with info its _INFO.xml. False when it holds no readable survey.
+        /// </summary>
+        bool ReadSurveyFile(string path, store into, PenmapInfo info)
+        {
+            bool pdt = !path.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase);
+            List<string> many = pdt ? new onefile().one2many(path, SurveyFileExtensionList(false)) : null;
+            bool ok = (!pdt || (many != null && many.Exists(f => f.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))))
+                && surveyfile.Read(into, pdt ? SurveySibling(path, ".pdn") : path);
+            if (ok && info != null) info.Load(SurveySibling(path, onefile.InfoSuffix));
+            if (many != null)
+            {
+                foreach (string f in many)
+                {
+                    try { File.Delete(f); } catch { }
+                }
+            }
+            return ok;
+        }
+
         void StartAutoSaveTimer()
         {
             autosavetimer = new System.Windows.Forms.Timer();
@@ -545,32 +566,8 @@ namespace penmapcore.net
         {
             PenmapInfo info = new PenmapInfo();
             string folder = SafePath.GetDirectoryName(filename);
-            string basename = SafePath.GetFileNameWithoutExtension(filename);
-            bool ok;
             WipeAll(false);
-            if (filename.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
-            {
-                ok = surveyfile.Read(st, filename);
-                info.Load(SurveySibling(filename, onefile.InfoSuffix));
-            }
-            else
-            {
-                List<string> many = new onefile().one2many(filename, SurveyFileExtensionList(false));
-                ok = many != null && many.Exists(f => f.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase));
-                if (ok)
-                {
-                    ok = surveyfile.Read(st, SurveySibling(filename, ".pdn"));
-                    info.Load(SurveySibling(filename, onefile.InfoSuffix));
-                }
-                if (many != null)
-                {
-                    foreach (string f in many)
-                    {
-                        try { File.Delete(f); } catch { }
-                    }
-                }
-            }
-            if (!ok)
+            if (!ReadSurveyFile(filename, st, info))
             {
                 WipeAll(true);
                 if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_loaderr", "The survey could not be read") + ": " + filename);
@@ -1285,21 +1282,7 @@ namespace penmapcore.net
         public void Combine(string path, bool redraw, bool zoom)
         {
             store other = new store(this);
-            string pdn = path;
-            List<string> many = null;
-            if (!path.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))
-            {
-                many = new onefile().one2many(path, SurveyFileExtensionList(false));
-                pdn = SurveySibling(path, ".pdn");
-            }
-            bool ok = File.Exists(pdn) && surveyfile.Read(other, pdn);
-            if (many != null)
-            {
-                foreach (string f in many)
-                {
-                    try { File.Delete(f); } catch { }
-                }
-            }
+            bool ok = ReadSurveyFile(path, other, null);
             global.thestore = st;
             if (!ok) return;
             int nodebase = st.WRAP.NODE_Count;
