@@ -740,25 +740,12 @@ namespace penmapcore.net
         /// </summary>
         public static coord ToGrid(double lat, double lon, double alt)
         {
-            const double a = 6378137.0, f = 1 / 298.257223563, k0 = 0.9996;
-            double e2 = f * (2 - f), ep2 = e2 / (1 - e2);
-            int zone = (int)Math.Floor((lon + 180.0) / 6.0) + 1;
-            double lon0 = (zone - 1) * 6 - 180 + 3;
             // the survey's coordinate system follows the zone (the background map is placed by it)
-            if (global.intface != null) global.intface.CoordinateSystem.SetUTMZone(zone, lat < 0);
-            double phi = lat * Math.PI / 180, dl = (lon - lon0) * Math.PI / 180;
-            double sin = Math.Sin(phi), cos = Math.Cos(phi), tan = Math.Tan(phi);
-            double N = a / Math.Sqrt(1 - e2 * sin * sin);
-            double T = tan * tan, C = ep2 * cos * cos, A = cos * dl;
-            double M = a * ((1 - e2 / 4 - 3 * e2 * e2 / 64 - 5 * e2 * e2 * e2 / 256) * phi
-                - (3 * e2 / 8 + 3 * e2 * e2 / 32 + 45 * e2 * e2 * e2 / 1024) * Math.Sin(2 * phi)
-                + (15 * e2 * e2 / 256 + 45 * e2 * e2 * e2 / 1024) * Math.Sin(4 * phi)
-                - (35 * e2 * e2 * e2 / 3072) * Math.Sin(6 * phi));
-            double x = k0 * N * (A + (1 - T + C) * A * A * A / 6 + (5 - 18 * T + T * T + 72 * C - 58 * ep2) * Math.Pow(A, 5) / 120) + 500000.0;
-            double y = k0 * (M + N * tan * (A * A / 2 + (5 - T + 9 * C + 4 * C * C) * Math.Pow(A, 4) / 24
-                + (61 - 58 * T + T * T + 600 * C - 330 * ep2) * Math.Pow(A, 6) / 720));
-            if (lat < 0) y += 10000000.0;
-            return new coord(x, y, double.IsNaN(alt) ? 0 : alt);
+            if (global.intface != null) global.intface.CoordinateSystem.SetUTMZone((int)Math.Floor((lon + 180.0) / 6.0) + 1, lat < 0);
+            // a system with none chosen: UTM on WGS84 in the zone of this (its first) position
+            CoordinateSystem utm = new CoordinateSystem();
+            utm.System = null;
+            return utm.CoordFromWGS84(new earthcoord(lat, lon, alt));
         }
     }
 }
