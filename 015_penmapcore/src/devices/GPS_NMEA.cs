@@ -691,23 +691,12 @@ namespace penmapcore.net
                 StartReader();
             }
             DeviceInfo info = null;
-            try
+            if (Ask("PSTND,INFO", "INFO", 3000) != null)
             {
-                Write(NMEAsentence.Make("PSTND,INFO"));
-                DateTime end = DateTime.Now.AddSeconds(3);
-                while (DateTime.Now < end)
+                lock (state)
                 {
-                    lock (state)
-                    {
-                        info = state.Info;
-                    }
-                    if (info != null) break;
-                    Thread.Sleep(50);
+                    info = state.Info;
                 }
-            }
-            catch (Exception ex)
-            {
-                intface.WriteDiag("GNSS info: " + ex.Message);
             }
             if (!wasrunning)
             {
