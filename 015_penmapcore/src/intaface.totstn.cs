@@ -25,14 +25,6 @@ namespace penmapcore.net
         public int LastTSnode = -1;
 
         /// <summary>
-        /// The port settings of the main instrument as the instrument form saved them.
-        /// </summary>
-        public static comparams TSportparams()
-        {
-            return new comparams(global.ts7_portBT, global.ts7_baud, global.ts7_parity, global.ts7_data, global.ts7_stop, global.ts7_flow);
-        }
-
-        /// <summary>
         /// The instrument of a make and model: the plain serial driver for the serial models,
         /// no driver for the models that go through the maker's SDK, none for "no total station".
         /// </summary>

@@ -645,21 +645,6 @@ namespace penmapcore.net
 
         string correrror = "";
 
-        public int CorrBytesIn
-        {
-            get { NTRIPclient c = ntrip; return c == null ? 0 : c.BytesIn; }
-        }
-
-        public int CorrBytesOut
-        {
-            get { return ntripout; }
-        }
-
-        public int GGAsent
-        {
-            get { return ggasent; }
-        }
-
         void ShowCorr()
         {
             foreach (GPS_DisplayParent client in DisplayClients)
