@@ -655,15 +655,7 @@ namespace penmapcore.net
             else if (e.Signal == GeneralSignal.createWalkCloseNewPoint) iface.WalkClose(this, false);
         }
 
-        public override void RightClick(object sender, EventArgs e)
-        {
-        }
-
         public override void CleanPrematureSearchExit()
-        {
-        }
-
-        public override void PostSetMainImages()
         {
         }
 

@@ -76,14 +76,6 @@ namespace penmapcore.net
             get { return primitives.getunitsShort(global.distanceunit); }
         }
 
-        /// <summary>
-        /// True while guidance runs to a point, a line or the surface.
-        /// </summary>
-        public bool Active
-        {
-            get { return active; }
-        }
-
         protected void SendStakeOutEvent(StakeoutEventArgs e)
         {
             e.IsGPS = IsGNSS;
