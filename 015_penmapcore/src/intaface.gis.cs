@@ -63,16 +63,10 @@ namespace penmapcore.net
             DataTable t = gismain.GetDataTable((string)tables[ft.selection]);
             ArrayList records = new ArrayList();
             List<int> rows = new List<int>();
-            for (int r = 0; r < t.Rows.Count; r++)
+            foreach (stringsplusindex r in gismain.GIS_GetSpecificForegroundData(t.TableName, gismain.GIS_GetDatafieldNames(t.TableName, false)))
             {
-                if (t.Rows[r].RowState == DataRowState.Deleted) continue;
-                List<string> values = new List<string>();
-                foreach (DataColumn dc in t.Columns)
-                {
-                    if (dc.Ordinal >= GISmain.SystemColumns) values.Add(t.Rows[r][dc].ToString());
-                }
-                records.Add(string.Join(" / ", values.ToArray()));
-                rows.Add(r);
+                records.Add(string.Join(" / ", r.str.ToArray()));
+                rows.Add(r.index);
             }
             if (rows.Count == 0)
             {
@@ -82,12 +76,7 @@ namespace penmapcore.net
             Form_GeneralChoose fr = new Form_GeneralChoose(records, t.TableName, 9F, 0);
             if (global.Show_Dialog(fr) != DialogResult.OK || fr.selection < 0) return;
             int row = rows[fr.selection];
-            List<int> gfx = new List<int>();
-            foreach (string p in t.Rows[row][1].ToString().Split(','))
-            {
-                int gi;
-                if (int.TryParse(p, out gi) && st.WRAP.GFX_GetData(gi) != null) gfx.Add(gi);
-            }
+            List<int> gfx = GISRowGraphics(t.TableName, row).FindAll(gi => st.WRAP.GFX_GetData(gi) != null);
             SendGISpresentEvent1(this, null, t.TableName, row, true, true, true, gfx);
         }
 

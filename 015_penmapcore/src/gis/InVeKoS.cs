@@ -113,12 +113,7 @@ namespace penmapcore.net
             {
                 long s = -1;
                 if (row.RowState == DataRowState.Deleted || !ReadNumber(row, col, ref s) || s != schlagnummer) continue;
-                List<int> gfx = new List<int>();
-                foreach (string p in row[1].ToString().Split(','))
-                {
-                    int g;
-                    if (int.TryParse(p, out g)) gfx.Add(g);
-                }
+                List<int> gfx = intface.GISRowGraphics(table.TableName, table.Rows.IndexOf(row));
                 UpdateSchlag(row, gfx, schlagnummer);
             }
         }
@@ -147,12 +142,7 @@ namespace penmapcore.net
             {
                 long b = -1, s = -1;
                 if (row.RowState == DataRowState.Deleted || !GetCurrentBetriebAndSchlag(row, ref b, ref s) || b != betriebsnummer) continue;
-                List<int> gfx = new List<int>();
-                foreach (string p in row[1].ToString().Split(','))
-                {
-                    int g;
-                    if (int.TryParse(p, out g)) gfx.Add(g);
-                }
+                List<int> gfx = intface.GISRowGraphics(table.TableName, table.Rows.IndexOf(row));
                 UpdateSchlag(row, gfx, s);
                 total += Hectares(gfx);
                 List<string> values = new List<string> { s == schlagnummer ? "*" : "" };
