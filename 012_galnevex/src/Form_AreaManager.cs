@@ -802,10 +802,9 @@ namespace galnevex
                     {
                         if (foreground)
                         {
-                            // n is the record's row: its graphics give the bounds
-                            List<int> search = intface.GISRowGraphics(AreaManGlobal.dbname, n);
-                            rboxrec ar = intface.st.GetBoundsForGraphics(search);
-                            if (ar != null && ar.isvalidrect())
+                            // n is the record's row, as for a background record below
+                            rboxrec ar = intface.GetDbackObjectBounds(n);
+                            if (ar.isvalidrect())
                             {
                                 // exitmode -1 together with an OK result tells the caller the map
                                 // was already zoomed.
