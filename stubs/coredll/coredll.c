@@ -1,10 +1,10 @@
 /* Stand-in of the Windows CE system library coredll.dll, for the desktop build under Mono on Linux.
  * Built as libcoredll.so by coredll.targets; the other spellings the code imports (Coredll.dll,
- * CoreDll.dll) are mapped to it by a <dllmap> in the importing assembly's App.config. Each function the parts import does the desktop's
- * equivalent where there is one (free disk space, special folders under the user's home, power
- * status, device id from the machine, platform and OEM names) and nothing where there is none
- * (window, capture and GDI device-context calls, idle timer). Strings without a CharSet come in
- * as UTF-8; SystemParametersInfoW writes UTF-16. */
+ * CoreDll.dll) are mapped to it by a <dllmap> in the importing assembly's App.config. Each
+ * function the parts import does the desktop's equivalent where there is one (free disk space,
+ * special folders under the user's home, power status, device id from the machine, platform and
+ * OEM names) and nothing where there is none (window, capture and GDI device-context calls, idle
+ * timer). Strings without a CharSet come in as UTF-8; SystemParametersInfoW writes UTF-16. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
