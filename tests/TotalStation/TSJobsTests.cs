@@ -21,9 +21,14 @@ namespace Tests.TotalStation
             "\"prisms\":[[1100,2000,51],[1050,2080,49.3],[960,1940,52.25]],\"tilt\":[0.004,-0.002]," +
             "\"info\":[\"Plain\",\"TS stand-in\",\"1.0\",\"0001\"],\"battery\":80}";
 
-        static intaface Core(Form f)
+        /// <summary>
+        /// The core on f with the plain-serial total station on the stand-in of these settings.
+        /// </summary>
+        static intaface Brimeto(StandIns s, Form f, string json)
         {
+            string port = s.Start("ts", "ts", json);
             intaface iface = new intaface(f);
+            iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
             return iface;
         }
 
@@ -42,7 +47,7 @@ namespace Tests.TotalStation
             using (Form f = new Form())
             {
                 string port = s.Start("ts", "ts", TS);
-                intaface iface = Core(f);
+                intaface iface = new intaface(f);
                 object data = null;
                 iface.GeneralSignalPlus_Event += (o, e) => { if (e.Signal == GeneralSignalPlus.CalibrationOpenTable) data = e.data; };
                 iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.test);
@@ -68,9 +73,7 @@ namespace Tests.TotalStation
             using (StandIns s = new StandIns())
             using (Form f = new Form())
             {
-                string port = s.Start("ts", "ts", TS);
-                intaface iface = Core(f);
-                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                intaface iface = Brimeto(s, f, TS);
 
                 resnode r = iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
                 Assert.NotNull(r);
@@ -107,7 +110,7 @@ namespace Tests.TotalStation
             using (Form f = new Form())
             {
                 string port = s.Start("ts", "ts", TS);
-                intaface iface = Core(f);
+                intaface iface = new intaface(f);
                 iface.SetTSdevice(tsmanufacturer.topcon, tsmodel.topcon_ES, port, new comparams(), null, intface_tsdetail.device);
                 iface.TSunit.StartTS();
                 List<totstnnode> obs = new List<totstnnode> { iface.TSunit.Measure(true), iface.TSunit.Measure(true) };
@@ -126,9 +129,7 @@ namespace Tests.TotalStation
             using (StandIns s = new StandIns())
             using (Form f = new Form())
             {
-                string port = s.Start("ts", "ts", TS);
-                intaface iface = Core(f);
-                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                intaface iface = Brimeto(s, f, TS);
                 iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
                 iface.TSmeasure();
                 iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.4, new coord(1100, 2000, 51), 1.8, ResectionType.traverse);
@@ -160,9 +161,7 @@ namespace Tests.TotalStation
             using (StandIns s = new StandIns())
             using (Form f = new Form())
             {
-                string port = s.Start("ts", "ts", TS);
-                intaface iface = Core(f);
-                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                intaface iface = Brimeto(s, f, TS);
                 iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
                 iface.TSmeasure();
                 resnode r = new resnode();
@@ -175,7 +174,7 @@ namespace Tests.TotalStation
                 string pdn = System.IO.Path.Combine(s.Dir, "setups.pdn");
                 surveyfile.Write(iface.st, pdn);
 
-                intaface other = Core(f);
+                intaface other = new intaface(f);
                 Assert.True(surveyfile.Read(other.st, pdn));
                 Assert.Equal(surveyfile.Lines(iface.st), surveyfile.Lines(other.st));
                 Assert.Equal(2, Stationing(other).Count);
@@ -190,9 +189,7 @@ namespace Tests.TotalStation
             using (StandIns s = new StandIns())
             using (Form f = new Form())
             {
-                string port = s.Start("ts", "ts", TS);
-                intaface iface = Core(f);
-                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                intaface iface = Brimeto(s, f, TS);
                 iface.TSunit.StartTS();
                 ManualResetEvent got = new ManualResetEvent(false);
                 TSBubbleEventArgs seen = null;
@@ -218,9 +215,7 @@ namespace Tests.TotalStation
             using (StandIns s = new StandIns())
             using (Form f = new Form())
             {
-                string port = s.Start("ts", "ts", json);
-                intaface iface = Core(f);
-                iface.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, port, new comparams(), null, intface_tsdetail.device);
+                intaface iface = Brimeto(s, f, json);
                 resnode r = new resnode();
                 r.station = new coord(1000, 2000, 50);
                 r.instht = 1.5;
@@ -258,7 +253,7 @@ namespace Tests.TotalStation
             {
                 string rf = s.Start("rf", "rf", "{\"readings\":[[25,25.2,7.2,45]]}");
                 string dep = s.Start("sensor", "sensor", "{\"readings\":[3.25]}");
-                intaface iface = Core(f);
+                intaface iface = new intaface(f);
                 instrum old = global.inst2;
                 SensorModel oldmodel = global.Sensor_model;
                 bool useref = global.Sensor_UseRef, add = global.Sensor_Add;
