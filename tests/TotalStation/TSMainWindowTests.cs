@@ -100,11 +100,19 @@ namespace Tests.TotalStation
             }
         }
 
-        static Dictionary<string, string> TSsettings(string port)
+        /// <summary>
+        /// The main window on settings that name the total-station stand-in (the plain-serial
+        /// instrument), for act.
+        /// </summary>
+        static void WithStandIn(Action<MainWindow, intaface> act)
         {
-            return new Dictionary<string, string> { { "TS7_manu", ((int)tsmanufacturer.brimeto).ToString() },
-                { "TS7_model", ((int)tsmodel.brimeto_NetCom).ToString() }, { "TS7_port", port },
-                { "TS7_" + (int)tsmanufacturer.brimeto + "_" + (int)tsmodel.brimeto_NetCom + "_port", port } };
+            using (StandIns s = new StandIns())
+            {
+                string port = s.Start("ts", "ts", TS);
+                WithMainWindow(new Dictionary<string, string> { { "TS7_manu", ((int)tsmanufacturer.brimeto).ToString() },
+                    { "TS7_model", ((int)tsmodel.brimeto_NetCom).ToString() }, { "TS7_port", port },
+                    { "TS7_" + (int)tsmanufacturer.brimeto + "_" + (int)tsmodel.brimeto_NetCom + "_port", port } }, act);
+            }
         }
 
         /// <summary>
@@ -143,193 +151,165 @@ namespace Tests.TotalStation
         [Fact]
         public void InstrumentFormChoosesTheStandInAndItsTestShowsItsInfoTable()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
+                List<string> table = new List<string>();
+                When("Form_TotalStation", f =>
                 {
-                    List<string> table = new List<string>();
-                    When("Form_TotalStation", f =>
-                    {
-                        When("Form_TableView", tv => { tv.DialogResult = DialogResult.OK; });
-                        Call(f, "but_test_Click", null, EventArgs.Empty);
-                        Call(f, "but_ok_Click", null, EventArgs.Empty);
-                    });
-                    pm.GeneralSignalPlus_Event += (o, e) => { if (e.Signal == GeneralSignalPlus.CalibrationOpenTable) table.AddRange(((InstrumentInfos)e.data).SubItems); };
-                    Pick(mw, InstSetupfunc.totstnsettings);
-                    Assert.Contains("TS stand-in", table);
-                    Assert.Equal(tsmodel.brimeto_NetCom, global.ts7_model);
-                    Assert.IsType<TS_PlainSerial>(pm.TSunit);
+                    When("Form_TableView", tv => { tv.DialogResult = DialogResult.OK; });
+                    Call(f, "but_test_Click", null, EventArgs.Empty);
+                    Call(f, "but_ok_Click", null, EventArgs.Empty);
                 });
-            }
+                pm.GeneralSignalPlus_Event += (o, e) => { if (e.Signal == GeneralSignalPlus.CalibrationOpenTable) table.AddRange(((InstrumentInfos)e.data).SubItems); };
+                Pick(mw, InstSetupfunc.totstnsettings);
+                Assert.Contains("TS stand-in", table);
+                Assert.Equal(tsmodel.brimeto_NetCom, global.ts7_model);
+                Assert.IsType<TS_PlainSerial>(pm.TSunit);
+            });
         }
 
         [Fact]
         public void KnownStationSetUpFromThePickerThenTheBarMeasuresPoints()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
-                {
-                    Configure(mw);
-                    KnownSetup(mw, pm);
-                    Assert.True(pm.TSunit.Running);
-                    Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
-                    pm.BroadcastMainButtonEvent(pm.TSunit.GetTSbuttonfunc(true));
-                    coord c = pm.st.coordAtIndex(pm.st.WRAP.NODE_Count - 1);
-                    Assert.Equal(1050, c.x, 3);
-                    Assert.Equal(2080, c.y, 3);
-                    Assert.Equal(49.3, c.z, 3);
-                });
-            }
+                Configure(mw);
+                KnownSetup(mw, pm);
+                Assert.True(pm.TSunit.Running);
+                Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
+                pm.BroadcastMainButtonEvent(pm.TSunit.GetTSbuttonfunc(true));
+                coord c = pm.st.coordAtIndex(pm.st.WRAP.NODE_Count - 1);
+                Assert.Equal(1050, c.x, 3);
+                Assert.Equal(2080, c.y, 3);
+                Assert.Equal(49.3, c.z, 3);
+            });
         }
 
         [Fact]
         public void ResectionFromTwoKnownPointsInThePickersDialog()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
+                Configure(mw);
+                pm.st.Addfreenode(new coord(1100, 2000, 51), false);
+                pm.st.Addfreenode(new coord(1050, 2080, 49.3), false);
+                When("form_TSsetup", f =>
                 {
-                    Configure(mw);
-                    pm.st.Addfreenode(new coord(1100, 2000, 51), false);
-                    pm.st.Addfreenode(new coord(1050, 2080, 49.3), false);
-                    When("form_TSsetup", f =>
-                    {
-                        Get<TextBox>(f, "TB_InstHt").Text = "1.55";
-                        Get<TextBox>(f, "TB_PrismHt").Text = "1.8";
-                        ComboBox known = Get<ComboBox>(f, "CB_Target");
-                        known.SelectedIndex = 0;
-                        Get<Button>(f, "BT_Measure").PerformClick();
-                        known.SelectedIndex = 1;
-                        Get<Button>(f, "BT_Measure").PerformClick();
-                        Get<Button>(f, "BT_Compute").PerformClick();
-                        f.DialogResult = DialogResult.OK;
-                    });
-                    Pick(mw, InstSetupfunc.totstnresec);
-                    resnode r = pm.CurrentTSsetup;
-                    Assert.Equal(ResectionType.resection, r.TypeOfResection);
-                    Assert.Equal(1000, r.station.x, 3);
-                    Assert.Equal(2000, r.station.y, 3);
-                    Assert.Equal(50, r.station.z, 3);
+                    Get<TextBox>(f, "TB_InstHt").Text = "1.55";
+                    Get<TextBox>(f, "TB_PrismHt").Text = "1.8";
+                    ComboBox known = Get<ComboBox>(f, "CB_Target");
+                    known.SelectedIndex = 0;
+                    Get<Button>(f, "BT_Measure").PerformClick();
+                    known.SelectedIndex = 1;
+                    Get<Button>(f, "BT_Measure").PerformClick();
+                    Get<Button>(f, "BT_Compute").PerformClick();
+                    f.DialogResult = DialogResult.OK;
                 });
-            }
+                Pick(mw, InstSetupfunc.totstnresec);
+                resnode r = pm.CurrentTSsetup;
+                Assert.Equal(ResectionType.resection, r.TypeOfResection);
+                Assert.Equal(1000, r.station.x, 3);
+                Assert.Equal(2000, r.station.y, 3);
+                Assert.Equal(50, r.station.z, 3);
+            });
         }
 
         [Fact]
         public void TSPickerSwitchesLaserSearchesAndSetsHiddenPointAndPrism()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
+                Configure(mw);
+                pm.TSunit.StartTS();
+                Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.laser));
+                Assert.True(pm.TSunit.LaserIsOn);
+                Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.search));
+                Assert.True(pm.TSunit.LockedToTarget);
+                When("form_TSsettings", f =>
                 {
-                    Configure(mw);
-                    pm.TSunit.StartTS();
-                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.laser));
-                    Assert.True(pm.TSunit.LaserIsOn);
-                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.search));
-                    Assert.True(pm.TSunit.LockedToTarget);
-                    When("form_TSsettings", f =>
+                    foreach (Control c in f.Controls)
                     {
-                        foreach (Control c in f.Controls)
-                        {
-                            ComboBox cb = c as ComboBox;
-                            if (cb != null && cb.Items.Contains(HiddenPointMode.Dualpoint)) cb.SelectedItem = HiddenPointMode.Dualpoint;
-                        }
-                        f.DialogResult = DialogResult.OK;
-                    });
-                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settings));
-                    Assert.Equal(HiddenPointMode.Dualpoint, pm.TSunit.HiddenPointSettings.Mode);
-                    When("form_PrismSelect", f =>
-                    {
-                        foreach (Control c in f.Controls) if (c is TextBox) c.Text = "2.1";
-                        f.DialogResult = DialogResult.OK;
-                    });
-                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settingstop));
-                    Assert.Equal(2.1, pm.TSunit.PrismHeightStored, 6);
+                        ComboBox cb = c as ComboBox;
+                        if (cb != null && cb.Items.Contains(HiddenPointMode.Dualpoint)) cb.SelectedItem = HiddenPointMode.Dualpoint;
+                    }
+                    f.DialogResult = DialogResult.OK;
                 });
-            }
+                Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settings));
+                Assert.Equal(HiddenPointMode.Dualpoint, pm.TSunit.HiddenPointSettings.Mode);
+                When("form_PrismSelect", f =>
+                {
+                    foreach (Control c in f.Controls) if (c is TextBox) c.Text = "2.1";
+                    f.DialogResult = DialogResult.OK;
+                });
+                Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.settingstop));
+                Assert.Equal(2.1, pm.TSunit.PrismHeightStored, 6);
+            });
         }
 
         [Fact]
         public void TSPickerAfterASetUpOffersMeasureModeAndStopAndStopEndsTheInstrument()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
-                {
-                    Configure(mw);
-                    KnownSetup(mw, pm);
-                    Call(mw, "DoNewTotStnfunctionPicker", mw);
-                    Control picker = null;
-                    foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls) if (c is Picker_TS) picker = c;
-                    Assert.True(Get<Control>(picker, "But_Off").Enabled);
-                    Call(mw, "TSmethodPicker_Event", picker, new TSmethodPicker_EventArgs(TSmethodfunc.measuremode));
-                    Assert.Equal(TS_ReadMode.single_repeat, pm.TSunit.ReadMode);
-                    Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.stop));
-                    Assert.False(pm.TSunit.Running);
-                });
-            }
+                Configure(mw);
+                KnownSetup(mw, pm);
+                Call(mw, "DoNewTotStnfunctionPicker", mw);
+                Control picker = null;
+                foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls) if (c is Picker_TS) picker = c;
+                Assert.True(Get<Control>(picker, "But_Off").Enabled);
+                Call(mw, "TSmethodPicker_Event", picker, new TSmethodPicker_EventArgs(TSmethodfunc.measuremode));
+                Assert.Equal(TS_ReadMode.single_repeat, pm.TSunit.ReadMode);
+                Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.stop));
+                Assert.False(pm.TSunit.Running);
+            });
         }
 
         [Fact]
         public void LevellingShowsTheInstrumentsTilt()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
+                Configure(mw);
+                pm.TSunit.StartTS();
+                string sighting = null;
+                When("Levelling", f =>
                 {
-                    Configure(mw);
-                    pm.TSunit.StartTS();
-                    string sighting = null;
-                    When("Levelling", f =>
+                    Timer later = new Timer();
+                    later.Interval = 1500;
+                    later.Tick += delegate
                     {
-                        Timer later = new Timer();
-                        later.Interval = 1500;
-                        later.Tick += delegate
-                        {
-                            later.Dispose();
-                            sighting = Get<Control>(f, "label_sighting_val").Text;
-                            f.DialogResult = DialogResult.OK;
-                        };
-                        later.Start();
-                    });
-                    pm.SendGeneralSignal(mw, GeneralSignal.LEVELLING_ON_REQUEST);
-                    Assert.Contains("14", sighting);   // 0.004 degrees is 14.4"
+                        later.Dispose();
+                        sighting = Get<Control>(f, "label_sighting_val").Text;
+                        f.DialogResult = DialogResult.OK;
+                    };
+                    later.Start();
                 });
-            }
+                pm.SendGeneralSignal(mw, GeneralSignal.LEVELLING_ON_REQUEST);
+                Assert.Contains("14", sighting);   // 0.004 degrees is 14.4"
+            });
         }
 
         [Fact]
         public void HiddenPointOutOfToleranceIsStoredWhenThePanelIsAccepted()
         {
-            using (StandIns s = new StandIns())
+            WithStandIn((mw, pm) =>
             {
-                string port = s.Start("ts", "ts", TS);
-                WithMainWindow(TSsettings(port), (mw, pm) =>
+                Configure(mw);
+                KnownSetup(mw, pm);
+                pm.TSunit.HiddenPointSettings.Mode = HiddenPointMode.Dualpoint;
+                int before = pm.st.WRAP.NODE_Count;
+                pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
+                pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
+                Control panel = null;
+                foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls)
                 {
-                    Configure(mw);
-                    KnownSetup(mw, pm);
-                    pm.TSunit.HiddenPointSettings.Mode = HiddenPointMode.Dualpoint;
-                    int before = pm.st.WRAP.NODE_Count;
-                    pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
-                    pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
-                    Control panel = null;
-                    foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls)
-                    {
-                        if (c.GetType().Name == "Info_HiddenPoint") panel = c;
-                    }
-                    Assert.NotNull(panel);
-                    Assert.Equal(before, pm.st.WRAP.NODE_Count);
-                    Call(panel, "BI_OK_Click", null, EventArgs.Empty);
-                    Assert.Equal(before + 1, pm.st.WRAP.NODE_Count);
-                });
-            }
+                    if (c.GetType().Name == "Info_HiddenPoint") panel = c;
+                }
+                Assert.NotNull(panel);
+                Assert.Equal(before, pm.st.WRAP.NODE_Count);
+                Call(panel, "BI_OK_Click", null, EventArgs.Empty);
+                Assert.Equal(before + 1, pm.st.WRAP.NODE_Count);
+            });
         }
 
         [Fact]
