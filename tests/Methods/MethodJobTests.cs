@@ -58,13 +58,28 @@ namespace Tests.Methods
             EditingRig.Pump(100);
         }
 
-        static escode LineCode(intaface iface)
+        /// <summary>
+        /// A line code made the current one; the nodes given are entered on it.
+        /// </summary>
+        static escode LineCode(intaface iface, params coord[] nodes)
         {
             escode ec = new escode(iface, new escodedef("KERB", "Kerbs", "", escodefeature.line, 0, "K", false), 1);
             iface.escodes.Add(ec);
             iface.escodeindex = iface.escodes.Count - 1;
             iface.codingactive = true;
+            foreach (coord c in nodes) iface.EnterNodeAt(c);
             return ec;
+        }
+
+        /// <summary>
+        /// The method started, then a tap on A, the pads' values and a tap on B.
+        /// </summary>
+        static void FromAtoB(EditingRig rig, M_buttonbarfunc f, params string[] pads)
+        {
+            Method(rig, f, false);
+            rig.Tap(1000, 2000);
+            foreach (string p in pads) Pad(rig, p);
+            rig.Tap(1010, 2000);
         }
 
         static void Near(double x, double y, coord c)
@@ -156,11 +171,7 @@ namespace Tests.Methods
         {
             using (EditingRig rig = Start(true))
             {
-                Method(rig, M_buttonbarfunc.MA1_METHOD_FREE_BEARING, false);
-                rig.Tap(1000, 2000);
-                Pad(rig, "6");
-                Pad(rig, "8");
-                rig.Tap(1010, 2000);
+                FromAtoB(rig, M_buttonbarfunc.MA1_METHOD_FREE_BEARING, "6", "8");
                 Assert.Equal(2, rig.Core.st.WRAP.NODE_Count);
                 rig.Tap(1004, 1996);
                 Assert.Equal(3, rig.Core.st.WRAP.NODE_Count);
@@ -173,14 +184,7 @@ namespace Tests.Methods
         {
             using (EditingRig rig = Start(true))
             {
-                Method(rig, M_buttonbarfunc.MA1_METHOD_CHAIN, false);
-                rig.Tap(1000, 2000);
-                Pad(rig, "4");
-                Pad(rig, "3");
-                Pad(rig, "12");
-                Pad(rig, "-2");
-                Pad(rig, null);
-                rig.Tap(1010, 2000);
+                FromAtoB(rig, M_buttonbarfunc.MA1_METHOD_CHAIN, "4", "3", "12", "-2", null);
                 Assert.Equal(4, rig.Core.st.WRAP.NODE_Count);
                 Near(1004, 1997, Node(rig, 2));
                 Near(1012, 2002, Node(rig, 3));
@@ -192,9 +196,7 @@ namespace Tests.Methods
         {
             using (EditingRig rig = Start(false))
             {
-                escode ec = LineCode(rig.Core);
-                rig.Core.EnterNodeAt(A);
-                rig.Core.EnterNodeAt(B);
+                escode ec = LineCode(rig.Core, A, B);
                 rig.Core.constructrepeat = true;
                 try
                 {
@@ -219,13 +221,7 @@ namespace Tests.Methods
         {
             using (EditingRig rig = Start(true))
             {
-                Method(rig, M_buttonbarfunc.MA1_METHOD_WALK, false);
-                rig.Tap(1000, 2000);
-                Pad(rig, "5");
-                Pad(rig, "10");
-                Pad(rig, "5.02");
-                Pad(rig, null);
-                rig.Tap(1010, 2000);
+                FromAtoB(rig, M_buttonbarfunc.MA1_METHOD_WALK, "5", "10", "5.02", null);
                 Assert.Equal(5, rig.Core.st.WRAP.NODE_Count);
                 Info_WalkClose panel = null;
                 foreach (Control c in EditingRig.All(rig.Window)) if (c is Info_WalkClose && c.Visible) panel = (Info_WalkClose)c;
@@ -245,9 +241,7 @@ namespace Tests.Methods
         {
             using (EditingRig rig = Start(false))
             {
-                escode ec = LineCode(rig.Core);
-                rig.Core.EnterNodeAt(A);
-                rig.Core.EnterNodeAt(B);
+                escode ec = LineCode(rig.Core, A, B);
                 int gi = ec.GFXindex;
                 rig.Core.ESCODE_EndClose();
                 Assert.False(ec.Started);
@@ -333,10 +327,7 @@ namespace Tests.Methods
         {
             using (EditingRig rig = Start(false))
             {
-                escode road = LineCode(rig.Core);
-                rig.Core.EnterNodeAt(A);
-                rig.Core.EnterNodeAt(B);
-                rig.Core.EnterNodeAt(new coord(1010, 2010, 0));
+                escode road = LineCode(rig.Core, A, B, new coord(1010, 2010, 0));
                 rig.Core.ESCODE_EndClose();
                 escode kerb = LineCode(rig.Core);
                 // as the snap button's menu starts it: grabbing waits for the route
