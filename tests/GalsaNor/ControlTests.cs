@@ -161,20 +161,15 @@ namespace Tests.GalsaNorParts
             }
         }
 
-        private class OkPicker : SOL_ModalSelector
+        private class OkPicker : BandSelector
         {
             public SOL_O_PlainButton ok = new SOL_O_PlainButton();
 
-            public OkPicker()
+            public OkPicker() : base(-1, -1)
             {
                 Size = new Size(120, 60);
                 ok.Bounds = new Rectangle(20, 10, 80, 30);
                 Controls.Add(ok);
-            }
-
-            public override void Present(SOL_MainPanel MainPanel, Control Creator)
-            {
-                PresentGeneral(MainPanel, Creator);
             }
         }
 
