@@ -31,7 +31,7 @@ namespace Tests.Gnss
         readonly string settingsfile;
         readonly string langfile = PE_folders.Folder_Settings + "\\lang.txt";
         readonly bool madelang;
-        readonly string configfile = PE_folders.Folder_Settings + "\\config.txt";
+        readonly string configfile = config.FileName;
         readonly string configsaved;
         readonly Dictionary<string, Action<Form>> answers = new Dictionary<string, Action<Form>>();
         readonly System.Windows.Forms.Timer modaltimer = new System.Windows.Forms.Timer();
