@@ -263,8 +263,13 @@ namespace penmapcore.net
         public static List<string> SurveyFileExtensionList(bool all)
         {
             if (all) return new List<string> { "" };
-            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix };
+            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix, CodesSuffix, GISSuffix };
         }
+
+        /// <summary>
+        /// The members of a .pdt that hold the survey's own code library and its GIS tables and records.
+        /// </summary>
+        const string CodesSuffix = "_CODES.txt", GISSuffix = "_GIS.xml";
 
         enum canvasmousemode { node, zoomwindow, pan }
         canvasmousemode canvasmode = canvasmousemode.node;
@@ -373,6 +378,10 @@ namespace penmapcore.net
                 string pdn = SurveySibling(pdt, ".pdn");
                 surveyfile.Write(st, pdn);
                 many.Add(pdn);
+                st.SaveCodes(SurveySibling(pdt, CodesSuffix));
+                many.Add(SurveySibling(pdt, CodesSuffix));
+                gismain.WriteData(SurveySibling(pdt, GISSuffix));
+                many.Add(SurveySibling(pdt, GISSuffix));
                 if (withinfo)
                 {
                     string infofile = SurveySibling(pdt, onefile.InfoSuffix);
@@ -414,7 +423,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// Reads the survey of a .pdt (its members unpacked beside it while they are read) or of
-        /// a bare .pdn into into, and with info its _INFO.xml. False when it holds no readable survey.
+        /// a bare .pdn into into, and with info its _INFO.xml, code library and GIS. False when it
+        /// holds no readable survey.
         /// </summary>
         bool ReadSurveyFile(string path, store into, PenmapInfo info)
         {
@@ -422,7 +432,14 @@ namespace penmapcore.net
             List<string> many = pdt ? new onefile().one2many(path, SurveyFileExtensionList(false)) : null;
             bool ok = (!pdt || (many != null && many.Exists(f => f.EndsWith(".pdn", StringComparison.OrdinalIgnoreCase))))
                 && surveyfile.Read(into, pdt ? SurveySibling(path, ".pdn") : path);
-            if (ok && info != null) info.Load(SurveySibling(path, onefile.InfoSuffix));
+            if (ok && info != null)
+            {
+                // the survey opened (not one read to be combined) brings its info, codes and GIS
+                info.Load(SurveySibling(path, onefile.InfoSuffix));
+                if (File.Exists(SurveySibling(path, CodesSuffix))) into.codebank = new escodedefbank(new List<string>(File.ReadAllLines(SurveySibling(path, CodesSuffix))));
+                gismain = new GISmain();
+                if (File.Exists(SurveySibling(path, GISSuffix))) gismain.ReadData(SurveySibling(path, GISSuffix));
+            }
             if (many != null)
             {
                 foreach (string f in many)

@@ -438,6 +438,23 @@ namespace Tests.Features
         }
 
         [Fact]
+        public void ASavedSurveyOpensAgainWithItsCodeLibraryAndGISRecords()
+        {
+            StartProject();
+            CodedGraphicsWithoutRecords();
+            pi.respond_menu_buildGISGFX();
+            pi.gismain.GetDataTable("Trees").Rows[1]["Note"] = "second";
+            Assert.True(pi.savesurvey(true, true));
+            List<string> script = pi.st.codebank.GetScript();
+            // what a new start or another survey leaves: no codes, no tables
+            pi.ApplyTemplate(null);
+            Assert.True(pi.loadsurveynamedPDNorPDT(global.lastfilename, true));
+            Assert.Equal(script, pi.st.codebank.GetScript());
+            Assert.Equal("second", pi.gismain.GetDataTable("Trees").Rows[1]["Note"]);
+            Assert.Equal(escodefeature.area, pi.gismain.GIS_Get_Feature_Type("Parcels"));
+        }
+
+        [Fact]
         public void AdjustedSymbolOpensTheRecordItAlreadyHas()
         {
             StartProject();

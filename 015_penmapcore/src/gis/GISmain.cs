@@ -53,6 +53,24 @@ namespace penmapcore.net
             }
         }
 
+        /// <summary>
+        /// Writes the tables with their schema and rows (what a survey keeps of its GIS).
+        /// </summary>
+        public void WriteData(string file)
+        {
+            dataSet.WriteXml(file, XmlWriteMode.WriteSchema);
+        }
+
+        /// <summary>
+        /// Reads what WriteData wrote, in place of the present tables.
+        /// </summary>
+        public void ReadData(string file)
+        {
+            dataSet = new DataSet();
+            dataSet.ReadXml(file, XmlReadMode.ReadSchema);
+            dataSet.AcceptChanges();
+        }
+
         bool IsBackground(DataTable t)
         {
             return primitives.FindProperty(t, "BACKGROUND").ToLower().Trim() == "true";
