@@ -1862,7 +1862,7 @@ namespace penmapcore.net
                     gpsunit.StopGPS();
                     if (GPSButtonOffEvent != null) GPSButtonOffEvent(this, EventArgs.Empty);
                 }
-                foreach (GPS_DisplayParent client in gpsunit.Clients())
+                foreach (GPS_DisplayParent client in gpsunit.DisplayClients)
                 {
                     gpsunit.RemoveDisplayClient(client);
                     next.AddDisplayClient(client);

@@ -280,20 +280,6 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// A rangefinder (global.inst2) reading from the point where it stands, reduced with the
-        /// grid-magnetic angle and pole height of its settings, stored. Null without a reading.
-        /// </summary>
-        public coord RFmeasureFrom(coord at)
-        {
-            if (global.inst2 == null) return null;
-            rangefinderreading r = global.inst2.Measure();
-            if (r == null) return null;
-            coord c = tsgeometry.RangefinderReduce(at, r, global.RFgma, global.RFpoleht);
-            TSstorePoint(c);
-            return c;
-        }
-
-        /// <summary>
         /// A point's level with the depth/height sensor of the settings (Form_Sensor): its
         /// reading added to or taken from the point's own level, or from the fixed reference
         /// level. Without a sensor or a reading the point is kept as it is.

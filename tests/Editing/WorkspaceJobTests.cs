@@ -162,7 +162,7 @@ namespace Tests.Editing
             coord c = new coord(681000, 5643000, 50);
             earthcoord e = cs.DeriveWGS84FromCoord(c);
             // the receiver grids in the zone of its longitude; zone 32 stays
-            coord g = penmapcore.net.GPS_NMEA.ToGrid(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon), 50);
+            coord g = Tests.Gnss.GnssRig.ToGrid(primitives.RadiansToDegrees(e.lat), primitives.RadiansToDegrees(e.lon), 50);
             Assert.Equal(681000, g.x, 3);
             Assert.Equal(5643000, g.y, 3);
             Assert.Equal(50.9102, primitives.RadiansToDegrees(e.lat), 3);

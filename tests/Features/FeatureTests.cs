@@ -289,7 +289,7 @@ namespace Tests.Features
             string photo = null;
             // the survey's grid is UTM zone 33: the photo is geotagged with the tree's position
             pi.CoordinateSystem.SetUTMZone(33, false);
-            WhileModal(() => pi.ESCODE_AddNode(GPS_NMEA.ToGrid(52.5, 13.4, 40)),
+            WhileModal(() => pi.ESCODE_AddNode(Tests.Gnss.GnssRig.ToGrid(52.5, 13.4, 40)),
                 () => (ed = OpenForm("GIS_Editor")) != null,
                 () => { mw.BeginInvoke((Action)(() => Call(ed, "menuItem_ACCEPT_Click", null, EventArgs.Empty))); return true; },
                 () => { Form box = OpenForm("MessageBoxForm"); if (box == null) return false; box.DialogResult = DialogResult.OK; return true; },

@@ -21,6 +21,21 @@ namespace Tests.Gnss
     class GnssRig : IDisposable
     {
         public static readonly string Root = FindRoot();
+
+        /// <summary>
+        /// WGS84 latitude and longitude (degrees) as UTM easting and northing in the zone of the
+        /// longitude (northings of the south carrying the 10 000 km false northing), height kept.
+        /// </summary>
+        public static coord ToGrid(double lat, double lon, double alt)
+        {
+            // the survey's coordinate system follows the zone (the background map is placed by it)
+            if (global.intface != null) global.intface.CoordinateSystem.SetUTMZone((int)Math.Floor((lon + 180.0) / 6.0) + 1, lat < 0);
+            // a system with none chosen: UTM on WGS84 in the zone of this (its first) position
+            CoordinateSystem utm = new CoordinateSystem();
+            utm.System = null;
+            return utm.CoordFromWGS84(new earthcoord(lat, lon, alt));
+        }
+
         public readonly string Link = "/tmp/penmap_gnss_" + Process.GetCurrentProcess().Id;
         public readonly string Report = "/tmp/penmap_gnss_report_" + Process.GetCurrentProcess().Id;
         public readonly int CasterPort = 20000 + Process.GetCurrentProcess().Id % 20000;

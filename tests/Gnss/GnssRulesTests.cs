@@ -62,10 +62,10 @@ namespace Tests.Gnss
             Assert.Equal(0.3, n.grec.rms2D, 9);
             Assert.Null(GPS_NMEA.Average(new List<gpsrec>()));
 
-            coord c = GPS_NMEA.ToGrid(0, 3, 0);   // on the central meridian of zone 31
+            coord c = GnssRig.ToGrid(0, 3, 0);   // on the central meridian of zone 31
             Assert.Equal(500000, c.x, 3);
             Assert.Equal(0, c.y, 3);
-            Assert.Equal(5761038.2, GPS_NMEA.ToGrid(52, 3, 0).y, 0);   // 0.9996 of the meridian arc to 52°
+            Assert.Equal(5761038.2, GnssRig.ToGrid(52, 3, 0).y, 0);   // 0.9996 of the meridian arc to 52°
         }
 
         [Fact]

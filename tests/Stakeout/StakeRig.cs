@@ -74,7 +74,7 @@ namespace Tests.Stakeout
         /// </summary>
         public static coord Grid(double[] p)
         {
-            return GPS_NMEA.ToGrid(p[0], p[1], p[2]);
+            return GnssRig.ToGrid(p[0], p[1], p[2]);
         }
 
         public void Record()

@@ -266,7 +266,7 @@ namespace Tests.TotalStation
                     global.inst2.settings.port = rf;
                     global.RFgma = -5;
                     global.RFpoleht = 1.2;
-                    coord c = iface.RFmeasureFrom(new coord(100, 100, 10));
+                    coord c = tsgeometry.RangefinderReduce(new coord(100, 100, 10), global.inst2.Measure(), global.RFgma, global.RFpoleht);
                     Assert.Equal(100 + 25 * Math.Sin(primitives.DegreesToRadians(40)), c.x, 6);
                     Assert.Equal(100 + 25 * Math.Cos(primitives.DegreesToRadians(40)), c.y, 6);
                     Assert.Equal(11.2 + 25.2 * Math.Sin(primitives.DegreesToRadians(7.2)), c.z, 6);

@@ -347,7 +347,7 @@ namespace Tests.TotalStation
                 {
                     When("Form_Rangefinder", f => Call(f, "but_ok_Click", null, EventArgs.Empty));
                     Call(mw, "DoRangefinderConfigure");
-                    coord c = pm.RFmeasureFrom(new coord(0, 0, 10));
+                    coord c = tsgeometry.RangefinderReduce(new coord(0, 0, 10), global.inst2.Measure(), global.RFgma, global.RFpoleht);
                     Assert.Equal(25, c.x, 6);
                     Assert.Equal(0, c.y, 6);
                     Assert.Equal(11.5, c.z, 6);

@@ -179,15 +179,10 @@ namespace penmapcore.net
             }
         }
 
-        internal GPS_DisplayParent[] Clients()
-        {
-            return DisplayClients;
-        }
-
         /// <summary>
         /// The registered display clients, for a driver to feed.
         /// </summary>
-        protected GPS_DisplayParent[] DisplayClients
+        protected internal GPS_DisplayParent[] DisplayClients
         {
             get
             {
