@@ -57,5 +57,24 @@ namespace penmapcore.net
             f.CancelButton = AddButton(f, "but_cancel", GalsaNor.AATools.GetTrText("_gl_Cancel", "Cancel"), DialogResult.Cancel, new Rectangle(16 + w, y, w, 30));
             return y + 30;
         }
+
+        /// <summary>
+        /// OK and Cancel docked at the bottom of a form whose content is docked too (added
+        /// before them); OK runs the form's own handler. Returns Cancel.
+        /// </summary>
+        public static Button AddOkCancelDocked(Form f, EventHandler ok)
+        {
+            Button but_ok = new Button();
+            but_ok.Text = GalsaNor.AATools.GetTrText("_gl_OK", "OK");
+            but_ok.Dock = DockStyle.Bottom;
+            but_ok.Click += ok;
+            Button but_cancel = new Button();
+            but_cancel.Text = GalsaNor.AATools.GetTrText("_gl_Cancel", "Cancel");
+            but_cancel.Dock = DockStyle.Bottom;
+            but_cancel.DialogResult = DialogResult.Cancel;
+            f.Controls.Add(but_ok);
+            f.Controls.Add(but_cancel);
+            return but_cancel;
+        }
     }
 }

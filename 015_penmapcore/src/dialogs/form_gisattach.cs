@@ -28,18 +28,8 @@ namespace penmapcore.net
             view.HideSelection = false;
             if (tree != null) tree.Populate(view.Nodes, "");
             view.ExpandAll();
-            Button ok = new Button();
-            ok.Text = AATools.GetTrText("_gl_OK", "OK");
-            ok.Dock = DockStyle.Bottom;
-            ok.Click += new EventHandler(ok_Click);
-            Button cancel = new Button();
-            cancel.Text = AATools.GetTrText("_gl_Cancel", "Cancel");
-            cancel.Dock = DockStyle.Bottom;
-            cancel.DialogResult = DialogResult.Cancel;
             Controls.Add(view);
-            Controls.Add(ok);
-            Controls.Add(cancel);
-            CancelButton = cancel;
+            CancelButton = dlgparts.AddOkCancelDocked(this, new EventHandler(ok_Click));
             view.SelectedNode = Find(view.Nodes, current);
         }
 
@@ -184,17 +174,8 @@ namespace penmapcore.net
             pad.MouseDown += delegate (object s, MouseEventArgs e) { down = true; last = e.Location; };
             pad.MouseMove += delegate (object s, MouseEventArgs e) { if (down) { Line(last, e.Location); last = e.Location; } };
             pad.MouseUp += delegate (object s, MouseEventArgs e) { down = false; };
-            Button ok = new Button();
-            ok.Text = AATools.GetTrText("_gl_OK", "OK");
-            ok.Dock = DockStyle.Bottom;
-            ok.Click += delegate (object s, EventArgs e) { Save(); };
-            Button cancel = new Button();
-            cancel.Text = AATools.GetTrText("_gl_Cancel", "Cancel");
-            cancel.Dock = DockStyle.Bottom;
-            cancel.DialogResult = DialogResult.Cancel;
             Controls.Add(pad);
-            Controls.Add(ok);
-            Controls.Add(cancel);
+            dlgparts.AddOkCancelDocked(this, delegate (object s, EventArgs e) { Save(); });
         }
 
         /// <summary>

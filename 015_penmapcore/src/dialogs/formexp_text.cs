@@ -116,19 +116,10 @@ namespace penmapcore.net
             decimals.Maximum = 6;
             decimals.Value = Math.Max(0, Math.Min(6, ExpTemp.Decimals));
             decimals.Dock = DockStyle.Bottom;
-            Button ok = new Button();
-            ok.Text = AATools.GetTrText("_gl_OK", "OK");
-            ok.Dock = DockStyle.Bottom;
-            ok.Click += delegate (object s, EventArgs e) { Accept(); };
-            Button cancel = new Button();
-            cancel.Text = AATools.GetTrText("_gl_Cancel", "Cancel");
-            cancel.Dock = DockStyle.Bottom;
-            cancel.DialogResult = DialogResult.Cancel;
             Controls.Add(fields);
             Controls.Add(header);
             Controls.Add(decimals);
-            Controls.Add(ok);
-            Controls.Add(cancel);
+            dlgparts.AddOkCancelDocked(this, delegate (object s, EventArgs e) { Accept(); });
         }
 
         /// <summary>
