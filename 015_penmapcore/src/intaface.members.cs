@@ -1875,6 +1875,10 @@ namespace penmapcore.net
             gpsunit = next;
         }
 
+        /// <summary>
+        /// Whether the program offers the function at all (both receiver starts here); whether the
+        /// licence lets it run is the caller's next check (global.texthint, set only by a key).
+        /// </summary>
         public bool canI(rootfunc function)
         {
             return true;
