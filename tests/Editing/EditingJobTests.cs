@@ -128,18 +128,18 @@ namespace Tests.Editing
                 rig.Pick("IDPicker_Event", 3);
                 rig.Tap(1012, 2040);
                 rig.Tap(1030.5, 2010.25);
-                Form measure = (Form)EditingRig.Field(rig.Window, "measurepicker");
+                Form measure = Reflect.Field<Form>(rig.Window, "measurepicker");
                 Assert.NotNull(measure);
                 List<string> labels = new List<string>();
                 foreach (Control c in EditingRig.All(measure)) labels.Add(c.Text);
                 Assert.Contains("35.033 m", labels);
 
                 rig.Pick("IDPicker_Event", 4);
-                Assert.Null(EditingRig.Field(rig.Window, "measurepicker"));
+                Assert.Null(Reflect.Field<object>(rig.Window, "measurepicker"));
                 rig.Tap(1012, 2040);
                 rig.Tap(1030.5, 2010.25);
                 rig.Tap(1040, 2050);
-                Form ortho = (Form)EditingRig.Field(rig.Window, "orthogonalpicker");
+                Form ortho = Reflect.Field<Form>(rig.Window, "orthogonalpicker");
                 labels.Clear();
                 foreach (Control c in EditingRig.All(ortho)) labels.Add(c.Text);
                 Assert.Contains("6.294 m", labels);
@@ -163,7 +163,7 @@ namespace Tests.Editing
                 rig.Answer(delegate(Form f)
                 {
                     if (f.GetType().Name != "Form_PointManager") return false;
-                    EditingRig.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
+                    Reflect.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
                     return true;
                 });
                 rig.Answer(delegate(Form f)
@@ -172,7 +172,7 @@ namespace Tests.Editing
                     ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
                     return true;
                 });
-                EditingRig.Call(rig.Window, "RunPointManager", 0, 0);
+                Reflect.Call(rig.Window, "RunPointManager", 0, 0);
                 Assert.Equal(3, st.PointNodes().Count);
 
                 // offsets 2 m each side of the road, split it at 20 m, the path along it
@@ -209,7 +209,7 @@ namespace Tests.Editing
                 rig.Tap(1040, 2080);
                 Assert.True(global.ReplaceSectionPending);
                 st.SendNodeIndex(st.AddNamedNode(new coord(1060, 2050, 0), "", "", "Keyed", false));
-                EditingRig.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+                Reflect.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
                 Assert.False(global.ReplaceSectionPending);
                 List<coord> ring = st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes);
                 Assert.Equal(4, ring.Count);
@@ -220,7 +220,7 @@ namespace Tests.Editing
                 rig.Tap(1000, 2050);
                 rig.Tap(1040, 2080);
                 Assert.True(global.SplitPending);
-                EditingRig.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+                Reflect.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
                 Assert.False(global.SplitPending);
                 double a1 = Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes))) / 2.0;
                 double a2 = Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1).nodes))) / 2.0;
@@ -247,21 +247,21 @@ namespace Tests.Editing
                 {
                     if (f.GetType().Name != "Form_PointManager") return false;
                     // Activated (which runs dostuff from a timer) needs a window manager
-                    EditingRig.Call(f, "dostuff");
+                    Reflect.Call(f, "dostuff");
                     ListView lv = EditingRig.Find<ListView>(f);
                     seen.Add(rows(f));
-                    EditingRig.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(0));
+                    Reflect.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(0));
                     seen.Add(rows(f));
-                    EditingRig.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(1));
+                    Reflect.Call(f, "listView1_ColumnClick", lv, new ColumnClickEventArgs(1));
                     seen.Add(rows(f));
                     // the hidden "export descriptions" writes the measured points
-                    EditingRig.Call(f, "button_extra_Click", null, EventArgs.Empty);
+                    Reflect.Call(f, "button_extra_Click", null, EventArgs.Empty);
                     f.DialogResult = DialogResult.Cancel;
                     return true;
                 });
                 PointManGlobal.sortedcolumn = 0;
                 PointManGlobal.sortednormal = true;
-                EditingRig.Call(rig.Window, "RunPointManager", 0, 0);
+                Reflect.Call(rig.Window, "RunPointManager", 0, 0);
                 Assert.Equal(new List<string> { "99/GNSSPT", "101/TREE", "102/POST", "103/TREE" }, seen[0]);
                 Assert.Equal(new List<string> { "103/TREE", "102/POST", "101/TREE", "99/GNSSPT" }, seen[1]);
                 Assert.Equal(new List<string> { "99/GNSSPT", "102/POST", "101/TREE", "103/TREE" }, seen[2]);
@@ -271,12 +271,12 @@ namespace Tests.Editing
                 rig.Answer(delegate(Form f)
                 {
                     if (f.GetType().Name != "Form_PointManager") return false;
-                    EditingRig.Call(f, "dostuff");
+                    Reflect.Call(f, "dostuff");
                     seen.Add(rows(f));
                     f.DialogResult = DialogResult.Cancel;
                     return true;
                 });
-                EditingRig.Call(rig.Window, "RunPointManager", 0, 1);
+                Reflect.Call(rig.Window, "RunPointManager", 0, 1);
                 Assert.Equal(new List<string> { "99/GNSSPT" }, seen[3]);
                 PointManGlobal.PtMan_Mode = 0;
             }

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using galnevex;
 using penmapcore.net;
 using PEFolders;
+using static Tests.Reflect;
 
 namespace Tests.Editing
 {
@@ -151,22 +151,6 @@ namespace Tests.Editing
             Call(Window, "CanvasPanel_MouseDown", null, e);
             Call(Window, "CanvasPanel_MouseUp", null, e);
             Pump(100);
-        }
-
-        public static object Call(object o, string name, params object[] args)
-        {
-            MethodInfo m = o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-            return m.Invoke(o, args);
-        }
-
-        public static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return f.GetValue(o);
-            }
-            return null;
         }
 
         public static void Pump(int ms)

@@ -146,7 +146,7 @@ namespace Tests.Editing
                 rig.Pick("EditPicker_Event", 3);
                 rig.Pick("SettingsPicker_Event", 2);
                 rig.Pick("SettingsPicker_Event", 3);
-                EditingRig.Call(rig.Window, "menuItem_spx_Click", null, EventArgs.Empty);
+                Reflect.Call(rig.Window, "menuItem_spx_Click", null, EventArgs.Empty);
                 Assert.Contains(said, s => s.Contains("no texts"));
                 Assert.Contains(said, s => s.Contains("no placed symbols"));
                 Assert.Contains(said, s => s.Contains("DTM"));

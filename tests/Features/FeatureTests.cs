@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using galnevex;
 using penmapcore.net;
 using PEFolders;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests.Features
 {
@@ -30,23 +30,6 @@ namespace Tests.Features
         {
             if (mw != null) mw.Dispose();
             FeatureFixture.Remove();
-        }
-
-        static object Call(object o, string name, params object[] args)
-        {
-            MethodInfo mi = o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
-            return mi.Invoke(o, args);
-        }
-
-        static object Get(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (fi != null) return fi.GetValue(o);
-            }
-            throw new MissingFieldException(name);
         }
 
         static Control Find(Control root, Func<Control, bool> match)
@@ -109,7 +92,7 @@ namespace Tests.Features
         /// </summary>
         static Control Field(Form ed, string column)
         {
-            DataTable dt = global.intface.gismain.GetDataTable((string)Get(ed, "pickedtable"));
+            DataTable dt = global.intface.gismain.GetDataTable(Field<string>(ed, "pickedtable"));
             return Find(ed, c => c.Tag is buttgisinfo && !(c is Label) && ((buttgisinfo)c.Tag).columnindex == dt.Columns.IndexOf(column));
         }
 
@@ -130,7 +113,7 @@ namespace Tests.Features
         {
             using (new FirstUse()) mw = new MainWindow(new string[0]);
             mw.Show();
-            pi = (intaface)Get(mw, "pm_interface");
+            pi = Field<intaface>(mw, "pm_interface");
             TemplateInfo ti = new TemplateInfo();
             Assert.True(ti.Load(FeatureFixture.Template));
             pi.NewProject(PE_folders.Folder_MyDocuments + "\\a16street", "", "", ti);
@@ -182,7 +165,7 @@ namespace Tests.Features
             StartProject();
             Form_Features ff = new Form_Features();
             ff.Show();
-            ListView list = (ListView)Get(ff, "listView1");
+            ListView list = Field<ListView>(ff, "listView1");
             List<string> names = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
             Assert.Contains("HEDGE", names);
             // favourite HEDGE, delete KERB
@@ -212,10 +195,10 @@ namespace Tests.Features
             try
             {
                 Form_Template ft = new Form_Template();
-                ((TextBox)Get(ft, "textBox_name")).Text = "a16Made";
+                Field<TextBox>(ft, "textBox_name").Text = "a16Made";
                 foreach (string n in new string[] { "butlist_lay", "butlist_sym", "butlist_gis", "butlist_code" })
                 {
-                    GalsaNor.SOL_ListButton b = (GalsaNor.SOL_ListButton)Get(ft, n);
+                    GalsaNor.SOL_ListButton b = Field<GalsaNor.SOL_ListButton>(ft, n);
                     b.SelectedIndex = b.Items.FindIndex(i => i.Contains("a16"));
                 }
                 Call(ft, "menuItem1_Click", null, EventArgs.Empty);
@@ -223,7 +206,7 @@ namespace Tests.Features
                 ft.Dispose();
 
                 using (new FirstUse()) mw = new MainWindow(new string[0]);
-                pi = (intaface)Get(mw, "pm_interface");
+                pi = Field<intaface>(mw, "pm_interface");
                 TemplateInfo ti = new TemplateInfo();
                 Assert.True(ti.Load("a16Made"));
                 pi.NewProject(PE_folders.Folder_MyDocuments + "\\a16made", "", "", ti);
@@ -253,8 +236,8 @@ namespace Tests.Features
                     {
                         Form et = OpenForm("Form_ExpTemplate");
                         if (et == null) return false;
-                        ((Control)Get(et, "textBox_name")).Text = "a16pts";
-                        ((GalsaNor.SOL_ListButton)Get(et, "LB_filetype")).SelectedIndex = 1;
+                        Field<Control>(et, "textBox_name").Text = "a16pts";
+                        Field<GalsaNor.SOL_ListButton>(et, "LB_filetype").SelectedIndex = 1;
                         Call(et, "menuItem1_Click", null, EventArgs.Empty);
                         return true;
                     },
@@ -371,7 +354,7 @@ namespace Tests.Features
             PickCode("HEDGE#*~4");
             pi.ESCODE_GetCurrentCode().CurrentPointCode = "HG";
             pi.SendGeneralSignal(mw, GeneralSignal.PNCOMMENT_BUT_ESCODE);
-            Control strip = (Control)Get(mw, "PNStrip_Comment");
+            Control strip = Field<Control>(mw, "PNStrip_Comment");
             Assert.Equal("HG", pi.st.pointsystem.GetCode(-1));
             Assert.Equal("HG", strip.Text);
             pi.SendGeneralSignal(mw, GeneralSignal.NEXT_CODE);
@@ -421,7 +404,7 @@ namespace Tests.Features
                 {
                     Form ed = OpenForm("GIS_Editor");
                     if (ed == null) return false;
-                    shown = (string)Get(ed, "pickedtable") + "/" + Get(ed, "editrow");
+                    shown = Field<string>(ed, "pickedtable") + "/" + Field<object>(ed, "editrow");
                     Call(ed, "menuItem_CANCEL_Click", null, EventArgs.Empty);
                     return true;
                 });
@@ -432,7 +415,7 @@ namespace Tests.Features
         {
             Form f = OpenForm("Form_GeneralChoose");
             if (f == null) return false;
-            ((ListBox)Get(f, "LB_List")).SelectedIndex = index;
+            Field<ListBox>(f, "LB_List").SelectedIndex = index;
             f.DialogResult = DialogResult.OK;
             return true;
         }

@@ -33,8 +33,8 @@ namespace Tests.Gnss
                     f.localmake = gpsmanufacturer.GENERIC_NMEA;
                     f.localmodel = gpsmodel.GenericNMEA;
                     f.theportname = rig.Link;
-                    GnssRig.Call(f, "but_test_Click", f, EventArgs.Empty);
-                    GnssRig.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                    Reflect.Call(f, "but_test_Click", f, EventArgs.Empty);
+                    Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
                 });
                 // The GPS button with no receiver yet opens the receiver form.
                 rig.Call("TurnOnGPS", false);
@@ -64,12 +64,12 @@ namespace Tests.Gnss
                 rig.Window.PresentSkyplot();
                 rig.Window.PresentPosplot();
                 rig.Window.PresentRTKplot();
-                SkyPlot sky = GnssRig.Field<SkyPlot>(rig.Window, "skyplot");
-                PosPlot pos = GnssRig.Field<PosPlot>(rig.Window, "posplot");
-                RTKplot rtk = GnssRig.Field<RTKplot>(rig.Window, "rtkplot");
-                Label pdop = GnssRig.Field<Label>(sky, "label_pdop");
-                Label v2d = GnssRig.Field<Label>(pos, "label_V2d");
-                Label rtk2d = GnssRig.Field<Label>(rtk, "LL_2dValue");
+                SkyPlot sky = Reflect.Field<SkyPlot>(rig.Window, "skyplot");
+                PosPlot pos = Reflect.Field<PosPlot>(rig.Window, "posplot");
+                RTKplot rtk = Reflect.Field<RTKplot>(rig.Window, "rtkplot");
+                Label pdop = Reflect.Field<Label>(sky, "label_pdop");
+                Label v2d = Reflect.Field<Label>(pos, "label_V2d");
+                Label rtk2d = Reflect.Field<Label>(rtk, "LL_2dValue");
                 Assert.True(GnssRig.Wait(() => pdop.Text.Contains("1.6") && v2d.Text.StartsWith("1.5") && rtk2d.Text.StartsWith("1.5"), 6000), pdop.Text + " / " + v2d.Text + " / " + rtk2d.Text);
                 Assert.Equal(11, sky.sats.Count);
             }
@@ -89,14 +89,14 @@ namespace Tests.Gnss
                 rig.UseStandIn();
                 rig.TurnOnGPS();
                 intaface core = rig.Core;
-                GnssRig.Wait(() => GnssRig.Field<int>(rig.Window, "satcount") == 9, 4000);
+                GnssRig.Wait(() => Reflect.Field<int>(rig.Window, "satcount") == 9, 4000);
 
                 // Quality limits set in their form: 0.05 m, the stand-in's 1.5 m is refused.
                 rig.Answer<Form_GNSS_Quality>(f =>
                 {
-                    GnssRig.Field<Control>(f, "RMS_GREEN").Text = "0.05";
-                    GnssRig.Field<Control>(f, "RMS_AMBER").Text = "0.50";
-                    GnssRig.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                    Reflect.Field<Control>(f, "RMS_GREEN").Text = "0.05";
+                    Reflect.Field<Control>(f, "RMS_AMBER").Text = "0.50";
+                    Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
                 });
                 rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 1));
                 Assert.Equal(0.05, global.gpsmaxrms_green);
@@ -151,10 +151,10 @@ namespace Tests.Gnss
                 {
                     // Tapped on the picker the last tap reopened (its repeat timer shows it after 100 ms):
                     // taps fired before it opens leave timers that reopen pickers for ever.
-                    object picker = GnssRig.Field<object>(rig.Window, "gnsspicker");
+                    object picker = Reflect.Field<object>(rig.Window, "gnsspicker");
                     rig.Call("GNSSPicker_Event", picker, new GNSSPicker_EventArgs(GNSSfunc.mode));
                     seen.Add(global.gpscoll_mode);
-                    GnssRig.Wait(() => GnssRig.Field<object>(rig.Window, "gnsspicker") != null, 3000);
+                    GnssRig.Wait(() => Reflect.Field<object>(rig.Window, "gnsspicker") != null, 3000);
                 }
                 Assert.Equal(new List<int> { 1, 2, 0 }, seen);
                 Assert.Equal(CollectionMode.single, rig.Core.gpsunit.Mode);
@@ -171,12 +171,12 @@ namespace Tests.Gnss
                 rig.Window.PresentRTKplot();
                 rig.Answer<Form_NTRIPsetup>(f =>
                 {
-                    GnssRig.Field<TextBox>(f, "TX_Caster").Text = "127.0.0.1";
-                    GnssRig.Field<TextBox>(f, "TX_Port").Text = rig.CasterPort.ToString();
-                    GnssRig.Field<TextBox>(f, "TX_MountPoint").Text = "STANDIN";
-                    GnssRig.Field<TextBox>(f, "TX_User").Text = "user";
-                    GnssRig.Field<TextBox>(f, "TX_Password").Text = "pass";
-                    GnssRig.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                    Reflect.Field<TextBox>(f, "TX_Caster").Text = "127.0.0.1";
+                    Reflect.Field<TextBox>(f, "TX_Port").Text = rig.CasterPort.ToString();
+                    Reflect.Field<TextBox>(f, "TX_MountPoint").Text = "STANDIN";
+                    Reflect.Field<TextBox>(f, "TX_User").Text = "user";
+                    Reflect.Field<TextBox>(f, "TX_Password").Text = "pass";
+                    Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
                 });
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
                 GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr);
@@ -184,8 +184,8 @@ namespace Tests.Gnss
                 Assert.True(GNSSwait(rig, () => rig.CasterLogHas("gga $GPGGA")), "gga " + string.Join("|", rig.CasterLog));
                 Assert.True(GNSSwait(rig, () => File.Exists(rig.Report) && File.ReadAllText(rig.Report).StartsWith("corrections")), "report");
                 Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.outqual == gpsquality.RTKFix), "fix " + rig.Core.gpsunit.outqual);
-                RTKplot rtk = GnssRig.Field<RTKplot>(rig.Window, "rtkplot");
-                Assert.True(GNSSwait(rig, () => int.Parse(GnssRig.Field<Label>(rtk, "LL_CasterInValue").Text) > 0));
+                RTKplot rtk = Reflect.Field<RTKplot>(rig.Window, "rtkplot");
+                Assert.True(GNSSwait(rig, () => int.Parse(Reflect.Field<Label>(rtk, "LL_CasterInValue").Text) > 0));
 
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
                 Assert.False(rig.Core.gpsunit.ConnectedCorr);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using galnevex;
@@ -198,26 +197,7 @@ namespace Tests.Gnss
         /// </summary>
         public object Call(string method, params object[] args)
         {
-            return Call(Window, method, args);
-        }
-
-        public static object Call(object o, string method, params object[] args)
-        {
-            foreach (MethodInfo m in o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (m.Name == method && m.GetParameters().Length == args.Length) return m.Invoke(o, args);
-            }
-            throw new MissingMethodException(o.GetType().Name, method);
-        }
-
-        public static T Field<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (fi != null) return (T)fi.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
+            return Reflect.Call(Window, method, args);
         }
 
         public intaface Core

@@ -22,7 +22,7 @@ namespace Tests.Gnss
                 rig.TurnOnGPS();
                 rig.AnswerNamed("form_BaseSetup", f =>
                 {
-                    TextBox[] boxes = GnssRig.Field<TextBox[]>(f, "boxes");
+                    TextBox[] boxes = Reflect.Field<TextBox[]>(f, "boxes");
                     Assert.StartsWith("52.2050", boxes[0].Text);   // offered: the present position
                     boxes[0].Text = "52.1";
                     boxes[1].Text = "0.2";
@@ -46,14 +46,14 @@ namespace Tests.Gnss
                 string before = null, after = null, mag = null;
                 rig.Answer<Form_TrmR10_TiltCalibration>(f =>
                 {
-                    Control tilt = GnssRig.Field<Control>(f, "label_calibstatus1");
+                    Control tilt = Reflect.Field<Control>(f, "label_calibstatus1");
                     GnssRig.Wait(() => tilt.Text == AATools.GetTrText("$_calib_missing"), 4000);
                     before = tilt.Text;
-                    GnssRig.Call(f, "but_TiltSensorCalibration_Click", f, EventArgs.Empty);
-                    GnssRig.Wait(() => GnssRig.Field<PictureBox>(f, "pictureBox1").Visible, 6000);
+                    Reflect.Call(f, "but_TiltSensorCalibration_Click", f, EventArgs.Empty);
+                    GnssRig.Wait(() => Reflect.Field<PictureBox>(f, "pictureBox1").Visible, 6000);
                     GnssRig.Wait(() => tilt.Text == AATools.GetTrText("$_calib_ok"), 3000);
                     after = tilt.Text;
-                    mag = GnssRig.Field<Control>(f, "label_calibstatus2").Text;
+                    mag = Reflect.Field<Control>(f, "label_calibstatus2").Text;
                     f.DialogResult = DialogResult.OK;
                 });
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.calibration));
@@ -73,7 +73,7 @@ namespace Tests.Gnss
                 rig.TurnOnGPS();
                 global.gpscoll_mode = 0;
                 global.gpsmaxrms_green = 5.0;
-                GnssRig.Wait(() => GnssRig.Field<int>(rig.Window, "satcount") == 9, 4000);
+                GnssRig.Wait(() => Reflect.Field<int>(rig.Window, "satcount") == 9, 4000);
                 rig.Window.ReactGPSButton(null);
                 Assert.True(GnssRig.Wait(() => rig.Core.GPSpointsStored == 1, 3000));
                 bool picked = false;
@@ -81,7 +81,7 @@ namespace Tests.Gnss
                 {
                     picked = true;
                     f.GetType().GetField("nodeidx").SetValue(f, rig.Core.st.PointNodes()[0]);
-                    GnssRig.Call(f, "buttonOK_Click", f, EventArgs.Empty);
+                    Reflect.Call(f, "buttonOK_Click", f, EventArgs.Empty);
                 });
                 string told = "";
                 rig.AnswerNamed("form_messx", f =>
@@ -111,7 +111,7 @@ namespace Tests.Gnss
                 rig.AnswerNamed("form_messx", f => { f.GetType().GetField("choice").SetValue(f, 0); f.Close(); });
                 global.gpscoll_mode = 0;
                 global.gpsmaxrms_green = 5.0;
-                GnssRig.Wait(() => GnssRig.Field<int>(rig.Window, "satcount") == 9, 4000);
+                GnssRig.Wait(() => Reflect.Field<int>(rig.Window, "satcount") == 9, 4000);
                 rig.Window.ReactGPSButton(null);
                 Assert.True(GnssRig.Wait(() => rig.Core.GPSpointsStored == 1, 3000));
                 Assert.False(rig.Core.st.UseRTCMOnlineTrafo || rig.Core.rtcmOnlineTransformation.UseRTCMOnlineTrafo);

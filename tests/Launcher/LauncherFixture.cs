@@ -7,12 +7,12 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using PEFolders;
 using penmapcore.net;
 using Tests.PMWDwrap;
+using static Tests.Reflect;
 
 namespace Tests.Launcher
 {
@@ -119,17 +119,6 @@ namespace Tests.Launcher
                 Thread.Sleep(10);
             }
             return true;
-        }
-
-        public static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
-
-        public static object Call(object o, string name, params object[] args)
-        {
-            MethodInfo m = o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
-            return m.Invoke(o, args);
         }
 
         /// <summary>The launcher as Main makes it, shown, once its listing has ended.</summary>

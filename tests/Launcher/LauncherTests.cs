@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using PenmapStart;
 using Xunit;
 using static Tests.Launcher.LauncherFixture;
+using static Tests.Reflect;
 
 namespace Tests.Launcher
 {

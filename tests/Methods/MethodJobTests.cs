@@ -312,10 +312,10 @@ namespace Tests.Methods
                 Method(rig, M_buttonbarfunc.MA1_METHOD_FREEHAND, false);
                 Assert.Equal(escodetype.shapefreehand, ec.CurrentGraphic);
                 System.Drawing.Point p = global.t.UserToPixelXY(990, 2000);
-                EditingRig.Call(rig.Window, "CanvasPanel_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                Reflect.Call(rig.Window, "CanvasPanel_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
                 for (int i = 1; i <= 5; i++)
-                    EditingRig.Call(rig.Window, "CanvasPanel_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, p.X + 12 * i, p.Y, 0));
-                EditingRig.Call(rig.Window, "CanvasPanel_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, p.X + 64, p.Y, 0));
+                    Reflect.Call(rig.Window, "CanvasPanel_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, p.X + 12 * i, p.Y, 0));
+                Reflect.Call(rig.Window, "CanvasPanel_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, p.X + 64, p.Y, 0));
                 // the start, a point each 12 pixels and the end
                 Assert.Equal(7, rig.Core.st.WRAP.GFX_GetData(ec.GFXindex).nodes.Count);
                 Near(990, 2000, Node(rig, 0));
@@ -337,7 +337,7 @@ namespace Tests.Methods
                 rig.Tap(1010, 2010);
                 Assert.Equal(new List<int> { 0, 1, 2 }, rig.Core.st.WRAP.GFX_GetData(kerb.GFXindex).nodes);
                 Assert.NotEqual(road.LastGFXindex, kerb.GFXindex);
-                Assert.Equal(false, EditingRig.Field(rig.Window, "GrabSuspend"));
+                Assert.Equal(false, Reflect.Field<object>(rig.Window, "GrabSuspend"));
             }
         }
     }

@@ -10,6 +10,7 @@ using penmapcore.net;
 using PEFolders;
 using Tests.PMWDwrap;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests.Settings
 {
@@ -169,11 +170,6 @@ namespace Tests.Settings
                     Assert.Equal(0.05, global.stakeout_Hlimit);
                 }
             });
-        }
-
-        static T Field<T>(Form f, string name)
-        {
-            return (T)f.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace Tests.Stakeout
             Gnss.UseStandIn();
             Gnss.TurnOnGPS();
             // The GPS button collects once it shows the satellites.
-            GnssRig.Wait(() => GnssRig.Field<int>(Window, "satcount") == 12, 4000);
+            GnssRig.Wait(() => Reflect.Field<int>(Window, "satcount") == 12, 4000);
             global.gpsmaxrms_green = 0.5;
             global.gpscoll_mode = 0;
         }

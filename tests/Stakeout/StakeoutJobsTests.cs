@@ -21,7 +21,7 @@ namespace Tests.Stakeout
 
         static void Click(object panel, string handler)
         {
-            GnssRig.Call(panel, handler, null, EventArgs.Empty);
+            Reflect.Call(panel, handler, null, EventArgs.Empty);
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace Tests.Stakeout
                 Info_Verify v = rig.Panel<Info_Verify>();
                 Assert.NotNull(v);
                 rig.Shot("verify_pass");
-                GnssRig.Call(v, "LBX_Verify_SelectedIndexChanged", null, new Sol_ListButtonEventArgs(0, ""));
+                Reflect.Call(v, "LBX_Verify_SelectedIndexChanged", null, new Sol_ListButtonEventArgs(0, ""));
                 Click(v, "BI_OK_Click");
                 Assert.Equal(1, core.st.WRAP.NODE_Count);
                 Assert.Equal(new List<int> { 0 }, core.StakeObject.VerifiedTargets);
@@ -138,9 +138,9 @@ namespace Tests.Stakeout
                 rig.Gnss.Pump(500);
                 rig.Window.ReactGPSButton(null);
                 v = rig.Panel<Info_Verify>();
-                Assert.Equal(AATools.GetTrText("_StakeStatBad"), GnssRig.Field<Label>(v, "LL_Status").Text);
+                Assert.Equal(AATools.GetTrText("_StakeStatBad"), Reflect.Field<Label>(v, "LL_Status").Text);
                 rig.Shot("verify_override");
-                GnssRig.Call(v, "LBX_Verify_SelectedIndexChanged", null, new Sol_ListButtonEventArgs(1, ""));
+                Reflect.Call(v, "LBX_Verify_SelectedIndexChanged", null, new Sol_ListButtonEventArgs(1, ""));
                 Click(v, "BI_OK_Click");
                 Assert.Equal(1, core.st.WRAP.NODE_Count);
                 Assert.Equal(g.x, core.st.coordAtIndex(0).x, 3);

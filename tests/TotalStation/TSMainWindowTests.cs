@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using galnevex;
 using penmapcore.net;
 using PEFolders;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests.TotalStation
 {
@@ -19,17 +19,6 @@ namespace Tests.TotalStation
     {
         const string TS = "{\"station\":[1000,2000,50],\"instht\":1.55,\"orientation\":37.5,\"prismht\":1.8," +
             "\"prisms\":[[1100,2000,51],[1050,2080,49.3],[960,1940,52.25]],\"tilt\":[0.004,-0.002]}";
-        const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, All).Invoke(o, args);
-        }
-
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, All).GetValue(o);
-        }
 
         /// <summary>
         /// When a form of the type shows (within 10 s), act on it; a form left open after that
@@ -85,7 +74,7 @@ namespace Tests.TotalStation
                 using (new FirstUse()) mw = new MainWindow(new string[0]);
                 mw.Show();
                 Application.DoEvents();
-                intaface pm = Get<intaface>(mw, "pm_interface");
+                intaface pm = Field<intaface>(mw, "pm_interface");
                 act(mw, pm);
                 if (pm.TSunit != null && pm.TSunit.Running) pm.TSunit.StopTS();
             }
@@ -138,11 +127,11 @@ namespace Tests.TotalStation
             pm.st.Addfreenode(new coord(1100, 2000, 51), false);
             When("form_TSsetup", f =>
             {
-                Get<ComboBox>(f, "CB_Station").SelectedIndex = 0;
-                Get<ComboBox>(f, "CB_Target").SelectedIndex = 1;
-                Get<TextBox>(f, "TB_InstHt").Text = "1.55";
-                Get<TextBox>(f, "TB_PrismHt").Text = "1.8";
-                Get<Button>(f, "BT_Measure").PerformClick();
+                Field<ComboBox>(f, "CB_Station").SelectedIndex = 0;
+                Field<ComboBox>(f, "CB_Target").SelectedIndex = 1;
+                Field<TextBox>(f, "TB_InstHt").Text = "1.55";
+                Field<TextBox>(f, "TB_PrismHt").Text = "1.8";
+                Field<Button>(f, "BT_Measure").PerformClick();
                 f.DialogResult = DialogResult.OK;
             });
             Pick(mw, InstSetupfunc.totstnknown);
@@ -195,14 +184,14 @@ namespace Tests.TotalStation
                 pm.st.Addfreenode(new coord(1050, 2080, 49.3), false);
                 When("form_TSsetup", f =>
                 {
-                    Get<TextBox>(f, "TB_InstHt").Text = "1.55";
-                    Get<TextBox>(f, "TB_PrismHt").Text = "1.8";
-                    ComboBox known = Get<ComboBox>(f, "CB_Target");
+                    Field<TextBox>(f, "TB_InstHt").Text = "1.55";
+                    Field<TextBox>(f, "TB_PrismHt").Text = "1.8";
+                    ComboBox known = Field<ComboBox>(f, "CB_Target");
                     known.SelectedIndex = 0;
-                    Get<Button>(f, "BT_Measure").PerformClick();
+                    Field<Button>(f, "BT_Measure").PerformClick();
                     known.SelectedIndex = 1;
-                    Get<Button>(f, "BT_Measure").PerformClick();
-                    Get<Button>(f, "BT_Compute").PerformClick();
+                    Field<Button>(f, "BT_Measure").PerformClick();
+                    Field<Button>(f, "BT_Compute").PerformClick();
                     f.DialogResult = DialogResult.OK;
                 });
                 Pick(mw, InstSetupfunc.totstnresec);
@@ -255,8 +244,8 @@ namespace Tests.TotalStation
                 KnownSetup(mw, pm);
                 Call(mw, "DoNewTotStnfunctionPicker", mw);
                 Control picker = null;
-                foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls) if (c is Picker_TS) picker = c;
-                Assert.True(Get<Control>(picker, "But_Off").Enabled);
+                foreach (Control c in Field<Control>(mw, "CanvasPanel").Controls) if (c is Picker_TS) picker = c;
+                Assert.True(Field<Control>(picker, "But_Off").Enabled);
                 Call(mw, "TSmethodPicker_Event", picker, new TSmethodPicker_EventArgs(TSmethodfunc.measuremode));
                 Assert.Equal(TS_ReadMode.single_repeat, pm.TSunit.ReadMode);
                 Call(mw, "TSmethodPicker_Event", null, new TSmethodPicker_EventArgs(TSmethodfunc.stop));
@@ -279,7 +268,7 @@ namespace Tests.TotalStation
                     later.Tick += delegate
                     {
                         later.Dispose();
-                        sighting = Get<Control>(f, "label_sighting_val").Text;
+                        sighting = Field<Control>(f, "label_sighting_val").Text;
                         f.DialogResult = DialogResult.OK;
                     };
                     later.Start();
@@ -301,7 +290,7 @@ namespace Tests.TotalStation
                 pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
                 pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_fetchstore);
                 Control panel = null;
-                foreach (Control c in Get<Control>(mw, "CanvasPanel").Controls)
+                foreach (Control c in Field<Control>(mw, "CanvasPanel").Controls)
                 {
                     if (c.GetType().Name == "Info_HiddenPoint") panel = c;
                 }
@@ -319,7 +308,7 @@ namespace Tests.TotalStation
             {
                 When("Form_Rangefinder", f =>
                 {
-                    GalsaNor.SOL_ListButton make = Get<GalsaNor.SOL_ListButton>(f, "but_make");
+                    GalsaNor.SOL_ListButton make = Field<GalsaNor.SOL_ListButton>(f, "but_make");
                     make.SelectedIndex = make.Items.IndexOf("Laser rangefinder");
                     make.SendSOL_ListButtonEvent(make.SelectedIndex, make.SelectedItem);
                     Call(f, "but_ok_Click", null, EventArgs.Empty);
