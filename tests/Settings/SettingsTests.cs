@@ -142,11 +142,6 @@ namespace Tests.Settings
             return w;
         }
 
-        static void Invoke(MainWindow w, string method, params object[] args)
-        {
-            w.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(w, args);
-        }
-
         [Fact]
         public void PropertiesTolerancesPageRefusesANegativeValueAndChangesAndRestoresTheLimit()
         {
@@ -154,7 +149,7 @@ namespace Tests.Settings
             {
                 using (MainWindow w = StartMain())
                 {
-                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 5)),
+                    Answering(() => Call(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 5)),
                         On("FormProp_Tolerances", f => { Find(f, "TX_stakeout_Hlimit").Text = "-1"; Click(f, "but_ok"); }),
                         On("MessageBoxForm", f => f.Close()),
                         On("FormProp_Tolerances", f => { Find(f, "TX_stakeout_Hlimit").Text = "0.02"; Click(f, "but_ok"); }));
@@ -164,7 +159,7 @@ namespace Tests.Settings
                     Assert.True(config.FindEntry("stakeout_Hlimit", ref v), File.Exists(config.FileName) ? File.ReadAllText(config.FileName) : "no file");
                     Assert.Equal(0.02, v);
 
-                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 5)),
+                    Answering(() => Call(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 5)),
                         On("FormProp_Tolerances", f => { Find(f, "TX_stakeout_Hlimit").Text = "0.05"; Click(f, "but_ok"); }));
                     global.loadsettings();
                     Assert.Equal(0.05, global.stakeout_Hlimit);
@@ -188,7 +183,7 @@ namespace Tests.Settings
                         int gnss = pm.st.AddNamedNode(pm.CoordinateSystem.CoordFromWGS84(new earthcoord(50, 9, 10)), "G", "", "GNSS", true);
                         int keyed = pm.st.AddNamedNode(new coord(1000, 2000, 5), "K", "", "Keyed", true);
                         Assert.Equal(5538630.70, pm.st.coordAtIndex(gnss).y, 1);   // UTM zone 32 of the first position
-                        Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 3)),
+                        Answering(() => Call(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 3)),
                             On("FormProp_General", f => { Field<ComboBox>(f, "CX_Distance").SelectedItem = "feet"; Field<CheckBox>(f, "CB_Library").Checked = true; Click(f, "but_ok"); }),
                             On("Form_GeneralChoose", f => { ListBox l = f.Controls.OfType<ListBox>().First(); l.SelectedIndex = l.Items.IndexOf("s14 GK3.xml"); f.DialogResult = DialogResult.OK; }));
                         Assert.Equal(distunittype.feet, global.distanceunit);
@@ -223,7 +218,7 @@ namespace Tests.Settings
                 Assert.Equal(20, intaface.remdemodays(30));
                 using (MainWindow w = StartMain())
                 {
-                    Answering(() => Invoke(w, "KeyUpgradeSequence"),
+                    Answering(() => Call(w, "KeyUpgradeSequence"),
                         On("Form_FU_1", f => { Find(f, "TX_Part1").Text = "PM-2"; Find(f, "TX_Part2").Text = "R-2"; Tap(Find(f, "BI_NEXT")); }),
                         On("Form_FU_3", f => f.DialogResult = DialogResult.OK),
                         On("Form_FU_4", f => f.DialogResult = DialogResult.OK),
@@ -249,7 +244,7 @@ namespace Tests.Settings
             {
                 using (MainWindow w = StartMain())
                 {
-                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 12)),
+                    Answering(() => Call(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 12)),
                         On("form_tollim", f => { Find(f, "TX_0").Text = "95"; Find(f, "TX_1").Text = "0.03"; Find(f, "TX_2").Text = "0.01"; Find(f, "TX_3").Text = "0"; Click(f, "but_ok"); }));
                 }
                 global.loadsettings();
@@ -269,12 +264,12 @@ namespace Tests.Settings
                 {
                     bool before = global.HibernateOnExit;
                     // Backup: the changed switch is saved and then backed up by the window.
-                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 10)),
+                    Answering(() => Call(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 10)),
                         On("form_Properties", f => { ((CheckBox)Find(f, "CB_HibernateOnExit")).Checked = !before; Click(f, "BN_Backup"); }));
                     Assert.Equal(!before, global.HibernateOnExit);
                     Assert.Contains("HibernateOnExit=" + (before ? "0" : "1"), File.ReadAllLines(PE_folders.Folder_Backup_settings + "\\config.txt"));
 
-                    Answering(() => Invoke(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 10)),
+                    Answering(() => Call(w, "PropertiesPicker_Event", null, new MultiPurposeEventArgs(true, 10)),
                         On("form_Properties", f => { ((CheckBox)Find(f, "CB_HibernateOnExit")).Checked = before; Click(f, "but_ok"); }));
                     config.Load();
                     global.loadsettings();
@@ -298,7 +293,7 @@ namespace Tests.Settings
                 using (MainWindow w = StartMain())
                 {
                     // A serial with one part missing is refused; the page stays until both are given.
-                    Answering(() => Invoke(w, "KeyUpgradeSequence"),
+                    Answering(() => Call(w, "KeyUpgradeSequence"),
                         On("Form_FU_1", f => { Find(f, "TX_Part1").Text = "PM-1234"; Find(f, "TX_Part2").Text = ""; Tap(Find(f, "BI_NEXT")); }),
                         On("Form_FU_1", f => { Find(f, "TX_Part2").Text = "ABCD"; Tap(Find(f, "BI_NEXT")); }),
                         On("Form_FU_3", f => f.DialogResult = DialogResult.OK),
@@ -394,7 +389,7 @@ namespace Tests.Settings
                 using (MainWindow w = StartMain())
                 {
                     string about = null;
-                    Answering(() => Invoke(w, "LogoPicker_Event", null, new MultiPurposeEventArgs(true, 3)),
+                    Answering(() => Call(w, "LogoPicker_Event", null, new MultiPurposeEventArgs(true, 3)),
                         On("messageboxblue", f => { about = f.Controls.OfType<Label>().First().Text; f.Close(); }));
                     Assert.Contains(AATools.GetTrText("_P_nolicence", "No licence key"), about);
                     Assert.Contains("Mb", about);
@@ -414,7 +409,7 @@ namespace Tests.Settings
             {
                 using (MainWindow w = StartMain())
                 {
-                    Invoke(w, "BatteryPick", w);
+                    Call(w, "BatteryPick", w);
                     Application.DoEvents();
                     Control picker = Find(w, "Picker_Battery");
                     Assert.True(picker.Visible);
