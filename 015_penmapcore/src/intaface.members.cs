@@ -365,8 +365,9 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Writes the survey's members beside pdt and packs them into it: the .pdn, with withinfo
-        /// the _INFO.xml, with thumbnail a _THUMB.jpg of the canvas.
+        /// Writes the survey's members beside pdt and packs them into it: the .pdn, the code
+        /// library (_CODES.txt) and GIS (_GIS.xml), with withinfo the _INFO.xml, with thumbnail a
+        /// _THUMB.jpg of the canvas.
         /// </summary>
         bool WriteSurveyContainer(string pdt, bool withinfo, bool thumbnail)
         {
@@ -515,7 +516,7 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Saves the survey as global.lastfilename's .pdt: the survey (.pdn), with withinfo its
+        /// Saves the survey as global.lastfilename's .pdt: the survey (.pdn, codes, GIS), with withinfo its
         /// _INFO.xml (description, tags, the view, date) and a _THUMB.jpg of the map, packed by
         /// onefile. A survey without a name asks for one unless silent. The recording starts
         /// again from what was saved, and the survey heads the recent list.
@@ -727,7 +728,7 @@ namespace penmapcore.net
 
         /// <summary>
         /// Removes files a load or save left unpacked beside the survey (filename, else the
-        /// current one): the .pdn, _INFO.xml and _THUMB.jpg that its .pdt holds.
+        /// current one): the members that its .pdt holds (SurveyFileExtensionList).
         /// </summary>
         public void ClearSurplus(string filename)
         {
