@@ -341,6 +341,7 @@ namespace penmapcore.net
                 WMS.OnWMStransforms += new WMSManager.WMStransformsHandler(BackgroundMapTransforms);
                 WMS.OnWMSdraw += new WMSManager.WMSdrawHandler(BackgroundMapDrawn);
             }
+            WMS.ClearCachedTiles();
             WMS.CurrentLayer = layer;
             WMS.OnShow();
             RedrawMap(RedrawMapMode.full, 0);

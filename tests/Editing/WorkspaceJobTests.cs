@@ -89,6 +89,12 @@ namespace Tests.Editing
                     Point p = global.t.UserToPixelXY(681005, 5642995);
                     Assert.Equal(Color.Blue.ToArgb(), img.GetPixel(p.X, p.Y).ToArgb());
 
+                    // a WMS layer after the tile layer: its own images are asked for
+                    File.AppendAllText(intaface.MapLayersFile, "WMS|" + server.BaseUrl + "wms?SERVICE=WMS&VERSION=1.1.1&REQUEST=GetMap&LAYERS=base&FORMAT=image/png||getmap|EPSG:3857|2|19|(c) wms\r\n");
+                    rig.AnswerList("WMS");
+                    rig.Pick("WorkspacePicker_Event", 6);
+                    Assert.True(Pump(delegate { lock (server.Requests) return server.Requests.Exists(r => r.Contains("BBOX=")); }, 15000), "no WMS image asked for");
+
                     rig.AnswerList("None");
                     rig.Pick("WorkspacePicker_Event", 6);
                     Assert.Null(rig.Core.WMS);
