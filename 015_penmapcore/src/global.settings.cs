@@ -259,7 +259,7 @@ namespace penmapcore.net
         /// </summary>
         public static void addrecent(string filename)
         {
-            recentlist.RemoveAll(delegate(string s) { return string.Compare(s, filename, true, CultureInfo.InvariantCulture) == 0; });
+            recentlist.RemoveAll(delegate(string s) { return string.Compare(s.Replace('\\', '/'), filename.Replace('\\', '/'), true, CultureInfo.InvariantCulture) == 0; });
             recentlist.Insert(0, filename);
             if (recentlist.Count > recentmax) recentlist.RemoveRange(recentmax, recentlist.Count - recentmax);
             List<object> kv = new List<object>();
