@@ -545,7 +545,8 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Lets the user pick a survey in the survey folder and loads it. Returns 0 when nothing
+        /// Lets the user pick a survey in the survey folder and loads it, after asking whether a
+        /// modified survey in memory is saved first. Returns 0 when nothing
         /// was opened, 1 when the survey was loaded, 2 when only its recording can be used
         /// (filename then names the recording to repair from).
         /// </summary>
@@ -561,6 +562,12 @@ namespace penmapcore.net
                     if (dlg.ShowDialog() != DialogResult.OK) return 0;
                     name = dlg.FileName;
                 }
+            }
+            if (global.modified)
+            {
+                // as at the exit: Yes saves the survey in memory, No drops its changes, Cancel keeps it
+                DialogResult ask = MessageBox.Show(GalsaNor.AATools.GetTrText("_messx35", "The survey has changed.") + "\n" + PDTfilename(global.lastfilename) + "\n" + GalsaNor.AATools.GetTrText("_savechanges", "Save the changes?"), GalsaNor.AATools.GetTrText("_gl_Save", "Save"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                if (ask == DialogResult.Cancel || (ask == DialogResult.Yes && !savesurvey(true, false))) return 0;
             }
             string repairname = "";
             switch (TestIfRepairNeeded(name, ref repairname, false))
