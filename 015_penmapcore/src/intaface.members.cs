@@ -1580,9 +1580,7 @@ namespace penmapcore.net
             if (ec == null || g == null) return false;
             List<int> nodes = ReplacedSection(g.nodes, g.id == graphic.area, global.ReplaceSectionData, ec.Placed);
             if (nodes == null) return false;
-            List<int> was = g.nodes;
             g.nodes = nodes;
-            undelete.Add(delegate { g.nodes = was; });
             removeswap = false;
             removegfxindex = global.ReplaceSectionData.GFXindex;
             RedrawMap(RedrawMapMode.full, 0);
@@ -1598,7 +1596,6 @@ namespace penmapcore.net
             if (ec == null || g == null || g.id != graphic.area) return false;
             List<List<int>> parts = SplitRing(g.nodes, global.ReplaceSectionData, ec.Placed);
             if (parts == null) return false;
-            List<int> was = g.nodes;
             g.nodes = parts[0];
             graphics g2 = new graphics();
             g2.id = graphic.area;
@@ -1606,7 +1603,6 @@ namespace penmapcore.net
             st.SetGraphicLayer(g2, g.layer == null ? "" : g.layer.name);
             gfxindex = st.WRAP.GFX_Add(g2);
             removesection = global.ReplaceSectionData.GFXindex;
-            undelete.Add(delegate { g.nodes = was; g2.valid = false; });
             RedrawMap(RedrawMapMode.full, 0);
             return true;
         }

@@ -234,8 +234,7 @@ namespace penmapcore.net
                             SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_NoPath", "No path"), false, 3, true);
                             break;
                         }
-                        int li = st.WRAP.GFX_Add(NewLine(path, LayerOfNode(a)));
-                        undelete.Add(delegate { st.WRAP.GFX_GetData(li).valid = false; });
+                        st.WRAP.GFX_Add(NewLine(path, LayerOfNode(a)));
                         SendTopMessageStripEvent(exchange.Length(st.CoordsOf(path), false).ToString("F3", CultureInfo.InvariantCulture) + " " + GetSurveyUnitSuffix(), false, 5, true);
                         RedrawMap(RedrawMapMode.full, 0);
                         break;
@@ -567,11 +566,9 @@ namespace penmapcore.net
                 else split = st.AddNamedNode(new coord(run[i].x + t * (run[i + 1].x - run[i].x), run[i].y + t * (run[i + 1].y - run[i].y), run[i].z + t * (run[i + 1].z - run[i].z)), "", "", "Split", false);
                 if (first[first.Count - 1] != split) first.Add(split);
                 if (second[0] != split) second.Insert(0, split);
-                List<int> was = new List<int>(g.nodes);
                 g.nodes = first;
                 graphics g2 = NewLine(second, g.layer);
                 st.WRAP.GFX_Add(g2);
-                undelete.Add(delegate { g.nodes = was; g2.valid = false; });
                 return true;
             }
             return false;

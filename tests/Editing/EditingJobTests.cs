@@ -156,24 +156,10 @@ namespace Tests.Editing
                 ImportSurvey(rig);
                 store st = rig.Core.st;
 
-                // delete a point on the map, then undelete it from the point manager's right click
+                // delete a point on the map; undelete (after the edits below) brings it back
                 rig.Pick("EditPicker_Event", 1);
                 rig.Tap(1012, 2040);
                 Assert.Equal(2, st.PointNodes().Count);
-                rig.Answer(delegate(Form f)
-                {
-                    if (f.GetType().Name != "Form_PointManager") return false;
-                    Reflect.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
-                    return true;
-                });
-                rig.Answer(delegate(Form f)
-                {
-                    if (f.GetType().Name != "form_messx") return false;
-                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
-                    return true;
-                });
-                Reflect.Call(rig.Window, "RunPointManager", 0, 0);
-                Assert.Equal(3, st.PointNodes().Count);
 
                 // offsets 2 m each side of the road, split it at 20 m, the path along it
                 rig.Type("-2,2");
@@ -226,6 +212,23 @@ namespace Tests.Editing
                 double a2 = Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1).nodes))) / 2.0;
                 Assert.Equal(600.0, Math.Min(a1, a2), 6);
                 Assert.Equal(900.0, Math.Max(a1, a2), 6);
+
+                // undelete from the point manager's right click: the point is back, the split stays
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "Form_PointManager") return false;
+                    Reflect.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
+                    return true;
+                });
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "form_messx") return false;
+                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
+                    return true;
+                });
+                Reflect.Call(rig.Window, "RunPointManager", 0, 0);
+                Assert.Equal(3, st.PointNodes().Count);
+                Assert.Equal(a1, Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes))) / 2.0, 6);
             }
         }
 
