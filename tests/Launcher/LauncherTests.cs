@@ -267,7 +267,7 @@ namespace Tests.Launcher
             {
                 using (MainForm form = LauncherFixture.Start())
                 {
-                    int step = 0;
+                    int step = 0, laidout = 0;
                     System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
                     t.Interval = 50;
                     t.Tick += delegate
@@ -287,6 +287,9 @@ namespace Tests.Launcher
                         }
                         else if (ready && (step == 1 && page == "BackgroundMapsSelection" || step == 2 && page == "MapPacksSelection"))
                         {
+                            // the list shows its items: laid out, the inner panel is as high as they are
+                            Control item = Field<DalroRo.PM_SmoothListbox>(f, "LB_SyncItems").Items[0];
+                            laidout += item.Parent.Height >= item.Height && item.Height > 0 ? 1 : 0;
                             Call(f, "BT_OK_Click", f, EventArgs.Empty);
                             if (++step == 3) t.Stop();
                         }
@@ -299,6 +302,7 @@ namespace Tests.Launcher
                     PumpUntil(() => File.Exists(Path.Combine(onDevice, "Maps", "s13local.pack")) && File.Exists(Path.Combine(localMaps, "s13remote.pack")));
                     Listed(form);
                     Assert.Equal(3, step);
+                    Assert.Equal(2, laidout);
                     Assert.True(StarterConfig.SyncBackgroundMaps && StarterConfig.SyncMaps);
                     Assert.True(File.Exists(Path.Combine(onDevice, "BackgroundMaps", "Area.pbz")));
                     Assert.True(File.Exists(Path.Combine(fx.Projects, "BackgroundMaps", "Remote", "r.png")));

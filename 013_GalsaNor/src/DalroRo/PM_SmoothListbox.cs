@@ -132,6 +132,7 @@ namespace DalroRo
             HookMouse(item);
             item.SizeChanged += new EventHandler(item_LayoutChanged);
             item.VisibleChanged += new EventHandler(item_LayoutChanged);
+            LayoutItems();
         }
 
         public void RemoveItem(Control item)
