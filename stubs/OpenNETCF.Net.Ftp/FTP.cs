@@ -63,8 +63,8 @@ namespace OpenNETCF.Net.Ftp
     }
 
     /// <summary>
-    /// One FTP session. Connect and transfers run on a worker thread and report through the
-    /// Connected and progress events; every other call is synchronous and throws on failure.
+    /// One FTP session. Transfers run on a worker thread and report through the progress events;
+    /// every other call (the login too, which then raises Connected) is synchronous and throws on failure.
     /// </summary>
     public class FTP
     {
@@ -122,42 +122,39 @@ namespace OpenNETCF.Net.Ftp
             }
         }
 
-        /// <summary>Logs in on a worker thread and raises Connected when done; a failure only shows in ResponseReceived.</summary>
+        /// <summary>Logs in and raises Connected; a failed login throws (and shows in ResponseReceived), leaving the session not connected.</summary>
         public void BeginConnect(string user, string password)
         {
-            Thread thread = new Thread(() =>
+            try
             {
-                try
+                lock (this)
                 {
-                    lock (this)
+                    client = new FtpClient(host, user, password, port);
+                    client.Config.ConnectTimeout = 15000;
+                    client.Connect();
+                    if (startDirectory != string.Empty && startDirectory != "/")
                     {
-                        client = new FtpClient(host, user, password, port);
-                        client.Config.ConnectTimeout = 15000;
-                        client.Connect();
-                        if (startDirectory != string.Empty && startDirectory != "/")
-                        {
-                            client.SetWorkingDirectory(startDirectory);
-                        }
-                        OnResponse(client.LastReply);
+                        client.SetWorkingDirectory(startDirectory);
                     }
+                    OnResponse(client.LastReply);
                 }
-                catch (Exception ex)
+            }
+            catch (Exception ex)
+            {
+                client.Dispose();
+                client = null;
+                FTPResponseHandler handler = ResponseReceived;
+                if (handler != null)
                 {
-                    FTPResponseHandler handler = ResponseReceived;
-                    if (handler != null)
-                    {
-                        handler(this, new FTPResponse((StatusCode)0, ex.Message));
-                    }
-                    return;
+                    handler(this, new FTPResponse((StatusCode)0, ex.Message));
                 }
-                FTPConnectedHandler connected = Connected;
-                if (connected != null)
-                {
-                    connected(this);
-                }
-            });
-            thread.IsBackground = true;
-            thread.Start();
+                throw;
+            }
+            FTPConnectedHandler connected = Connected;
+            if (connected != null)
+            {
+                connected(this);
+            }
         }
 
         public void Disconnect()

@@ -107,6 +107,7 @@ namespace Tests.CoreGlobal
             SHAREservice webdav = services.Find(delegate(SHAREservice s) { return s.Mode == CloudMode.WebDAV; });
             Assert.StartsWith("http://127.0.0.1:", webdav.URL);
             Assert.Contains(services, delegate(SHAREservice s) { return s.Mode == CloudMode.BrimetoMobile; });
+            Assert.Contains(services, delegate(SHAREservice s) { return s.Mode == CloudMode.FTP && s.URL.StartsWith("ftp://127.0.0.1:"); });
 
             SHAREconfig sc = new SHAREconfig();
             sc.Name = webdav.Name;

@@ -67,6 +67,16 @@ namespace Tests.PMWDwrap
         }
 
         [Fact]
+        public void Connect_with_a_wrong_password_fails_at_once_and_is_not_connected()
+        {
+            CloudIO cloud = new CloudIOFTP();
+            DateTime start = DateTime.Now;
+            Assert.Equal(2, cloud.Connect(server.Url, LocalServer.User, "wrong", ""));
+            Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(10));
+            Assert.False(cloud.IsConnected);
+        }
+
+        [Fact]
         public void UploadFile_stores_the_file_in_the_background_with_progress()
         {
             server.Folder("up");

@@ -51,8 +51,9 @@ namespace penmapcore.net
 
     /// <summary>
     /// The services offered: a WebDAV server on this machine (its address the settings entry
-    /// SHARE_WebDAV_URL, else port 8080) and the BrimetoMobile device, whose storage is the
-    /// BrimetoMobile folder of the documents folder.
+    /// SHARE_WebDAV_URL, else port 8080), the BrimetoMobile device, whose storage is the
+    /// BrimetoMobile folder of the documents folder, and an FTP server on this machine (its
+    /// address the settings entry SHARE_FTP_URL, else port 21).
     /// </summary>
     public static List<SHAREservice> GetDefinedServices()
     {
@@ -61,6 +62,9 @@ namespace penmapcore.net
       config.FindEntry("SHARE_WebDAV_URL", ref webdav);
       services.Add(new SHAREservice("WebDAV", webdav, CloudMode.WebDAV));
       services.Add(new SHAREservice("BrimetoMobile", PE_folders.Folder_MyDocuments + "\\BrimetoMobile", CloudMode.BrimetoMobile));
+      string ftp = "ftp://127.0.0.1:21/";
+      config.FindEntry("SHARE_FTP_URL", ref ftp);
+      services.Add(new SHAREservice("FTP", ftp, CloudMode.FTP));
       return services;
     }
 
