@@ -80,6 +80,18 @@ namespace Tests.CE
         }
 
         [Fact]
+        public void ControlSnapshot_copies_the_pixels_of_the_shown_control()
+        {
+            using (Form f = ShowForm(Color.FromArgb(10, 120, 200)))
+            using (Graphics gx = f.CreateGraphics())
+            using (Bitmap b = new Tools().ControlSnapshot(gx, f.RectangleToScreen(new Rectangle(0, 0, 100, 50))))
+            {
+                Assert.Equal(Color.FromArgb(10, 120, 200).ToArgb(), b.GetPixel(50, 25).ToArgb());
+                gx.Clear(Color.White);
+            }
+        }
+
+        [Fact]
         public void PE_folders_reads_free_space_and_special_folders_through_coredll()
         {
             string dir = Path.GetTempPath();

@@ -51,30 +51,23 @@ namespace GalsaNor
 
 
         /// <summary>
-        /// Copies rect from gx into a new bitmap at 0,0 and saves it as BMP. The bitmap is
+        /// Copies rect of what gx shows into a new bitmap at 0,0 and saves it as BMP. The bitmap is
         /// disposed, so nothing is returned.
         /// </summary>
         internal static void Snapshot(string filename, Graphics gx, Rectangle rect)
         {
-            Bitmap mybitmap = new Bitmap(rect.Width, rect.Height);
-            Graphics newg = Graphics.FromImage(mybitmap);
-            BitBlt(newg.GetHdc(), 0, 0, rect.Width, rect.Height,
-                gx.GetHdc(), rect.Left, rect.Top, (uint)SRCCOPY);
+            Bitmap mybitmap = ControlSnapshot(gx, rect);
             mybitmap.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp);
             mybitmap.Dispose();
-            newg.Dispose();
         }
         /// <summary>
-        /// The caller owns the returned bitmap and must dispose it.
+        /// The caller owns the returned bitmap and must dispose it. What gx (a control's Graphics)
+        /// draws is on the screen, so the bitmap's managed Graphics copies rect, in screen
+        /// coordinates, from there as the screen capture does.
         /// </summary>
         internal static Bitmap ControlSnapshot(Graphics gx, Rectangle rect)
         {
-            Bitmap mybitmap = new Bitmap(rect.Width, rect.Height);
-            Graphics newg = Graphics.FromImage(mybitmap);
-            BitBlt(newg.GetHdc(), 0, 0, rect.Width, rect.Height,
-                gx.GetHdc(), rect.Left, rect.Top, (uint)SRCCOPY);
-            newg.Dispose();
-            return mybitmap;
+            return CopyScreen(IntPtr.Zero, rect, rect.Left, rect.Top);
         }
         internal static void Snapshot(string fileName, Rectangle rectangle)
         {
