@@ -124,6 +124,23 @@ namespace Tests.CoreServices
         }
 
         [Fact]
+        public void AnIconOfTheStockFolderIsLoadedByItsName()
+        {
+            string name = "T_" + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(buttonIconStore.Folder);
+            using (Bitmap b = new Bitmap(8, 8))
+            using (FileStream png = File.Create(buttonIconStore.Folder + "\\" + name + ".png")) b.Save(png, ImageFormat.Png);
+            try
+            {
+                Assert.Equal(new Size(8, 8), new buttonIconStore().GetImageFromNameIfAvailable("#" + name).Size);
+            }
+            finally
+            {
+                File.Delete(buttonIconStore.Folder + "\\" + name + ".png");
+            }
+        }
+
+        [Fact]
         public void SafePathSplitsDeviceAndCloudPaths()
         {
             Assert.Equal("site", SafePath.GetFileNameWithoutExtension(@"\My Documents\a.b\site.pdt"));

@@ -34,8 +34,8 @@ namespace penmapcore.net
           {
             if (File.Exists(file))
             {
-              // A copy, so that the file is not held open.
-              using (Bitmap fromfile = new Bitmap(file)) bm = new Bitmap(fromfile);
+              // A copy, so that the file is not held open; read through File, whose paths take '\\'.
+              using (Bitmap fromfile = new Bitmap(new MemoryStream(File.ReadAllBytes(file)))) bm = new Bitmap(fromfile);
             }
           }
           catch (Exception ex)
