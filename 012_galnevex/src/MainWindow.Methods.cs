@@ -10,8 +10,7 @@ namespace galnevex
 		/// <summary>
 		/// Maps a button-bar function to the caption drawn under its soft button, translated
 		/// through AATools.GetTrText. Several functions share one caption, and every value not
-		/// listed falls through to an empty string, so a new enum member shows no caption until a
-		/// case is added here.
+		/// listed falls through to its "_mbf_" table text or its name.
 		/// </summary>
 		private string GetTextFromMButtonType(M_buttonbarfunc mbf)
 		{
@@ -344,8 +343,11 @@ namespace galnevex
 				#endregion staking
 #endregion graphics_menu
 
-				// Any enum value without a case gets an empty caption rather than an exception.
-				default: return "";
+				// A slot that holds no function has no caption; any other value without a case is
+				// titled by its "_mbf_" table text (its name where the table has none), as the
+				// custom bar (Form_Custom) lists it, since no icon art shows it.
+				case M_buttonbarfunc.None: case M_buttonbarfunc.blank: case M_buttonbarfunc.hidden: case M_buttonbarfunc.mainblank: return "";
+				default: return AATools.GetTrText("_mbf_" + mbf.ToString(), mbf.ToString());
 			}
 		}
 		#endregion mapview

@@ -187,7 +187,6 @@ namespace penmapcore.net
         c_otherstart = 677,
         c_bilateration = 678,
         c_bilateration2D = 679,
-        c_collect_mode = 680,
         c_more_collect = 681,
         c_stakepoint = 682,
         c_mapscalculate = 683,
@@ -847,6 +846,9 @@ namespace penmapcore.net
         togglePM_TD = 1487,
         toPrismMode = 1488,
         impossible = 1489,
+        // The home bar's collect-mode button (MainWindow.MainHomeSet) is the collect button that
+        // MainWindow.COLLECT_RightClick looks for in the home bar.
+        c_collect_mode = MA0_COLLECT,
         // The more and back buttons at the ends of a scrolled main bar page it forward and back.
         more = MMB_SCROLL_FORWARD,
         back = MMB_SCROLL_BACKWARD,

@@ -23,10 +23,11 @@ namespace penmapcore.net
     static bool _inhibitsave;
 
     /// <summary>
-    /// The collect bar's default buttons, in the order MainWindow.MainCollectSet lists them.
+    /// The collect bar's default buttons, in the order MainWindow.MainCollectSet lists them, but
+    /// for its blank slot, which holds the Settings menu: no layout of MainWindow offers that.
     /// </summary>
     static readonly M_buttonbarfunc[] defaultCollect = new M_buttonbarfunc[] {
-        M_buttonbarfunc.default_button, M_buttonbarfunc.blank, M_buttonbarfunc.prepolar,
+        M_buttonbarfunc.default_button, M_buttonbarfunc.MC4_SETTINGS, M_buttonbarfunc.prepolar,
         M_buttonbarfunc.prerotate, M_buttonbarfunc.otherstart, M_buttonbarfunc.prebilateration,
         M_buttonbarfunc.prebilateration2D, M_buttonbarfunc.post_build_table, M_buttonbarfunc.hishare,
         M_buttonbarfunc.transform, M_buttonbarfunc.prestakepoint, M_buttonbarfunc.premapscale };
