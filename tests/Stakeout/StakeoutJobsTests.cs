@@ -188,6 +188,39 @@ namespace Tests.Stakeout
         }
 
         [Fact]
+        public void TotalStationGuidesToTheSurfaceItsCutAsGnssDoes()
+        {
+            const string TS = "{\"station\":[1000,2000,50],\"instht\":1.5,\"orientation\":0,\"prismht\":2," +
+                "\"prisms\":[[1100,2000,51],[1050,2080,49.3]]}";
+            using (TotalStation.StandIns s = new TotalStation.StandIns())
+            using (StakeRig rig = new StakeRig(There))
+            {
+                intaface core = rig.Core;
+                core.gpsunit.StopGPS();
+                core.gpsunit = null;
+                core.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, s.Start("ts", "ts", TS), new comparams(), null, 0);
+                core.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.5, new coord(1100, 2000, 51), 2, ResectionType.known);
+                // The surface: a plane at 49.033 round the prism's place.
+                core.st.AddNode(new coord(1040, 2070, 49.033), null);
+                core.st.AddNode(new coord(1060, 2070, 49.033), null);
+                core.st.AddNode(new coord(1050, 2095, 49.033), null);
+                core.zoomlimits();
+                core.EnsureStakeobject(false);
+                rig.Record();
+                rig.Window.StartStakeout(-1, false);
+                rig.Window.ReactSTAKEOUTCONTROL(null, M_buttonbarfunc.STK2_MB_GREEK);
+                // The bar's measure button on the prism at 1050,2080,49.3.
+                core.BroadcastMainButtonEvent(core.TSunit.GetTSbuttonfunc(true));
+                StakeoutEventArgs cut = rig.Last(e => e.eventmode == StakeOutEventMode.GPS_SurfNavAcquire, 2000);
+                Assert.NotNull(cut);
+                Assert.Equal(-0.267, cut.zoff, 3);
+                Assert.StartsWith("-0.267", rig.Window.BN_Stakeout.Text);
+                rig.Shot("stake_ts_surface");
+                core.TSunit.StopTS();
+            }
+        }
+
+        [Fact]
         public void ModalToolboxTakesTheBarAndGivesItBackWhenClosed()
         {
             using (StakeRig rig = new StakeRig(There))

@@ -76,9 +76,11 @@ namespace penmapcore.net
             get { return primitives.getunitsShort(global.distanceunit); }
         }
 
+        // The window shows surface navigation (GPS_SurfNav, GPS_SurfNavAcquire) in its GNSS
+        // handler alone, also for the total station.
         protected void SendStakeOutEvent(StakeoutEventArgs e)
         {
-            e.IsGPS = IsGNSS;
+            e.IsGPS = IsGNSS || surfnav;
             if (StakeOutEvent != null) StakeOutEvent(this, e);
         }
 
@@ -354,11 +356,16 @@ namespace penmapcore.net
         /// tracks, else the angle in degrees) and along it (inout, with goOut when the target
         /// lies beyond the prism); near the target the offsets in and out (xoff, out positive)
         /// and left and right (yoff), within the tolerance the final cross-hair. Along a line
-        /// the chainage and offset.
+        /// the chainage and offset; on the surface its level, as a GNSS position (Position).
         /// </summary>
         void TSPosition(coord p, resnode r)
         {
             if (!active || !p.IsValid()) return;
+            if (surfnav)
+            {
+                Position(p);
+                return;
+            }
             StakeoutEventArgs e = Offsets(p);
             if (lineA >= 0)
             {
