@@ -241,7 +241,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// The total-station button: connect (on the latest set-up when none is in use) or
-        /// measure and store.
+        /// measure and store. Like the window's own button (MA1_TOPO_TOTSTN), it connects only
+        /// with the licence (global.texthint).
         /// </summary>
         public void TSbutton(M_buttonbarfunc function)
         {
@@ -253,6 +254,11 @@ namespace penmapcore.net
             switch (function)
             {
                 case M_buttonbarfunc.totstn_connect:
+                    if (!global.texthint)
+                    {
+                        MessageBox.Show(international.GetString("aa_KeyNVal"));
+                        return;
+                    }
                     if (CurrentTSsetup == null)
                     {
                         int last = st.GetLastResectionIndex();
@@ -296,12 +302,19 @@ namespace penmapcore.net
 
         /// <summary>
         /// The set-up dialog of the kind, or (index a set-up's station node) that set-up again.
+        /// Every set-up starts the instrument, so, as the window's button (MA1_TOPO_TOTSTN), it
+        /// opens only with the licence (global.texthint).
         /// </summary>
         void TSsetupDialog(ResectionType type, int index)
         {
             if (TSunit == null)
             {
                 messx_Simple(international.GetString("ra_noinst"), "");
+                return;
+            }
+            if (!global.texthint)
+            {
+                MessageBox.Show(international.GetString("aa_KeyNVal"));
                 return;
             }
             if (index >= 0)

@@ -22,9 +22,9 @@ namespace Tests.TotalStation
 
         /// <summary>
         /// When a form of the type shows (within 10 s), act on it; a form left open after that
-        /// is cancelled so that no modal loop waits for ever.
+        /// is cancelled so that no modal loop waits for ever. Disposing the timer stops the wait.
         /// </summary>
-        static void When(string type, Action<Form> act)
+        static Timer When(string type, Action<Form> act)
         {
             Timer t = new Timer();
             DateTime end = DateTime.Now.AddSeconds(10);
@@ -50,6 +50,7 @@ namespace Tests.TotalStation
                 if (done || DateTime.Now > end) t.Dispose();
             };
             t.Start();
+            return t;
         }
 
         /// <summary>
@@ -119,10 +120,12 @@ namespace Tests.TotalStation
         }
 
         /// <summary>
-        /// A known set-up made in the set-up dialog the picker opens (station node 0, backsight 1).
+        /// A known set-up made in the set-up dialog the picker opens (station node 0, backsight 1),
+        /// behind the licence check (the flag set in this process).
         /// </summary>
         static void KnownSetup(MainWindow mw, intaface pm)
         {
+            global.texthint = true;
             pm.st.Addfreenode(new coord(1000, 2000, 50), false);
             pm.st.Addfreenode(new coord(1100, 2000, 51), false);
             When("form_TSsetup", f =>
@@ -175,11 +178,34 @@ namespace Tests.TotalStation
         }
 
         [Fact]
+        public void WithoutTheLicenceThePickersSetUpAndTheBarsConnectRefuseAsTheWindowsButton()
+        {
+            WithStandIn((mw, pm) =>
+            {
+                Configure(mw);
+                resnode last = new resnode();
+                last.station = new coord(1000, 2000, 50);
+                pm.st.AddResection(last, -1);
+                List<string> said = new List<string>();
+                using (When("form_TSsetup", f => { said.Add("set-up opened"); f.DialogResult = DialogResult.Cancel; }))
+                {
+                    When("MessageBoxForm", f => { said.Add(Field<string>(f, "msgbox_text")); f.Close(); });
+                    Pick(mw, InstSetupfunc.totstnknown);
+                }
+                When("MessageBoxForm", f => { said.Add(Field<string>(f, "msgbox_text")); f.Close(); });
+                pm.BroadcastMainButtonEvent(M_buttonbarfunc.totstn_connect);
+                Assert.Equal(new List<string> { international.GetString("aa_KeyNVal"), international.GetString("aa_KeyNVal") }, said);
+                Assert.False(pm.TSunit.Running);
+            });
+        }
+
+        [Fact]
         public void ResectionFromTwoKnownPointsInThePickersDialog()
         {
             WithStandIn((mw, pm) =>
             {
                 Configure(mw);
+                global.texthint = true;
                 pm.st.Addfreenode(new coord(1100, 2000, 51), false);
                 pm.st.Addfreenode(new coord(1050, 2080, 49.3), false);
                 When("form_TSsetup", f =>
