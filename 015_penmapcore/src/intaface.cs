@@ -62,6 +62,7 @@ namespace penmapcore.net
                 canvas.Resize += new EventHandler(canvas_Resize);
                 pm_tempcursor = new tempcursor();
                 StartAutoSaveTimer();
+                StartPowerTimer();
             }
         }
 

@@ -461,6 +461,43 @@ namespace penmapcore.net
             canvas.Disposed += delegate { autosavetimer.Enabled = false; };
         }
 
+        void StartPowerTimer()
+        {
+            System.Windows.Forms.Timer powertimer = new System.Windows.Forms.Timer();
+            powertimer.Interval = 5000;
+            powertimer.Tick += delegate { CheckPower(); };
+            powertimer.Enabled = true;
+            canvas.Disposed += delegate { powertimer.Enabled = false; };
+        }
+
+        [System.Runtime.InteropServices.DllImport("coredll.dll")]
+        static extern uint GetSystemPowerStatusEx2(byte[] status, uint length, bool update);
+
+        int aclinestatus = -1;
+        int batterypercent = -1;
+
+        /// <summary>
+        /// Reads the handheld's power status (every 5 s while the window is there): the window
+        /// hears BATTERY_ONLINE when the handheld comes onto the AC line, BATTERY_OFFLINE when it
+        /// leaves it, and BATTERY_STATUS_UPDATE_SIGNAL when the battery's charge changes.
+        /// </summary>
+        public void CheckPower()
+        {
+            // SYSTEM_POWER_STATUS_EX2: ACLineStatus is its first byte (1 online), BatteryLifePercent its third.
+            byte[] status = new byte[64];
+            if (GetSystemPowerStatusEx2(status, (uint)status.Length, true) == 0) return;
+            if (status[0] != aclinestatus)
+            {
+                aclinestatus = status[0];
+                SendGeneralSignal(this, aclinestatus == 1 ? GeneralSignal.BATTERY_ONLINE : GeneralSignal.BATTERY_OFFLINE);
+            }
+            if (status[2] != batterypercent)
+            {
+                batterypercent = status[2];
+                SendGeneralSignal(this, GeneralSignal.BATTERY_STATUS_UPDATE_SIGNAL);
+            }
+        }
+
         /// <summary>
         /// Writes a backup of a changed survey into the autosave folder, unless autosave is off
         /// or inhibited (global.AutoSaveInhibitCounter). The backup list (primitives.backuplistname)
