@@ -474,6 +474,7 @@ namespace galnevex
         case GPS_Display_config.VertStDev:
           clicklabel_quality.Text = @"(P) " + quantity.ToString("F1", System.Globalization.NumberFormatInfo.InvariantInfo);
           break;
+        case GPS_Display_config.AGE:
         case GPS_Display_config.PDOP:
           clicklabel_quality.Text = quantity.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo);
           break;

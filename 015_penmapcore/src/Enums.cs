@@ -809,21 +809,25 @@ namespace penmapcore.net
     public enum GPS_Display_config
     {
         normalStrip,
-        Hdop,
-        Vdop,
-        Rms2D,
-        Age,
-        SensorStrength,
         LGM,
         HGM,
         PDOP,
         FIX,
         AGE,
         SO,
-        VRtiltDistance,
-        HorzStDev,
         VertStDev,
-        EllipseAxes,
+        // The quantities the top strip (MapDisplayHandlers' GPS_DisplayTopStrip) passes on and
+        // MainWindow.ChangeTopStripDisplay shows, in the modes the quality label's tap cycles
+        // through (MainWindow.clicklabel_quality_Click): the 2D RMS as a distance, the HDOP as
+        // "(H) ...", the PDOP, the age of the corrections and the sensor's reading as "S:...".
+        Rms2D = LGM,
+        VRtiltDistance = LGM,
+        Hdop = HGM,
+        HorzStDev = HGM,
+        Vdop = PDOP,
+        Age = AGE,
+        SensorStrength = SO,
+        EllipseAxes = SO,
     }
 
     [Flags]

@@ -74,6 +74,23 @@ namespace Tests.Gnss
                 Assert.Equal(11, sky.sats.Count);
             }
         }
+
+        [Fact]
+        public void TheQualityLabelShowsTheReceiversValuesAsItsTapCyclesTheModes()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.TurnOnGPS();
+                Control quality = Reflect.Field<Control>(rig.Window, "clicklabel_quality");
+                rig.Call("clicklabel_quality_Click", quality, EventArgs.Empty);     // the 2D RMS
+                Assert.True(GnssRig.Wait(() => quality.Text.StartsWith("1.5"), 4000), quality.Text);
+                rig.Call("clicklabel_quality_Click", quality, EventArgs.Empty);     // the HDOP
+                Assert.True(GnssRig.Wait(() => quality.Text.StartsWith("(H) "), 4000), quality.Text);
+                rig.Call("clicklabel_quality_Click", quality, EventArgs.Empty);     // the PDOP
+                Assert.True(GnssRig.Wait(() => quality.Text.StartsWith("1.6"), 4000), quality.Text);
+            }
+        }
     }
 }
 
