@@ -69,8 +69,6 @@ namespace penmapcore.net
         RTK,
         PointNumberCoding,
         SurveyInspect,
-        Toolbox,
-        Virtual,
         Measure,
         autoedit,
         manual,
@@ -145,6 +143,9 @@ namespace penmapcore.net
         mark = MISC,
         stake = POINTMAN,
         CollectModal = POINTMAN,
+        // The logo's spellings of the modal bars: it closes the toolbox there.
+        Toolbox = METHOD,
+        Virtual = POINTMAN,
         priority = ENTRYNAV,
         tsstakeout = STAKEPOINT,
         RoadService = STAKEPOINT,
@@ -1065,6 +1066,7 @@ namespace penmapcore.net
     public enum toolboxtypes
     {
         FreehandMetToolBox,
+        MiscToolBox,
         symbols_adjust2seals,
         datamgmt_FILEMGMT,
         note_text_new,

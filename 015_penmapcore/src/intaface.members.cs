@@ -1188,6 +1188,16 @@ namespace penmapcore.net
                 case M_buttonbarfunc.s_stakeout:
                     SendGeneralSignalPlus(this, GeneralSignalPlus.PointManager_PickPoint, (int)function);
                     return;
+                // the home bar's more: the misc toolbox, a modal bar of the misc menus
+                // (MainWindow.ReactMISC), which the logo closes
+                case M_buttonbarfunc.c_more_collect:
+                    MBmodal = new MBmodal_parent(this, toolboxcategory.OLV, toolboxtypes.MiscToolBox, "");
+                    MainModalEventArgs misc = new MainModalEventArgs();
+                    misc.buts.AddRange(new M_buttonbarfunc[] { M_buttonbarfunc.MISC0_EDIT, M_buttonbarfunc.MC3_IDFUNCT,
+                        M_buttonbarfunc.MC4_SETTINGS, M_buttonbarfunc.MISC_WORKSPACE, M_buttonbarfunc.MC1_EXPORT_MENU,
+                        M_buttonbarfunc.MC0_INSTRUMENT_SETUP, M_buttonbarfunc.MC4_STAKEOUT });
+                    SendMainModalStateEvent(misc);
+                    return;
                 case M_buttonbarfunc.default_button:
                 case M_buttonbarfunc.blank:
                 case M_buttonbarfunc.stakedefault:
