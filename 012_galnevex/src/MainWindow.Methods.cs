@@ -347,6 +347,8 @@ namespace galnevex
 				// titled by its "_mbf_" table text (its name where the table has none), as the
 				// custom bar (Form_Custom) lists it, since no icon art shows it.
 				case M_buttonbarfunc.None: case M_buttonbarfunc.blank: case M_buttonbarfunc.hidden: case M_buttonbarfunc.mainblank: return "";
+				// The GPS button has several names (default_button, SOGPS): it is titled by this one.
+				case M_buttonbarfunc.GPS: return AATools.GetTrText("_mbf_GPS", "GPS");
 				default: return AATools.GetTrText("_mbf_" + mbf.ToString(), mbf.ToString());
 			}
 		}

@@ -171,7 +171,6 @@ namespace penmapcore.net
         Symbol_Resize = 661,
         Symbol_Rotate = 662,
         polyAdjust_outerTol = 663,
-        default_button = 664,
         blank = 665,
         prepolar = 666,
         prerotate = 667,
@@ -490,7 +489,6 @@ namespace penmapcore.net
         MH1_ADJ_ARP_H_FROMGIS = 1131,
         MH2_RESECTION_TO_FEATURENOW_ASK = 1132,
         mainblank = 1133,
-        SOGPS = 1136,
         tsstn1 = 1137,
         tsstn2 = 1138,
         tsstn3 = 1139,
@@ -852,5 +850,9 @@ namespace penmapcore.net
         // The more and back buttons at the ends of a scrolled main bar page it forward and back.
         more = MMB_SCROLL_FORWARD,
         back = MMB_SCROLL_BACKWARD,
+        // The GPS button: the first slot of the collect and stake bars (which carry the GPS
+        // right-click menu) and the stake-out GPS button of a scrolled bar.
+        default_button = GPS,
+        SOGPS = GPS,
     }
 }

@@ -154,6 +154,27 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void TheCollectBarsFirstSlotIsTheGPSButtonWhichWithoutAKeySaysSo()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.Call("ReactMISC", rig.Window, M_buttonbarfunc.MA0_COLLECT);
+                ROOT_ClearButton first = Reflect.Field<ROOT_ClearButton>(rig.Window, "MB_1");
+                Assert.Equal((int)M_buttonbarfunc.GPS, first.ButtonFunction);
+                string said = null;
+                rig.AnswerNamed("MessageBoxForm", f =>
+                {
+                    said = Reflect.Field<string>(f, "msgbox_text");
+                    f.DialogResult = DialogResult.OK;
+                });
+                rig.Call("MainButton_Click", first, EventArgs.Empty);
+                Assert.Contains("No valid licence key", said);
+                Assert.False(rig.Core.gpsunit.Running);
+            }
+        }
+
+        [Fact]
         public void CollectionModeCyclesThroughTheEnabledModes()
         {
             using (GnssRig rig = new GnssRig(true, false))

@@ -34,8 +34,9 @@ namespace penmapcore.net
           {
             if (File.Exists(file))
             {
-              // A copy, so that the file is not held open.
-              using (Bitmap fromfile = new Bitmap(file)) bm = new Bitmap(fromfile);
+              // A copy, so that the file is not held open; read through a stream, whose path
+              // takes the program's backslashes where the image decoder's would not.
+              using (FileStream fs = File.OpenRead(file)) using (Bitmap fromfile = new Bitmap(fs)) bm = new Bitmap(fromfile);
             }
           }
           catch (Exception ex)
