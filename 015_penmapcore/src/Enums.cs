@@ -69,8 +69,6 @@ namespace penmapcore.net
         RTK,
         PointNumberCoding,
         SurveyInspect,
-        Toolbox,
-        Virtual,
         Measure,
         autoedit,
         manual,
@@ -145,6 +143,9 @@ namespace penmapcore.net
         mark = MISC,
         stake = POINTMAN,
         CollectModal = POINTMAN,
+        // The logo's spellings of the modal bars: it closes the toolbox there.
+        Toolbox = METHOD,
+        Virtual = POINTMAN,
         priority = ENTRYNAV,
         tsstakeout = STAKEPOINT,
         RoadService = STAKEPOINT,
@@ -809,21 +810,25 @@ namespace penmapcore.net
     public enum GPS_Display_config
     {
         normalStrip,
-        Hdop,
-        Vdop,
-        Rms2D,
-        Age,
-        SensorStrength,
         LGM,
         HGM,
         PDOP,
         FIX,
         AGE,
         SO,
-        VRtiltDistance,
-        HorzStDev,
         VertStDev,
-        EllipseAxes,
+        // The quantities the top strip (MapDisplayHandlers' GPS_DisplayTopStrip) passes on and
+        // MainWindow.ChangeTopStripDisplay shows, in the modes the quality label's tap cycles
+        // through (MainWindow.clicklabel_quality_Click): the 2D RMS as a distance, the HDOP as
+        // "(H) ...", the PDOP, the age of the corrections and the sensor's reading as "S:...".
+        Rms2D = LGM,
+        VRtiltDistance = LGM,
+        Hdop = HGM,
+        HorzStDev = HGM,
+        Vdop = PDOP,
+        Age = AGE,
+        SensorStrength = SO,
+        EllipseAxes = SO,
     }
 
     [Flags]
@@ -1061,6 +1066,7 @@ namespace penmapcore.net
     public enum toolboxtypes
     {
         FreehandMetToolBox,
+        MiscToolBox,
         symbols_adjust2seals,
         datamgmt_FILEMGMT,
         note_text_new,

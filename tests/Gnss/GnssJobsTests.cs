@@ -74,6 +74,23 @@ namespace Tests.Gnss
                 Assert.Equal(11, sky.sats.Count);
             }
         }
+
+        [Fact]
+        public void TheQualityLabelShowsTheReceiversValuesAsItsTapCyclesTheModes()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.TurnOnGPS();
+                Control quality = Reflect.Field<Control>(rig.Window, "clicklabel_quality");
+                rig.Call("clicklabel_quality_Click", quality, EventArgs.Empty);     // the 2D RMS
+                Assert.True(GnssRig.Wait(() => quality.Text.StartsWith("1.5"), 4000), quality.Text);
+                rig.Call("clicklabel_quality_Click", quality, EventArgs.Empty);     // the HDOP
+                Assert.True(GnssRig.Wait(() => quality.Text.StartsWith("(H) "), 4000), quality.Text);
+                rig.Call("clicklabel_quality_Click", quality, EventArgs.Empty);     // the PDOP
+                Assert.True(GnssRig.Wait(() => quality.Text.StartsWith("1.6"), 4000), quality.Text);
+            }
+        }
     }
 }
 
@@ -133,6 +150,27 @@ namespace Tests.Gnss
                 int n = core.GPSpointsStored;
                 rig.Pump(2500);
                 Assert.Equal(n, core.GPSpointsStored);
+            }
+        }
+
+        [Fact]
+        public void TheCollectBarsFirstSlotIsTheGPSButtonWhichWithoutAKeySaysSo()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.Call("ReactMISC", rig.Window, M_buttonbarfunc.MA0_COLLECT);
+                ROOT_ClearButton first = Reflect.Field<ROOT_ClearButton>(rig.Window, "MB_1");
+                Assert.Equal((int)M_buttonbarfunc.GPS, first.ButtonFunction);
+                string said = null;
+                rig.AnswerNamed("MessageBoxForm", f =>
+                {
+                    said = Reflect.Field<string>(f, "msgbox_text");
+                    f.DialogResult = DialogResult.OK;
+                });
+                rig.Call("MainButton_Click", first, EventArgs.Empty);
+                Assert.Contains("No valid licence key", said);
+                Assert.False(rig.Core.gpsunit.Running);
             }
         }
 
