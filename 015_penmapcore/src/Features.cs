@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Globalization;
+using System.IO;
 
 namespace penmapcore.net
 {
@@ -389,9 +391,45 @@ namespace penmapcore.net
 
     public class symbol
     {
+        /// <summary>
+        /// A symbol of the template's symbol file (.sdn), one a line: its name, then its strokes
+        /// in a box of 1 by 1 round the point, "name|x,y x,y ...;x,y ..." ('.' decimals).
+        /// </summary>
         public class defsymbol
         {
             public string name = "";
+            public List<List<PointF>> strokes = new List<List<PointF>>();
+        }
+
+        /// <summary>
+        /// The symbols of a symbol file; none for a missing or empty file.
+        /// </summary>
+        public static List<defsymbol> Read(string path)
+        {
+            List<defsymbol> list = new List<defsymbol>();
+            if (!File.Exists(path)) return list;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] f = line.Split('|');
+                if (f[0].Trim().Length == 0) continue;
+                defsymbol ds = new defsymbol();
+                ds.name = f[0].Trim();
+                for (int i = 1; i < f.Length; i++)
+                {
+                    foreach (string run in f[i].Split(';'))
+                    {
+                        List<PointF> stroke = new List<PointF>();
+                        foreach (string xy in run.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            string[] p = xy.Split(',');
+                            stroke.Add(new PointF(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture)));
+                        }
+                        if (stroke.Count > 0) ds.strokes.Add(stroke);
+                    }
+                }
+                list.Add(ds);
+            }
+            return list;
         }
     }
 
@@ -400,9 +438,25 @@ namespace penmapcore.net
         public string pointname = "";
     }
 
+    /// <summary>
+    /// The point styles a point code may draw with: the template's point style file (its
+    /// "points=" entry, pointstyles*.txt in the configfiles folder), a style name a line.
+    /// </summary>
     public static class pointstyles
     {
         public static List<pointstyleobject> stylelist = new List<pointstyleobject>();
+
+        public static void Load(string path)
+        {
+            stylelist = new List<pointstyleobject>();
+            if (!File.Exists(path)) return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                pointstyleobject ps = new pointstyleobject();
+                ps.pointname = line.Split('|', ',')[0].Trim();
+                if (ps.pointname.Length > 0) stylelist.Add(ps);
+            }
+        }
     }
 
     /// <summary>

@@ -108,18 +108,23 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// The symbol library of the survey; none installed says so.
+        /// The symbol library of the survey: the symbol files (.sdn) of the configfiles folder
+        /// are offered, the one chosen gives the survey its symbols; none installed says so.
         /// </summary>
         public void respond_menu_gfxsymbol()
         {
-            if (st.symbols.Count == 0)
+            List<string> files = FilesForFilter(PE_folders.Folder_Configfiles, "SDN|*.sdn", 0);
+            if (files.Count == 0)
             {
                 messx_Simple(AATools.GetTrText("_NoSymbolLib", "No symbol library is installed."), AATools.GetTrText("_Symbols", "Symbols"));
                 return;
             }
             List<string> names = new List<string>();
-            foreach (symbol.defsymbol ds in st.symbols) names.Add(ds.name);
-            ShowLines(names, AATools.GetTrText("_Symbols", "Symbols"));
+            foreach (string f in files) names.Add(SafePath.GetFileNameWithoutExtension(f) + " (" + symbol.Read(f).Count + ")");
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, AATools.GetTrText("_Symbols", "Symbols"), 9f, Math.Max(0, files.FindIndex(f => string.Compare(f, st.FileName_Symbol, StringComparison.OrdinalIgnoreCase) == 0)));
+            if (global.Show_Dialog(fgc) != System.Windows.Forms.DialogResult.OK || fgc.selection < 0) return;
+            st.LoadSymbols(files[fgc.selection]);
+            global.modified = true;
         }
 
         /// <summary>

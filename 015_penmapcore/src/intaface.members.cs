@@ -701,10 +701,6 @@ namespace penmapcore.net
             surveyinfo.Description = comments ?? "";
             surveyinfo.Tags = tags ?? "";
             ApplyTemplate(template);
-            if (template != null && !string.IsNullOrEmpty(template.name))
-            {
-                st.FileName_Symbol = PEFolders.PE_folders.Folder_Configfiles + "\\" + template.symfilename + ".sdn";
-            }
             string folder = SafePath.GetDirectoryName(filename);
             if (folder != "") PEFolders.PE_folders.Folder_MyPenmap = folder;
             global.lastfilename = PDTfilename(filename);
@@ -1606,18 +1602,22 @@ namespace penmapcore.net
 
         /// <summary>
         /// The template's files (in the configfiles folder) become the survey's: its code
-        /// library (.txt), its GIS tables (.xsd, empty) and its layers (.lay, a layer name at the
-        /// start of each line, before any '|' or ',').
+        /// library (.txt), its symbols (.sdn), its point styles (.txt), its GIS tables (.xsd,
+        /// empty) and its layers (.lay, a layer name at the start of each line, before any '|'
+        /// or ',').
         /// </summary>
         public void ApplyTemplate(TemplateInfo template)
         {
             gismain = new GISmain();
             st.codebank = new escodedefbank();
             st.FileName_Codes = "";
+            st.symbols = new List<symbol.defsymbol>();
             st.FileName_Template = template == null ? "" : template.fullfilename;
             if (template == null) return;
             string folder = PEFolders.PE_folders.Folder_Configfiles + "\\";
             if (template.codefilename != "") st.LoadCodes(folder + template.codefilename + ".txt");
+            if (template.symfilename != "") st.LoadSymbols(folder + template.symfilename + ".sdn");
+            pointstyles.Load(folder + template.pointfilename + ".txt");
             if (template.GISfilename != "" && File.Exists(folder + template.GISfilename + ".xsd"))
             {
                 gismain.LoadSchema(folder + template.GISfilename + ".xsd");

@@ -159,6 +159,39 @@ namespace Tests.Features
             Assert.InRange(la.Centroid.x, 109.99, 110.01);
         }
 
+        /// <summary>
+        /// A point code made in Form_FeatureCreator: graphic gfx (0 point style, 1 symbol, 3 text)
+        /// with the first style or symbol of the template.
+        /// </summary>
+        static Form_FeatureCreator MakePointCode(string name, int gfx, bool adjust)
+        {
+            Form_FeatureCreator fc = new Form_FeatureCreator(global.intface.st.codebank);
+            Field<TextBox>(fc, "textBox_FeatName").Text = name;
+            Field<ComboBox>(fc, "comboBox_Page").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_FeatType").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_GFX").SelectedIndex = gfx;
+            Field<ComboBox>(fc, "comboBox_Layer").SelectedIndex = 0;
+            if (Field<ComboBox>(fc, "comboBox_Pointstyle").Items.Count > 0) Field<ComboBox>(fc, "comboBox_Pointstyle").SelectedIndex = 0;
+            if (Field<ComboBox>(fc, "comboBox_Symbol").Items.Count > 0) Field<ComboBox>(fc, "comboBox_Symbol").SelectedIndex = 0;
+            if (adjust) Call(fc, "CL_Auto_Click", null, EventArgs.Empty);
+            Call(fc, "menuItem_OK_Click", null, EventArgs.Empty);
+            return fc;
+        }
+
+        [Fact]
+        public void PointCodesOfAPointStyleAndOfASymbolOfTheTemplateAreMade()
+        {
+            StartProject();
+            Form_FeatureCreator fc = null;
+            // a refusal's message box is closed by WhileModal
+            WhileModal(() => fc = MakePointCode("POST", 0, false));
+            Assert.Equal(DialogResult.OK, fc.DialogResult);
+            Assert.Equal("Dot", fc.returnDef.SymbolName);
+            WhileModal(() => fc = MakePointCode("OAK", 1, false));
+            Assert.Equal(DialogResult.OK, fc.DialogResult);
+            Assert.Equal("TREE", fc.returnDef.SymbolName);
+        }
+
         [Fact]
         public void CodeLibraryEditedInFormFeaturesIsSavedToTheTemplateCodeFileAndReadBack()
         {

@@ -325,6 +325,15 @@ namespace penmapcore.net
         {
             File.WriteAllLines(path, codebank.GetScript().ToArray());
         }
+
+        /// <summary>
+        /// Takes the symbols of a symbol file (.sdn) as the survey's.
+        /// </summary>
+        public void LoadSymbols(string path)
+        {
+            symbols = symbol.Read(path);
+            FileName_Symbol = path;
+        }
     }
 
     public partial class graphics
