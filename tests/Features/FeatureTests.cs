@@ -193,6 +193,29 @@ namespace Tests.Features
         }
 
         [Fact]
+        public void CodeLibraryOKFromTheSettingsPickerOffersTheSaveAndWritesTheCodeFile()
+        {
+            StartProject();
+            File.Delete(pi.st.FileName_Codes);
+            WhileModal(() => Call(mw, "SettingsPicker_Event", null, new MultiPurposeEventArgs(false, 6)),
+                () =>
+                {
+                    Form ff = OpenForm("Form_Features");
+                    if (ff == null) return false;
+                    Call(ff, "button_OK_Click", null, EventArgs.Empty);
+                    return true;
+                },
+                () =>
+                {
+                    Form box = OpenForm("form_messx");
+                    if (box == null) return false;
+                    ((Button)box.Controls.Find("but_1", true)[0]).PerformClick();
+                    return true;
+                });
+            Assert.Equal(pi.st.codebank.GetScript(), File.ReadAllLines(pi.st.FileName_Codes).ToList());
+        }
+
+        [Fact]
         public void CodeLibraryEditedInFormFeaturesIsSavedToTheTemplateCodeFileAndReadBack()
         {
             StartProject();
