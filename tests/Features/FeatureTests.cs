@@ -197,6 +197,8 @@ namespace Tests.Features
         {
             StartProject();
             File.Delete(pi.st.FileName_Codes);
+            Button save = null;
+            string label = null;
             WhileModal(() => Call(mw, "SettingsPicker_Event", null, new MultiPurposeEventArgs(false, 6)),
                 () =>
                 {
@@ -209,9 +211,13 @@ namespace Tests.Features
                 {
                     Form box = OpenForm("form_messx");
                     if (box == null) return false;
-                    ((Button)box.Controls.Find("but_1", true)[0]).PerformClick();
+                    save = (Button)box.Controls.Find("but_1", true)[0];
+                    label = save.Text;
+                    save.PerformClick();
                     return true;
                 });
+            // the choice reads as one, not as its table key
+            Assert.Equal("Use in this survey and save to the code file", label);
             Assert.Equal(pi.st.codebank.GetScript(), File.ReadAllLines(pi.st.FileName_Codes).ToList());
         }
 
