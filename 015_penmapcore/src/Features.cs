@@ -431,6 +431,22 @@ namespace penmapcore.net
             }
             return list;
         }
+
+        /// <summary>
+        /// Writes symbols as a symbol file that Read reads back.
+        /// </summary>
+        public static void Write(List<defsymbol> symbols, string path)
+        {
+            List<string> lines = new List<string>();
+            foreach (defsymbol ds in symbols)
+            {
+                List<string> runs = new List<string>();
+                foreach (List<PointF> stroke in ds.strokes)
+                    runs.Add(string.Join(" ", stroke.ConvertAll(p => p.X.ToString("R", CultureInfo.InvariantCulture) + "," + p.Y.ToString("R", CultureInfo.InvariantCulture)).ToArray()));
+                lines.Add(ds.name + "|" + string.Join(";", runs.ToArray()));
+            }
+            File.WriteAllLines(path, lines.ToArray());
+        }
     }
 
     public class pointstyleobject
@@ -456,6 +472,11 @@ namespace penmapcore.net
                 ps.pointname = line.Split('|', ',')[0].Trim();
                 if (ps.pointname.Length > 0) stylelist.Add(ps);
             }
+        }
+
+        public static void Save(string path)
+        {
+            File.WriteAllLines(path, stylelist.ConvertAll(ps => ps.pointname).ToArray());
         }
     }
 

@@ -263,13 +263,14 @@ namespace penmapcore.net
         public static List<string> SurveyFileExtensionList(bool all)
         {
             if (all) return new List<string> { "" };
-            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix, CodesSuffix, GISSuffix };
+            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix, CodesSuffix, GISSuffix, SymbolsSuffix, PointStylesSuffix };
         }
 
         /// <summary>
-        /// The members of a .pdt that hold the survey's own code library and its GIS tables and records.
+        /// The members of a .pdt that hold the survey's own code library, its GIS tables and
+        /// records, its symbols and its point styles.
         /// </summary>
-        const string CodesSuffix = "_CODES.txt", GISSuffix = "_GIS.xml";
+        const string CodesSuffix = "_CODES.txt", GISSuffix = "_GIS.xml", SymbolsSuffix = "_SYMBOLS.sdn", PointStylesSuffix = "_POINTSTYLES.txt";
 
         enum canvasmousemode { node, zoomwindow, pan }
         canvasmousemode canvasmode = canvasmousemode.node;
@@ -366,7 +367,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// Writes the survey's members beside pdt and packs them into it: the .pdn, the code
-        /// library (_CODES.txt) and GIS (_GIS.xml), with withinfo the _INFO.xml, with thumbnail a
+        /// library (_CODES.txt), GIS (_GIS.xml), symbols (_SYMBOLS.sdn) and point styles
+        /// (_POINTSTYLES.txt), with withinfo the _INFO.xml, with thumbnail a
         /// _THUMB.jpg of the canvas.
         /// </summary>
         bool WriteSurveyContainer(string pdt, bool withinfo, bool thumbnail)
@@ -383,6 +385,10 @@ namespace penmapcore.net
                 many.Add(SurveySibling(pdt, CodesSuffix));
                 gismain.WriteData(SurveySibling(pdt, GISSuffix));
                 many.Add(SurveySibling(pdt, GISSuffix));
+                symbol.Write(st.symbols, SurveySibling(pdt, SymbolsSuffix));
+                many.Add(SurveySibling(pdt, SymbolsSuffix));
+                pointstyles.Save(SurveySibling(pdt, PointStylesSuffix));
+                many.Add(SurveySibling(pdt, PointStylesSuffix));
                 if (withinfo)
                 {
                     string infofile = SurveySibling(pdt, onefile.InfoSuffix);
@@ -424,8 +430,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// Reads the survey of a .pdt (its members unpacked beside it while they are read) or of
-        /// a bare .pdn into into, and with info its _INFO.xml, code library and GIS. False when it
-        /// holds no readable survey.
+        /// a bare .pdn into into, and with info its _INFO.xml, code library, GIS, symbols and point
+        /// styles. False when it holds no readable survey.
         /// </summary>
         bool ReadSurveyFile(string path, store into, PenmapInfo info)
         {
@@ -440,6 +446,8 @@ namespace penmapcore.net
                 if (File.Exists(SurveySibling(path, CodesSuffix))) into.codebank = new escodedefbank(new List<string>(File.ReadAllLines(SurveySibling(path, CodesSuffix))));
                 gismain = new GISmain();
                 if (File.Exists(SurveySibling(path, GISSuffix))) gismain.ReadData(SurveySibling(path, GISSuffix));
+                into.symbols = symbol.Read(SurveySibling(path, SymbolsSuffix));
+                if (File.Exists(SurveySibling(path, PointStylesSuffix))) pointstyles.Load(SurveySibling(path, PointStylesSuffix));
             }
             if (many != null)
             {
