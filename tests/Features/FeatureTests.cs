@@ -217,7 +217,7 @@ namespace Tests.Features
                     return true;
                 });
             // the choice reads as one, not as its table key
-            Assert.Equal("Use in this survey and save to the code file", label);
+            Assert.Equal("Use here and save to the code file", label);
             Assert.Equal(pi.st.codebank.GetScript(), File.ReadAllLines(pi.st.FileName_Codes).ToList());
         }
 
