@@ -400,7 +400,13 @@ namespace galnevex
 		private void EXPORT_CreateEditTemplate()
 		{
 			Transient_Kill(TransientKillSource.general);
-			CreateNewExportTemplate();
+			// a new export template, or one of them edited or deleted
+			switch (pm_interface.messx_3Choice(this, AATools.GetTrText("_ExpTplNew", "New template"), AATools.GetTrText("_ExpTplEdit", "Edit a template"), AATools.GetTrText("_ExpTplDelete", "Delete a template"), AATools.GetTrText("_ExpTemplates", "Export templates")))
+			{
+				case 0: CreateNewExportTemplate(); break;
+				case 1: EditExistingExportTemplate(); break;
+				case 2: DeleteExistingExportTemplate(); break;
+			}
 		}
 		//---------------------------------------------------------------
 

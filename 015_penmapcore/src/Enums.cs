@@ -653,8 +653,10 @@ namespace penmapcore.net
         circle = 29,
         rectangle = 30,
         symbol = 31,
-        EDMtext = 40,
-        EDMsymbol = 41,
+        // The creator (Form_FeatureCreator) names a code's text and symbol EDMtext and EDMsymbol,
+        // the code library (Form_Features) and the code bar text and symbol: the same graphics.
+        EDMtext = text,
+        EDMsymbol = symbol,
         EDMsymbolTextHole = 42,
         Point = 43,
         noGraphic = 44,

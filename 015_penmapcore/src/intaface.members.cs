@@ -290,7 +290,8 @@ namespace penmapcore.net
         /// <summary>
         /// Enters a point at canvas pixel x, y with the point system's number, code and notes.
         /// While a line or area code is current, the point is its graphic's next node (the
-        /// graphic is made, on the code's layer, with the first point); else it is a free point.
+        /// graphic is made, on the code's layer, with the first point); under a point code it is
+        /// that code's point; else it is a free point.
         /// </summary>
         public int EnterNodeAt(int x, int y)
         {
@@ -298,12 +299,14 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Enters a point at the survey coordinate c (the methods' points), as a tap does.
+        /// Enters a point at the survey coordinate c (the methods' points), as a tap does. Under
+        /// a point code the point is coded as a measured one is (ESCODE_AddNode).
         /// </summary>
         public int EnterNodeAt(coord c)
         {
             escode ec = ESCODE_GetCurrentCode();
             graphics g = null;
+            if (codingactive && ec != null && ec.Valid && ec.FeatureType == escodefeature.point) return st.WRAP.GFX_GetData(ESCODE_AddNode(c)).nodes[0];
             if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
             {
                 if (ec.GFXindex < 0 || st.WRAP.GFX_GetData(ec.GFXindex) == null)
@@ -1208,9 +1211,34 @@ namespace penmapcore.net
             ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteDXF(f, items, 0.5); }, silent);
         }
 
+        /// <summary>
+        /// The points as text: the export templates (ExportTemplateTools) are offered first, the
+        /// one chosen becomes the current one (global.ExportTemplateName) and writes the file, its
+        /// fields with its separator and decimals; "[None]" writes the plain node base (CSV); the
+        /// last entry asks the window to make, edit or delete a template.
+        /// </summary>
         public void respond_menu_exportnodebase()
         {
-            ExportFile(ExportPath("_nodes.csv"), exchange.WriteCSV, false);
+            List<string> names = new List<string>();
+            new ExportTemplateTools().listtemplatefiles(ref names, false, true);
+            names[0] = "[" + GalsaNor.AATools.GetTrText("_gl_None", "None") + "]";
+            names.Add(GalsaNor.AATools.GetTrText("_ExpTemplates", "Templates: new, edit, delete"));
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, GalsaNor.AATools.GetTrText("_ExpTemplate", "Export template"), 9f, Math.Max(0, names.IndexOf(global.ExportTemplateName)));
+            if (global.Show_Dialog(fgc) != DialogResult.OK || fgc.selection < 0) return;
+            if (fgc.selection == names.Count - 1)
+            {
+                SendGeneralSignal(this, GeneralSignal.EXPORT_CREATEEDITTEMPLATE);
+                return;
+            }
+            global.ExportTemplateName = fgc.selection == 0 ? "" : names[fgc.selection];
+            global.saveExportTemplateName();
+            if (global.ExportTemplateName == "")
+            {
+                ExportFile(ExportPath("_nodes.csv"), exchange.WriteCSV, false);
+                return;
+            }
+            FormExp_Text.ExpTemplate t = FormExp_Text.ExpTemplate.Load(PEFolders.PE_folders.Folder_Configfiles + "\\export." + global.ExportTemplateName + ".txt");
+            ExportFile(ExportPath("_nodes." + FormExp_Text.ExpTemplate.FileTypes[t.FileType].ToLower()), delegate(string f, List<exchangeitem> items) { exchange.WriteTemplate(f, st, t); }, false);
         }
 
         public bool allow_respond_menu_exportshape()

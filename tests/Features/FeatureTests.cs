@@ -325,6 +325,58 @@ namespace Tests.Features
             }
         }
 
+        static Func<bool> ChooseInList(string entry)
+        {
+            return () =>
+            {
+                Form g = OpenForm("Form_GeneralChoose");
+                if (g == null) return false;
+                ListBox lb = (ListBox)Find(g, c => c is ListBox);
+                lb.SelectedIndex = entry == null ? lb.Items.Count - 1 : lb.Items.IndexOf(entry);
+                g.DialogResult = DialogResult.OK;
+                return true;
+            };
+        }
+
+        [Fact]
+        public void TheCsvExportWritesByTheChosenExportTemplateWhichItsLastEntryDeletes()
+        {
+            StartProject();
+            string file = PE_folders.Folder_Configfiles + "\\export.a16tsv.txt";
+            string saved = global.ExportTemplateName;
+            try
+            {
+                FormExp_Text.ExpTemplate t = new FormExp_Text.ExpTemplate();
+                t.FileType = 1;
+                t.Decimals = 2;
+                t.Fields = new List<string> { "PointNumber", "East", "North" };
+                t.SaveExpTemplate(file);
+                pi.EnterNodeAt(new coord(1.234, 5.678, 0));
+                WhileModal(() => Call(mw, "ExportPicker_Event", null, new MultiPurposeEventArgs(false, 4)), ChooseInList("a16tsv"));
+                Assert.Equal("a16tsv", global.ExportTemplateName);
+                Assert.Equal(new string[] { "PointNumber\tEast\tNorth", "1\t1.23\t5.68" }, File.ReadAllLines(pi.ExportPath("_nodes.tsv").Replace('\\', '/')));
+
+                // the list's last entry: new, edit or delete a template
+                WhileModal(() => Call(mw, "ExportPicker_Event", null, new MultiPurposeEventArgs(false, 4)), ChooseInList(null),
+                    () =>
+                    {
+                        Form box = OpenForm("form_messx");
+                        if (box == null) return false;
+                        ((Button)box.Controls.Find("but_2", true)[0]).PerformClick();
+                        return true;
+                    },
+                    ChooseInList("a16tsv"));
+                Assert.False(File.Exists(file.Replace('\\', '/')));
+                Assert.Equal("", global.ExportTemplateName);
+            }
+            finally
+            {
+                if (File.Exists(file)) File.Delete(file);
+                global.ExportTemplateName = saved;
+                global.saveExportTemplateName();
+            }
+        }
+
         [Fact]
         public void TreePointRecordIsFilledAcceptedAfterTheCompulsoryCheckAndReopened()
         {

@@ -78,8 +78,8 @@ namespace penmapcore.net
             if (FeatureType == escodefeature.point || FeatureType == escodefeature.NONE)
             {
                 graphics pg = NewGraphic(graphic.point);
-                pg.nodes.Add(st.WRAP.NODE_Add(c, false));
-                LastGFXindex = st.WRAP.GFX_Add(pg);
+                LastGFXindex = st.AddGraphic(pg);
+                st.AddNode(c, pg);
                 PointsPlaced++;
                 CanUndo = false;
                 CanRedo = false;

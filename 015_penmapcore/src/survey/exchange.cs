@@ -309,6 +309,43 @@ namespace penmapcore.net
             File.WriteAllLines(path, lines.ToArray(), new UTF8Encoding(false));
         }
 
+        /// <summary>
+        /// The points (as WriteCSV takes them) by an export template: a header of its field names
+        /// when it has one, then a line a point, its fields split by its separator, coordinates
+        /// with its decimals.
+        /// </summary>
+        public static void WriteTemplate(string path, store st, FormExp_Text.ExpTemplate t)
+        {
+            List<string> lines = new List<string>();
+            if (t.Header) lines.Add(string.Join(t.Separator, t.Fields.ToArray()));
+            string dec = "F" + t.Decimals.ToString(inv);
+            foreach (int ni in st.PointNodes())
+            {
+                nodedata d = st.WRAP.NODE_Data(ni);
+                coord c = st.coordAtIndex(ni);
+                List<string> values = new List<string>();
+                foreach (string f in t.Fields)
+                {
+                    switch (f)
+                    {
+                        case "PointNumber": values.Add(st.NodeInfo(ni).name); break;
+                        case "Code": values.Add(d.code); break;
+                        case "East": values.Add(c.x.ToString(dec, inv)); break;
+                        case "North": values.Add(c.y.ToString(dec, inv)); break;
+                        case "Height": values.Add((double.IsNaN(c.z) ? 0.0 : c.z).ToString(dec, inv)); break;
+                        case "Note1": values.Add(d.notes[0]); break;
+                        case "Note2": values.Add(d.notes[1]); break;
+                        case "Note3": values.Add(d.notes[2]); break;
+                        case "Date": values.Add(d.time == DateTime.MinValue ? "" : d.time.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)); break;
+                        default: values.Add(""); break;
+                    }
+                }
+                if (t.Separator == ",") values = values.ConvertAll(CsvField);
+                lines.Add(string.Join(t.Separator, values.ToArray()));
+            }
+            File.WriteAllLines(path, lines.ToArray(), new UTF8Encoding(false));
+        }
+
         static List<string> CsvSplit(string line, char sep)
         {
             List<string> fields = new List<string>();
