@@ -475,6 +475,9 @@ namespace galnevex
                                     break;
 
                                 case M_buttonbarfunc.symadj:
+                                case M_buttonbarfunc.scaleHi:
+                                case M_buttonbarfunc.ScaleWide:
+                                case M_buttonbarfunc.ElipseRot:
                                     l_b.ContextMenu = SMIMULT_SYMADJ_RightClick;
                                     break;
 

@@ -510,8 +510,27 @@ namespace penmapcore.net
         }
     }
 
+    /// <summary>
+    /// A text placed on a point by a text code: its words, its height (survey units) and its
+    /// rotation (degrees, clockwise from the x axis of the map).
+    /// </summary>
     public partial class graphicstext : graphics
     {
+        public string text = "";
+        public double height = 1;
+        public double rotation;
+    }
+
+    /// <summary>
+    /// A symbol of the survey's symbols placed on a point by a symbol code: its name, its height
+    /// and width (survey units) and its rotation (degrees, clockwise).
+    /// </summary>
+    public partial class graphicssymbol : graphics
+    {
+        public string symbolname = "";
+        public double height = 1;
+        public double width = 1;
+        public double rotation;
     }
 
     public class polymixelement

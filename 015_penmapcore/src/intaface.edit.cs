@@ -84,18 +84,81 @@ namespace penmapcore.net
         }
         #endregion
 
-        #region menus without a module here
-        // This core's surveys hold no texts and no placed symbols (no code makes a text or places
-        // a symbol), and no terrain model or geophysics device is served: the menus say so.
-        public void respond_menu_textadjust()
+        #region texts and symbols; menus without a module here
+        /// <summary>
+        /// The live texts (T) or placed symbols of the survey, and their names for a list: the
+        /// text or symbol name with its point number.
+        /// </summary>
+        List<int> Placed<T>(List<string> names) where T : graphics
         {
-            messx_Simple(AATools.GetTrText("_NoTexts", "This survey holds no texts to adjust."), AATools.GetTrText("_TextAdjust", "Text"));
+            List<int> found = new List<int>();
+            foreach (int gi in st.LiveGraphics())
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (!(g is T) || g.nodes.Count == 0) continue;
+                found.Add(gi);
+                names.Add((g is graphicstext ? ((graphicstext)(object)g).text : ((graphicssymbol)(object)g).symbolname) + " (" + st.NodeInfo(g.nodes[0]).name + ")");
+            }
+            return found;
         }
 
+        /// <summary>
+        /// Edit > adjust text: the text chosen from the survey's texts is adjusted (TextAdjust);
+        /// a survey without texts says so.
+        /// </summary>
+        public void respond_menu_textadjust()
+        {
+            List<string> names = new List<string>();
+            List<int> texts = Placed<graphicstext>(names);
+            if (texts.Count == 0)
+            {
+                messx_Simple(AATools.GetTrText("_NoTexts", "This survey holds no texts to adjust."), AATools.GetTrText("_TextAdjust", "Text"));
+                return;
+            }
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, AATools.GetTrText("_TextAdjust", "Text"), 9f);
+            if (global.Show_Dialog(fgc) != System.Windows.Forms.DialogResult.OK || fgc.selection < 0) return;
+            TextAdjust(texts[fgc.selection], true);
+        }
+
+        /// <summary>
+        /// The words of text gfxindex on the keyboard, with rotation its rotation on the angle pad.
+        /// </summary>
+        public void TextAdjust(int gfxindex, bool rotation)
+        {
+            graphicstext gt = st.WRAP.GFX_GetData(gfxindex) as graphicstext;
+            if (gt == null) return;
+            form_popkeyboard kb = new form_popkeyboard(gt.text, "");
+            if (global.Show_Dialog(kb) == System.Windows.Forms.DialogResult.OK) gt.text = kb.backstring;
+            if (rotation)
+            {
+                string shown = "";
+                primitives.DisplayAngle(gt.rotation, ref shown, global.angleunit);
+                form_keypad7angle ka = new form_keypad7angle(AATools.GetTrText("_gl_Angle", "Rotation"), shown, global.angleunit, true);
+                if (global.Show_Dialog(ka) == System.Windows.Forms.DialogResult.OK) gt.rotation = ka.outputindegrees;
+            }
+            global.modified = true;
+            RedrawMap(RedrawMapMode.full, 0);
+        }
+
+        /// <summary>
+        /// Edit > adjust symbol: the symbol chosen from the survey's placed symbols gets the
+        /// symbol adjustment (MBmodal_SymAdjust); a survey without placed symbols says so.
+        /// </summary>
         public void respond_menu_symboladjust()
         {
-            messx_Simple(AATools.GetTrText("_NoSymbols", "This survey holds no placed symbols to adjust."), AATools.GetTrText("_SymbolAdjust", "Symbol"));
+            List<string> names = new List<string>();
+            List<int> symbols = Placed<graphicssymbol>(names);
+            if (symbols.Count == 0)
+            {
+                messx_Simple(AATools.GetTrText("_NoSymbols", "This survey holds no placed symbols to adjust."), AATools.GetTrText("_SymbolAdjust", "Symbol"));
+                return;
+            }
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, AATools.GetTrText("_SymbolAdjust", "Symbol"), 9f);
+            if (global.Show_Dialog(fgc) != System.Windows.Forms.DialogResult.OK || fgc.selection < 0) return;
+            new MBmodal_SymAdjust(this, symbols[fgc.selection], null).Present();
         }
+
+        // No terrain model or geophysics device is served: the menus say so.
 
         public void respond_menu_DTM()
         {

@@ -1123,6 +1123,12 @@ namespace penmapcore.net
                 respond_menu_share();
                 return;
             }
+            // the symbol adjustment's finish button
+            if (function == M_buttonbarfunc.ElementEdit_Finish && MBmodal is MBmodal_SymAdjust)
+            {
+                MBmodal.Close(false);
+                return;
+            }
             // The buttons of the home, collect and stake bars (MainWindow's MainHomeSet,
             // MainCollectSet, MainStakeSet) start the method or tool they name; the empty slots
             // do nothing, and a button whose tool this core lacks says so on the top strip.
@@ -1560,7 +1566,16 @@ namespace penmapcore.net
                 return -1;
             }
             int gi = ec.AddNode(c);
-            if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            graphics placed = st.WRAP.GFX_GetData(gi);
+            // a text code's point asks for its words (adjust-after-place: and its rotation); an
+            // adjust-after-place symbol is adjusted first, its GIS record follows (AdjGISreturn)
+            if (placed is graphicstext) TextAdjust(gi, ec.Definition != null && ec.Definition.AdjustAfterPlace);
+            if (placed is graphicssymbol && ec.Definition.AdjustAfterPlace)
+            {
+                RedrawMap(RedrawMapMode.full, 0);
+                new MBmodal_SymAdjust(this, gi, ec).Present();
+            }
+            else if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
             Send_ESChange_Event();
             RedrawMap(RedrawMapMode.addition, 0);
             return gi;

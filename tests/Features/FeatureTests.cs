@@ -8,6 +8,7 @@ using galnevex;
 using penmapcore.net;
 using PEFolders;
 using Xunit;
+using GalsaNor;
 using static Tests.Reflect;
 
 namespace Tests.Features
@@ -190,6 +191,86 @@ namespace Tests.Features
             WhileModal(() => fc = MakePointCode("OAK", 1, false));
             Assert.Equal(DialogResult.OK, fc.DialogResult);
             Assert.Equal("TREE", fc.returnDef.SymbolName);
+        }
+
+        static Func<bool> Type(string formname, string text)
+        {
+            return () =>
+            {
+                Form f = OpenForm(formname);
+                if (f == null) return false;
+                ((TextBox)Find(f, c => c is TextBox)).Text = text;
+                ((Button)f.AcceptButton).PerformClick();
+                return true;
+            };
+        }
+
+        static ROOT_ClearButton Slot(MainWindow w, M_buttonbarfunc f)
+        {
+            for (int n = 1; n <= 8; n++)
+            {
+                ROOT_ClearButton b = Field<ROOT_ClearButton>(w, "MB_" + n);
+                if (b.ButtonFunction == (int)f && b.Visible) return b;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void AnAdjustAfterPlaceSymbolCodeOpensTheSymbolAdjustmentThenTheGISEditor()
+        {
+            StartProject();
+            pi.st.codebank.AddCode(new escodedef("OAK#*~9", "Trees", "Trees", escodefeature.point, "TREE", 2, 3, 0, true, "", false), "Roads");
+            PickCode("OAK#*~9");
+            Form ed = null;
+            WhileModal(() => pi.EnterNodeAt(new coord(5, 5, 0)),
+                () =>
+                {
+                    // the toolbox's rotation button, by its right-click (a long press)
+                    MBmodal_SymAdjust adj = (MBmodal_SymAdjust)pi.MBmodal;
+                    mw.BeginInvoke((Action)(() => Call(mw, "SYMADJUST_RightClick", Slot(mw, M_buttonbarfunc.ElipseRot), EventArgs.Empty)));
+                    return true;
+                },
+                Type("form_keypad7angle", "45"),
+                () =>
+                {
+                    if (OpenForm("form_keypad7angle") != null) return false;
+                    mw.BeginInvoke((Action)(() => Call(mw, "MainButton_Click", Slot(mw, M_buttonbarfunc.ElementEdit_Finish), EventArgs.Empty)));
+                    return true;
+                },
+                () => (ed = OpenForm("GIS_Editor")) != null,
+                () => { Call(ed, "menuItem_CANCEL_Click", null, EventArgs.Empty); return true; });
+            graphicssymbol oak = (graphicssymbol)pi.st.WRAP.GFX_GetData(pi.ESCODE_GetCurrentCode().LastGFXindex);
+            Assert.Equal("TREE", oak.symbolname);
+            Assert.Equal(45, oak.rotation, 6);
+            Assert.Null(pi.MBmodal);
+        }
+
+        [Fact]
+        public void ATextCodePlacesItsTextWhichEditAdjustTextChangesAndASavedSurveyKeeps()
+        {
+            StartProject();
+            pi.st.codebank.AddCode(new escodedef("NAME#*~10", "Kerbs", "", escodefeature.point, 1.5, 0, false, false, "", false), "Roads");
+            pi.st.codebank.AddCode(new escodedef("POLE#*~11", "Trees", "", escodefeature.point, "POLE", 1, 1, 30, false, "", false), "Roads");
+            PickCode("NAME#*~10");
+            WhileModal(() => pi.EnterNodeAt(new coord(1, 2, 0)), Type("form_popkeyboard", "Gate"));
+            int gi = pi.ESCODE_GetCurrentCode().LastGFXindex;
+            Assert.Equal("Gate", ((graphicstext)pi.st.WRAP.GFX_GetData(gi)).text);
+            WhileModal(() => Call(mw, "EditPicker_Event", null, new MultiPurposeEventArgs(false, 2)), ChooseInList("Gate (1)"),
+                Type("form_popkeyboard", "North gate"), Type("form_keypad7angle", "90"));
+            PickCode("POLE#*~11");
+            pi.EnterNodeAt(new coord(3, 4, 0));
+            Assert.True(pi.savesurvey(true, true));
+            pi.ApplyTemplate(null);
+            Assert.True(pi.loadsurveynamedPDNorPDT(global.lastfilename, true));
+            graphicstext text = (graphicstext)pi.st.WRAP.GFX_GetData(gi);
+            Assert.Equal("North gate", text.text);
+            Assert.Equal(90, text.rotation, 6);
+            Assert.Equal(1.5, text.height, 6);
+            graphicssymbol pole = (graphicssymbol)pi.st.WRAP.GFX_GetData(gi + 1);
+            Assert.Equal("POLE", pole.symbolname);
+            Assert.Equal(30, pole.rotation, 6);
+            Assert.Equal(new List<string> { "TREE", "POLE" }, pi.st.symbols.Select(d => d.name).ToList());
+            Assert.Equal(new List<string> { "Dot", "Cross" }, pointstyles.stylelist.Select(p => p.pointname).ToList());
         }
 
         [Fact]

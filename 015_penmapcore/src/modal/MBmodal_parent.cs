@@ -1,4 +1,5 @@
 using System;
+using GalsaNor;
 
 namespace penmapcore.net
 {
@@ -127,13 +128,27 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Adjusts the size and rotation of a placed symbol (area #15).
+    /// Adjusts the rotation of the placed symbol GFXindex (area #15): its bar holds the rotation,
+    /// height and width buttons, whose right-click (MainWindow's SYMADJUST_RightClick) asks for
+    /// them, and the finish button. When it ends, a symbol placed by an adjust-after-place code
+    /// (Escode) gets its GIS record (GeneralSignalPlus.AdjGISreturn).
     /// </summary>
     public class MBmodal_SymAdjust : MBmodal_parent
     {
+        public int GFXindex = -1;
+        public escode Escode;
+
         public MBmodal_SymAdjust(intaface iface)
-            : base(iface, toolboxcategory.symbols, toolboxtypes.SYMADJUST, "")
+            : base(iface, toolboxcategory.ADJUSTMENTS, toolboxtypes.SYMADJUST, "")
         {
+        }
+
+        public MBmodal_SymAdjust(intaface iface, int gfxindex, escode esc)
+            : this(iface)
+        {
+            GFXindex = gfxindex;
+            Escode = esc;
+            name = AATools.GetTrText("_SymbolAdjust", "Symbol");
         }
 
         /// <summary>
@@ -144,6 +159,28 @@ namespace penmapcore.net
         public void UpdateRotation(double degrees)
         {
             Rotation = degrees;
+            graphicssymbol gs = iface.st.WRAP.GFX_GetData(GFXindex) as graphicssymbol;
+            if (gs == null) return;
+            gs.rotation = degrees;
+            global.modified = true;
+            iface.RedrawMap(RedrawMapMode.full, 0);
+        }
+
+        /// <summary>
+        /// Shows its bar over the main map.
+        /// </summary>
+        public void Present()
+        {
+            iface.MBmodal = this;
+            MainModalEventArgs e = new MainModalEventArgs();
+            e.buts.AddRange(new M_buttonbarfunc[] { M_buttonbarfunc.ElipseRot, M_buttonbarfunc.scaleHi, M_buttonbarfunc.ScaleWide, M_buttonbarfunc.ElementEdit_Finish });
+            iface.SendMainModalStateEvent(e);
+        }
+
+        public override void Close(bool stakeoutexiting)
+        {
+            base.Close(stakeoutexiting);
+            if (Escode != null) iface.SendGeneralSignalPlus(iface, GeneralSignalPlus.AdjGISreturn, new SymbolPostGIS(GFXindex, Escode));
         }
     }
 }

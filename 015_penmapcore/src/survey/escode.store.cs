@@ -106,6 +106,27 @@ namespace penmapcore.net
         graphics NewGraphic(graphic kind)
         {
             graphics g = new graphics();
+            // a point of a text or symbol code carries the code's text or symbol
+            if (kind == graphic.point && CurrentGraphic == escodetype.text)
+            {
+                graphicstext gt = new graphicstext();
+                gt.text = CurrentPointCode != "" ? CurrentPointCode : (Definition == null ? Name : Definition.VisibleName);
+                if (Definition != null && Definition.HasTextParams)
+                {
+                    gt.height = Definition.TextHeight > 0 ? Definition.TextHeight : 1;
+                    gt.rotation = Definition.TextRotation;
+                }
+                g = gt;
+            }
+            else if (kind == graphic.point && CurrentGraphic == escodetype.symbol && Definition != null)
+            {
+                graphicssymbol gs = new graphicssymbol();
+                gs.symbolname = Definition.SymbolName;
+                gs.height = Definition.SafeSymbolHeight;
+                gs.width = Definition.SafeSymbolWidth;
+                gs.rotation = Definition.SafeSymbolRotation;
+                g = gs;
+            }
             g.id = kind;
             g.drawtype = CurrentGraphic;
             if (Definition != null)
@@ -359,7 +380,7 @@ namespace penmapcore.net
         /// dark green edge, a line blue; highlighted, a thick orange outline over it; withnodes,
         /// a small square on each of its nodes.
         /// </summary>
-        public void draw(Graphics g, transform t, store st, bool highlight, bool withnodes)
+        public virtual void draw(Graphics g, transform t, store st, bool highlight, bool withnodes)
         {
             if (!valid) return;
             using (Brush areabrush = new SolidBrush(Color.FromArgb(255, 200, 230, 200)))
@@ -396,6 +417,61 @@ namespace penmapcore.net
                         if (closed) g.DrawPolygon(hilitepen, pts);
                         else g.DrawLines(hilitepen, pts);
                     }
+                }
+            }
+        }
+    }
+
+    public partial class graphicstext
+    {
+        /// <summary>
+        /// The text at its point, its height in the view's scale (6 pixels at least), turned by
+        /// its rotation.
+        /// </summary>
+        public override void draw(Graphics g, transform t, store st, bool highlight, bool withnodes)
+        {
+            if (!valid || nodes.Count == 0) return;
+            coord c = st.coordAtIndex(nodes[0]);
+            if (!c.IsValid()) return;
+            PointF p = t.UserToPixelF(c.x, c.y);
+            PointF top = t.UserToPixelF(c.x, c.y + height);
+            float px = Math.Max(6f, Math.Abs(top.Y - p.Y) + Math.Abs(top.X - p.X));
+            System.Drawing.Drawing2D.Matrix was = g.Transform;
+            using (Font font = new Font(FontFamily.GenericSansSerif, px, GraphicsUnit.Pixel))
+            {
+                g.TranslateTransform(p.X, p.Y);
+                g.RotateTransform((float)rotation);
+                g.DrawString(text, font, highlight ? Brushes.Orange : Brushes.DarkBlue, 0, -px);
+                g.Transform = was;
+            }
+        }
+    }
+
+    public partial class graphicssymbol
+    {
+        /// <summary>
+        /// The strokes of its symbol (store.symbols) round its point, scaled to its width and
+        /// height and turned by its rotation; a symbol the survey lacks shows as a square.
+        /// </summary>
+        public override void draw(Graphics g, transform t, store st, bool highlight, bool withnodes)
+        {
+            if (!valid || nodes.Count == 0) return;
+            coord c = st.coordAtIndex(nodes[0]);
+            if (!c.IsValid()) return;
+            symbol.defsymbol ds = st.symbols.Find(x => string.Compare(x.name, symbolname, StringComparison.OrdinalIgnoreCase) == 0);
+            List<List<PointF>> strokes = ds != null ? ds.strokes : new List<List<PointF>> { new List<PointF> { new PointF(-0.5f, -0.5f), new PointF(0.5f, -0.5f), new PointF(0.5f, 0.5f), new PointF(-0.5f, 0.5f), new PointF(-0.5f, -0.5f) } };
+            double r = rotation * Math.PI / 180, cos = Math.Cos(r), sin = Math.Sin(r);
+            using (Pen pen = new Pen(highlight ? Color.Orange : Color.DarkGreen, 2))
+            {
+                foreach (List<PointF> stroke in strokes)
+                {
+                    List<PointF> pl = new List<PointF>();
+                    foreach (PointF sp in stroke)
+                    {
+                        double x = sp.X * width, y = sp.Y * height;
+                        pl.Add(t.UserToPixelF(c.x + x * cos + y * sin, c.y - x * sin + y * cos));
+                    }
+                    if (pl.Count > 1) g.DrawLines(pen, pl.ToArray());
                 }
             }
         }

@@ -16,8 +16,10 @@ namespace penmapcore.net
     /// LAYER	&lt;name&gt;	&lt;1 visible / 0 hidden&gt;
     /// NODE	&lt;point number&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;	&lt;1 free / 0 in a graphic&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
     ///      	&lt;method&gt;	&lt;time, ISO 8601, empty if unknown&gt;	&lt;1 deleted / 0&gt;   (files without them read as "", unknown, 0)
-    /// GFX	&lt;G plain / P polymix / T text&gt;	&lt;graphic&gt;	&lt;layer index&gt;	&lt;1 valid / 0&gt;	&lt;node,node,...&gt;
+    /// GFX	&lt;G plain / P polymix / T text / S symbol&gt;	&lt;graphic&gt;	&lt;layer index&gt;	&lt;1 valid / 0&gt;	&lt;node,node,...&gt;
     /// ELEM	&lt;polymixtype&gt;	&lt;node,node,...&gt;     (an element of the GFX before it)
+    /// TEXT	&lt;text&gt;	&lt;height&gt;	&lt;rotation&gt;     (of the text GFX before it)
+    /// SYMBOL	&lt;symbol name&gt;	&lt;height&gt;	&lt;width&gt;	&lt;rotation&gt;     (of the symbol GFX before it)
     /// RESECT	&lt;station node&gt;	&lt;ResectionType&gt;	&lt;station x,y,z&gt;	&lt;instrument height&gt;	&lt;orientation, radians&gt;	&lt;scale&gt;
     ///      	&lt;residual&gt;	&lt;order made&gt;	&lt;backsight x,y,z&gt;	&lt;known points x,y,z;x,y,z;...&gt;   (a total-station set-up)
     /// </code>
@@ -113,8 +115,12 @@ namespace penmapcore.net
         public static List<string> GraphicLines(graphics g)
         {
             List<string> lines = new List<string>();
-            string kind = g is graphicspolymix ? "P" : g is graphicstext ? "T" : "G";
+            string kind = g is graphicspolymix ? "P" : g is graphicstext ? "T" : g is graphicssymbol ? "S" : "G";
             lines.Add("GFX\t" + kind + "\t" + g.id.ToString() + "\t" + g.layerindex.ToString(CultureInfo.InvariantCulture) + "\t" + (g.valid ? "1" : "0") + "\t" + Join(g.nodes));
+            graphicstext gt = g as graphicstext;
+            if (gt != null) lines.Add("TEXT\t" + Esc(gt.text) + "\t" + N(gt.height) + "\t" + N(gt.rotation));
+            graphicssymbol gs = g as graphicssymbol;
+            if (gs != null) lines.Add("SYMBOL\t" + Esc(gs.symbolname) + "\t" + N(gs.height) + "\t" + N(gs.width) + "\t" + N(gs.rotation));
             graphicspolymix pm = g as graphicspolymix;
             if (pm != null)
             {
@@ -204,13 +210,26 @@ namespace penmapcore.net
                             d.deleted = f[12] == "1";
                             break;
                         case "GFX":
-                            last = f[1] == "P" ? new graphicspolymix() : f[1] == "T" ? new graphicstext() : new graphics();
+                            last = f[1] == "P" ? new graphicspolymix() : f[1] == "T" ? new graphicstext() : f[1] == "S" ? new graphicssymbol() : new graphics();
                             last.id = (graphic)Enum.Parse(typeof(graphic), f[2]);
                             last.layerindex = int.Parse(f[3], CultureInfo.InvariantCulture);
                             if (last.layerindex >= 0 && last.layerindex < st.layers.Count) last.layer = st.layers[last.layerindex];
                             last.valid = f[4] == "1";
                             last.nodes = Split(f[5]);
                             st.WRAP.GFX_Add(last);
+                            break;
+                        case "TEXT":
+                            graphicstext gt = (graphicstext)last;
+                            gt.text = Unesc(f[1]);
+                            gt.height = D(f[2]);
+                            gt.rotation = D(f[3]);
+                            break;
+                        case "SYMBOL":
+                            graphicssymbol gs = (graphicssymbol)last;
+                            gs.symbolname = Unesc(f[1]);
+                            gs.height = D(f[2]);
+                            gs.width = D(f[3]);
+                            gs.rotation = D(f[4]);
                             break;
                         case "ELEM":
                             polymixelement e = new polymixelement();
