@@ -24,7 +24,8 @@ namespace penmapcore.net
         ZM_QUICKDRAW = 21,
         ZOOM_ZOOMBOX = ZM_NEAREST,
         ZOOM_ZOOMCURSOR = 23,
-        NODES = 30,
+        // The nodes button (TB_2) shows and toggles the quick-draw state (ReactZOOM).
+        NODES = ZM_QUICKDRAW,
         TRASH = 31,
         UNDO = 32,
         PLAN = 33,
@@ -34,8 +35,10 @@ namespace penmapcore.net
         TOPSTRIP_LOGO = 900,
         POINTMANAGER = 901,
         TABLEMANAGER = 902,
-        tableManagementOn = 903,
-        tableManagementOff = 904,
+        // TB_1 of the stake-out and main-work bars: the table manager, else the point manager,
+        // as TM and PM on the home bar.
+        tableManagementOn = TABLEMANAGER,
+        tableManagementOff = POINTMANAGER,
         HOME = TOPSTRIP_LOGO,
         PM = POINTMANAGER,
         TM = TABLEMANAGER,
@@ -62,14 +65,10 @@ namespace penmapcore.net
         ENTRYNAV,
         NO_MODE,
         CollectionCodes,
-        Stakeout,
         MainWork,
-        RoadService,
         RTK,
         PointNumberCoding,
         SurveyInspect,
-        Toolbox,
-        Virtual,
         Measure,
         autoedit,
         manual,
@@ -144,12 +143,17 @@ namespace penmapcore.net
         mark = MISC,
         stake = POINTMAN,
         CollectModal = POINTMAN,
+        // The logo's spellings of the modal bars: it closes the toolbox there.
+        Toolbox = METHOD,
+        Virtual = POINTMAN,
         priority = ENTRYNAV,
         tsstakeout = STAKEPOINT,
+        RoadService = STAKEPOINT,
         StakeGPS = STAKEPOINT,
         Demandstake = STAKEPOINT,
         stakeout_search = STAKEPOINT,
         TStstakeout = STAKEPOINT_CONT,
+        Stakeout = STAKEPOINT_CONT,
         StakeTS = STAKEPOINT_CONT,
         DemandstakeTS = STAKEPOINT_CONT,
         stakeout_search_t = STAKEPOINT_CONT,
@@ -808,21 +812,25 @@ namespace penmapcore.net
     public enum GPS_Display_config
     {
         normalStrip,
-        Hdop,
-        Vdop,
-        Rms2D,
-        Age,
-        SensorStrength,
         LGM,
         HGM,
         PDOP,
         FIX,
         AGE,
         SO,
-        VRtiltDistance,
-        HorzStDev,
         VertStDev,
-        EllipseAxes,
+        // The quantities the top strip (MapDisplayHandlers' GPS_DisplayTopStrip) passes on and
+        // MainWindow.ChangeTopStripDisplay shows, in the modes the quality label's tap cycles
+        // through (MainWindow.clicklabel_quality_Click): the 2D RMS as a distance, the HDOP as
+        // "(H) ...", the PDOP, the age of the corrections and the sensor's reading as "S:...".
+        Rms2D = LGM,
+        VRtiltDistance = LGM,
+        Hdop = HGM,
+        HorzStDev = HGM,
+        Vdop = PDOP,
+        Age = AGE,
+        SensorStrength = SO,
+        EllipseAxes = SO,
     }
 
     [Flags]
@@ -1060,6 +1068,7 @@ namespace penmapcore.net
     public enum toolboxtypes
     {
         FreehandMetToolBox,
+        MiscToolBox,
         symbols_adjust2seals,
         datamgmt_FILEMGMT,
         note_text_new,

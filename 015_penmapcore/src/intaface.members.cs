@@ -472,6 +472,43 @@ namespace penmapcore.net
             canvas.Disposed += delegate { autosavetimer.Enabled = false; };
         }
 
+        void StartPowerTimer()
+        {
+            System.Windows.Forms.Timer powertimer = new System.Windows.Forms.Timer();
+            powertimer.Interval = 5000;
+            powertimer.Tick += delegate { CheckPower(); };
+            powertimer.Enabled = true;
+            canvas.Disposed += delegate { powertimer.Enabled = false; };
+        }
+
+        [System.Runtime.InteropServices.DllImport("coredll.dll")]
+        static extern uint GetSystemPowerStatusEx2(byte[] status, uint length, bool update);
+
+        int aclinestatus = -1;
+        int batterypercent = -1;
+
+        /// <summary>
+        /// Reads the handheld's power status (every 5 s while the window is there): the window
+        /// hears BATTERY_ONLINE when the handheld comes onto the AC line, BATTERY_OFFLINE when it
+        /// leaves it, and BATTERY_STATUS_UPDATE_SIGNAL when the battery's charge changes.
+        /// </summary>
+        public void CheckPower()
+        {
+            // SYSTEM_POWER_STATUS_EX2: ACLineStatus is its first byte (1 online), BatteryLifePercent its third.
+            byte[] status = new byte[64];
+            if (GetSystemPowerStatusEx2(status, (uint)status.Length, true) == 0) return;
+            if (status[0] != aclinestatus)
+            {
+                aclinestatus = status[0];
+                SendGeneralSignal(this, aclinestatus == 1 ? GeneralSignal.BATTERY_ONLINE : GeneralSignal.BATTERY_OFFLINE);
+            }
+            if (status[2] != batterypercent)
+            {
+                batterypercent = status[2];
+                SendGeneralSignal(this, GeneralSignal.BATTERY_STATUS_UPDATE_SIGNAL);
+            }
+        }
+
         /// <summary>
         /// Writes a backup of a changed survey into the autosave folder, unless autosave is off
         /// or inhibited (global.AutoSaveInhibitCounter). The backup list (primitives.backuplistname)
@@ -1163,6 +1200,16 @@ namespace penmapcore.net
                 case M_buttonbarfunc.c_stakepoint:
                 case M_buttonbarfunc.s_stakeout:
                     SendGeneralSignalPlus(this, GeneralSignalPlus.PointManager_PickPoint, (int)function);
+                    return;
+                // the home bar's more: the misc toolbox, a modal bar of the misc menus
+                // (MainWindow.ReactMISC), which the logo closes
+                case M_buttonbarfunc.c_more_collect:
+                    MBmodal = new MBmodal_parent(this, toolboxcategory.OLV, toolboxtypes.MiscToolBox, "");
+                    MainModalEventArgs misc = new MainModalEventArgs();
+                    misc.buts.AddRange(new M_buttonbarfunc[] { M_buttonbarfunc.MISC0_EDIT, M_buttonbarfunc.MC3_IDFUNCT,
+                        M_buttonbarfunc.MC4_SETTINGS, M_buttonbarfunc.MISC_WORKSPACE, M_buttonbarfunc.MC1_EXPORT_MENU,
+                        M_buttonbarfunc.MC0_INSTRUMENT_SETUP, M_buttonbarfunc.MC4_STAKEOUT });
+                    SendMainModalStateEvent(misc);
                     return;
                 case M_buttonbarfunc.default_button:
                 case M_buttonbarfunc.blank:
