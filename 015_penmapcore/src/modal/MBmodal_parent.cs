@@ -167,12 +167,14 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Shows its bar over the main map.
+        /// Shows its bar over the main map or the collect bar.
         /// </summary>
         public void Present()
         {
             iface.MBmodal = this;
             MainModalEventArgs e = new MainModalEventArgs();
+            // over the collect bar it gives the collect bar back when it ends
+            if (global.mainButtonMode == global.SurveyCollectionMode) e.restoremode = global.SurveyCollectionMode;
             e.buts.AddRange(new M_buttonbarfunc[] { M_buttonbarfunc.ElipseRot, M_buttonbarfunc.scaleHi, M_buttonbarfunc.ScaleWide, M_buttonbarfunc.ElementEdit_Finish });
             iface.SendMainModalStateEvent(e);
         }
