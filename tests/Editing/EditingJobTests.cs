@@ -70,7 +70,12 @@ namespace Tests.Editing
                 Assert.Equal(2, st.LiveGraphics().Count);
                 string before = Geometry(st);
 
-                foreach (int choice in new int[] { 1, 2, 4, 7 }) rig.Pick("ExportPicker_Event", choice);
+                foreach (int choice in new int[] { 1, 2, 4, 7 })
+                {
+                    // the node base: no export template
+                    if (choice == 4) rig.AnswerList("[None]");
+                    rig.Pick("ExportPicker_Event", choice);
+                }
                 rig.Answer(delegate(Form f) { if (!(f is Form_FolderSelector)) return false; f.DialogResult = DialogResult.OK; return true; });
                 rig.Pick("ExportPicker_Event", 5);
                 string ex = PE_folders.Folder_Export + "\\survey";
