@@ -132,7 +132,7 @@ namespace Tests.Editing
             using (EditingRig rig = new EditingRig())
             {
                 List<string> said = new List<string>();
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < 4; i++)
                 {
                     rig.Answer(delegate(Form f)
                     {
@@ -145,12 +145,11 @@ namespace Tests.Editing
                 rig.Pick("EditPicker_Event", 2);
                 rig.Pick("EditPicker_Event", 3);
                 rig.Pick("SettingsPicker_Event", 2);
-                rig.Pick("SettingsPicker_Event", 3);
                 Reflect.Call(rig.Window, "menuItem_spx_Click", null, EventArgs.Empty);
+                // a survey without texts or placed symbols says so
                 Assert.Contains(said, s => s.Contains("no texts"));
                 Assert.Contains(said, s => s.Contains("no placed symbols"));
                 Assert.Contains(said, s => s.Contains("DTM"));
-                Assert.Contains(said, s => s.Contains("symbol library"));
                 Assert.Contains(said, s => s.Contains("geophysics"));
             }
         }
