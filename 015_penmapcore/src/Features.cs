@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Globalization;
+using System.IO;
 
 namespace penmapcore.net
 {
@@ -389,9 +391,61 @@ namespace penmapcore.net
 
     public class symbol
     {
+        /// <summary>
+        /// A symbol of the template's symbol file (.sdn), one a line: its name, then its strokes
+        /// in a box of 1 by 1 round the point, "name|x,y x,y ...;x,y ..." ('.' decimals).
+        /// </summary>
         public class defsymbol
         {
             public string name = "";
+            public List<List<PointF>> strokes = new List<List<PointF>>();
+        }
+
+        /// <summary>
+        /// The symbols of a symbol file; none for a missing or empty file.
+        /// </summary>
+        public static List<defsymbol> Read(string path)
+        {
+            List<defsymbol> list = new List<defsymbol>();
+            if (!File.Exists(path)) return list;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] f = line.Split('|');
+                if (f[0].Trim().Length == 0) continue;
+                defsymbol ds = new defsymbol();
+                ds.name = f[0].Trim();
+                for (int i = 1; i < f.Length; i++)
+                {
+                    foreach (string run in f[i].Split(';'))
+                    {
+                        List<PointF> stroke = new List<PointF>();
+                        foreach (string xy in run.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            string[] p = xy.Split(',');
+                            stroke.Add(new PointF(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture)));
+                        }
+                        if (stroke.Count > 0) ds.strokes.Add(stroke);
+                    }
+                }
+                list.Add(ds);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Writes symbols as a symbol file that Read reads back.
+        /// </summary>
+        public static void Write(List<defsymbol> symbols, string path)
+        {
+            List<string> lines = new List<string>();
+            foreach (defsymbol ds in symbols)
+            {
+                List<string> runs = new List<string>();
+                foreach (List<PointF> stroke in ds.strokes)
+                    runs.Add(string.Join(" ", stroke.ConvertAll(p => p.X.ToString("R", CultureInfo.InvariantCulture) + "," + p.Y.ToString("R", CultureInfo.InvariantCulture)).ToArray()));
+                lines.Add(ds.name + "|" + string.Join(";", runs.ToArray()));
+            }
+            File.WriteAllLines(path, lines.ToArray());
         }
     }
 
@@ -400,9 +454,30 @@ namespace penmapcore.net
         public string pointname = "";
     }
 
+    /// <summary>
+    /// The point styles a point code may draw with: the template's point style file (its
+    /// "points=" entry, pointstyles*.txt in the configfiles folder), a style name a line.
+    /// </summary>
     public static class pointstyles
     {
         public static List<pointstyleobject> stylelist = new List<pointstyleobject>();
+
+        public static void Load(string path)
+        {
+            stylelist = new List<pointstyleobject>();
+            if (!File.Exists(path)) return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                pointstyleobject ps = new pointstyleobject();
+                ps.pointname = line.Split('|', ',')[0].Trim();
+                if (ps.pointname.Length > 0) stylelist.Add(ps);
+            }
+        }
+
+        public static void Save(string path)
+        {
+            File.WriteAllLines(path, stylelist.ConvertAll(ps => ps.pointname).ToArray());
+        }
     }
 
     /// <summary>
@@ -435,8 +510,27 @@ namespace penmapcore.net
         }
     }
 
+    /// <summary>
+    /// A text placed on a point by a text code: its words, its height (survey units) and its
+    /// rotation (degrees, clockwise from the x axis of the map).
+    /// </summary>
     public partial class graphicstext : graphics
     {
+        public string text = "";
+        public double height = 1;
+        public double rotation;
+    }
+
+    /// <summary>
+    /// A symbol of the survey's symbols placed on a point by a symbol code: its name, its height
+    /// and width (survey units) and its rotation (degrees, clockwise).
+    /// </summary>
+    public partial class graphicssymbol : graphics
+    {
+        public string symbolname = "";
+        public double height = 1;
+        public double width = 1;
+        public double rotation;
     }
 
     public class polymixelement

@@ -263,13 +263,14 @@ namespace penmapcore.net
         public static List<string> SurveyFileExtensionList(bool all)
         {
             if (all) return new List<string> { "" };
-            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix, CodesSuffix, GISSuffix };
+            return new List<string> { ".pdn", onefile.InfoSuffix, onefile.ThumbnailSuffix, CodesSuffix, GISSuffix, SymbolsSuffix, PointStylesSuffix };
         }
 
         /// <summary>
-        /// The members of a .pdt that hold the survey's own code library and its GIS tables and records.
+        /// The members of a .pdt that hold the survey's own code library, its GIS tables and
+        /// records, its symbols and its point styles.
         /// </summary>
-        const string CodesSuffix = "_CODES.txt", GISSuffix = "_GIS.xml";
+        const string CodesSuffix = "_CODES.txt", GISSuffix = "_GIS.xml", SymbolsSuffix = "_SYMBOLS.sdn", PointStylesSuffix = "_POINTSTYLES.txt";
 
         enum canvasmousemode { node, zoomwindow, pan }
         canvasmousemode canvasmode = canvasmousemode.node;
@@ -289,7 +290,8 @@ namespace penmapcore.net
         /// <summary>
         /// Enters a point at canvas pixel x, y with the point system's number, code and notes.
         /// While a line or area code is current, the point is its graphic's next node (the
-        /// graphic is made, on the code's layer, with the first point); else it is a free point.
+        /// graphic is made, on the code's layer, with the first point); under a point code it is
+        /// that code's point; else it is a free point.
         /// </summary>
         public int EnterNodeAt(int x, int y)
         {
@@ -297,12 +299,14 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Enters a point at the survey coordinate c (the methods' points), as a tap does.
+        /// Enters a point at the survey coordinate c (the methods' points), as a tap does. Under
+        /// a point code the point is coded as a measured one is (ESCODE_AddNode).
         /// </summary>
         public int EnterNodeAt(coord c)
         {
             escode ec = ESCODE_GetCurrentCode();
             graphics g = null;
+            if (codingactive && ec != null && ec.Valid && ec.FeatureType == escodefeature.point) return st.WRAP.GFX_GetData(ESCODE_AddNode(c)).nodes[0];
             if (ec != null && ec.Valid && (ec.FeatureType == escodefeature.line || ec.FeatureType == escodefeature.area))
             {
                 if (ec.GFXindex < 0 || st.WRAP.GFX_GetData(ec.GFXindex) == null)
@@ -366,7 +370,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// Writes the survey's members beside pdt and packs them into it: the .pdn, the code
-        /// library (_CODES.txt) and GIS (_GIS.xml), with withinfo the _INFO.xml, with thumbnail a
+        /// library (_CODES.txt), GIS (_GIS.xml), symbols (_SYMBOLS.sdn) and point styles
+        /// (_POINTSTYLES.txt), with withinfo the _INFO.xml, with thumbnail a
         /// _THUMB.jpg of the canvas.
         /// </summary>
         bool WriteSurveyContainer(string pdt, bool withinfo, bool thumbnail)
@@ -383,6 +388,10 @@ namespace penmapcore.net
                 many.Add(SurveySibling(pdt, CodesSuffix));
                 gismain.WriteData(SurveySibling(pdt, GISSuffix));
                 many.Add(SurveySibling(pdt, GISSuffix));
+                symbol.Write(st.symbols, SurveySibling(pdt, SymbolsSuffix));
+                many.Add(SurveySibling(pdt, SymbolsSuffix));
+                pointstyles.Save(SurveySibling(pdt, PointStylesSuffix));
+                many.Add(SurveySibling(pdt, PointStylesSuffix));
                 if (withinfo)
                 {
                     string infofile = SurveySibling(pdt, onefile.InfoSuffix);
@@ -424,8 +433,8 @@ namespace penmapcore.net
 
         /// <summary>
         /// Reads the survey of a .pdt (its members unpacked beside it while they are read) or of
-        /// a bare .pdn into into, and with info its _INFO.xml, code library and GIS. False when it
-        /// holds no readable survey.
+        /// a bare .pdn into into, and with info its _INFO.xml, code library, GIS, symbols and point
+        /// styles. False when it holds no readable survey.
         /// </summary>
         bool ReadSurveyFile(string path, store into, PenmapInfo info)
         {
@@ -440,6 +449,8 @@ namespace penmapcore.net
                 if (File.Exists(SurveySibling(path, CodesSuffix))) into.codebank = new escodedefbank(new List<string>(File.ReadAllLines(SurveySibling(path, CodesSuffix))));
                 gismain = new GISmain();
                 if (File.Exists(SurveySibling(path, GISSuffix))) gismain.ReadData(SurveySibling(path, GISSuffix));
+                into.symbols = symbol.Read(SurveySibling(path, SymbolsSuffix));
+                if (File.Exists(SurveySibling(path, PointStylesSuffix))) pointstyles.Load(SurveySibling(path, PointStylesSuffix));
             }
             if (many != null)
             {
@@ -745,10 +756,6 @@ namespace penmapcore.net
             surveyinfo.Description = comments ?? "";
             surveyinfo.Tags = tags ?? "";
             ApplyTemplate(template);
-            if (template != null && !string.IsNullOrEmpty(template.name))
-            {
-                st.FileName_Symbol = PEFolders.PE_folders.Folder_Configfiles + "\\" + template.symfilename + ".sdn";
-            }
             string folder = SafePath.GetDirectoryName(filename);
             if (folder != "") PEFolders.PE_folders.Folder_MyPenmap = folder;
             global.lastfilename = PDTfilename(filename);
@@ -1160,6 +1167,12 @@ namespace penmapcore.net
                 respond_menu_share();
                 return;
             }
+            // the symbol adjustment's finish button
+            if (function == M_buttonbarfunc.ElementEdit_Finish && MBmodal is MBmodal_SymAdjust)
+            {
+                MBmodal.Close(false);
+                return;
+            }
             // The buttons of the home, collect and stake bars (MainWindow's MainHomeSet,
             // MainCollectSet, MainStakeSet) start the method or tool they name; the empty slots
             // do nothing, and a button whose tool this core lacks says so on the top strip.
@@ -1258,9 +1271,34 @@ namespace penmapcore.net
             ExportFile(path, delegate(string f, List<exchangeitem> items) { exchange.WriteDXF(f, items, 0.5); }, silent);
         }
 
+        /// <summary>
+        /// The points as text: the export templates (ExportTemplateTools) are offered first, the
+        /// one chosen becomes the current one (global.ExportTemplateName) and writes the file, its
+        /// fields with its separator and decimals; "[None]" writes the plain node base (CSV); the
+        /// last entry asks the window to make, edit or delete a template.
+        /// </summary>
         public void respond_menu_exportnodebase()
         {
-            ExportFile(ExportPath("_nodes.csv"), exchange.WriteCSV, false);
+            List<string> names = new List<string>();
+            new ExportTemplateTools().listtemplatefiles(ref names, false, true);
+            names[0] = "[" + GalsaNor.AATools.GetTrText("_gl_None", "None") + "]";
+            names.Add(GalsaNor.AATools.GetTrText("_ExpTemplates", "Templates: new, edit, delete"));
+            Form_GeneralChoose fgc = new Form_GeneralChoose(names, GalsaNor.AATools.GetTrText("_ExpTemplate", "Export template"), 9f, Math.Max(0, names.IndexOf(global.ExportTemplateName)));
+            if (global.Show_Dialog(fgc) != DialogResult.OK || fgc.selection < 0) return;
+            if (fgc.selection == names.Count - 1)
+            {
+                SendGeneralSignal(this, GeneralSignal.EXPORT_CREATEEDITTEMPLATE);
+                return;
+            }
+            global.ExportTemplateName = fgc.selection == 0 ? "" : names[fgc.selection];
+            global.saveExportTemplateName();
+            if (global.ExportTemplateName == "")
+            {
+                ExportFile(ExportPath("_nodes.csv"), exchange.WriteCSV, false);
+                return;
+            }
+            FormExp_Text.ExpTemplate t = FormExp_Text.ExpTemplate.Load(PEFolders.PE_folders.Folder_Configfiles + "\\export." + global.ExportTemplateName + ".txt");
+            ExportFile(ExportPath("_nodes." + FormExp_Text.ExpTemplate.FileTypes[t.FileType].ToLower()), delegate(string f, List<exchangeitem> items) { exchange.WriteTemplate(f, st, t); }, false);
         }
 
         public bool allow_respond_menu_exportshape()
@@ -1582,7 +1620,16 @@ namespace penmapcore.net
                 return -1;
             }
             int gi = ec.AddNode(c);
-            if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
+            graphics placed = st.WRAP.GFX_GetData(gi);
+            // a text code's point asks for its words (adjust-after-place: and its rotation); an
+            // adjust-after-place symbol is adjusted first, its GIS record follows (AdjGISreturn)
+            if (placed is graphicstext) TextAdjust(gi, ec.Definition != null && ec.Definition.AdjustAfterPlace);
+            if (placed is graphicssymbol && ec.Definition.AdjustAfterPlace)
+            {
+                RedrawMap(RedrawMapMode.full, 0);
+                new MBmodal_SymAdjust(this, gi, ec).Present();
+            }
+            else if (!ec.Started && ec.HasGIS && ec.LastGFXindex >= 0) ESCODE_AddGIS();
             Send_ESChange_Event();
             RedrawMap(RedrawMapMode.addition, 0);
             return gi;
@@ -1656,18 +1703,22 @@ namespace penmapcore.net
 
         /// <summary>
         /// The template's files (in the configfiles folder) become the survey's: its code
-        /// library (.txt), its GIS tables (.xsd, empty) and its layers (.lay, a layer name at the
-        /// start of each line, before any '|' or ',').
+        /// library (.txt), its symbols (.sdn), its point styles (.txt), its GIS tables (.xsd,
+        /// empty) and its layers (.lay, a layer name at the start of each line, before any '|'
+        /// or ',').
         /// </summary>
         public void ApplyTemplate(TemplateInfo template)
         {
             gismain = new GISmain();
             st.codebank = new escodedefbank();
             st.FileName_Codes = "";
+            st.symbols = new List<symbol.defsymbol>();
             st.FileName_Template = template == null ? "" : template.fullfilename;
             if (template == null) return;
             string folder = PEFolders.PE_folders.Folder_Configfiles + "\\";
             if (template.codefilename != "") st.LoadCodes(folder + template.codefilename + ".txt");
+            if (template.symfilename != "") st.LoadSymbols(folder + template.symfilename + ".sdn");
+            pointstyles.Load(folder + template.pointfilename + ".txt");
             if (template.GISfilename != "" && File.Exists(folder + template.GISfilename + ".xsd"))
             {
                 gismain.LoadSchema(folder + template.GISfilename + ".xsd");

@@ -8,6 +8,7 @@ using galnevex;
 using penmapcore.net;
 using PEFolders;
 using Xunit;
+using GalsaNor;
 using static Tests.Reflect;
 
 namespace Tests.Features
@@ -159,6 +160,148 @@ namespace Tests.Features
             Assert.InRange(la.Centroid.x, 109.99, 110.01);
         }
 
+        /// <summary>
+        /// A point code made in Form_FeatureCreator: graphic gfx (0 point style, 1 symbol, 3 text)
+        /// with the first style or symbol of the template.
+        /// </summary>
+        static Form_FeatureCreator MakePointCode(string name, int gfx, bool adjust)
+        {
+            Form_FeatureCreator fc = new Form_FeatureCreator(global.intface.st.codebank);
+            Field<TextBox>(fc, "textBox_FeatName").Text = name;
+            Field<ComboBox>(fc, "comboBox_Page").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_FeatType").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_GFX").SelectedIndex = gfx;
+            Field<ComboBox>(fc, "comboBox_Layer").SelectedIndex = 0;
+            if (Field<ComboBox>(fc, "comboBox_Pointstyle").Items.Count > 0) Field<ComboBox>(fc, "comboBox_Pointstyle").SelectedIndex = 0;
+            if (Field<ComboBox>(fc, "comboBox_Symbol").Items.Count > 0) Field<ComboBox>(fc, "comboBox_Symbol").SelectedIndex = 0;
+            if (adjust) Call(fc, "CL_Auto_Click", null, EventArgs.Empty);
+            Call(fc, "menuItem_OK_Click", null, EventArgs.Empty);
+            return fc;
+        }
+
+        [Fact]
+        public void PointCodesOfAPointStyleAndOfASymbolOfTheTemplateAreMade()
+        {
+            StartProject();
+            Form_FeatureCreator fc = null;
+            // a refusal's message box is closed by WhileModal
+            WhileModal(() => fc = MakePointCode("POST", 0, false));
+            Assert.Equal(DialogResult.OK, fc.DialogResult);
+            Assert.Equal("Dot", fc.returnDef.SymbolName);
+            WhileModal(() => fc = MakePointCode("OAK", 1, false));
+            Assert.Equal(DialogResult.OK, fc.DialogResult);
+            Assert.Equal("TREE", fc.returnDef.SymbolName);
+        }
+
+        static Func<bool> Type(string formname, string text)
+        {
+            return () =>
+            {
+                Form f = OpenForm(formname);
+                if (f == null) return false;
+                ((TextBox)Find(f, c => c is TextBox)).Text = text;
+                ((Button)f.AcceptButton).PerformClick();
+                return true;
+            };
+        }
+
+        static ROOT_ClearButton Slot(MainWindow w, M_buttonbarfunc f)
+        {
+            for (int n = 1; n <= 8; n++)
+            {
+                ROOT_ClearButton b = Field<ROOT_ClearButton>(w, "MB_" + n);
+                if (b.ButtonFunction == (int)f && b.Visible) return b;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void AnAdjustAfterPlaceSymbolCodeOpensTheSymbolAdjustmentThenTheGISEditor()
+        {
+            StartProject();
+            pi.st.codebank.AddCode(new escodedef("OAK#*~9", "Trees", "Trees", escodefeature.point, "TREE", 2, 3, 0, true, "", false), "Roads");
+            PickCode("OAK#*~9");
+            Form ed = null;
+            WhileModal(() => pi.EnterNodeAt(new coord(5, 5, 0)),
+                () =>
+                {
+                    // the toolbox's rotation button, by its right-click (a long press)
+                    MBmodal_SymAdjust adj = (MBmodal_SymAdjust)pi.MBmodal;
+                    mw.BeginInvoke((Action)(() => Call(mw, "SYMADJUST_RightClick", Slot(mw, M_buttonbarfunc.ElipseRot), EventArgs.Empty)));
+                    return true;
+                },
+                Type("form_keypad7angle", "45"),
+                () =>
+                {
+                    if (OpenForm("form_keypad7angle") != null) return false;
+                    mw.BeginInvoke((Action)(() => Call(mw, "MainButton_Click", Slot(mw, M_buttonbarfunc.ElementEdit_Finish), EventArgs.Empty)));
+                    return true;
+                },
+                () => (ed = OpenForm("GIS_Editor")) != null,
+                () => { Call(ed, "menuItem_CANCEL_Click", null, EventArgs.Empty); return true; });
+            graphicssymbol oak = (graphicssymbol)pi.st.WRAP.GFX_GetData(pi.ESCODE_GetCurrentCode().LastGFXindex);
+            Assert.Equal("TREE", oak.symbolname);
+            Assert.Equal(45, oak.rotation, 6);
+            Assert.Null(pi.MBmodal);
+        }
+
+        [Fact]
+        public void ATextCodePlacesItsTextWhichEditAdjustTextChangesAndASavedSurveyKeeps()
+        {
+            StartProject();
+            pi.st.codebank.AddCode(new escodedef("NAME#*~10", "Kerbs", "", escodefeature.point, 1.5, 0, false, false, "", false), "Roads");
+            pi.st.codebank.AddCode(new escodedef("POLE#*~11", "Trees", "", escodefeature.point, "POLE", 1, 1, 30, false, "", false), "Roads");
+            PickCode("NAME#*~10");
+            WhileModal(() => pi.EnterNodeAt(new coord(1, 2, 0)), Type("form_popkeyboard", "Gate"));
+            int gi = pi.ESCODE_GetCurrentCode().LastGFXindex;
+            Assert.Equal("Gate", ((graphicstext)pi.st.WRAP.GFX_GetData(gi)).text);
+            WhileModal(() => Call(mw, "EditPicker_Event", null, new MultiPurposeEventArgs(false, 2)), ChooseInList("Gate (1)"),
+                Type("form_popkeyboard", "North gate"), Type("form_keypad7angle", "90"));
+            PickCode("POLE#*~11");
+            pi.EnterNodeAt(new coord(3, 4, 0));
+            Assert.True(pi.savesurvey(true, true));
+            pi.ApplyTemplate(null);
+            Assert.True(pi.loadsurveynamedPDNorPDT(global.lastfilename, true));
+            graphicstext text = (graphicstext)pi.st.WRAP.GFX_GetData(gi);
+            Assert.Equal("North gate", text.text);
+            Assert.Equal(90, text.rotation, 6);
+            Assert.Equal(1.5, text.height, 6);
+            graphicssymbol pole = (graphicssymbol)pi.st.WRAP.GFX_GetData(gi + 1);
+            Assert.Equal("POLE", pole.symbolname);
+            Assert.Equal(30, pole.rotation, 6);
+            Assert.Equal(new List<string> { "TREE", "POLE" }, pi.st.symbols.Select(d => d.name).ToList());
+            Assert.Equal(new List<string> { "Dot", "Cross" }, pointstyles.stylelist.Select(p => p.pointname).ToList());
+        }
+
+        [Fact]
+        public void CodeLibraryOKFromTheSettingsPickerOffersTheSaveAndWritesTheCodeFile()
+        {
+            StartProject();
+            File.Delete(pi.st.FileName_Codes);
+            Button save = null;
+            string label = null;
+            WhileModal(() => Call(mw, "SettingsPicker_Event", null, new MultiPurposeEventArgs(false, 6)),
+                () =>
+                {
+                    Form ff = OpenForm("Form_Features");
+                    if (ff == null) return false;
+                    Call(ff, "button_OK_Click", null, EventArgs.Empty);
+                    return true;
+                },
+                () =>
+                {
+                    Form box = OpenForm("form_messx");
+                    if (box == null) return false;
+                    save = (Button)box.Controls.Find("but_1", true)[0];
+                    label = save.Text;
+                    save.PerformClick();
+                    return true;
+                });
+            // the choice reads as one, not as its table key
+            Assert.Equal("Use here and save to the code file", label);
+            Assert.Equal(pi.st.codebank.GetScript(), File.ReadAllLines(pi.st.FileName_Codes).ToList());
+        }
+
         [Fact]
         public void CodeLibraryEditedInFormFeaturesIsSavedToTheTemplateCodeFileAndReadBack()
         {
@@ -254,6 +397,58 @@ namespace Tests.Features
                 FormExp_Text.ExpTemplate back = new FormExp_Text(pi, file).ExpTemp;
                 Assert.Equal("\t", back.Separator);
                 Assert.Equal(new List<string> { "PointNumber", "East", "North", "Height", "Note1" }, back.Fields);
+            }
+            finally
+            {
+                if (File.Exists(file)) File.Delete(file);
+                global.ExportTemplateName = saved;
+                global.saveExportTemplateName();
+            }
+        }
+
+        static Func<bool> ChooseInList(string entry)
+        {
+            return () =>
+            {
+                Form g = OpenForm("Form_GeneralChoose");
+                if (g == null) return false;
+                ListBox lb = (ListBox)Find(g, c => c is ListBox);
+                lb.SelectedIndex = entry == null ? lb.Items.Count - 1 : lb.Items.IndexOf(entry);
+                g.DialogResult = DialogResult.OK;
+                return true;
+            };
+        }
+
+        [Fact]
+        public void TheCsvExportWritesByTheChosenExportTemplateWhichItsLastEntryDeletes()
+        {
+            StartProject();
+            string file = PE_folders.Folder_Configfiles + "\\export.a16tsv.txt";
+            string saved = global.ExportTemplateName;
+            try
+            {
+                FormExp_Text.ExpTemplate t = new FormExp_Text.ExpTemplate();
+                t.FileType = 1;
+                t.Decimals = 2;
+                t.Fields = new List<string> { "PointNumber", "East", "North" };
+                t.SaveExpTemplate(file);
+                pi.EnterNodeAt(new coord(1.234, 5.678, 0));
+                WhileModal(() => Call(mw, "ExportPicker_Event", null, new MultiPurposeEventArgs(false, 4)), ChooseInList("a16tsv"));
+                Assert.Equal("a16tsv", global.ExportTemplateName);
+                Assert.Equal(new string[] { "PointNumber\tEast\tNorth", "1\t1.23\t5.68" }, File.ReadAllLines(pi.ExportPath("_nodes.tsv").Replace('\\', '/')));
+
+                // the list's last entry: new, edit or delete a template
+                WhileModal(() => Call(mw, "ExportPicker_Event", null, new MultiPurposeEventArgs(false, 4)), ChooseInList(null),
+                    () =>
+                    {
+                        Form box = OpenForm("form_messx");
+                        if (box == null) return false;
+                        ((Button)box.Controls.Find("but_2", true)[0]).PerformClick();
+                        return true;
+                    },
+                    ChooseInList("a16tsv"));
+                Assert.False(File.Exists(file.Replace('\\', '/')));
+                Assert.Equal("", global.ExportTemplateName);
             }
             finally
             {
