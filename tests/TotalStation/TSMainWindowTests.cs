@@ -99,9 +99,14 @@ namespace Tests.TotalStation
             using (StandIns s = new StandIns())
             {
                 string port = s.Start("ts", "ts", TS);
-                WithMainWindow(new Dictionary<string, string> { { "TS7_manu", ((int)tsmanufacturer.brimeto).ToString() },
-                    { "TS7_model", ((int)tsmodel.brimeto_NetCom).ToString() }, { "TS7_port", port },
-                    { "TS7_" + (int)tsmanufacturer.brimeto + "_" + (int)tsmodel.brimeto_NetCom + "_port", port } }, act);
+                // The licence flag a test sets in this process is taken back for the tests after it.
+                try
+                {
+                    WithMainWindow(new Dictionary<string, string> { { "TS7_manu", ((int)tsmanufacturer.brimeto).ToString() },
+                        { "TS7_model", ((int)tsmodel.brimeto_NetCom).ToString() }, { "TS7_port", port },
+                        { "TS7_" + (int)tsmanufacturer.brimeto + "_" + (int)tsmodel.brimeto_NetCom + "_port", port } }, act);
+                }
+                finally { global.texthint = false; }
             }
         }
 
