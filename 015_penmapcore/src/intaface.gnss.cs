@@ -27,13 +27,16 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and redraws.
+        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and redraws;
+        /// the point is the pole's foot, the antenna's position lowered by global.RoverPoleHeight.
         /// </summary>
         internal void GPS_StoreNode(gpsnode node)
         {
-            // While stake-out runs the point is its check, not a point of the survey.
-            if (StakeObject != null && StakeObject.TakeGPSnode(node)) return;
             gpsnode n = new gpsnode(node);
+            n.grec.newc.z -= global.RoverPoleHeight;
+            n.grec.wgs84.alt -= global.RoverPoleHeight;
+            // While stake-out runs the point is its check, not a point of the survey.
+            if (StakeObject != null && StakeObject.TakeGPSnode(n)) return;
             GPS_UI(delegate
             {
                 st.NodeInfo(st.AddNode(SensorLevel(n.grec.newc), null)).method = "GNSS";

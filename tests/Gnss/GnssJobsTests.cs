@@ -108,11 +108,26 @@ namespace Tests.Gnss
                 Assert.True(asked);
                 Assert.Equal(0, core.GPSpointsStored);
 
-                // Single.
+                // Single, with a 1.850 m pole typed in the top strip's editor (which opens within the
+                // window, here 600 wide): the point is the antenna's position 1.850 m lower.
+                rig.Window.Bounds = new System.Drawing.Rectangle(0, 0, 600, 400);
+                rig.Pump(200);
+                int right = 0;
+                rig.Answer<form_AntennaSelect>(f =>
+                {
+                    right = f.Right;
+                    f.Controls[1].Text = "1.850";
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                rig.Call("clicklabel_antht_Click", null, EventArgs.Empty);
+                Assert.Equal(1.85, global.RoverPoleHeight, 3);
+                Assert.InRange(right, 300, 600);
                 global.gpsmaxrms_green = 5.0;
+                double antenna = core.gpsunit.CurrentNode.grec.newc.z;
                 rig.Window.ReactGPSButton(null);
                 Assert.True(GnssRig.Wait(() => core.GPSpointsStored == 1, 2000));
                 Assert.Equal(1, core.st.WRAP.NODE_Count);
+                Assert.InRange(core.st.coordAtIndex(0).z, antenna - 1.85 - 0.1001, antenna - 1.85 + 0.1001);
 
                 // Averaging of 3 epochs: one point, GPS button free again.
                 global.gpscoll_mode = 1;

@@ -54,6 +54,7 @@ namespace Tests.Gnss
         readonly HashSet<Form> answered = new HashSet<Form>();
         readonly double green = global.gpsmaxrms_green, epochs = global.gpscoll_ave_epochs, cont = global.gpscoll_cont_interval;
         readonly int collmode = global.gpscoll_mode;
+        readonly double pole = global.RoverPoleHeight;
         // The point manager keeps its filter between openings (RTX init opens it on the GNSS points).
         readonly int ptmanmode = PointManGlobal.PtMan_Mode;
         // Pickers still open when the window goes keep their autosave inhibit.
@@ -258,6 +259,7 @@ namespace Tests.Gnss
             global.gpscoll_ave_epochs = epochs;
             global.gpscoll_cont_interval = cont;
             global.gpscoll_mode = collmode;
+            global.RoverPoleHeight = pole;
             PointManGlobal.PtMan_Mode = ptmanmode;
             global.AutoSaveInhibitCounter = inhibit;
             global.gps7_manu = gpsmanufacturer.none;

@@ -57,6 +57,7 @@ namespace Tests.Stakeout
             GnssRig.Wait(() => Reflect.Field<int>(Window, "satcount") == 12, 4000);
             global.gpsmaxrms_green = 0.5;
             global.gpscoll_mode = 0;
+            global.RoverPoleHeight = 0;   // the track's heights are the ground's
         }
 
         public MainWindow Window

@@ -7,7 +7,7 @@ namespace penmapcore.net
 {
     /// <summary>
     /// Edits the rover's antenna height, and for a linear feature its horizontal offset, typed in
-    /// the distance unit; the results are in metres. It opens at the given screen point.
+    /// the distance unit; the results are in metres. Its top right corner is at the given screen point.
     /// </summary>
     public class form_AntennaSelect : AAForm
     {
@@ -42,6 +42,8 @@ namespace penmapcore.net
             LL_Offset.Enabled = TB_Offset.Enabled = linearfeature;
             Controls.AddRange(new Control[] { LL_Height, TB_Height, LL_Offset, TB_Offset });
             ClientSize = new Size(260, dlgparts.AddOkCancel(this, 70, 260) + 8);
+            // the point is the popup's top right corner (the top strip's right end)
+            if (!at.IsEmpty) Location = new Point(Math.Max(0, at.X - Width), at.Y);
             ((Button)AcceptButton).DialogResult = DialogResult.None;
             ((Button)AcceptButton).Click += new EventHandler(ok_Click);
         }

@@ -274,14 +274,15 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Guidance from the instrument's present position, when it has one.
+        /// Guidance from the instrument's present position, when it has one (for GNSS the pole's
+        /// foot, global.RoverPoleHeight below the antenna).
         /// </summary>
         void Feed()
         {
             if (IsGNSS)
             {
                 gpsnode n = (iface.gpsunit == null) ? null : iface.gpsunit.CurrentNode;
-                if (n != null) Position(n.grec.newc);
+                if (n != null) Position(new coord(n.grec.newc.x, n.grec.newc.y, n.grec.newc.z - global.RoverPoleHeight));
             }
         }
 
