@@ -745,13 +745,7 @@ namespace penmapcore.net
         unknown,
         AUTO_SINGLE,
         AUTO_RTXFLOAT,
-        ngalocalslow,
-        manual,
         simulation,
-        real,
-        waas,
-        dif,
-        sbas,
         gpsqualit_single,
         gpsqualit_float,
         gpsqualit_fixedhlh,
@@ -759,6 +753,14 @@ namespace penmapcore.net
         gpsqualit_fixedAR,
         gpsqualit_fixedL1only,
         gpsqualit_fixedL5only,
+        // the RTK panel's names of the fixes above (its texts _gpsqual_9 single, _13 float,
+        // _11 fixed, RTX, _10 differential, SBAS)
+        ngalocalslow = autonomous,
+        manual = float_RTK,
+        real = RTKFix,
+        waas = PPP,
+        dif = DGPS,
+        sbas = SBAS,
     }
 
     /// <summary>

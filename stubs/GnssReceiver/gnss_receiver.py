@@ -6,6 +6,9 @@
 # file. It answers $PSTND,INFO (its own sentence: maker, name, firmware, serial, antenna, mount
 # height). Every other byte it is sent is taken as corrections: they are counted and reported
 # (stderr and the report file); while they come in, the fix is RTK (rtk_quality, rtk_sd).
+# With a tilt reading in its settings (tilt = along, across) each epoch ends with
+# $PSTND,TILT,along,across,state (state 5 levelled with the tilt sensor calibrated, 4 expired,
+# 2 missing).
 # Its other own sentences (answers in brackets):
 #   $PSTND,BASE,lat,lon,h      base station at that position: it stays there, GGA quality 7
 #                              [$PSTND,BASE,OK,lat,lon,h]
@@ -101,6 +104,9 @@ def main():
                 fout.write(epoch(dict(s, quality="7"), base, False, now).encode("ascii"))
             else:
                 fout.write(epoch(s, track[i % len(track)], rtk, now).encode("ascii"))
+            if s.get("tilt"):
+                state = 2 if not cal["TILT"] else (5 if now < cal["TILT"] else 4)
+                fout.write(sentence("PSTND,TILT,%s,%s,%d" % tuple([x.strip() for x in s["tilt"].split(",")] + [state])).encode("ascii"))
             fout.flush()
             i += 1
             nextt += period

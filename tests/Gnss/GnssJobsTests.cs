@@ -56,7 +56,7 @@ namespace Tests.Gnss
         [Fact]
         public void SkyPositionAndRtkPlotsShowTheReceiversFix()
         {
-            using (GnssRig rig = new GnssRig(true, false))
+            using (GnssRig rig = new GnssRig(true, false, "tilt = 0.05, -0.03\n"))
             {
                 rig.UseStandIn();
                 rig.TurnOnGPS();
@@ -72,6 +72,13 @@ namespace Tests.Gnss
                 Label rtk2d = Reflect.Field<Label>(rtk, "LL_2dValue");
                 Assert.True(GnssRig.Wait(() => pdop.Text.Contains("1.6") && v2d.Text.StartsWith("1.5") && rtk2d.Text.StartsWith("1.5"), 6000), pdop.Text + " / " + v2d.Text + " / " + rtk2d.Text);
                 Assert.Equal(11, sky.sats.Count);
+                // The position panel shows the coordinates (northing about 5 785 km).
+                Label vn = Reflect.Field<Label>(pos, "label_VN");
+                Assert.True(GnssRig.Wait(() => vn.Text.StartsWith("578"), 3000), vn.Text);
+                // The e-bubble follows the receiver's tilt sensor.
+                rig.Call("PresentBubble", rig.Window);
+                object bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
+                Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
             }
         }
     }
@@ -200,6 +207,9 @@ namespace Tests.Gnss
                 Assert.True(GNSSwait(rig, () => File.Exists(rig.Report) && File.ReadAllText(rig.Report).StartsWith("corrections")), "report");
                 Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.outqual == gpsquality.RTKFix), "fix " + rig.Core.gpsunit.outqual);
                 RTKplot rtk = Reflect.Field<RTKplot>(rig.Window, "rtkplot");
+                // The RTK panel's solution: fixed (its text _gpsqual_11), 3D.
+                Label solution = Reflect.Field<Label>(rtk, "LL_FixTypeValue");
+                Assert.True(GNSSwait(rig, () => solution.Text == AATools.GetTrText("_gpsqual_11") + " 3D"), solution.Text);
                 Assert.True(GNSSwait(rig, () => int.Parse(Reflect.Field<Label>(rtk, "LL_CasterInValue").Text) > 0));
 
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));

@@ -67,10 +67,11 @@ namespace Tests.Gnss
             return d;
         }
 
-        public GnssRig(bool window, bool caster)
+        /// <param name="settings">lines added to the stand-in receiver's settings</param>
+        public GnssRig(bool window, bool caster, string settings = "")
         {
             settingsfile = Path.GetTempFileName();
-            File.WriteAllText(settingsfile, File.ReadAllText(Path.Combine(Root, "stubs/GnssReceiver/receiver.txt")) + "report = " + Report + "\n");
+            File.WriteAllText(settingsfile, File.ReadAllText(Path.Combine(Root, "stubs/GnssReceiver/receiver.txt")) + "report = " + Report + "\n" + settings);
             Receiver = Start("socat", "pty,link=" + Link + ",raw,echo=0 EXEC:\"python3 " + Root + "/stubs/GnssReceiver/gnss_receiver.py " + settingsfile + "\"");
             Wait(() => File.Exists(Link), 5000);
             if (caster)

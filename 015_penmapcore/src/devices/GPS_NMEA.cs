@@ -218,7 +218,7 @@ namespace penmapcore.net
 
         /// <summary>
         /// An answer of the receiver: the one asked for, or the calibration's progress, end and
-        /// state, which go to GPSprogressEvent and GNSSBubbleEvent.
+        /// state and the tilt reading, which go to GPSprogressEvent and GNSSBubbleEvent.
         /// </summary>
         void StandInAnswer(string[] f)
         {
@@ -244,6 +244,14 @@ namespace penmapcore.net
                     TSBubbleEventArgs e = new TSBubbleEventArgs();
                     e.Status = CalibrationStatus(f, ref tiltstate);
                     intface.GPS_UI(delegate { RaiseBubble(e); });
+                    break;
+                case "TILT":
+                    // the tilt sensor's reading: along, across, TiltState
+                    TSBubbleEventArgs t = new TSBubbleEventArgs();
+                    t.InclinationLength = NMEAsentence.Number(f[2]);
+                    t.InclinationCross = NMEAsentence.Number(f[3]);
+                    t.Status = NMEAsentence.Integer(f[4], 0);
+                    intface.GPS_UI(delegate { RaiseBubble(t); });
                     break;
             }
         }
@@ -375,7 +383,7 @@ namespace penmapcore.net
                     client.show_CorrStatus(ConnectedCorr, (float)corrage, CorrParams.mode);
                     client.show_RtkStats(ggasent, ntrip == null ? 0 : ntrip.BytesIn, ntripout);
                     client.show_StaticRoving(rover);
-                    if (node != null) client.show_PosDetail(node.grec, outqual.ToString());
+                    if (node != null) client.show_PosDetail(node.grec, "");
                 }
                 catch (Exception ex)
                 {
