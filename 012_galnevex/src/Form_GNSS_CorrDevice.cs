@@ -7,7 +7,7 @@ namespace galnevex
 {
 	/// <summary>
 	/// Picks the kind of a new correction service among those the receiver supports: selection
-	/// 1 NTRIP over GSM, 2 NTRIP over GPRS (NAPTAR), 3 radio, 4 SBAS / L-band, 5 RTX
+	/// 1 a GSM modem's call, 2 NTRIP over the internet (NAPTAR), 3 radio, 4 SBAS / L-band, 5 RTX
 	/// (Form_GNSS_Corrections maps it to the correction mode). OK ends the form once one is
 	/// picked; selection stays 0 otherwise.
 	/// </summary>
@@ -22,8 +22,8 @@ namespace galnevex
 			intface = iface;
 			FormParts.MakeDialog(this, "Form_GNSS_CorrDevice", "Form_GNSS_CorrDevice.Text", "Correction source");
 			string[] texts = {
-				AATools.GetTrText("Form_GNSS_CorrDevice.BN_GSM", "NTRIP (GSM)"),
-				AATools.GetTrText("Form_GNSS_CorrDevice.BN_GPRS", "NTRIP (GPRS)"),
+				AATools.GetTrText("Form_GNSS_CorrDevice.BN_GSM", "GSM"),
+				AATools.GetTrText("Form_GNSS_CorrDevice.BN_GPRS", "NTRIP"),
 				AATools.GetTrText("Form_GNSS_CorrDevice.BN_Radio", "Radio"),
 				AATools.GetTrText("Form_GNSS_CorrDevice.BN_SBAS", "SBAS"),
 				AATools.GetTrText("Form_GNSS_CorrDevice.BN_RTX", "RTX") };

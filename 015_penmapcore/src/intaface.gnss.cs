@@ -65,5 +65,42 @@ namespace penmapcore.net
                 if (NTRIPstreamWanted_Event != null) NTRIPstreamWanted_Event(this, e);
             });
         }
+
+        /// <summary>
+        /// Asks the window for the GSM modem's settings (Form_GNSS_GSM), the radio's
+        /// (Form_GNSS_Radio), SBAS's (none) or RTX's (Form_GNSS_RTX); the answer comes to
+        /// e.desthandler.
+        /// </summary>
+        internal void SendGSMParameterWanted(WantGSMParameterEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (GSMParameterWanted_Event != null) GSMParameterWanted_Event(this, e);
+            });
+        }
+
+        internal void SendRADIOchannelstreamWanted(WantRADIOchannelstreamEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (RADIOchannelstreamWanted_Event != null) RADIOchannelstreamWanted_Event(this, e);
+            });
+        }
+
+        internal void SendSBASParameterWanted(WantSBASParameterEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (SBASParameterWanted_Event != null) SBASParameterWanted_Event(this, e);
+            });
+        }
+
+        internal void SendRTXParameterWanted(WantRTXParameterEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (RTXParameterWanted_Event != null) RTXParameterWanted_Event(this, e);
+            });
+        }
     }
 }

@@ -54,6 +54,66 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void CorrectionServicesAreAddedCopiedEditedAndDeletedInTheirList()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                List<string> seen = null;
+                rig.Answer<Form_GNSS_Corrections>(f =>
+                {
+                    SOL_ListButton list = Reflect.Field<SOL_ListButton>(f, "BL_Service");
+                    Action<string> name = n => rig.Answer<Form_GNSS_AddService>(a =>
+                    {
+                        ((TextBox)a.Controls[1]).Text = n;
+                        ((Button)a.AcceptButton).PerformClick();
+                    });
+                    Action<int> kind = k => rig.Answer<Form_GNSS_CorrDevice>(d => { d.selection = k; d.DialogResult = DialogResult.OK; });
+                    // Added: a radio service on channel 3 of the radio's port.
+                    kind(3);
+                    name("Base radio");
+                    rig.Answer<Form_GNSS_Radio>(r =>
+                    {
+                        Reflect.Field<SOL_ListButton>(r, "BL_Channel").SelectedIndex = 2;
+                        Reflect.Field<SOL_ListButton>(r, "BL_Port").SelectedIndex = 0;
+                        Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty);
+                        Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty);
+                    });
+                    Reflect.Call(f, "BN_Add_Click", f, EventArgs.Empty);
+                    // Copied (the radio dialog again, as it was) and the copy deleted.
+                    name("Radio copy");
+                    rig.Answer<Form_GNSS_Radio>(r => { Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty); Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty); });
+                    Reflect.Call(f, "BN_Copy_Click", f, EventArgs.Empty);
+                    Assert.Equal("Radio copy", list.Text);
+                    rig.AnswerNamed("form_messx", m => { foreach (Control c in m.Controls) if (c is Button && (int)c.Tag == 0) ((Button)c).PerformClick(); });
+                    Reflect.Call(f, "BN_Delete_Click", f, EventArgs.Empty);
+                    // Edited: the NTRIP service gets its caster.
+                    list.SelectedIndex = list.Items.IndexOf("NTRIP");
+                    kind(2);
+                    name("NTRIP");
+                    rig.Answer<Form_NTRIPsetup>(n =>
+                    {
+                        Reflect.Field<TextBox>(n, "TX_Caster").Text = "127.0.0.1";
+                        Reflect.Field<TextBox>(n, "TX_MountPoint").Text = "STANDIN";
+                        Reflect.Call(n, "but_ok_Click", n, EventArgs.Empty);
+                    });
+                    Reflect.Call(f, "BN_Edit_Click", f, EventArgs.Empty);
+                    seen = new List<string>(list.Items);
+                    list.SelectedIndex = list.Items.IndexOf("Base radio");
+                    Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                Assert.Empty(rig.Left);
+                Assert.Equal(new List<string> { "None", "SBAS", "NTRIP", "RTX", "Base radio" }, seen);
+                GPS_CorrCombined_params p = rig.Core.gpsunit.CorrParams;
+                Assert.Equal("Base radio", p.Name);
+                Assert.Equal(gpscorrmode.RADIO, p.mode);
+                Assert.Equal(3, p.RADIO.channel);
+                Assert.Equal("STANDIN", rig.Core.gpsunit.LoadService("NTRIP").NTRIP.MountPoint);
+            }
+        }
+
+        [Fact]
         public void SkyPositionAndRtkPlotsShowTheReceiversFix()
         {
             using (GnssRig rig = new GnssRig(true, false, "tilt = 0.05, -0.03\n"))

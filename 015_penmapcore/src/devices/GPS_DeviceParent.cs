@@ -326,30 +326,134 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Takes the correction configuration chosen (number and name) in place of oldmode's.
+        /// Takes the correction service chosen (number and name; a number below 0 is none) in
+        /// place of oldmode's.
         /// </summary>
         public virtual void ChangedRealTimeConfig(int config, string name, gpscorrmode oldmode)
         {
-            gpscorrmode newmode = (config < 0) ? gpscorrmode.none : (gpscorrmode)config;
-            if (newmode == lastmode && name == CorrParams.Name) return;
-            if (newmode != oldmode || name != CorrParams.Name) StopCorrections();
-            CorrParams.mode = newmode;
-            CorrParams.Name = name;
-            lastmode = newmode;
+            GPS_CorrCombined_params p = (config < 0) ? new GPS_CorrCombined_params(name, gpscorrmode.none) : LoadService(name);
+            if (p.mode == lastmode && name == CorrParams.Name) return;
+            if (p.mode != oldmode || name != CorrParams.Name) StopCorrections();
+            CorrParams.CopyFrom(p);
+            lastmode = p.mode;
         }
 
         /// <summary>
-        /// Builds CorrXlist, the correction configurations this receiver can use.
+        /// Builds CorrXlist, the correction services stored (numbered in list order). The
+        /// services are kept in config under GPSunitRTPrefix, slot (0 to 7) and "_name", "_mode"
+        /// and the settings of their kind; with none stored, None, SBAS, NTRIP and RTX (those the
+        /// receiver can use) are stored first.
         /// </summary>
         public virtual void CreateCorrectionXList()
         {
             corrxlist = new CorrectionXList();
-            corrxlist.Add((int)gpscorrmode.none, "None");
-            if (supportsSBAS) corrxlist.Add((int)gpscorrmode.sbas, "SBAS");
-            corrxlist.Add((int)gpscorrmode.NTRIP, "NTRIP");
-            if (supportsRADIO) corrxlist.Add((int)gpscorrmode.RADIO, "Radio");
-            if (supportsGSM || supportsGSMExternal) corrxlist.Add((int)gpscorrmode.GSM, "GSM");
-            if (supportsRTX) corrxlist.Add((int)gpscorrmode.RTX, "RTX");
+            if (ServiceNames().Count == 0)
+            {
+                SaveService(new GPS_CorrCombined_params("None", gpscorrmode.none));
+                if (supportsSBAS) SaveService(new GPS_CorrCombined_params("SBAS", gpscorrmode.sbas));
+                SaveService(new GPS_CorrCombined_params("NTRIP", gpscorrmode.NTRIP));
+                if (supportsRTX) SaveService(new GPS_CorrCombined_params("RTX", gpscorrmode.RTX));
+            }
+            foreach (string name in ServiceNames()) corrxlist.Add(corrxlist.Count, name);
+        }
+
+        string SlotKey(int slot)
+        {
+            return intface.GPSunitRTPrefix + slot.ToString() + "_";
+        }
+
+        List<string> ServiceNames()
+        {
+            List<string> names = new List<string>();
+            for (int i = 0; i < 8; i++)
+            {
+                string n = "";
+                if (config.FindEntry(SlotKey(i) + "name", ref n)) names.Add(n);
+            }
+            return names;
+        }
+
+        int ServiceSlot(string name)
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                string n = "";
+                if (config.FindEntry(SlotKey(i) + "name", ref n) && n == name) return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The stored service of that name; a service of no kind when there is none.
+        /// </summary>
+        public GPS_CorrCombined_params LoadService(string name)
+        {
+            GPS_CorrCombined_params p = new GPS_CorrCombined_params(name, gpscorrmode.none);
+            int slot = ServiceSlot(name);
+            if (slot < 0) return p;
+            string k = SlotKey(slot);
+            int m = 0, baud = (int)p.GSM.COMpar.baud, stream = (int)p.RADIO.stream;
+            config.FindEntry(k + "mode", ref m);
+            p.mode = (gpscorrmode)m;
+            config.FindEntry(k + "internal", ref p.UseInternal);
+            config.FindEntry(k + "caster", ref p.NTRIP.Caster);
+            config.FindEntry(k + "port", ref p.NTRIP.Port);
+            config.FindEntry(k + "mount", ref p.NTRIP.MountPoint);
+            config.FindEntry(k + "user", ref p.NTRIP.User);
+            config.FindEntry(k + "password", ref p.NTRIP.Password);
+            config.FindEntry(k + "number", ref p.GSM.Number);
+            config.FindEntry(k + "pin", ref p.GSM.PIN);
+            config.FindEntry(k + "init1", ref p.GSM.Init1);
+            config.FindEntry(k + "init2", ref p.GSM.Init2);
+            config.FindEntry(k + "dial", ref p.GSM.Dial);
+            config.FindEntry(k + "hangup", ref p.GSM.Hangup);
+            config.FindEntry(k + "gsmport", ref p.GSM.PortName);
+            config.FindEntry(k + "gsmbaud", ref baud);
+            config.FindEntry(k + "sendnmea", ref p.GSM.SendNMEA);
+            config.FindEntry(k + "channel", ref p.RADIO.channel);
+            config.FindEntry(k + "stream", ref stream);
+            config.FindEntry(k + "radioport", ref p.RADIO.PortSettings.port);
+            config.FindEntry(k + "radiobaud", ref p.RADIO.PortSettings.baudrate);
+            p.GSM.COMpar.baud = (baudratemodes)baud;
+            p.RADIO.stream = (streamtype)stream;
+            p.NTRIP.UseInternal = p.GSM.UseInternal = p.RADIO.UseInternal = p.RTX.UseInternal = p.UseInternal;
+            return p;
+        }
+
+        /// <summary>
+        /// Stores the service under its name (in its slot, else the first free one).
+        /// </summary>
+        public void SaveService(GPS_CorrCombined_params p)
+        {
+            int slot = ServiceSlot(p.Name);
+            for (int i = 0; i < 8 && slot < 0; i++)
+            {
+                string n = "";
+                if (!config.FindEntry(SlotKey(i) + "name", ref n)) slot = i;
+            }
+            if (slot < 0) return;
+            string k = SlotKey(slot);
+            config.UpdateEntry(k + "name", p.Name);
+            config.UpdateEntry(k + "mode", (int)p.mode);
+            config.UpdateEntry(k + "internal", p.UseInternal);
+            config.UpdateEntry(k + "caster", p.NTRIP.Caster);
+            config.UpdateEntry(k + "port", p.NTRIP.Port);
+            config.UpdateEntry(k + "mount", p.NTRIP.MountPoint);
+            config.UpdateEntry(k + "user", p.NTRIP.User);
+            config.UpdateEntry(k + "password", p.NTRIP.Password);
+            config.UpdateEntry(k + "number", p.GSM.Number);
+            config.UpdateEntry(k + "pin", p.GSM.PIN);
+            config.UpdateEntry(k + "init1", p.GSM.Init1);
+            config.UpdateEntry(k + "init2", p.GSM.Init2);
+            config.UpdateEntry(k + "dial", p.GSM.Dial);
+            config.UpdateEntry(k + "hangup", p.GSM.Hangup);
+            config.UpdateEntry(k + "gsmport", p.GSM.PortName);
+            config.UpdateEntry(k + "gsmbaud", (int)p.GSM.COMpar.baud);
+            config.UpdateEntry(k + "sendnmea", p.GSM.SendNMEA);
+            config.UpdateEntry(k + "channel", p.RADIO.channel);
+            config.UpdateEntry(k + "stream", (int)p.RADIO.stream);
+            config.UpdateEntry(k + "radioport", p.RADIO.PortSettings.port);
+            config.UpdateEntry(k + "radiobaud", p.RADIO.PortSettings.baudrate);
         }
 
         public virtual CorrectionXList CorrXlist
@@ -372,20 +476,76 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Edits the correction configuration "from" of the given mode, stored as "to".
+        /// Edits the correction service "from" in the dialog of the given kind (of from's kind for
+        /// CORRMODE_UNKNOWN, a copy) and stores the answer as "to".
         /// </summary>
         public virtual void ShowRTKConfig(GPS_CorrectionMode mode, string from, string to)
         {
-            if (mode != GPS_CorrectionMode.CORRMODE_NTRIP) return;
-            WantNTRIPstreamEventArgs e = new WantNTRIPstreamEventArgs();
-            e.parameters = new GPS_CorrCombined_params(to, gpscorrmode.NTRIP);
-            if (CorrParams.Name == from) e.parameters.NTRIP.CopyFrom(CorrParams.NTRIP);
-            e.desthandler = delegate (object sender, WantNTRIPstreamEventArgs answer)
+            GPS_CorrCombined_params p = LoadService(from);
+            p.Name = to;
+            switch (mode)
             {
-                CorrParams.CopyFrom(answer.parameters);
-                CorrParams.Name = to;
-            };
-            intface.SendNTRIPstreamWanted(e);
+                case GPS_CorrectionMode.CORRMODE_NTRIP: p.mode = gpscorrmode.GSM; break;
+                case GPS_CorrectionMode.CORRMODE_NAPTAR: p.mode = gpscorrmode.NTRIP; break;
+                case GPS_CorrectionMode.CORRMODE_RADIOTX: p.mode = gpscorrmode.RADIO; break;
+                case GPS_CorrectionMode.CORRMODE_INTERNAL_LBAND: p.mode = gpscorrmode.sbas; break;
+                case GPS_CorrectionMode.CORRMODE_RTX: p.mode = gpscorrmode.RTX; break;
+            }
+            AskService(p, delegate (GPS_CorrCombined_params answer)
+            {
+                answer.Name = to;
+                SaveService(answer);
+                if (CorrParams.Name == to) CorrParams.CopyFrom(answer);
+            });
+        }
+
+        /// <summary>
+        /// Asks the window for the settings of p's kind (the dialog of the kind; none for a
+        /// service of no kind); the answer goes to done.
+        /// </summary>
+        protected void AskService(GPS_CorrCombined_params p, Action<GPS_CorrCombined_params> done)
+        {
+            switch (p.mode)
+            {
+                case gpscorrmode.NTRIP:
+                    WantNTRIPstreamEventArgs n = new WantNTRIPstreamEventArgs();
+                    n.parameters = p;
+                    n.desthandler = delegate (object sender, WantNTRIPstreamEventArgs a) { done(a.parameters); };
+                    intface.SendNTRIPstreamWanted(n);
+                    break;
+                case gpscorrmode.GSM:
+                    WantGSMParameterEventArgs g = new WantGSMParameterEventArgs();
+                    g.parameters = p;
+                    g.supportsMobileAtController = true;
+                    g.desthandler = delegate (object sender, WantGSMParameterEventArgs a) { done(a.parameters); };
+                    intface.SendGSMParameterWanted(g);
+                    break;
+                case gpscorrmode.RADIO:
+                    WantRADIOchannelstreamEventArgs r = new WantRADIOchannelstreamEventArgs();
+                    r.parameters = p;
+                    r.portlist.AddRange(SerialLink.PortNames());
+                    r.channelmin = 1;
+                    r.channelmax = 8;
+                    r.desthandler = delegate (object sender, WantRADIOchannelstreamEventArgs a) { done(a.parameters); };
+                    intface.SendRADIOchannelstreamWanted(r);
+                    break;
+                case gpscorrmode.sbas:
+                    WantSBASParameterEventArgs b = new WantSBASParameterEventArgs();
+                    b.parameters = p;
+                    b.desthandler = delegate (object sender, WantSBASParameterEventArgs a) { done(a.parameters); };
+                    intface.SendSBASParameterWanted(b);
+                    break;
+                case gpscorrmode.RTX:
+                case gpscorrmode.RTXMODE:
+                    WantRTXParameterEventArgs x = new WantRTXParameterEventArgs();
+                    x.parameters = p;
+                    x.desthandler = delegate (object sender, WantRTXParameterEventArgs a) { done(a.parameters); };
+                    intface.SendRTXParameterWanted(x);
+                    break;
+                default:
+                    done(p);
+                    break;
+            }
         }
 
         /// <summary>

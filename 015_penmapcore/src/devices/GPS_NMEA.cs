@@ -60,6 +60,10 @@ namespace penmapcore.net
         public override bool supportsBubble { get { return true; } }
         public override bool supportsMagnetometer { get { return true; } }
         public override bool supportsRTX { get { return true; } }
+        // corrections over a GSM modem or a radio on a port of the controller, or NTRIP
+        public override bool supportsGSMExternal { get { return true; } }
+        public override bool supportsRADIO { get { return true; } }
+        public override bool supportsGPRSExternal { get { return true; } }
 
         /// <summary>
         /// True while a point is being averaged.

@@ -69,6 +69,24 @@ namespace penmapcore.net
             return l;
         }
 
+        /// <summary>
+        /// The ports a link can be opened on: the system's serial ports and the pseudo-terminals
+        /// (/dev/pts/N, where the stand-in devices of stubs/ are).
+        /// </summary>
+        public static string[] PortNames()
+        {
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>(SerialPort.GetPortNames());
+            if (Directory.Exists("/dev/pts"))
+            {
+                foreach (string f in Directory.GetFiles("/dev/pts"))
+                {
+                    int n;
+                    if (int.TryParse(Path.GetFileName(f), out n)) names.Add(f);
+                }
+            }
+            return names.ToArray();
+        }
+
         public bool IsOpen
         {
             get { return open; }

@@ -85,7 +85,7 @@ namespace penmapcore.net
 
         void AddSerialAndBT(string portname, bool bluetooth)
         {
-            foreach (string p in SerialPort.GetPortNames())
+            foreach (string p in SerialLink.PortNames())
             {
                 CB_Port.Items.Add(p);
             }
