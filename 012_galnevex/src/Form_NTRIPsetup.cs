@@ -7,7 +7,8 @@ namespace galnevex
 {
 	/// <summary>
 	/// The NTRIP stream the receiver asks for: caster, port, mount point, user and password, and
-	/// whether the receiver's own modem carries it (offered only when it has one). On OK, NTRIP
+	/// whether the receiver's own modem carries it (offered only when it has one); Caster... defines
+	/// the caster in Form_NTRIPcaster. On OK, NTRIP
 	/// and Bearer hold the entries; the caller copies them into the request.
 	/// </summary>
 	public class Form_NTRIPsetup : AAForm
@@ -45,9 +46,25 @@ namespace galnevex
 			CB_Internal.Enabled = gprsInternAvailable;
 			CB_Internal.Bounds = new System.Drawing.Rectangle(4, y, FormParts.Width - 8, 24);
 			Controls.Add(CB_Internal);
-			FormParts.AddOkCancel(this, y + 30, "_gl_Cancel", "Cancel", DialogResult.Cancel);
+			Button BN_Caster = FormParts.AddButton(this, "BN_Caster", AATools.GetTrText("Form_NTRIPsetup.BN_Caster", "Caster..."), DialogResult.None, new System.Drawing.Rectangle(4, y + 28, FormParts.Width - 8, 26));
+			BN_Caster.Click += new EventHandler(BN_Caster_Click);
+			FormParts.AddOkCancel(this, y + 58, "_gl_Cancel", "Cancel", DialogResult.Cancel);
 			((Button)AcceptButton).DialogResult = DialogResult.None;
 			((Button)AcceptButton).Click += new EventHandler(but_ok_Click);
+		}
+
+		/// <summary>
+		/// The caster defined in Form_NTRIPcaster (typed, or from its source table) becomes the
+		/// caster and port.
+		/// </summary>
+		private void BN_Caster_Click(object sender, EventArgs e)
+		{
+			Form_NTRIPcaster f = new Form_NTRIPcaster(intface);
+			if (global.Show_Dialog(f) == DialogResult.OK)
+			{
+				TX_Caster.Text = f.caster.DomainIP;
+				TX_Port.Text = f.caster.PortNumber;
+			}
 		}
 
 		/// <summary>

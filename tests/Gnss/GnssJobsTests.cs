@@ -251,10 +251,20 @@ namespace Tests.Gnss
                 rig.UseStandIn();
                 rig.TurnOnGPS();
                 rig.Window.PresentRTKplot();
+                // The caster is defined from its source table (Caster... in the NTRIP form).
+                rig.Answer<Form_NTRIPcaster>(f =>
+                {
+                    Reflect.Call(f, "BN_Auto_Click", f, EventArgs.Empty);
+                    Reflect.Field<Control>(f, "TX_IPaddress").Text = "localhost";
+                    Reflect.Field<Control>(f, "TX_Port").Text = rig.CasterPort.ToString();
+                    Reflect.Call(f, "BN_GetInfo_Click", f, EventArgs.Empty);
+                    Assert.Equal("StandInCaster", Reflect.Field<Control>(f, "TX_CasterName").Text);
+                    Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty);
+                });
                 rig.Answer<Form_NTRIPsetup>(f =>
                 {
-                    Reflect.Field<TextBox>(f, "TX_Caster").Text = "127.0.0.1";
-                    Reflect.Field<TextBox>(f, "TX_Port").Text = rig.CasterPort.ToString();
+                    Reflect.Call(f, "BN_Caster_Click", f, EventArgs.Empty);
+                    Assert.Equal("127.0.0.1", Reflect.Field<TextBox>(f, "TX_Caster").Text);
                     Reflect.Field<TextBox>(f, "TX_MountPoint").Text = "STANDIN";
                     Reflect.Field<TextBox>(f, "TX_User").Text = "user";
                     Reflect.Field<TextBox>(f, "TX_Password").Text = "pass";
@@ -279,6 +289,14 @@ namespace Tests.Gnss
                 Assert.False(rig.Core.gpsunit.ConnectedCorr);
                 Assert.Contains("401", ((GPS_NMEA)rig.Core.gpsunit).CorrError);
                 Assert.True(rig.CasterLogHas("unauthorized"));
+                // After the failure the next connect asks for the settings again.
+                rig.Answer<Form_NTRIPsetup>(f =>
+                {
+                    Reflect.Field<TextBox>(f, "TX_Password").Text = "pass";
+                    Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr));
             }
         }
 

@@ -563,12 +563,13 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Starts the NTRIP stream of CorrParams; with no caster set the user is asked for one
-        /// (NTRIPstreamWanted) and the stream starts from the answer.
+        /// Starts the NTRIP stream of CorrParams; with no caster set, or after the last connection
+        /// failed, the user is asked for one (NTRIPstreamWanted) and the stream starts from the
+        /// answer.
         /// </summary>
         public override void StartCorrections()
         {
-            if (CorrParams.mode == gpscorrmode.NTRIP && CorrParams.NTRIP.Caster.Length > 0)
+            if (CorrParams.mode == gpscorrmode.NTRIP && CorrParams.NTRIP.Caster.Length > 0 && correrror.Length == 0)
             {
                 ConnectNTRIP();
                 return;
@@ -601,6 +602,7 @@ namespace penmapcore.net
             if (client.Connect(CorrParams.NTRIP))
             {
                 connectedcorr = true;
+                correrror = "";
                 string gga = GGAline();
                 if (gga != null && client.SendGGA(gga))
                 {
