@@ -300,6 +300,62 @@ namespace Tests.Gnss
             }
         }
 
+        [Fact]
+        public void GsmModemAndRadioCorrectionsAreAskedForDialledAndFeedTheReceiver()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                string gsm = rig.Link + "_gsm", radio = rig.Link + "_radio";
+                List<System.Diagnostics.Process> stand = new List<System.Diagnostics.Process>();
+                try
+                {
+                    stand.Add(System.Diagnostics.Process.Start("socat", "pty,link=" + gsm + ",raw,echo=0 EXEC:\"python3 " + GnssRig.Root + "/stubs/GsmModem/gsm_modem.py 0123456\""));
+                    stand.Add(System.Diagnostics.Process.Start("socat", "pty,link=" + radio + ",raw,echo=0 EXEC:\"python3 " + GnssRig.Root + "/stubs/RadioModem/radio_modem.py 3\""));
+                    Assert.True(GnssRig.Wait(() => File.Exists(gsm) && File.Exists(radio), 5000));
+                    rig.UseStandIn();
+                    rig.TurnOnGPS();
+                    GPS_CorrCombined_params p = rig.Core.gpsunit.CorrParams;
+                    // A GSM service: its dialog (three pages) on connecting, then the modem dials.
+                    p.mode = gpscorrmode.GSM;
+                    p.GSM.PortName = gsm;
+                    p.GSM.Init1 = "AT&F";
+                    rig.Answer<Form_GNSS_GSM>(f =>
+                    {
+                        Reflect.Field<TextBox>(f, "TB_Number").Text = "0123456";
+                        for (int i = 0; i < 3; i++) Reflect.Call(f, "but_more_Click", f, EventArgs.Empty);
+                    });
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                    Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr), ((GPS_NMEA)rig.Core.gpsunit).CorrError + " " + string.Join("|", rig.Left));
+                    Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.outqual == gpsquality.RTKFix), "fix " + rig.Core.gpsunit.outqual);
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                    Assert.False(rig.Core.gpsunit.ConnectedCorr);
+                    // A radio service on the base's channel 3 of the radio's port.
+                    File.Delete(rig.Report);
+                    p.mode = gpscorrmode.RADIO;
+                    System.Diagnostics.ProcessStartInfo rl = new System.Diagnostics.ProcessStartInfo("readlink", radio);
+                    rl.UseShellExecute = false;
+                    rl.RedirectStandardOutput = true;
+                    p.RADIO.PortSettings.port = System.Diagnostics.Process.Start(rl).StandardOutput.ReadToEnd().Trim();
+                    p.RADIO.channel = 3;
+                    rig.Answer<Form_GNSS_Radio>(f => { Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty); Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty); });
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                    Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr), ((GPS_NMEA)rig.Core.gpsunit).CorrError + " " + string.Join("|", rig.Left));
+                    Assert.True(GNSSwait(rig, () => File.Exists(rig.Report) && File.ReadAllText(rig.Report).StartsWith("corrections")), "report");
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                }
+                finally
+                {
+                    foreach (System.Diagnostics.Process s in stand)
+                    {
+                        try { s.Kill(); } catch { }
+                        s.WaitForExit(3000);
+                    }
+                    File.Delete(gsm);
+                    File.Delete(radio);
+                }
+            }
+        }
+
         static bool GNSSwait(GnssRig rig, Func<bool> cond)
         {
             return GnssRig.Wait(cond, 8000);

@@ -13,7 +13,7 @@ namespace penmapcore.net
     /// <summary>
     /// A receiver that speaks NMEA 0183 over a serial port (global.gps7_port*): GGA, GSA, GSV,
     /// RMC and GST feed the display clients and the point collection; each GGA ends an epoch.
-    /// Corrections (NTRIP) are written to the same port. What NMEA lacks (what the receiver is)
+    /// Corrections (NTRIP, or a GSM modem's or a radio's stream) are written to the same port. What NMEA lacks (what the receiver is)
     /// comes from $PSTND,INFO, asked for with $PSTND,INFO; base station, tilt sensor and RTX
     /// through the other $PSTND sentences of stubs/GnssReceiver.
     /// </summary>
@@ -39,6 +39,8 @@ namespace penmapcore.net
         coord lastcontc;
 
         NTRIPclient ntrip;
+        SerialLink corrlink;   // the GSM modem's or the radio's link, while its stream comes in
+        int corrlinkin;
         int ggasent;
         int ntripout;
         DateTime lastgga = DateTime.MinValue;
@@ -385,7 +387,7 @@ namespace penmapcore.net
                     client.show_CombinedRMS(rms1d, rms, rms3d);
                     client.show_RTKage(corrage);
                     client.show_CorrStatus(ConnectedCorr, (float)corrage, CorrParams.mode);
-                    client.show_RtkStats(ggasent, ntrip == null ? 0 : ntrip.BytesIn, ntripout);
+                    client.show_RtkStats(ggasent, ntrip == null ? corrlinkin : ntrip.BytesIn, ntripout);
                     client.show_StaticRoving(rover);
                     if (node != null) client.show_PosDetail(node.grec, "");
                 }
@@ -559,7 +561,7 @@ namespace penmapcore.net
         #region corrections
         public override bool ConnectedCorr
         {
-            get { return ntrip != null && ntrip.Connected; }
+            get { return (ntrip != null && ntrip.Connected) || corrlink != null; }
         }
 
         /// <summary>
@@ -574,10 +576,22 @@ namespace penmapcore.net
                 ConnectNTRIP();
                 return;
             }
-            if (CorrParams.mode == gpscorrmode.RTX || CorrParams.mode == gpscorrmode.RTXMODE)
+            switch (CorrParams.mode)
             {
-                if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5, true);
-                return;
+                case gpscorrmode.GSM:
+                case gpscorrmode.RADIO:
+                case gpscorrmode.sbas:
+                case gpscorrmode.RTX:
+                case gpscorrmode.RTXMODE:
+                    // the service's settings are asked for (its dialog), then its link opened
+                    GPS_CorrCombined_params p = new GPS_CorrCombined_params(CorrParams.Name, CorrParams.mode);
+                    p.CopyFrom(CorrParams);
+                    AskService(p, delegate (GPS_CorrCombined_params answer)
+                    {
+                        CorrParams.CopyFrom(answer);
+                        ConnectLink();
+                    });
+                    return;
             }
             WantNTRIPstreamEventArgs e = new WantNTRIPstreamEventArgs();
             e.parameters = new GPS_CorrCombined_params(CorrParams.Name, gpscorrmode.NTRIP);
@@ -621,6 +635,64 @@ namespace penmapcore.net
             ShowCorr();
         }
 
+        /// <summary>
+        /// Opens the link of CorrParams' GSM modem (its init strings, PIN and dial until CONNECT)
+        /// or radio (tuned to its channel): its bytes then go to the receiver. SBAS is the
+        /// receiver's own; RTX needs a subscription.
+        /// </summary>
+        void ConnectLink()
+        {
+            StopCorrections();
+            string[] a = null;
+            SerialLink l = null;
+            switch (CorrParams.mode)
+            {
+                case gpscorrmode.GSM:
+                    GPS_GSM_params g = CorrParams.GSM;
+                    l = SerialLink.Open(g.PortName, Baud(g.COMpar.baud), Parity.None, 8, StopBits.One, Handshake.None);
+                    if (l == null) break;
+                    a = new string[] { "OK" };
+                    foreach (string cmd in new string[] { g.Init1, g.Init2, g.PIN.Length > 0 ? "AT+CPIN=" + g.PIN : "" })
+                    {
+                        if (cmd.Length > 0 && a != null && a[0] == "OK") a = l.Ask(cmd, 3000);
+                    }
+                    if (a != null && a[0] == "OK") a = l.Ask((g.Dial.Length > 0 ? g.Dial : "ATD") + g.Number, 30000);
+                    if (a != null && !a[0].StartsWith("CONNECT")) a = null;
+                    break;
+                case gpscorrmode.RADIO:
+                    GPS_Radio_params r = CorrParams.RADIO;
+                    l = SerialLink.Open(r.PortSettings.port.TrimStart('#'), r.PortSettings.baudrate, r.PortSettings.parity, r.PortSettings.databits, r.PortSettings.stopbits, r.PortSettings.handshake);
+                    a = (l == null) ? null : l.Ask("CHANNEL " + r.channel.ToString(CultureInfo.InvariantCulture), 3000);
+                    if (a != null && a[0] != "OK " + r.channel.ToString(CultureInfo.InvariantCulture)) a = null;
+                    break;
+                case gpscorrmode.sbas:
+                    intface.show_top_messagetimed("SBAS", 3, false);
+                    return;
+                default:
+                    if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5, true);
+                    return;
+            }
+            if (a == null)
+            {
+                correrror = CorrParams.mode.ToString() + ": " + AATools.GetTrText("_NTRIP_ConnNOT");
+                intface.show_top_messagetimed(correrror, 8, true);
+                ShowCorr();
+                return;
+            }
+            corrlinkin = 0;
+            ntripout = 0;
+            correrror = "";
+            connectedcorr = true;
+            corrlink = l;
+            l.Data = delegate (byte[] data, int count)
+            {
+                corrlinkin += count;
+                ntrip_Data(data, count);
+            };
+            intface.show_top_messagetimed(CorrParams.mode.ToString() + " " + a[0], 3, false);
+            ShowCorr();
+        }
+
         void ntrip_Data(byte[] data, int count)
         {
             lock (portlock)
@@ -640,11 +712,24 @@ namespace penmapcore.net
         public override void StopCorrections()
         {
             NTRIPclient client = ntrip;
+            SerialLink l = corrlink;
             ntrip = null;
+            corrlink = null;
             connectedcorr = false;
             if (client != null)
             {
                 client.Close();
+                ShowCorr();
+            }
+            if (l != null)
+            {
+                l.Data = null;
+                try
+                {
+                    if (CorrParams.mode == gpscorrmode.GSM) l.WriteLine(CorrParams.GSM.Hangup.Length > 0 ? CorrParams.GSM.Hangup : "ATH");
+                }
+                catch { }
+                l.Close();
                 ShowCorr();
             }
         }
@@ -666,7 +751,7 @@ namespace penmapcore.net
                 try
                 {
                     client.show_CorrStatus(ConnectedCorr, 0, CorrParams.mode);
-                    client.show_RtkStats(ggasent, ntrip == null ? 0 : ntrip.BytesIn, ntripout);
+                    client.show_RtkStats(ggasent, ntrip == null ? corrlinkin : ntrip.BytesIn, ntripout);
                 }
                 catch { }
             }

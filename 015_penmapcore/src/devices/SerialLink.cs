@@ -87,6 +87,11 @@ namespace penmapcore.net
             return names.ToArray();
         }
 
+        /// <summary>
+        /// While set, the bytes read go to it as they come (a correction stream) and make no lines.
+        /// </summary>
+        public NTRIPclient.DataHandler Data;
+
         public bool IsOpen
         {
             get { return open; }
@@ -102,6 +107,12 @@ namespace penmapcore.net
                 {
                     int n = stream.Read(buf, 0, buf.Length);
                     if (n <= 0) break;
+                    NTRIPclient.DataHandler d = Data;
+                    if (d != null)
+                    {
+                        d(buf, n);
+                        continue;
+                    }
                     for (int i = 0; i < n; i++)
                     {
                         char c = (char)buf[i];
