@@ -1836,6 +1836,7 @@ namespace penmapcore.net
             if (gpsunit != null && gpsunit.GPS_manufacturer() == manu && gpsunit.GPS_model() == model
                 && (old == null || old.PortName == portname))
             {
+                if (old != null) old.Comms = cp;
                 return;
             }
             GPS_DeviceParent next;

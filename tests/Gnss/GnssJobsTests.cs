@@ -28,12 +28,30 @@ namespace Tests.Gnss
                 rig.Answer<Form_TableView>(f => f.DialogResult = DialogResult.OK);
                 // A first start has no receiver stored: the form says so first.
                 rig.AnswerMessageBox();
+                string[] ports = null;
+                int listout = int.MinValue;
                 rig.Answer<Form_GNSS_Receiver>(f =>
                 {
+                    // The make list (as wide as its button, here 200) opens within the form.
+                    SOL_ListButton make = Reflect.Field<SOL_ListButton>(f, "but_make");
+                    make.Width = 200;
+                    Reflect.Call(make, "SOL_ListButton_Click", make, EventArgs.Empty);
+                    foreach (Control c in f.Controls) if (c is SOL_List) listout = c.Right - f.ClientSize.Width;
+                    foreach (Control c in f.Controls) if (c is SOL_List) c.Dispose();
                     f.localmake = gpsmanufacturer.GENERIC_NMEA;
                     f.localmodel = gpsmodel.GenericNMEA;
                     f.theportname = rig.Link;
                     Reflect.Call(f, "but_test_Click", f, EventArgs.Empty);
+                    // Advanced: the port's speed.
+                    rig.AnswerNamed("form_commsform", c =>
+                    {
+                        ComboBox port = (ComboBox)c.Controls[1], baud = (ComboBox)c.Controls[3];
+                        ports = new string[port.Items.Count];
+                        port.Items.CopyTo(ports, 0);
+                        baud.SelectedIndex = baud.Items.IndexOf("115200");
+                        ((Button)c.AcceptButton).PerformClick();
+                    });
+                    Reflect.Call(f, "but_adv_Click", f, EventArgs.Empty);
                     Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
                 });
                 // The GPS button with no receiver yet opens the receiver form.
@@ -44,6 +62,13 @@ namespace Tests.Gnss
                 Assert.Equal("StandIn", info.SubItems[info.Items.IndexOf("Manufacturer")]);
                 Assert.Equal("STANDIN_ANT", info.SubItems[info.Items.IndexOf("Type")]);
                 Assert.Equal(rig.Link, global.gps7_portname);
+                Assert.Equal(baudratemodes._115200, global.gps7_baud);
+                Assert.InRange(listout, -240, 0);
+                // The stand-in's pseudo-terminal is offered.
+                System.Diagnostics.ProcessStartInfo rl = new System.Diagnostics.ProcessStartInfo("readlink", rig.Link);
+                rl.UseShellExecute = false;
+                rl.RedirectStandardOutput = true;
+                Assert.Contains(System.Diagnostics.Process.Start(rl).StandardOutput.ReadToEnd().Trim(), ports);
                 Assert.IsType<GPS_NMEA>(rig.Core.gpsunit);
                 Assert.False(rig.Core.gpsunit.Running);
 

@@ -232,10 +232,12 @@ namespace GalsaNor
 			} else {
 				this.Top = Creator.Top;
 			}
-			if (Creator.Left + this.Width < owner.Right) {
+			// The owner's client width, not its Right (its place in its own parent): a dialog away
+			// from the screen's left edge would else get the list past its right edge.
+			if (Creator.Left + this.Width < owner.ClientSize.Width) {
 				this.Left = Creator.Left;
 			} else {
-				this.Left = owner.Right - this.Width;
+				this.Left = owner.ClientSize.Width - this.Width;
 			}
 			int startPage = 0;
 			// Starts on the last page whose start is at or before the current selection. With no

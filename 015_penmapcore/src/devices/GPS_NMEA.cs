@@ -20,7 +20,7 @@ namespace penmapcore.net
     public class GPS_NMEA : GPS_DeviceParent
     {
         readonly string portname;
-        readonly comparams cp;
+        comparams cp;
         SerialLink link;
         Thread reader;
         volatile bool stopreading;
@@ -55,6 +55,16 @@ namespace penmapcore.net
         public string PortName
         {
             get { return portname; }
+        }
+
+        /// <summary>
+        /// The port settings: those of the caller that set the receiver up last (the receiver
+        /// form's, which Advanced then edits).
+        /// </summary>
+        internal comparams Comms
+        {
+            get { return cp; }
+            set { cp = value ?? new comparams(); }
         }
 
         public override bool supportsSBAS { get { return true; } }
@@ -790,8 +800,14 @@ namespace penmapcore.net
             return info ?? new DeviceInfo();
         }
 
+        /// <summary>
+        /// Advanced: the speed of the receiver's port (the receiver form's settings, which the
+        /// driver shares, take it).
+        /// </summary>
         public override void ShowConfig(System.Windows.Forms.Form owner)
         {
+            form_commsform f = new form_commsform(intface, cp, portname, AATools.GetTrText("Form_GNSS_Receiver.but_adv", "Advanced"), AATools.GetTrText("_gl_Port", "Port"), commsform_mode.UF_recorder);
+            if (global.Show_Dialog(owner, f) == System.Windows.Forms.DialogResult.OK && !f.new_settings.bluetooth) cp.baud = f.new_settings.baud;
         }
 
         public override void ShowTestConfig()
