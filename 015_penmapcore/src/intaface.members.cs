@@ -1880,15 +1880,17 @@ namespace penmapcore.net
         public void SetGPSdevice(gpsmanufacturer manu, gpsmodel model, string portname, comparams cp, BrimetoPrecisionSDKparams trm, int caller)
         {
             GPS_NMEA old = gpsunit as GPS_NMEA;
+            GPS_DeviceParent next;
+            bool sdk = ((int)model >= (int)gpsmodel.GENESIS_CPT7600 && (int)model <= (int)gpsmodel.SPECTRA_MS160_INTEGRATED_RECEIVER)
+                || model == gpsmodel.CARLSON_BRX6 || model == gpsmodel.SPECTRA_SP90M;
+            // the same receiver: the same driver on the same port (a receiver with no driver
+            // stays so only while it has no port to be driven on)
             if (gpsunit != null && gpsunit.GPS_manufacturer() == manu && gpsunit.GPS_model() == model
-                && (old == null || old.PortName == portname))
+                && (old != null ? old.PortName == portname : (manu == gpsmanufacturer.None || sdk || string.IsNullOrEmpty(portname))))
             {
                 if (old != null) old.Comms = cp;
                 return;
             }
-            GPS_DeviceParent next;
-            bool sdk = ((int)model >= (int)gpsmodel.GENESIS_CPT7600 && (int)model <= (int)gpsmodel.SPECTRA_MS160_INTEGRATED_RECEIVER)
-                || model == gpsmodel.CARLSON_BRX6 || model == gpsmodel.SPECTRA_SP90M;
             if (manu == gpsmanufacturer.none || model == gpsmodel.NoGPS)
             {
                 next = new GPS_DeviceParent(this);

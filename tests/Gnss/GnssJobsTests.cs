@@ -30,6 +30,10 @@ namespace Tests.Gnss
                 rig.AnswerMessageBox();
                 string[] ports = null;
                 int listout = int.MinValue;
+                System.Diagnostics.ProcessStartInfo rl = new System.Diagnostics.ProcessStartInfo("readlink", rig.Link);
+                rl.UseShellExecute = false;
+                rl.RedirectStandardOutput = true;
+                string pts = System.Diagnostics.Process.Start(rl).StandardOutput.ReadToEnd().Trim();
                 rig.Answer<Form_GNSS_Receiver>(f =>
                 {
                     // The make list (as wide as its button, here 200) opens within the form.
@@ -40,14 +44,21 @@ namespace Tests.Gnss
                     foreach (Control c in f.Controls) if (c is SOL_List) c.Dispose();
                     f.localmake = gpsmanufacturer.GENERIC_NMEA;
                     f.localmodel = gpsmodel.GenericNMEA;
-                    f.theportname = rig.Link;
+                    // Connection: the stand-in's pseudo-terminal is offered and chosen.
+                    rig.AnswerNamed("form_commsform", c =>
+                    {
+                        ComboBox port = (ComboBox)c.Controls[1];
+                        ports = new string[port.Items.Count];
+                        port.Items.CopyTo(ports, 0);
+                        port.SelectedIndex = port.Items.IndexOf(pts);
+                        ((Button)c.AcceptButton).PerformClick();
+                    });
+                    Reflect.Call(f, "but_comm_Click", f, EventArgs.Empty);
                     Reflect.Call(f, "but_test_Click", f, EventArgs.Empty);
                     // Advanced: the port's speed.
                     rig.AnswerNamed("form_commsform", c =>
                     {
-                        ComboBox port = (ComboBox)c.Controls[1], baud = (ComboBox)c.Controls[3];
-                        ports = new string[port.Items.Count];
-                        port.Items.CopyTo(ports, 0);
+                        ComboBox baud = (ComboBox)c.Controls[3];
                         baud.SelectedIndex = baud.Items.IndexOf("115200");
                         ((Button)c.AcceptButton).PerformClick();
                     });
@@ -61,14 +72,10 @@ namespace Tests.Gnss
                 Assert.NotNull(info);
                 Assert.Equal("StandIn", info.SubItems[info.Items.IndexOf("Manufacturer")]);
                 Assert.Equal("STANDIN_ANT", info.SubItems[info.Items.IndexOf("Type")]);
-                Assert.Equal(rig.Link, global.gps7_portname);
+                Assert.Contains(pts, ports);
+                Assert.Equal(pts, global.gps7_portname);
                 Assert.Equal(baudratemodes._115200, global.gps7_baud);
                 Assert.InRange(listout, -240, 0);
-                // The stand-in's pseudo-terminal is offered.
-                System.Diagnostics.ProcessStartInfo rl = new System.Diagnostics.ProcessStartInfo("readlink", rig.Link);
-                rl.UseShellExecute = false;
-                rl.RedirectStandardOutput = true;
-                Assert.Contains(System.Diagnostics.Process.Start(rl).StandardOutput.ReadToEnd().Trim(), ports);
                 Assert.IsType<GPS_NMEA>(rig.Core.gpsunit);
                 Assert.False(rig.Core.gpsunit.Running);
 
