@@ -142,6 +142,11 @@ namespace Tests.Gnss
                 Assert.Equal(gpscorrmode.RADIO, p.mode);
                 Assert.Equal(3, p.RADIO.channel);
                 Assert.Equal("STANDIN", rig.Core.gpsunit.LoadService("NTRIP").NTRIP.MountPoint);
+                // Opened again, the list shows the service in use.
+                string shown = null;
+                rig.Answer<Form_GNSS_Corrections>(f => { shown = Reflect.Field<SOL_ListButton>(f, "BL_Service").Text; Reflect.Call(f, "BI_Cancel_Click", f, EventArgs.Empty); });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                Assert.Equal("Base radio", shown);
             }
         }
 

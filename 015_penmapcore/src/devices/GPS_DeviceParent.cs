@@ -336,6 +336,8 @@ namespace penmapcore.net
             if (p.mode != oldmode || name != CorrParams.Name) StopCorrections();
             CorrParams.CopyFrom(p);
             lastmode = p.mode;
+            // the corrections list opens on it next time
+            global.gps_lastconfig = config;
         }
 
         /// <summary>
