@@ -100,6 +100,8 @@ namespace galnevex
 
 			SetOneButton(But_skyplot,"","#GNP_SKYPLOT",GNSSfunc.skyplot,enabled);
 			SetOneButton(But_stop,"","#GNP_STOP",GNSSfunc.stop,enabled);
+			// The e-bubble (MainWindow opens it for GNSSfunc.bubble) for a receiver with a tilt sensor.
+			SetOneButton(But_Bubble,"","#GNP_BUBBLE",GNSSfunc.bubble,enabled && global.intface.gpsunit!=null && global.intface.gpsunit.supportsBubble);
 
 			// With no GNSS unit the mode button always shows single collection, and the connect
 			// and RTX buttons keep their current visibility and text.

@@ -172,8 +172,11 @@ namespace Tests.Gnss
                 // The position panel shows the coordinates (northing about 5 785 km).
                 Label vn = Reflect.Field<Label>(pos, "label_VN");
                 Assert.True(GnssRig.Wait(() => vn.Text.StartsWith("578"), 3000), vn.Text);
-                // The e-bubble follows the receiver's tilt sensor.
-                rig.Call("PresentBubble", rig.Window);
+                // The e-bubble, opened with the GNSS picker's bubble button, follows the tilt sensor.
+                rig.Call("DoGNSSMethodPicker", rig.Window);
+                object picker = Reflect.Field<object>(rig.Window, "gnsspicker");
+                GalsaNor.SOL_O_PlainButton bub = Reflect.Field<GalsaNor.SOL_O_PlainButton>(picker, "But_Bubble");
+                Reflect.Call(picker, "ProcessButtonClick", bub, EventArgs.Empty);
                 object bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
                 Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
             }
