@@ -27,13 +27,16 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and redraws.
+        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and redraws;
+        /// the point is the pole's foot, the antenna's position lowered by global.RoverPoleHeight.
         /// </summary>
         internal void GPS_StoreNode(gpsnode node)
         {
-            // While stake-out runs the point is its check, not a point of the survey.
-            if (StakeObject != null && StakeObject.TakeGPSnode(node)) return;
             gpsnode n = new gpsnode(node);
+            n.grec.newc.z -= global.RoverPoleHeight;
+            n.grec.wgs84.alt -= global.RoverPoleHeight;
+            // While stake-out runs the point is its check, not a point of the survey.
+            if (StakeObject != null && StakeObject.TakeGPSnode(n)) return;
             GPS_UI(delegate
             {
                 st.NodeInfo(st.AddNode(SensorLevel(n.grec.newc), null)).method = "GNSS";
@@ -60,6 +63,43 @@ namespace penmapcore.net
             GPS_UI(delegate
             {
                 if (NTRIPstreamWanted_Event != null) NTRIPstreamWanted_Event(this, e);
+            });
+        }
+
+        /// <summary>
+        /// Asks the window for the GSM modem's settings (Form_GNSS_GSM), the radio's
+        /// (Form_GNSS_Radio), SBAS's (none) or RTX's (Form_GNSS_RTX); the answer comes to
+        /// e.desthandler.
+        /// </summary>
+        internal void SendGSMParameterWanted(WantGSMParameterEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (GSMParameterWanted_Event != null) GSMParameterWanted_Event(this, e);
+            });
+        }
+
+        internal void SendRADIOchannelstreamWanted(WantRADIOchannelstreamEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (RADIOchannelstreamWanted_Event != null) RADIOchannelstreamWanted_Event(this, e);
+            });
+        }
+
+        internal void SendSBASParameterWanted(WantSBASParameterEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (SBASParameterWanted_Event != null) SBASParameterWanted_Event(this, e);
+            });
+        }
+
+        internal void SendRTXParameterWanted(WantRTXParameterEventArgs e)
+        {
+            GPS_UI(delegate
+            {
+                if (RTXParameterWanted_Event != null) RTXParameterWanted_Event(this, e);
             });
         }
     }

@@ -28,12 +28,41 @@ namespace Tests.Gnss
                 rig.Answer<Form_TableView>(f => f.DialogResult = DialogResult.OK);
                 // A first start has no receiver stored: the form says so first.
                 rig.AnswerMessageBox();
+                string[] ports = null;
+                int listout = int.MinValue;
+                System.Diagnostics.ProcessStartInfo rl = new System.Diagnostics.ProcessStartInfo("readlink", rig.Link);
+                rl.UseShellExecute = false;
+                rl.RedirectStandardOutput = true;
+                string pts = System.Diagnostics.Process.Start(rl).StandardOutput.ReadToEnd().Trim();
                 rig.Answer<Form_GNSS_Receiver>(f =>
                 {
+                    // The make list (as wide as its button, here 200) opens within the form.
+                    SOL_ListButton make = Reflect.Field<SOL_ListButton>(f, "but_make");
+                    make.Width = 200;
+                    Reflect.Call(make, "SOL_ListButton_Click", make, EventArgs.Empty);
+                    foreach (Control c in f.Controls) if (c is SOL_List) listout = c.Right - f.ClientSize.Width;
+                    foreach (Control c in f.Controls) if (c is SOL_List) c.Dispose();
                     f.localmake = gpsmanufacturer.GENERIC_NMEA;
                     f.localmodel = gpsmodel.GenericNMEA;
-                    f.theportname = rig.Link;
+                    // Connection: the stand-in's pseudo-terminal is offered and chosen.
+                    rig.AnswerNamed("form_commsform", c =>
+                    {
+                        ComboBox port = (ComboBox)c.Controls[1];
+                        ports = new string[port.Items.Count];
+                        port.Items.CopyTo(ports, 0);
+                        port.SelectedIndex = port.Items.IndexOf(pts);
+                        ((Button)c.AcceptButton).PerformClick();
+                    });
+                    Reflect.Call(f, "but_comm_Click", f, EventArgs.Empty);
                     Reflect.Call(f, "but_test_Click", f, EventArgs.Empty);
+                    // Advanced: the port's speed.
+                    rig.AnswerNamed("form_commsform", c =>
+                    {
+                        ComboBox baud = (ComboBox)c.Controls[3];
+                        baud.SelectedIndex = baud.Items.IndexOf("115200");
+                        ((Button)c.AcceptButton).PerformClick();
+                    });
+                    Reflect.Call(f, "but_adv_Click", f, EventArgs.Empty);
                     Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
                 });
                 // The GPS button with no receiver yet opens the receiver form.
@@ -43,7 +72,10 @@ namespace Tests.Gnss
                 Assert.NotNull(info);
                 Assert.Equal("StandIn", info.SubItems[info.Items.IndexOf("Manufacturer")]);
                 Assert.Equal("STANDIN_ANT", info.SubItems[info.Items.IndexOf("Type")]);
-                Assert.Equal(rig.Link, global.gps7_portname);
+                Assert.Contains(pts, ports);
+                Assert.Equal(pts, global.gps7_portname);
+                Assert.Equal(baudratemodes._115200, global.gps7_baud);
+                Assert.InRange(listout, -240, 0);
                 Assert.IsType<GPS_NMEA>(rig.Core.gpsunit);
                 Assert.False(rig.Core.gpsunit.Running);
 
@@ -54,9 +86,74 @@ namespace Tests.Gnss
         }
 
         [Fact]
-        public void SkyPositionAndRtkPlotsShowTheReceiversFix()
+        public void CorrectionServicesAreAddedCopiedEditedAndDeletedInTheirList()
         {
             using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                List<string> seen = null;
+                rig.Answer<Form_GNSS_Corrections>(f =>
+                {
+                    SOL_ListButton list = Reflect.Field<SOL_ListButton>(f, "BL_Service");
+                    Action<string> name = n => rig.Answer<Form_GNSS_AddService>(a =>
+                    {
+                        ((TextBox)a.Controls[1]).Text = n;
+                        ((Button)a.AcceptButton).PerformClick();
+                    });
+                    Action<int> kind = k => rig.Answer<Form_GNSS_CorrDevice>(d => { d.selection = k; d.DialogResult = DialogResult.OK; });
+                    // Added: a radio service on channel 3 of the radio's port.
+                    kind(3);
+                    name("Base radio");
+                    rig.Answer<Form_GNSS_Radio>(r =>
+                    {
+                        Reflect.Field<SOL_ListButton>(r, "BL_Channel").SelectedIndex = 2;
+                        Reflect.Field<SOL_ListButton>(r, "BL_Port").SelectedIndex = 0;
+                        Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty);
+                        Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty);
+                    });
+                    Reflect.Call(f, "BN_Add_Click", f, EventArgs.Empty);
+                    // Copied (the radio dialog again, as it was) and the copy deleted.
+                    name("Radio copy");
+                    rig.Answer<Form_GNSS_Radio>(r => { Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty); Reflect.Call(r, "BI_OK_Click", r, EventArgs.Empty); });
+                    Reflect.Call(f, "BN_Copy_Click", f, EventArgs.Empty);
+                    Assert.Equal("Radio copy", list.Text);
+                    rig.AnswerNamed("form_messx", m => { foreach (Control c in m.Controls) if (c is Button && (int)c.Tag == 0) ((Button)c).PerformClick(); });
+                    Reflect.Call(f, "BN_Delete_Click", f, EventArgs.Empty);
+                    // Edited: the NTRIP service gets its caster.
+                    list.SelectedIndex = list.Items.IndexOf("NTRIP");
+                    kind(2);
+                    name("NTRIP");
+                    rig.Answer<Form_NTRIPsetup>(n =>
+                    {
+                        Reflect.Field<TextBox>(n, "TX_Caster").Text = "127.0.0.1";
+                        Reflect.Field<TextBox>(n, "TX_MountPoint").Text = "STANDIN";
+                        Reflect.Call(n, "but_ok_Click", n, EventArgs.Empty);
+                    });
+                    Reflect.Call(f, "BN_Edit_Click", f, EventArgs.Empty);
+                    seen = new List<string>(list.Items);
+                    list.SelectedIndex = list.Items.IndexOf("Base radio");
+                    Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                Assert.Empty(rig.Left);
+                Assert.Equal(new List<string> { "None", "SBAS", "NTRIP", "RTX", "Base radio" }, seen);
+                GPS_CorrCombined_params p = rig.Core.gpsunit.CorrParams;
+                Assert.Equal("Base radio", p.Name);
+                Assert.Equal(gpscorrmode.RADIO, p.mode);
+                Assert.Equal(3, p.RADIO.channel);
+                Assert.Equal("STANDIN", rig.Core.gpsunit.LoadService("NTRIP").NTRIP.MountPoint);
+                // Opened again, the list shows the service in use.
+                string shown = null;
+                rig.Answer<Form_GNSS_Corrections>(f => { shown = Reflect.Field<SOL_ListButton>(f, "BL_Service").Text; Reflect.Call(f, "BI_Cancel_Click", f, EventArgs.Empty); });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                Assert.Equal("Base radio", shown);
+            }
+        }
+
+        [Fact]
+        public void SkyPositionAndRtkPlotsShowTheReceiversFix()
+        {
+            using (GnssRig rig = new GnssRig(true, false, "tilt = 0.05, -0.03\n"))
             {
                 rig.UseStandIn();
                 rig.TurnOnGPS();
@@ -72,6 +169,16 @@ namespace Tests.Gnss
                 Label rtk2d = Reflect.Field<Label>(rtk, "LL_2dValue");
                 Assert.True(GnssRig.Wait(() => pdop.Text.Contains("1.6") && v2d.Text.StartsWith("1.5") && rtk2d.Text.StartsWith("1.5"), 6000), pdop.Text + " / " + v2d.Text + " / " + rtk2d.Text);
                 Assert.Equal(11, sky.sats.Count);
+                // The position panel shows the coordinates (northing about 5 785 km).
+                Label vn = Reflect.Field<Label>(pos, "label_VN");
+                Assert.True(GnssRig.Wait(() => vn.Text.StartsWith("578"), 3000), vn.Text);
+                // The e-bubble, opened with the GNSS picker's bubble button, follows the tilt sensor.
+                rig.Call("DoGNSSMethodPicker", rig.Window);
+                object picker = Reflect.Field<object>(rig.Window, "gnsspicker");
+                GalsaNor.SOL_O_PlainButton bub = Reflect.Field<GalsaNor.SOL_O_PlainButton>(picker, "But_Bubble");
+                Reflect.Call(picker, "ProcessButtonClick", bub, EventArgs.Empty);
+                object bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
+                Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
             }
         }
 
@@ -125,11 +232,26 @@ namespace Tests.Gnss
                 Assert.True(asked);
                 Assert.Equal(0, core.GPSpointsStored);
 
-                // Single.
+                // Single, with a 1.850 m pole typed in the top strip's editor (which opens within the
+                // window, here 600 wide): the point is the antenna's position 1.850 m lower.
+                rig.Window.Bounds = new System.Drawing.Rectangle(0, 0, 600, 400);
+                rig.Pump(200);
+                int right = 0;
+                rig.Answer<form_AntennaSelect>(f =>
+                {
+                    right = f.Right;
+                    f.Controls[1].Text = "1.850";
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                rig.Call("clicklabel_antht_Click", null, EventArgs.Empty);
+                Assert.Equal(1.85, global.RoverPoleHeight, 3);
+                Assert.InRange(right, 300, 600);
                 global.gpsmaxrms_green = 5.0;
+                double antenna = core.gpsunit.CurrentNode.grec.newc.z;
                 rig.Window.ReactGPSButton(null);
                 Assert.True(GnssRig.Wait(() => core.GPSpointsStored == 1, 2000));
                 Assert.Equal(1, core.st.WRAP.NODE_Count);
+                Assert.InRange(core.st.coordAtIndex(0).z, antenna - 1.85 - 0.1001, antenna - 1.85 + 0.1001);
 
                 // Averaging of 3 epochs: one point, GPS button free again.
                 global.gpscoll_mode = 1;
@@ -207,10 +329,20 @@ namespace Tests.Gnss
                 rig.UseStandIn();
                 rig.TurnOnGPS();
                 rig.Window.PresentRTKplot();
+                // The caster is defined from its source table (Caster... in the NTRIP form).
+                rig.Answer<Form_NTRIPcaster>(f =>
+                {
+                    Reflect.Call(f, "BN_Auto_Click", f, EventArgs.Empty);
+                    Reflect.Field<Control>(f, "TX_IPaddress").Text = "localhost";
+                    Reflect.Field<Control>(f, "TX_Port").Text = rig.CasterPort.ToString();
+                    Reflect.Call(f, "BN_GetInfo_Click", f, EventArgs.Empty);
+                    Assert.Equal("StandInCaster", Reflect.Field<Control>(f, "TX_CasterName").Text);
+                    Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty);
+                });
                 rig.Answer<Form_NTRIPsetup>(f =>
                 {
-                    Reflect.Field<TextBox>(f, "TX_Caster").Text = "127.0.0.1";
-                    Reflect.Field<TextBox>(f, "TX_Port").Text = rig.CasterPort.ToString();
+                    Reflect.Call(f, "BN_Caster_Click", f, EventArgs.Empty);
+                    Assert.Equal("127.0.0.1", Reflect.Field<TextBox>(f, "TX_Caster").Text);
                     Reflect.Field<TextBox>(f, "TX_MountPoint").Text = "STANDIN";
                     Reflect.Field<TextBox>(f, "TX_User").Text = "user";
                     Reflect.Field<TextBox>(f, "TX_Password").Text = "pass";
@@ -223,6 +355,9 @@ namespace Tests.Gnss
                 Assert.True(GNSSwait(rig, () => File.Exists(rig.Report) && File.ReadAllText(rig.Report).StartsWith("corrections")), "report");
                 Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.outqual == gpsquality.RTKFix), "fix " + rig.Core.gpsunit.outqual);
                 RTKplot rtk = Reflect.Field<RTKplot>(rig.Window, "rtkplot");
+                // The RTK panel's solution: fixed (its text _gpsqual_11), 3D.
+                Label solution = Reflect.Field<Label>(rtk, "LL_FixTypeValue");
+                Assert.True(GNSSwait(rig, () => solution.Text == AATools.GetTrText("_gpsqual_11") + " 3D"), solution.Text);
                 Assert.True(GNSSwait(rig, () => int.Parse(Reflect.Field<Label>(rtk, "LL_CasterInValue").Text) > 0));
 
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
@@ -232,6 +367,70 @@ namespace Tests.Gnss
                 Assert.False(rig.Core.gpsunit.ConnectedCorr);
                 Assert.Contains("401", ((GPS_NMEA)rig.Core.gpsunit).CorrError);
                 Assert.True(rig.CasterLogHas("unauthorized"));
+                // After the failure the next connect asks for the settings again.
+                rig.Answer<Form_NTRIPsetup>(f =>
+                {
+                    Reflect.Field<TextBox>(f, "TX_Password").Text = "pass";
+                    Reflect.Call(f, "but_ok_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr));
+            }
+        }
+
+        [Fact]
+        public void GsmModemAndRadioCorrectionsAreAskedForDialledAndFeedTheReceiver()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                string gsm = rig.Link + "_gsm", radio = rig.Link + "_radio";
+                List<System.Diagnostics.Process> stand = new List<System.Diagnostics.Process>();
+                try
+                {
+                    stand.Add(System.Diagnostics.Process.Start("socat", "pty,link=" + gsm + ",raw,echo=0 EXEC:\"python3 " + GnssRig.Root + "/stubs/GsmModem/gsm_modem.py 0123456\""));
+                    stand.Add(System.Diagnostics.Process.Start("socat", "pty,link=" + radio + ",raw,echo=0 EXEC:\"python3 " + GnssRig.Root + "/stubs/RadioModem/radio_modem.py 3\""));
+                    Assert.True(GnssRig.Wait(() => File.Exists(gsm) && File.Exists(radio), 5000));
+                    rig.UseStandIn();
+                    rig.TurnOnGPS();
+                    GPS_CorrCombined_params p = rig.Core.gpsunit.CorrParams;
+                    // A GSM service: its dialog (three pages) on connecting, then the modem dials.
+                    p.mode = gpscorrmode.GSM;
+                    p.GSM.PortName = gsm;
+                    p.GSM.Init1 = "AT&F";
+                    rig.Answer<Form_GNSS_GSM>(f =>
+                    {
+                        Reflect.Field<TextBox>(f, "TB_Number").Text = "0123456";
+                        for (int i = 0; i < 3; i++) Reflect.Call(f, "but_more_Click", f, EventArgs.Empty);
+                    });
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                    Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr), ((GPS_NMEA)rig.Core.gpsunit).CorrError + " " + string.Join("|", rig.Left));
+                    Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.outqual == gpsquality.RTKFix), "fix " + rig.Core.gpsunit.outqual);
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                    Assert.False(rig.Core.gpsunit.ConnectedCorr);
+                    // A radio service on the base's channel 3 of the radio's port.
+                    File.Delete(rig.Report);
+                    p.mode = gpscorrmode.RADIO;
+                    System.Diagnostics.ProcessStartInfo rl = new System.Diagnostics.ProcessStartInfo("readlink", radio);
+                    rl.UseShellExecute = false;
+                    rl.RedirectStandardOutput = true;
+                    p.RADIO.PortSettings.port = System.Diagnostics.Process.Start(rl).StandardOutput.ReadToEnd().Trim();
+                    p.RADIO.channel = 3;
+                    rig.Answer<Form_GNSS_Radio>(f => { Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty); Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty); });
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                    Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr), ((GPS_NMEA)rig.Core.gpsunit).CorrError + " " + string.Join("|", rig.Left));
+                    Assert.True(GNSSwait(rig, () => File.Exists(rig.Report) && File.ReadAllText(rig.Report).StartsWith("corrections")), "report");
+                    rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
+                }
+                finally
+                {
+                    foreach (System.Diagnostics.Process s in stand)
+                    {
+                        try { s.Kill(); } catch { }
+                        s.WaitForExit(3000);
+                    }
+                    File.Delete(gsm);
+                    File.Delete(radio);
+                }
             }
         }
 

@@ -54,6 +54,7 @@ namespace Tests.Gnss
         readonly HashSet<Form> answered = new HashSet<Form>();
         readonly double green = global.gpsmaxrms_green, epochs = global.gpscoll_ave_epochs, cont = global.gpscoll_cont_interval;
         readonly int collmode = global.gpscoll_mode;
+        readonly double pole = global.RoverPoleHeight;
         // The point manager keeps its filter between openings (RTX init opens it on the GNSS points).
         readonly int ptmanmode = PointManGlobal.PtMan_Mode;
         // Pickers still open when the window goes keep their autosave inhibit.
@@ -66,10 +67,11 @@ namespace Tests.Gnss
             return d;
         }
 
-        public GnssRig(bool window, bool caster)
+        /// <param name="settings">lines added to the stand-in receiver's settings</param>
+        public GnssRig(bool window, bool caster, string settings = "")
         {
             settingsfile = Path.GetTempFileName();
-            File.WriteAllText(settingsfile, File.ReadAllText(Path.Combine(Root, "stubs/GnssReceiver/receiver.txt")) + "report = " + Report + "\n");
+            File.WriteAllText(settingsfile, File.ReadAllText(Path.Combine(Root, "stubs/GnssReceiver/receiver.txt")) + "report = " + Report + "\n" + settings);
             Receiver = Start("socat", "pty,link=" + Link + ",raw,echo=0 EXEC:\"python3 " + Root + "/stubs/GnssReceiver/gnss_receiver.py " + settingsfile + "\"");
             Wait(() => File.Exists(Link), 5000);
             if (caster)
@@ -258,6 +260,7 @@ namespace Tests.Gnss
             global.gpscoll_ave_epochs = epochs;
             global.gpscoll_cont_interval = cont;
             global.gpscoll_mode = collmode;
+            global.RoverPoleHeight = pole;
             PointManGlobal.PtMan_Mode = ptmanmode;
             global.AutoSaveInhibitCounter = inhibit;
             global.gps7_manu = gpsmanufacturer.none;

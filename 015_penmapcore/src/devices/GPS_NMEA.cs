@@ -13,14 +13,14 @@ namespace penmapcore.net
     /// <summary>
     /// A receiver that speaks NMEA 0183 over a serial port (global.gps7_port*): GGA, GSA, GSV,
     /// RMC and GST feed the display clients and the point collection; each GGA ends an epoch.
-    /// Corrections (NTRIP) are written to the same port. What NMEA lacks (what the receiver is)
+    /// Corrections (NTRIP, or a GSM modem's or a radio's stream) are written to the same port. What NMEA lacks (what the receiver is)
     /// comes from $PSTND,INFO, asked for with $PSTND,INFO; base station, tilt sensor and RTX
     /// through the other $PSTND sentences of stubs/GnssReceiver.
     /// </summary>
     public class GPS_NMEA : GPS_DeviceParent
     {
         readonly string portname;
-        readonly comparams cp;
+        comparams cp;
         SerialLink link;
         Thread reader;
         volatile bool stopreading;
@@ -39,6 +39,8 @@ namespace penmapcore.net
         coord lastcontc;
 
         NTRIPclient ntrip;
+        SerialLink corrlink;   // the GSM modem's or the radio's link, while its stream comes in
+        int corrlinkin;
         int ggasent;
         int ntripout;
         DateTime lastgga = DateTime.MinValue;
@@ -55,11 +57,25 @@ namespace penmapcore.net
             get { return portname; }
         }
 
+        /// <summary>
+        /// The port settings: those of the caller that set the receiver up last (the receiver
+        /// form's, which Advanced then edits).
+        /// </summary>
+        internal comparams Comms
+        {
+            get { return cp; }
+            set { cp = value ?? new comparams(); }
+        }
+
         public override bool supportsSBAS { get { return true; } }
         public override bool gives2Drms { get { return true; } }
         public override bool supportsBubble { get { return true; } }
         public override bool supportsMagnetometer { get { return true; } }
         public override bool supportsRTX { get { return true; } }
+        // corrections over a GSM modem or a radio on a port of the controller, or NTRIP
+        public override bool supportsGSMExternal { get { return true; } }
+        public override bool supportsRADIO { get { return true; } }
+        public override bool supportsGPRSExternal { get { return true; } }
 
         /// <summary>
         /// True while a point is being averaged.
@@ -218,7 +234,7 @@ namespace penmapcore.net
 
         /// <summary>
         /// An answer of the receiver: the one asked for, or the calibration's progress, end and
-        /// state, which go to GPSprogressEvent and GNSSBubbleEvent.
+        /// state and the tilt reading, which go to GPSprogressEvent and GNSSBubbleEvent.
         /// </summary>
         void StandInAnswer(string[] f)
         {
@@ -244,6 +260,14 @@ namespace penmapcore.net
                     TSBubbleEventArgs e = new TSBubbleEventArgs();
                     e.Status = CalibrationStatus(f, ref tiltstate);
                     intface.GPS_UI(delegate { RaiseBubble(e); });
+                    break;
+                case "TILT":
+                    // the tilt sensor's reading: along, across, TiltState
+                    TSBubbleEventArgs t = new TSBubbleEventArgs();
+                    t.InclinationLength = NMEAsentence.Number(f[2]);
+                    t.InclinationCross = NMEAsentence.Number(f[3]);
+                    t.Status = NMEAsentence.Integer(f[4], 0);
+                    intface.GPS_UI(delegate { RaiseBubble(t); });
                     break;
             }
         }
@@ -373,9 +397,9 @@ namespace penmapcore.net
                     client.show_CombinedRMS(rms1d, rms, rms3d);
                     client.show_RTKage(corrage);
                     client.show_CorrStatus(ConnectedCorr, (float)corrage, CorrParams.mode);
-                    client.show_RtkStats(ggasent, ntrip == null ? 0 : ntrip.BytesIn, ntripout);
+                    client.show_RtkStats(ggasent, ntrip == null ? corrlinkin : ntrip.BytesIn, ntripout);
                     client.show_StaticRoving(rover);
-                    if (node != null) client.show_PosDetail(node.grec, outqual.ToString());
+                    if (node != null) client.show_PosDetail(node.grec, "");
                 }
                 catch (Exception ex)
                 {
@@ -547,24 +571,37 @@ namespace penmapcore.net
         #region corrections
         public override bool ConnectedCorr
         {
-            get { return ntrip != null && ntrip.Connected; }
+            get { return (ntrip != null && ntrip.Connected) || corrlink != null; }
         }
 
         /// <summary>
-        /// Starts the NTRIP stream of CorrParams; with no caster set the user is asked for one
-        /// (NTRIPstreamWanted) and the stream starts from the answer.
+        /// Starts the NTRIP stream of CorrParams; with no caster set, or after the last connection
+        /// failed, the user is asked for one (NTRIPstreamWanted) and the stream starts from the
+        /// answer.
         /// </summary>
         public override void StartCorrections()
         {
-            if (CorrParams.mode == gpscorrmode.NTRIP && CorrParams.NTRIP.Caster.Length > 0)
+            if (CorrParams.mode == gpscorrmode.NTRIP && CorrParams.NTRIP.Caster.Length > 0 && correrror.Length == 0)
             {
                 ConnectNTRIP();
                 return;
             }
-            if (CorrParams.mode == gpscorrmode.RTX || CorrParams.mode == gpscorrmode.RTXMODE)
+            switch (CorrParams.mode)
             {
-                if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5, true);
-                return;
+                case gpscorrmode.GSM:
+                case gpscorrmode.RADIO:
+                case gpscorrmode.sbas:
+                case gpscorrmode.RTX:
+                case gpscorrmode.RTXMODE:
+                    // the service's settings are asked for (its dialog), then its link opened
+                    GPS_CorrCombined_params p = new GPS_CorrCombined_params(CorrParams.Name, CorrParams.mode);
+                    p.CopyFrom(CorrParams);
+                    AskService(p, delegate (GPS_CorrCombined_params answer)
+                    {
+                        CorrParams.CopyFrom(answer);
+                        ConnectLink();
+                    });
+                    return;
             }
             WantNTRIPstreamEventArgs e = new WantNTRIPstreamEventArgs();
             e.parameters = new GPS_CorrCombined_params(CorrParams.Name, gpscorrmode.NTRIP);
@@ -589,6 +626,7 @@ namespace penmapcore.net
             if (client.Connect(CorrParams.NTRIP))
             {
                 connectedcorr = true;
+                correrror = "";
                 string gga = GGAline();
                 if (gga != null && client.SendGGA(gga))
                 {
@@ -604,6 +642,64 @@ namespace penmapcore.net
                 correrror = client.Error;
                 intface.show_top_messagetimed("NTRIP: " + client.Error, 8, true);
             }
+            ShowCorr();
+        }
+
+        /// <summary>
+        /// Opens the link of CorrParams' GSM modem (its init strings, PIN and dial until CONNECT)
+        /// or radio (tuned to its channel): its bytes then go to the receiver. SBAS is the
+        /// receiver's own; RTX needs a subscription.
+        /// </summary>
+        void ConnectLink()
+        {
+            StopCorrections();
+            string[] a = null;
+            SerialLink l = null;
+            switch (CorrParams.mode)
+            {
+                case gpscorrmode.GSM:
+                    GPS_GSM_params g = CorrParams.GSM;
+                    l = SerialLink.Open(g.PortName, Baud(g.COMpar.baud), Parity.None, 8, StopBits.One, Handshake.None);
+                    if (l == null) break;
+                    a = new string[] { "OK" };
+                    foreach (string cmd in new string[] { g.Init1, g.Init2, g.PIN.Length > 0 ? "AT+CPIN=" + g.PIN : "" })
+                    {
+                        if (cmd.Length > 0 && a != null && a[0] == "OK") a = l.Ask(cmd, 3000);
+                    }
+                    if (a != null && a[0] == "OK") a = l.Ask((g.Dial.Length > 0 ? g.Dial : "ATD") + g.Number, 30000);
+                    if (a != null && !a[0].StartsWith("CONNECT")) a = null;
+                    break;
+                case gpscorrmode.RADIO:
+                    GPS_Radio_params r = CorrParams.RADIO;
+                    l = SerialLink.Open(r.PortSettings.port.TrimStart('#'), r.PortSettings.baudrate, r.PortSettings.parity, r.PortSettings.databits, r.PortSettings.stopbits, r.PortSettings.handshake);
+                    a = (l == null) ? null : l.Ask("CHANNEL " + r.channel.ToString(CultureInfo.InvariantCulture), 3000);
+                    if (a != null && a[0] != "OK " + r.channel.ToString(CultureInfo.InvariantCulture)) a = null;
+                    break;
+                case gpscorrmode.sbas:
+                    intface.show_top_messagetimed("SBAS", 3, false);
+                    return;
+                default:
+                    if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5, true);
+                    return;
+            }
+            if (a == null)
+            {
+                correrror = CorrParams.mode.ToString() + ": " + AATools.GetTrText("_NTRIP_ConnNOT");
+                intface.show_top_messagetimed(correrror, 8, true);
+                ShowCorr();
+                return;
+            }
+            corrlinkin = 0;
+            ntripout = 0;
+            correrror = "";
+            connectedcorr = true;
+            corrlink = l;
+            l.Data = delegate (byte[] data, int count)
+            {
+                corrlinkin += count;
+                ntrip_Data(data, count);
+            };
+            intface.show_top_messagetimed(CorrParams.mode.ToString() + " " + a[0], 3, false);
             ShowCorr();
         }
 
@@ -626,11 +722,24 @@ namespace penmapcore.net
         public override void StopCorrections()
         {
             NTRIPclient client = ntrip;
+            SerialLink l = corrlink;
             ntrip = null;
+            corrlink = null;
             connectedcorr = false;
             if (client != null)
             {
                 client.Close();
+                ShowCorr();
+            }
+            if (l != null)
+            {
+                l.Data = null;
+                try
+                {
+                    if (CorrParams.mode == gpscorrmode.GSM) l.WriteLine(CorrParams.GSM.Hangup.Length > 0 ? CorrParams.GSM.Hangup : "ATH");
+                }
+                catch { }
+                l.Close();
                 ShowCorr();
             }
         }
@@ -652,7 +761,7 @@ namespace penmapcore.net
                 try
                 {
                     client.show_CorrStatus(ConnectedCorr, 0, CorrParams.mode);
-                    client.show_RtkStats(ggasent, ntrip == null ? 0 : ntrip.BytesIn, ntripout);
+                    client.show_RtkStats(ggasent, ntrip == null ? corrlinkin : ntrip.BytesIn, ntripout);
                 }
                 catch { }
             }
@@ -691,8 +800,14 @@ namespace penmapcore.net
             return info ?? new DeviceInfo();
         }
 
+        /// <summary>
+        /// Advanced: the speed of the receiver's port (the receiver form's settings, which the
+        /// driver shares, take it).
+        /// </summary>
         public override void ShowConfig(System.Windows.Forms.Form owner)
         {
+            form_commsform f = new form_commsform(intface, cp, portname, AATools.GetTrText("Form_GNSS_Receiver.but_adv", "Advanced"), AATools.GetTrText("_gl_Port", "Port"), commsform_mode.UF_recorder);
+            if (global.Show_Dialog(owner, f) == System.Windows.Forms.DialogResult.OK && !f.new_settings.bluetooth) cp.baud = f.new_settings.baud;
         }
 
         public override void ShowTestConfig()

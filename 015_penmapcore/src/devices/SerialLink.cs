@@ -69,6 +69,29 @@ namespace penmapcore.net
             return l;
         }
 
+        /// <summary>
+        /// The ports a link can be opened on: the system's serial ports and the pseudo-terminals
+        /// (/dev/pts/N, where the stand-in devices of stubs/ are).
+        /// </summary>
+        public static string[] PortNames()
+        {
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>(SerialPort.GetPortNames());
+            if (Directory.Exists("/dev/pts"))
+            {
+                foreach (string f in Directory.GetFiles("/dev/pts"))
+                {
+                    int n;
+                    if (int.TryParse(Path.GetFileName(f), out n)) names.Add(f);
+                }
+            }
+            return names.ToArray();
+        }
+
+        /// <summary>
+        /// While set, the bytes read go to it as they come (a correction stream) and make no lines.
+        /// </summary>
+        public NTRIPclient.DataHandler Data;
+
         public bool IsOpen
         {
             get { return open; }
@@ -84,6 +107,12 @@ namespace penmapcore.net
                 {
                     int n = stream.Read(buf, 0, buf.Length);
                     if (n <= 0) break;
+                    NTRIPclient.DataHandler d = Data;
+                    if (d != null)
+                    {
+                        d(buf, n);
+                        continue;
+                    }
                     for (int i = 0; i < n; i++)
                     {
                         char c = (char)buf[i];
