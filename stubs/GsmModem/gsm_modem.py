@@ -12,28 +12,8 @@ import select
 import sys
 import time
 
-STATION = (3923000.0, 8000.0, 5012000.0)   # ECEF metres
-
-
-def crc24q(data):
-    crc = 0
-    for b in data:
-        crc ^= b << 16
-        for _ in range(8):
-            crc <<= 1
-            if crc & 0x1000000:
-                crc ^= 0x1864CFB
-    return crc & 0xFFFFFF
-
-
-def rtcm1005():
-    # type 12 bits, station 12, ITRF year 6, flags 4, X 38, 2 bits, Y 38, 2 bits, Z 38 (0.1 mm)
-    bits = 0
-    for v, n in ((1005, 12), (1, 12), (0, 6), (0b1000, 4), (int(STATION[0] * 10000), 38), (0, 2),
-                 (int(STATION[1] * 10000), 38), (0, 2), (int(STATION[2] * 10000), 38)):
-        bits = (bits << n) | (v & ((1 << n) - 1))
-    frame = bytes([0xD3, 0, 19]) + bits.to_bytes(19, "big")
-    return frame + crc24q(frame).to_bytes(3, "big")
+sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), "..", "NtripCaster"))
+from ntrip_caster import rtcm1005  # noqa: E402
 
 
 def log(text):

@@ -16,10 +16,12 @@ import sys
 import threading
 import time
 
-PORT = int(sys.argv[1]) if len(sys.argv) > 1 else 2101
-MOUNT = sys.argv[2] if len(sys.argv) > 2 else "STANDIN"
-USER = sys.argv[3] if len(sys.argv) > 3 else "user"
-PASSWORD = sys.argv[4] if len(sys.argv) > 4 else "pass"
+# Imported (stubs/GsmModem takes its frames from here), it keeps the defaults.
+ARGS = sys.argv if __name__ == "__main__" else []
+PORT = int(ARGS[1]) if len(ARGS) > 1 else 2101
+MOUNT = ARGS[2] if len(ARGS) > 2 else "STANDIN"
+USER = ARGS[3] if len(ARGS) > 3 else "user"
+PASSWORD = ARGS[4] if len(ARGS) > 4 else "pass"
 STATION = (3923000.0, 8000.0, 5012000.0)   # ECEF metres
 lock = threading.Lock()
 
