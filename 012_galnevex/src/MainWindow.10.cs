@@ -257,7 +257,9 @@ namespace galnevex
       int oldvisible = MB_Visible;
 
       // The layout puts MB_8 on the same column as MB_6 when only six buttons fit, so equal Left
-      // values select six-button mode.
+      // values select six-button mode. Mono moves a hidden anchored control only once it is
+      // shown, so MB_8 is shown for the test.
+      MB_8.Show();
       if (MB_6.Left == MB_8.Left)
       {
 
@@ -281,6 +283,8 @@ namespace galnevex
 
               if (MB_8.ButtonFunction != 0)
                 MB_8.Show();
+              else
+                MB_8.Hide();
               break;
             }
         }
