@@ -267,7 +267,7 @@ namespace Tests.Launcher
             {
                 using (MainForm form = LauncherFixture.Start())
                 {
-                    int step = 0, laidout = 0;
+                    int step = 0, laidout = 0, unticked = 0;
                     System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
                     t.Interval = 50;
                     t.Tick += delegate
@@ -290,6 +290,10 @@ namespace Tests.Launcher
                             // the list shows its items: laid out, the inner panel is as high as they are
                             Control item = Field<DalroRo.PM_SmoothListbox>(f, "LB_SyncItems").Items[0];
                             laidout += item.Parent.Height >= item.Height && item.Height > 0 ? 1 : 0;
+                            // a tap on a tile unticks it, a second ticks it again
+                            Call(item, "ProjectSyncControl_Click", item, EventArgs.Empty);
+                            unticked += ((ProjectSyncControl)item).Checked ? 0 : 1;
+                            Call(item, "ProjectSyncControl_Click", item, EventArgs.Empty);
                             Call(f, "BT_OK_Click", f, EventArgs.Empty);
                             if (++step == 3) t.Stop();
                         }
@@ -303,6 +307,7 @@ namespace Tests.Launcher
                     Listed(form);
                     Assert.Equal(3, step);
                     Assert.Equal(2, laidout);
+                    Assert.Equal(2, unticked);
                     Assert.True(StarterConfig.SyncBackgroundMaps && StarterConfig.SyncMaps);
                     Assert.True(File.Exists(Path.Combine(onDevice, "BackgroundMaps", "Area.pbz")));
                     Assert.True(File.Exists(Path.Combine(fx.Projects, "BackgroundMaps", "Remote", "r.png")));
