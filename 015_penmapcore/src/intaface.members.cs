@@ -611,12 +611,7 @@ namespace penmapcore.net
                     name = dlg.FileName;
                 }
             }
-            if (global.modified)
-            {
-                // as at the exit: Yes saves the survey in memory, No drops its changes, Cancel keeps it
-                DialogResult ask = MessageBox.Show(GalsaNor.AATools.GetTrText("_messx35", "The survey has changed.") + "\n" + PDTfilename(global.lastfilename) + "\n" + GalsaNor.AATools.GetTrText("_savechanges", "Save the changes?"), GalsaNor.AATools.GetTrText("_gl_Save", "Save"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
-                if (ask == DialogResult.Cancel || (ask == DialogResult.Yes && !savesurvey(true, false))) return 0;
-            }
+            if (!asktosave()) return 0;
             string repairname = "";
             switch (TestIfRepairNeeded(name, ref repairname, false))
             {
@@ -628,6 +623,17 @@ namespace penmapcore.net
             }
             filename = name;
             return loadsurveynamedPDNorPDT(name, false) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// As at the exit, a modified survey in memory is offered to be saved: Yes saves it, No
+        /// drops its changes, Cancel keeps it. False when it is kept (Cancel or a failed save).
+        /// </summary>
+        public bool asktosave()
+        {
+            if (!global.modified) return true;
+            DialogResult ask = MessageBox.Show(GalsaNor.AATools.GetTrText("_messx35", "The survey has changed.") + "\n" + PDTfilename(global.lastfilename) + "\n" + GalsaNor.AATools.GetTrText("_savechanges", "Save the changes?"), GalsaNor.AATools.GetTrText("_gl_Save", "Save"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            return !(ask == DialogResult.Cancel || (ask == DialogResult.Yes && !savesurvey(true, false)));
         }
 
         /// <summary>
@@ -747,10 +753,12 @@ namespace penmapcore.net
         /// Starts a new survey named filename (its folder and name, without ending): the store
         /// is emptied, the template's code library, GIS tables and layers become the survey's
         /// (ApplyTemplate), and the empty survey is saved at once with the comments and tags in
-        /// its info.
+        /// its info. A modified survey in memory is first offered to be saved (asktosave); Cancel
+        /// starts none.
         /// </summary>
         public void NewProject(string filename, string comments, string tags, TemplateInfo template)
         {
+            if (!asktosave()) return;
             WipeAll(false);
             surveyinfo = new PenmapInfo();
             surveyinfo.Description = comments ?? "";
