@@ -8,7 +8,8 @@ namespace Tests
     /// <summary>
     /// Without a licence key every start of the main window shows the first-use wizard. While this
     /// is alive, a user passes it in viewer mode: the chosen language, no serial, Viewer Mode.
-    /// Tests that start MainWindow begin behind it.
+    /// Tests that start MainWindow begin behind it, as a fresh start: with no survey changed (an
+    /// earlier test's unsaved survey would be offered to be saved by a new project).
     /// </summary>
     public sealed class FirstUse : IDisposable
     {
@@ -17,6 +18,7 @@ namespace Tests
 
         public FirstUse()
         {
+            penmapcore.net.global.modified = false;
             user.Interval = 100;
             user.Tick += delegate
             {

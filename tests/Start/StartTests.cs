@@ -139,6 +139,7 @@ namespace Tests.Start
                 Directory.CreateDirectory(PE_folders.Folder_Settings);
                 File.WriteAllText(PE_folders.Folder_Settings + "\\lang.txt", "english.txt\r\n");
                 intaface core = new intaface(new Form());
+                global.modified = false;
                 core.NewProject(folder + "\\Site", "", "", new TemplateInfo());
                 core.EnterNodeAt(40, 60);
                 Assert.True(core.savesurvey(true, true));
