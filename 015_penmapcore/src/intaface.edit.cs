@@ -67,7 +67,7 @@ namespace penmapcore.net
         {
             if (BackgroundGraphics().Count == 0)
             {
-                SendTopMessageStripEvent(AATools.GetTrText("_NoBackgroundGfx", "No background graphics in this survey"), false, 3, true);
+                SendTopMessageStripEvent(AATools.GetTrText("_NoBackgroundGfx", "No background graphics in this survey"), true, 3000, false);
                 return;
             }
             StartTool(edittool.backgroundgraphic);

@@ -202,22 +202,22 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Shows message in the top strip (or clears it when empty); a_bool carries flash,
-        /// an_int the seconds to show, b_bool whether it may be tapped away.
+        /// Shows message in the top strip (show clear hides it); a_bool carries show, an_int the
+        /// milliseconds to show, b_bool the error colours.
         /// </summary>
-        public void SendTopMessageStripEvent(string message, bool flash, int seconds, bool tapaway)
+        public void SendTopMessageStripEvent(string message, bool show, int milliseconds, bool error)
         {
             if (TopMessageEvent != null)
             {
-                MultiPurposeEventArgs e = new MultiPurposeEventArgs(flash, seconds, message);
-                e.b_bool = tapaway;
+                MultiPurposeEventArgs e = new MultiPurposeEventArgs(show, milliseconds, message);
+                e.b_bool = error;
                 TopMessageEvent(this, e);
             }
         }
 
-        public void show_top_messagetimed(string message, int seconds, bool flash)
+        public void show_top_messagetimed(string message, int milliseconds, bool error)
         {
-            SendTopMessageStripEvent(message, flash, seconds, true);
+            SendTopMessageStripEvent(message, true, milliseconds, error);
         }
 
         public void SendMainModalEnableEvent(List<M_buttonbarfunc> buts, bool enable)

@@ -68,7 +68,7 @@ namespace penmapcore.net
             }
             exchange.ToStore(st, items, method);
             zoomlimits();
-            SendTopMessageStripEvent(SafePath.GetFileName(filename) + ": " + items.Count, false, 5, true);
+            SendTopMessageStripEvent(SafePath.GetFileName(filename) + ": " + items.Count, true, 5000, false);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace penmapcore.net
                 if (!silent) messx_SimpleWarning(AATools.GetTrText("_ExportFailed", "Export failed") + "\r\n" + path, AATools.GetTrText("_Export", "Export"));
                 return false;
             }
-            if (!silent) SendTopMessageStripEvent(AATools.GetTrText("_Exported", "Exported") + " " + path, false, 5, true);
+            if (!silent) SendTopMessageStripEvent(AATools.GetTrText("_Exported", "Exported") + " " + path, true, 5000, false);
             return true;
         }
 

@@ -127,7 +127,7 @@ namespace penmapcore.net
                 made++;
             }
             if (made > 0) global.modified = true;
-            SendTopMessageStripEvent(made.ToString(CultureInfo.InvariantCulture) + " " + AATools.GetTrText("_gl_GISrecordsmade", "GIS records made"), false, 3, true);
+            SendTopMessageStripEvent(made.ToString(CultureInfo.InvariantCulture) + " " + AATools.GetTrText("_gl_GISrecordsmade", "GIS records made"), true, 3000, false);
             RedrawMap(RedrawMapMode.full, 0);
         }
 
@@ -149,7 +149,7 @@ namespace penmapcore.net
                 List<rangefinderreading> shots = new List<rangefinderreading>();
                 foreach (string target in targets)
                 {
-                    SendTopMessageStripEvent(AATools.GetTrText("_gisAim", "Aim at") + " " + target, false, 5, true);
+                    SendTopMessageStripEvent(AATools.GetTrText("_gisAim", "Aim at") + " " + target, true, 5000, false);
                     rangefinderreading r = global.inst2.Measure();
                     if (r == null) break;
                     shots.Add(r);
@@ -159,7 +159,7 @@ namespace penmapcore.net
             GISsensorEventArgs e = new GISsensorEventArgs();
             e.thetype = type;
             e.val = val;
-            if (double.IsNaN(val)) SendTopMessageStripEvent(AATools.GetTrText("_gisNoReading", "No reading from the instrument"), true, 5, true);
+            if (double.IsNaN(val)) SendTopMessageStripEvent(AATools.GetTrText("_gisNoReading", "No reading from the instrument"), true, 5000, true);
             else e.displaytextbuttoninfo = info;
             if (GISsensorEvent != null) GISsensorEvent(this, e);
         }

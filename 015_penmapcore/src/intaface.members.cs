@@ -842,10 +842,10 @@ namespace penmapcore.net
             if (fdr.Dialogresult != DialogResult.OK) return;
             if (!ChangeCoordSystem(fdr.FileName))
             {
-                show_top_messagetimed(GalsaNor.AATools.GetTrText("_csbad", "No coordinate system to use in") + " " + SafePath.GetFileName(fdr.FileName), 5, true);
+                show_top_messagetimed(GalsaNor.AATools.GetTrText("_csbad", "No coordinate system to use in") + " " + SafePath.GetFileName(fdr.FileName), 5000, true);
                 return;
             }
-            show_top_messagetimed(GalsaNor.AATools.GetTrText("_csnew", "Coordinate system") + ": " + CoordinateSystem.System.Name, 5, false);
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_csnew", "Coordinate system") + ": " + CoordinateSystem.System.Name, 5000, false);
             if (redraw) RedrawMap(RedrawMapMode.full, 0);
         }
 
@@ -876,7 +876,7 @@ namespace penmapcore.net
         public bool OKtoSelectCoordSystem()
         {
             if (GPSnotbusy && !ESCODE_SomethingIsRunning()) return true;
-            show_top_messagetimed(GalsaNor.AATools.GetTrText("_csbusy", "Finish the measurement before changing the coordinate system"), 5, true);
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_csbusy", "Finish the measurement before changing the coordinate system"), 5000, true);
             return false;
         }
 
@@ -1224,7 +1224,7 @@ namespace penmapcore.net
                 case M_buttonbarfunc.sc_default:
                     return;
             }
-            show_top_messagetimed(GalsaNor.AATools.GetTrText("_notavail", "Not available") + ": " + function.ToString(), 3, false);
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_notavail", "Not available") + ": " + function.ToString(), 3000, false);
         }
 
         public void respond_menu_deleteitem(bool ask)
@@ -2250,7 +2250,7 @@ namespace penmapcore.net
             string error;
             if (ShareUpload(ShareConfig, file, out error))
             {
-                SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_gl_shared", "Shared") + ": " + Path.GetFileName(file), false, 5, true);
+                SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_gl_shared", "Shared") + ": " + Path.GetFileName(file), true, 5000, false);
             }
             else
             {

@@ -149,7 +149,7 @@ namespace penmapcore.net
 
         void MethodPrompt(string key, string dflt)
         {
-            SendTopMessageStripEvent(AATools.GetTrText(key, dflt), false, 5, true);
+            SendTopMessageStripEvent(AATools.GetTrText(key, dflt), true, 5000, false);
         }
 
         /// <summary>

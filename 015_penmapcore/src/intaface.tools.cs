@@ -46,7 +46,7 @@ namespace penmapcore.net
             // a tool still running ends first (its overlay closes)
             EndTool();
             EditTool = tool;
-            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_TapMap", "Tap the map"), false, 3, true);
+            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_TapMap", "Tap the map"), true, 3000, false);
         }
 
         /// <summary>
@@ -231,11 +231,11 @@ namespace penmapcore.net
                         List<int> path = FindPath(a, b);
                         if (path == null)
                         {
-                            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_NoPath", "No path"), false, 3, true);
+                            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_NoPath", "No path"), true, 3000, false);
                             break;
                         }
                         st.WRAP.GFX_Add(NewLine(path, LayerOfNode(a)));
-                        SendTopMessageStripEvent(exchange.Length(st.CoordsOf(path), false).ToString("F3", CultureInfo.InvariantCulture) + " " + GetSurveyUnitSuffix(), false, 5, true);
+                        SendTopMessageStripEvent(exchange.Length(st.CoordsOf(path), false).ToString("F3", CultureInfo.InvariantCulture) + " " + GetSurveyUnitSuffix(), true, 5000, false);
                         RedrawMap(RedrawMapMode.full, 0);
                         break;
                     }
@@ -268,7 +268,7 @@ namespace penmapcore.net
                         EndTool();
                         if (spec.StartNodeIndex == spec.EndNodeIndex)
                         {
-                            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_Notavail", "Not available"), false, 3, true);
+                            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_Notavail", "Not available"), true, 3000, false);
                             break;
                         }
                         SendGeneralSignalPlus(this, split ? GeneralSignalPlus.PolyGraphics_SelectGFXsection : GeneralSignalPlus.PolyGraphics_SelectFinished, spec);
@@ -584,7 +584,7 @@ namespace penmapcore.net
             }
             // the window puts what it is sent on the clipboard
             if (SendCoords != null) SendCoords(this, new MultiPurposeEventArgs(true, 0, sb.ToString()));
-            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_Copied", "Copied") + " " + items.Count, false, 3, true);
+            SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_Copied", "Copied") + " " + items.Count, true, 3000, false);
         }
 
         /// <summary>

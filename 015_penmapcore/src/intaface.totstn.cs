@@ -194,7 +194,7 @@ namespace penmapcore.net
                 if (m == null && TSunit.ReadMode == TS_ReadMode.single_repeat) m = TSunit.Measure(true);
                 if (m == null)
                 {
-                    show_top_messagetimed(international.GetString("ra_noinst"), 3, true);
+                    show_top_messagetimed(international.GetString("ra_noinst"), 3000, true);
                     return null;
                 }
                 TS_DeviceParent.HiddenPointParams hp = TSunit.HiddenPointSettings;

@@ -281,6 +281,10 @@ namespace Tests.Methods
             using (EditingRig rig = Start(true))
             {
                 Method(rig, M_buttonbarfunc.MA0_METHOD_LATCHED, false);
+                // its prompt stays on the top strip for its seconds
+                EditingRig.Pump(1000);
+                Label strip = Reflect.Field<Label>(rig.Window, "message_label");
+                Assert.True(strip.Visible && strip.Text == "Tap a point to snap to", strip.Text);
                 rig.Tap(1009.7, 2000.3);
                 rig.Tap(995, 2015);
                 Assert.Equal(3, rig.Core.st.WRAP.NODE_Count);

@@ -141,7 +141,7 @@ namespace penmapcore.net
             if (running) return true;
             if (!OpenPort())
             {
-                intface.show_top_messagetimed(AATools.GetTrText("_gl_Exception") + " " + portname, 5, true);
+                intface.show_top_messagetimed(AATools.GetTrText("_gl_Exception") + " " + portname, 5000, true);
                 return false;
             }
             running = true;
@@ -330,7 +330,7 @@ namespace penmapcore.net
                 return;
             }
             SwitchToBaseOrRover(false);
-            intface.show_top_messagetimed(AATools.GetTrText("_base_started", "Base station started"), 5, false);
+            intface.show_top_messagetimed(AATools.GetTrText("_base_started", "Base station started"), 5000, false);
         }
 
         /// <summary>
@@ -519,7 +519,7 @@ namespace penmapcore.net
                 n = epochs.Count;
             }
             global.gpscoll_count = n;
-            intface.GPS_UI(delegate { intface.show_top_messagetimed(n.ToString() + " / " + want.ToString(), 2, false); });
+            intface.GPS_UI(delegate { intface.show_top_messagetimed(n.ToString() + " / " + want.ToString(), 2000, false); });
             if (n >= want) StopAveragingUseData();
         }
 
@@ -633,14 +633,14 @@ namespace penmapcore.net
                     ggasent++;
                     lastgga = DateTime.Now;
                 }
-                intface.show_top_messagetimed("NTRIP " + CorrParams.NTRIP.MountPoint, 3, false);
+                intface.show_top_messagetimed("NTRIP " + CorrParams.NTRIP.MountPoint, 3000, false);
             }
             else
             {
                 ntrip = null;
                 connectedcorr = false;
                 correrror = client.Error;
-                intface.show_top_messagetimed("NTRIP: " + client.Error, 8, true);
+                intface.show_top_messagetimed("NTRIP: " + client.Error, 8000, true);
             }
             ShowCorr();
         }
@@ -676,16 +676,16 @@ namespace penmapcore.net
                     if (a != null && a[0] != "OK " + r.channel.ToString(CultureInfo.InvariantCulture)) a = null;
                     break;
                 case gpscorrmode.sbas:
-                    intface.show_top_messagetimed("SBAS", 3, false);
+                    intface.show_top_messagetimed("SBAS", 3000, false);
                     return;
                 default:
-                    if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5, true);
+                    if (!RTXsubscribed()) intface.show_top_messagetimed(AATools.GetTrText("_rtx_notsubscribed", "RTX: not subscribed"), 5000, true);
                     return;
             }
             if (a == null)
             {
                 correrror = CorrParams.mode.ToString() + ": " + AATools.GetTrText("_NTRIP_ConnNOT");
-                intface.show_top_messagetimed(correrror, 8, true);
+                intface.show_top_messagetimed(correrror, 8000, true);
                 ShowCorr();
                 return;
             }
@@ -699,7 +699,7 @@ namespace penmapcore.net
                 corrlinkin += count;
                 ntrip_Data(data, count);
             };
-            intface.show_top_messagetimed(CorrParams.mode.ToString() + " " + a[0], 3, false);
+            intface.show_top_messagetimed(CorrParams.mode.ToString() + " " + a[0], 3000, false);
             ShowCorr();
         }
 

@@ -179,7 +179,7 @@ namespace penmapcore.net
         {
             active = false;
             picking = 2;
-            iface.show_top_messagetimed(GalsaNor.AATools.GetTrText("_StakeLine1", "Tap the first point of the line"), 10, false);
+            iface.show_top_messagetimed(GalsaNor.AATools.GetTrText("_StakeLine1", "Tap the first point of the line"), 10000, false);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace penmapcore.net
         {
             active = false;
             picking = 1;
-            iface.show_top_messagetimed(GalsaNor.AATools.GetTrText("_StakeTap", "Tap the point to stake out"), 10, false);
+            iface.show_top_messagetimed(GalsaNor.AATools.GetTrText("_StakeTap", "Tap the point to stake out"), 10000, false);
         }
 
         void Begin()
@@ -265,7 +265,7 @@ namespace penmapcore.net
                 case 2:
                     lineA = ni;
                     picking = 3;
-                    iface.show_top_messagetimed(GalsaNor.AATools.GetTrText("_StakeLine2", "Tap the second point of the line"), 10, false);
+                    iface.show_top_messagetimed(GalsaNor.AATools.GetTrText("_StakeLine2", "Tap the second point of the line"), 10000, false);
                     break;
                 default:
                     if (ni == lineA) return true;
