@@ -409,7 +409,7 @@ namespace penmapcore.net
         GIS_CLOSING = 203,
         HIDE_INSTANT = 204,
         SHOW_INSTANT = 205,
-        BubblePicker_end = 206,
+        BubblePicker_end = CLOSE_EBUBBLE,
         PointParametersChanged = 207,
     }
 

@@ -179,6 +179,12 @@ namespace Tests.Gnss
                 Reflect.Call(picker, "ProcessButtonClick", bub, EventArgs.Empty);
                 object bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
                 Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
+                // Its close button closes it; the bubble button opens a live one again.
+                Reflect.Call(bubble, "Button_Click", bubble, EventArgs.Empty);
+                Assert.Null(Reflect.Field<object>(rig.Window, "ebubblepicker"));
+                Reflect.Call(picker, "ProcessButtonClick", bub, EventArgs.Empty);
+                bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
+                Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
             }
         }
 
