@@ -99,6 +99,7 @@ namespace galnevex
 				// items describe the same set of services.
 				intface.gpsunit.CreateCorrectionXList();
 				BL_Service.Items = intface.gpsunit.CorrectionServices();
+				configcount = intface.gpsunit.CorrXlist.Count;
 
 				switch (mode)
 				{

@@ -151,6 +151,27 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void ANinthCorrectionServiceIsRefusedByTheListsOwnMessage()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.Core.gpsunit.CreateCorrectionXList();
+                for (int i = rig.Core.gpsunit.CorrXlist.Count; i < 8; i++) rig.Core.gpsunit.SaveService(new GPS_CorrCombined_params("S" + i, gpscorrmode.sbas));
+                string told = "";
+                rig.Answer<Form_GNSS_Corrections>(f =>
+                {
+                    rig.AnswerNamed("form_messx", m => { foreach (Control c in m.Controls) told += c.Text + "|"; m.Close(); });
+                    rig.Answer<Form_GNSS_CorrDevice>(d => d.DialogResult = DialogResult.Cancel);
+                    Reflect.Call(f, "BN_Add_Click", f, EventArgs.Empty);
+                    Reflect.Call(f, "BI_Cancel_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                Assert.Contains(AATools.GetTrText("_messx16"), told);
+            }
+        }
+
+        [Fact]
         public void SkyPositionAndRtkPlotsShowTheReceiversFix()
         {
             using (GnssRig rig = new GnssRig(true, false, "tilt = 0.05, -0.03\n"))
