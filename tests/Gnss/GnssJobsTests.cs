@@ -356,6 +356,7 @@ namespace Tests.Gnss
                 rig.UseStandIn();
                 rig.TurnOnGPS();
                 rig.Window.PresentRTKplot();
+                rig.Core.gpsunit.ChangedRealTimeConfig(rig.Core.gpsunit.CorrXlist.GetIndex("NTRIP"), "NTRIP", gpscorrmode.none);
                 // The caster is defined from its source table (Caster... in the NTRIP form).
                 rig.Answer<Form_NTRIPcaster>(f =>
                 {
@@ -402,6 +403,8 @@ namespace Tests.Gnss
                 });
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
                 Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr));
+                // and the service keeps the corrected password for the next start
+                Assert.Equal("pass", rig.Core.gpsunit.LoadService("NTRIP").NTRIP.Password);
             }
         }
 

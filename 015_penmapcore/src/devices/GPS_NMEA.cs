@@ -609,6 +609,8 @@ namespace penmapcore.net
             e.desthandler = delegate (object sender, WantNTRIPstreamEventArgs answer)
             {
                 CorrParams.CopyFrom(answer.parameters);
+                // a stored NTRIP service keeps the caster details corrected here
+                if (LoadService(CorrParams.Name).mode == gpscorrmode.NTRIP) SaveService(CorrParams);
                 ConnectNTRIP();
             };
             intface.SendNTRIPstreamWanted(e);
