@@ -151,6 +151,27 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void ANinthCorrectionServiceIsRefusedByTheListsOwnMessage()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.Core.gpsunit.CreateCorrectionXList();
+                for (int i = rig.Core.gpsunit.CorrXlist.Count; i < 8; i++) rig.Core.gpsunit.SaveService(new GPS_CorrCombined_params("S" + i, gpscorrmode.sbas));
+                string told = "";
+                rig.Answer<Form_GNSS_Corrections>(f =>
+                {
+                    rig.AnswerNamed("form_messx", m => { foreach (Control c in m.Controls) told += c.Text + "|"; m.Close(); });
+                    rig.Answer<Form_GNSS_CorrDevice>(d => d.DialogResult = DialogResult.Cancel);
+                    Reflect.Call(f, "BN_Add_Click", f, EventArgs.Empty);
+                    Reflect.Call(f, "BI_Cancel_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                Assert.Contains(AATools.GetTrText("_messx16"), told);
+            }
+        }
+
+        [Fact]
         public void SkyPositionAndRtkPlotsShowTheReceiversFix()
         {
             using (GnssRig rig = new GnssRig(true, false, "tilt = 0.05, -0.03\n"))
@@ -178,6 +199,12 @@ namespace Tests.Gnss
                 GalsaNor.SOL_O_PlainButton bub = Reflect.Field<GalsaNor.SOL_O_PlainButton>(picker, "But_Bubble");
                 Reflect.Call(picker, "ProcessButtonClick", bub, EventArgs.Empty);
                 object bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
+                Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
+                // Its close button closes it; the bubble button opens a live one again.
+                Reflect.Call(bubble, "Button_Click", bubble, EventArgs.Empty);
+                Assert.Null(Reflect.Field<object>(rig.Window, "ebubblepicker"));
+                Reflect.Call(picker, "ProcessButtonClick", bub, EventArgs.Empty);
+                bubble = Reflect.Field<object>(rig.Window, "ebubblepicker");
                 Assert.True(GnssRig.Wait(() => Reflect.Field<double>(bubble, "trunnion") == -0.03, 3000));
             }
         }
@@ -329,6 +356,7 @@ namespace Tests.Gnss
                 rig.UseStandIn();
                 rig.TurnOnGPS();
                 rig.Window.PresentRTKplot();
+                rig.Core.gpsunit.ChangedRealTimeConfig(rig.Core.gpsunit.CorrXlist.GetIndex("NTRIP"), "NTRIP", gpscorrmode.none);
                 // The caster is defined from its source table (Caster... in the NTRIP form).
                 rig.Answer<Form_NTRIPcaster>(f =>
                 {
@@ -375,6 +403,8 @@ namespace Tests.Gnss
                 });
                 rig.Call("GNSSPicker_Event", null, new GNSSPicker_EventArgs(GNSSfunc.connectto));
                 Assert.True(GNSSwait(rig, () => rig.Core.gpsunit.ConnectedCorr));
+                // and the service keeps the corrected password for the next start
+                Assert.Equal("pass", rig.Core.gpsunit.LoadService("NTRIP").NTRIP.Password);
             }
         }
 
