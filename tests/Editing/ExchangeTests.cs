@@ -99,5 +99,30 @@ namespace Tests.Editing
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void PointsOfAPointCodeGoIntoTheCsvAndTemplateExportsWithTheirCode()
+        {
+            intaface iface = NewCore();
+            store st = MakeSurvey(iface);
+            new escode(iface, new escodedef("OAK#*~9", "Trees", "", escodefeature.point, escodetype.point, "", "", false), 1).AddNode(new coord(10, 20, 3));
+            string dir = Path.Combine(Path.GetTempPath(), "pmx" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                exchange.WriteCSV(dir + "/s.csv", exchange.FromStore(st));
+                List<exchangeitem> csv = exchange.ReadCSV(dir + "/s.csv");
+                Assert.Equal(new List<string> { "TREE", "", "OAK" }, csv.ConvertAll(it => it.code));
+                Assert.Equal(20, csv[2].coords[0].y, 3);
+                FormExp_Text.ExpTemplate t = new FormExp_Text.ExpTemplate();
+                t.Fields = new List<string> { "Code", "East" };
+                exchange.WriteTemplate(dir + "/s.txt", st, t);
+                Assert.Equal(new string[] { "Code,East", "TREE,500100.125", ",500110.500", "OAK,10.000" }, File.ReadAllLines(dir + "/s.txt"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

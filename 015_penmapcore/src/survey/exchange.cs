@@ -73,6 +73,8 @@ namespace penmapcore.net
                 it.closed = run.Value;
                 it.layer = g.layer == null ? "" : g.layer.name;
                 it.coords = st.CoordsOf(run.Key);
+                // a point code's point goes as a point with that code
+                if (g.id == graphic.point && run.Key.Count == 1) { it = FromNode(st, run.Key[0]); it.code = new escodedef() { Name = g.codename }.VisibleName; }
                 items.Add(it);
             }
             return items;
@@ -319,8 +321,17 @@ namespace penmapcore.net
             List<string> lines = new List<string>();
             if (t.Header) lines.Add(string.Join(t.Separator, t.Fields.ToArray()));
             string dec = "F" + t.Decimals.ToString(inv);
-            foreach (int ni in st.PointNodes())
+            List<int> nodes = st.PointNodes();
+            List<string> codes = nodes.ConvertAll(delegate(int ni) { return st.NodeInfo(ni).code; });
+            // then the points of point codes, with their code (as FromStore takes them)
+            foreach (int gi in st.LiveGraphics())
             {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (g.id == graphic.point && g.nodes.Count == 1) { nodes.Add(g.nodes[0]); codes.Add(new escodedef() { Name = g.codename }.VisibleName); }
+            }
+            for (int k = 0; k < nodes.Count; k++)
+            {
+                int ni = nodes[k];
                 nodedata d = st.WRAP.NODE_Data(ni);
                 coord c = st.coordAtIndex(ni);
                 List<string> values = new List<string>();
@@ -329,7 +340,7 @@ namespace penmapcore.net
                     switch (f)
                     {
                         case "PointNumber": values.Add(st.NodeInfo(ni).name); break;
-                        case "Code": values.Add(d.code); break;
+                        case "Code": values.Add(codes[k]); break;
                         case "East": values.Add(c.x.ToString(dec, inv)); break;
                         case "North": values.Add(c.y.ToString(dec, inv)); break;
                         case "Height": values.Add((double.IsNaN(c.z) ? 0.0 : c.z).ToString(dec, inv)); break;
