@@ -126,9 +126,10 @@ namespace penmapcore.net
             get { return GISname.Length > 0; }
         }
 
+        // a text code keeps its height and rotation in TextHeight and TextRotation
         public double SafeSymbolHeight
         {
-            get { return (SymbolHeight > 0) ? SymbolHeight : 1.0; }
+            get { double h = DefaultGraphic == escodetype.text ? TextHeight : SymbolHeight; return (h > 0) ? h : 1.0; }
         }
 
         public double SafeSymbolWidth
@@ -138,7 +139,7 @@ namespace penmapcore.net
 
         public double SafeSymbolRotation
         {
-            get { return double.IsNaN(SymbolRotation) ? 0.0 : SymbolRotation; }
+            get { double r = DefaultGraphic == escodetype.text ? TextRotation : SymbolRotation; return double.IsNaN(r) ? 0.0 : r; }
         }
 
         public double SafeCircleRadius

@@ -274,6 +274,19 @@ namespace Tests.Features
         }
 
         [Fact]
+        public void ATextCodeEditedInTheCreatorShowsAndKeepsItsHeightAndRotation()
+        {
+            StartProject();
+            pi.st.codebank.AddCode(new escodedef("NAME#*~10", "Kerbs", "", escodefeature.point, 3, 20, false, false, "", false), "Roads");
+            Form_FeatureCreator fc = new Form_FeatureCreator(pi.st.codebank);
+            fc.preset(pi.st.codebank.GetCode("NAME#*~10"), new triname("NAME", "NAME#*~10", "Roads", false), true);
+            Assert.Equal("3.0", Field<Control>(fc, "numBoxPop_Height").Text);
+            Assert.Equal("20.0", Field<Control>(fc, "numBoxPop_Rotation").Text);
+            WhileModal(() => Call(fc, "menuItem_OK_Click", null, EventArgs.Empty));
+            Assert.Equal(3, fc.returnDef.TextHeight, 6);
+        }
+
+        [Fact]
         public void CodeLibraryOKFromTheSettingsPickerOffersTheSaveAndWritesTheCodeFile()
         {
             StartProject();
