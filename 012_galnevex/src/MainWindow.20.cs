@@ -114,6 +114,8 @@ public partial class MainWindow : GalsaNor.AAForm
                     }
 
                 case 5:
+                    // The stake button held the map's drawing back until its stake-out is handled here.
+                    pm_interface.Renderinhibit_special_process = false;
                     if (pm_interface.st.IsValidNodeIndex(fp.nodeidx))
                         StartStakeout(fp.nodeidx, false);
                     break;
@@ -250,6 +252,13 @@ public partial class MainWindow : GalsaNor.AAForm
         DialogResult result = penmapcore.net.@global.Show_Dialog(fp);
         if (result == DialogResult.OK)
         {
+            // Its stake button (exitmode 5) held the map's drawing back, as the point manager's does.
+            if (fp.exitmode == 5)
+            {
+                pm_interface.Renderinhibit_special_process = false;
+                if (pm_interface.st.IsValidNodeIndex(fp.nodeidx))
+                    StartStakeout(fp.nodeidx, false);
+            }
         }
     }
 
