@@ -201,6 +201,10 @@ namespace galnevex
                             MB_N6.Show();
                             MB_N7.Show();
                         }
+                        // Mono anchors a slot that was hidden while the window grew at its old place
+                        // (showing it does not move it), so the slots take the row of the bar they
+                        // replace, which MB_1 held while it was shown.
+                        foreach (Control n in new Control[] { MB_N1, MB_N2, MB_N3, MB_N4, MB_N5, MB_N6, MB_N7 }) n.Top = MB_1.Top;
                         switch (this.pm_interface.StakeObject.Stakestage)
                         {
                             case StakeOutStage.INITIALISATION:
