@@ -59,6 +59,9 @@ namespace galnevex
             }
             else if (clickedbutton.ButtonFunction >= 500 && clickedbutton.ButtonFunction <= 599)
             {
+                // An entry of the home bar's misc toolbox closes it (and gives the map its taps back)
+                // before its job starts.
+                pm_interface.killtoolbytype(toolboxtypes.MiscToolBox);
                 ReactMISC(sender, thisbutton);
             }
         }
