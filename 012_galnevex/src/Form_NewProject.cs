@@ -159,8 +159,9 @@ namespace galnevex
         {
 	        try
 	        {
-		        // Restores the dialog above other windows once the popped-up text box closes.
-		        this.TopMost = true;
+		        // Restores the dialog above other windows once its own popped-up text box closes
+		        // (a box of a dialog opened over it leaves that dialog in front).
+		        if (((Control)sender).FindForm() == this) this.TopMost = true;
 	        }
 	        catch
 	        {}
