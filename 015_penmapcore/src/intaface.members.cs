@@ -633,6 +633,8 @@ namespace penmapcore.net
         {
             if (!global.modified) return true;
             DialogResult ask = MessageBox.Show(GalsaNor.AATools.GetTrText("_messx35", "The survey has changed.") + "\n" + PDTfilename(global.lastfilename) + "\n" + GalsaNor.AATools.GetTrText("_savechanges", "Save the changes?"), GalsaNor.AATools.GetTrText("_gl_Save", "Save"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            // No drops the changes for good: their recording would bring them back at the next open.
+            if (ask == DialogResult.No && st.RecordingFile != "") { File.Delete(st.RecordingFile); st.RecordingFile = ""; }
             return !(ask == DialogResult.Cancel || (ask == DialogResult.Yes && !savesurvey(true, false)));
         }
 
