@@ -19,13 +19,15 @@ namespace galnevex
 		private List<ComboBox> slots = new List<ComboBox>();
 
 		/// <summary>
-		/// The functions the collect bar holds by default (MainWindow.MainCollectSet).
+		/// The functions the collect bar holds by default (MainWindow.MainCollectSet) and its
+		/// total-station button (ChangeTotStnButton turns it to the instrument's function).
 		/// </summary>
 		private static readonly M_buttonbarfunc[] offered = {
 			M_buttonbarfunc.default_button, M_buttonbarfunc.blank, M_buttonbarfunc.prepolar,
 			M_buttonbarfunc.prerotate, M_buttonbarfunc.otherstart, M_buttonbarfunc.prebilateration,
 			M_buttonbarfunc.prebilateration2D, M_buttonbarfunc.post_build_table, M_buttonbarfunc.hishare,
-			M_buttonbarfunc.transform, M_buttonbarfunc.prestakepoint, M_buttonbarfunc.premapscale };
+			M_buttonbarfunc.transform, M_buttonbarfunc.prestakepoint, M_buttonbarfunc.premapscale,
+			M_buttonbarfunc.totstn_connect };
 
 		public Form_Custom(intaface iface)
 		{

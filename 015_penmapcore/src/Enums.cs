@@ -89,7 +89,6 @@ namespace penmapcore.net
         None,
         junction7,
         Resection,
-        Collection,
         RadAngEDM,
         CarryBackSight,
         CarryForeSight,
@@ -137,6 +136,7 @@ namespace penmapcore.net
         home = HOME,
         Main = HOME,
         collect = SURVEY,
+        Collection = SURVEY, // ChangeTotStnButton's name of the collect bar
         measure = TOTSTN,
         edit = METHOD,
         Modal = METHOD,
@@ -444,6 +444,8 @@ namespace penmapcore.net
         LowEndDevice_SetMainLatchSave,
         ProjectDataViewImage,
         GNSSTiltCalibration,
+        // a stake bar's plot slot (its function as data): the window's skyplot, position, RTK plot or e-bubble
+        GNSSPlotButton,
     }
 
     public enum RedrawMapMode

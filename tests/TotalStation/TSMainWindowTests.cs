@@ -166,15 +166,27 @@ namespace Tests.TotalStation
         }
 
         [Fact]
-        public void KnownStationSetUpFromThePickerThenTheBarMeasuresPoints()
+        public void KnownStationSetUpFromThePickerThenTheCustomBarsSlotMeasuresPoints()
         {
             WithStandIn((mw, pm) =>
             {
                 Configure(mw);
+                // Settings > custom bar puts the total-station button in the collect bar's fourth slot.
+                When("Form_Custom", f =>
+                {
+                    ComboBox cx = (ComboBox)f.Controls.Find("CX_but3", true)[0];
+                    cx.SelectedIndex = cx.Items.IndexOf("totstn_connect");
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                Call(mw, "SettingsPicker_Event", null, new MultiPurposeEventArgs(true, 4));
                 KnownSetup(mw, pm);
                 Assert.True(pm.TSunit.Running);
                 Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
-                pm.BroadcastMainButtonEvent(pm.TSunit.GetTSbuttonfunc(true));
+                // On the collect bar the slot connects, then follows the instrument: fetch and store.
+                Call(mw, "ReactMISC", mw, M_buttonbarfunc.MA0_COLLECT);
+                Call(mw, "MainButton_Click", mw.MB_4, EventArgs.Empty);
+                Assert.Equal((int)M_buttonbarfunc.totstn_fetchstore, mw.MB_4.ButtonFunction);
+                Call(mw, "MainButton_Click", mw.MB_4, EventArgs.Empty);
                 coord c = pm.st.coordAtIndex(pm.st.WRAP.NODE_Count - 1);
                 Assert.Equal(1050, c.x, 3);
                 Assert.Equal(2080, c.y, 3);
