@@ -292,6 +292,15 @@ namespace galnevex
 				case GeneralSignalPlus.RHPanelOff:
 					ToolPanel_Hide();
 					break;
+				case GeneralSignalPlus.GNSSPlotButton:
+					switch ((M_buttonbarfunc)e.data)
+					{
+						case M_buttonbarfunc.p_skyplot: PresentSkyplot(); break;
+						case M_buttonbarfunc.p_posplot: PresentPosplot(); break;
+						case M_buttonbarfunc.p_rtkplot: PresentRTKplot(); break;
+						case M_buttonbarfunc.p_ebubs: PresentBubble(this); break;
+					}
+					break;
 				case GeneralSignalPlus.ProjectNewReturn:
 					PEFolders.PE_folders.Folder_MyPenmap="";
 					bool first=false;

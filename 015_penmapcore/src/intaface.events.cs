@@ -202,22 +202,27 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Shows message in the top strip (or clears it when empty); a_bool carries flash,
-        /// an_int the seconds to show, b_bool whether it may be tapped away.
+        /// Shows message in the top strip, or hides the strip when show is clear; as the window
+        /// reads it (MainWindow.pm_interface_TopMessageEvent): a_bool show, an_int the
+        /// milliseconds to show, b_bool the error colours.
         /// </summary>
-        public void SendTopMessageStripEvent(string message, bool flash, int seconds, bool tapaway)
+        public void SendTopMessageStripEvent(string message, bool show, int milliseconds, bool error)
         {
             if (TopMessageEvent != null)
             {
-                MultiPurposeEventArgs e = new MultiPurposeEventArgs(flash, seconds, message);
-                e.b_bool = tapaway;
+                MultiPurposeEventArgs e = new MultiPurposeEventArgs(show, milliseconds, message);
+                e.b_bool = error;
                 TopMessageEvent(this, e);
             }
         }
 
-        public void show_top_messagetimed(string message, int seconds, bool flash)
+        /// <summary>
+        /// Shows message in the top strip for the milliseconds (as the window's callers give
+        /// them), in the error colours when flash is set.
+        /// </summary>
+        public void show_top_messagetimed(string message, int milliseconds, bool flash)
         {
-            SendTopMessageStripEvent(message, flash, seconds, true);
+            SendTopMessageStripEvent(message, true, milliseconds, flash);
         }
 
         public void SendMainModalEnableEvent(List<M_buttonbarfunc> buts, bool enable)

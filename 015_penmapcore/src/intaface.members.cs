@@ -1218,13 +1218,23 @@ namespace penmapcore.net
                         M_buttonbarfunc.MC0_INSTRUMENT_SETUP, M_buttonbarfunc.MC4_STAKEOUT });
                     SendMainModalStateEvent(misc);
                     return;
+                // the plot slots open the window's own plots (MainWindow.PresentSkyplot and the like);
+                // the e-bubble, as the window opens it, only for a receiver with a tilt sensor
+                case M_buttonbarfunc.p_ebubs:
+                    if (gpsunit == null || !gpsunit.supportsBubble) break;
+                    goto case M_buttonbarfunc.p_skyplot;
+                case M_buttonbarfunc.p_skyplot:
+                case M_buttonbarfunc.p_posplot:
+                case M_buttonbarfunc.p_rtkplot:
+                    SendGeneralSignalPlus(this, GeneralSignalPlus.GNSSPlotButton, function);
+                    return;
                 case M_buttonbarfunc.default_button:
                 case M_buttonbarfunc.blank:
                 case M_buttonbarfunc.stakedefault:
                 case M_buttonbarfunc.sc_default:
                     return;
             }
-            show_top_messagetimed(GalsaNor.AATools.GetTrText("_notavail", "Not available") + ": " + function.ToString(), 3, false);
+            show_top_messagetimed(GalsaNor.AATools.GetTrText("_notavail", "Not available") + ": " + function.ToString(), 3000, false);
         }
 
         public void respond_menu_deleteitem(bool ask)

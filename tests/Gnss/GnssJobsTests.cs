@@ -158,9 +158,14 @@ namespace Tests.Gnss
                 rig.UseStandIn();
                 rig.TurnOnGPS();
                 Assert.True(rig.Core.gpsunit.HasValidPosition(), rig.Core.gpsunit.GetType().Name + " " + rig.Core.gpsunit.Running + " " + rig.Core.gpsunit.outqual + " " + ((GPS_NMEA)rig.Core.gpsunit).PortName + " " + System.IO.File.Exists(rig.Link));
-                rig.Window.PresentSkyplot();
-                rig.Window.PresentPosplot();
-                rig.Window.PresentRTKplot();
+                // The stake bar's plot slots open them.
+                rig.Core.BroadcastMainButtonEvent(M_buttonbarfunc.p_skyplot);
+                rig.Core.BroadcastMainButtonEvent(M_buttonbarfunc.p_posplot);
+                rig.Core.BroadcastMainButtonEvent(M_buttonbarfunc.p_rtkplot);
+                // A slot whose tool the program lacks says so on the top strip.
+                rig.Core.BroadcastMainButtonEvent(M_buttonbarfunc.p_monitor);
+                Control msg = Reflect.Field<Control>(rig.Window, "message_label");
+                Assert.True(msg.Visible && msg.Text.EndsWith("p_monitor"), msg.Text);
                 SkyPlot sky = Reflect.Field<SkyPlot>(rig.Window, "skyplot");
                 PosPlot pos = Reflect.Field<PosPlot>(rig.Window, "posplot");
                 RTKplot rtk = Reflect.Field<RTKplot>(rig.Window, "rtkplot");
