@@ -1228,6 +1228,16 @@ namespace penmapcore.net
                         M_buttonbarfunc.MC0_INSTRUMENT_SETUP, M_buttonbarfunc.MC4_STAKEOUT });
                     SendMainModalStateEvent(misc);
                     return;
+                // the plot slots open the window's own plots (MainWindow.PresentSkyplot and the like);
+                // the e-bubble, as the window opens it, only for a receiver with a tilt sensor
+                case M_buttonbarfunc.p_ebubs:
+                    if (gpsunit == null || !gpsunit.supportsBubble) break;
+                    goto case M_buttonbarfunc.p_skyplot;
+                case M_buttonbarfunc.p_skyplot:
+                case M_buttonbarfunc.p_posplot:
+                case M_buttonbarfunc.p_rtkplot:
+                    SendGeneralSignalPlus(this, GeneralSignalPlus.GNSSPlotButton, function);
+                    return;
                 case M_buttonbarfunc.default_button:
                 case M_buttonbarfunc.blank:
                 case M_buttonbarfunc.stakedefault:
