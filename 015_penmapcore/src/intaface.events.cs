@@ -174,6 +174,8 @@ namespace penmapcore.net
         public void SendGeneralSignal(object sender, GeneralSignal signal)
         {
             if (GeneralSignal_Event != null) GeneralSignal_Event(sender, new GeneralSignalEventArgs(signal));
+            // The collect bar, rebuilt, shows its total-station slot as the instrument stands.
+            if (signal == GeneralSignal.CollectModeChanged && TSunit != null) SendTotalStationStateEvent(TSunit.Running);
         }
 
         public void SendGeneralSignalPlus(object sender, GeneralSignalPlus signal, object data)

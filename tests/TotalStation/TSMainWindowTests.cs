@@ -182,9 +182,8 @@ namespace Tests.TotalStation
                 KnownSetup(mw, pm);
                 Assert.True(pm.TSunit.Running);
                 Assert.Equal(37.5, primitives.RadiansToDegrees(pm.CurrentTSsetup.orientation), 4);
-                // On the collect bar the slot connects, then follows the instrument: fetch and store.
+                // On the collect bar the slot follows the instrument that is set up: fetch and store.
                 Call(mw, "ReactMISC", mw, M_buttonbarfunc.MA0_COLLECT);
-                Call(mw, "MainButton_Click", mw.MB_4, EventArgs.Empty);
                 Assert.Equal((int)M_buttonbarfunc.totstn_fetchstore, mw.MB_4.ButtonFunction);
                 Call(mw, "MainButton_Click", mw.MB_4, EventArgs.Empty);
                 coord c = pm.st.coordAtIndex(pm.st.WRAP.NODE_Count - 1);
