@@ -176,6 +176,8 @@ namespace penmapcore.net
             if (GeneralSignal_Event != null) GeneralSignal_Event(sender, new GeneralSignalEventArgs(signal));
             // The collect bar, rebuilt, shows its total-station slot as the instrument stands.
             if (signal == GeneralSignal.CollectModeChanged && TSunit != null) SendTotalStationStateEvent(TSunit.Running);
+            // The window asks for the map again after the point manager has changed the points.
+            if (signal == GeneralSignal.REFRESH_SCREEN) RedrawMap(RedrawMapMode.full, 15);
         }
 
         public void SendGeneralSignalPlus(object sender, GeneralSignalPlus signal, object data)
