@@ -286,7 +286,7 @@ namespace penmapcore.net.GPSandWAAS.NMEA
                     case 4: return gpsquality.RTKFix;
                     case 5: return gpsquality.float_RTK;
                     case 6: return gpsquality.PhantomAutonomous;
-                    case 7: return gpsquality.manual;
+                    case 7: return gpsquality.RTKFix;     // manual input: a base at its given, fixed position
                     case 8: return gpsquality.simulation;
                     case 9: return gpsquality.SBAS;
                 }
