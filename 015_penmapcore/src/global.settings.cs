@@ -201,6 +201,7 @@ namespace penmapcore.net
             loadPenmap7gpsDevice();
             loadPenmap7gpsQuality();
             loadPenmap7gpsCollect();
+            gps_lastconfig = num("gps_lastconfig", -1);
             loadPenmap7tsDevice();
             loadPenmap7tsrfDevice();
             loadSensorDevice();

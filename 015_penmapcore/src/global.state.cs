@@ -160,7 +160,7 @@ namespace penmapcore.net
 
         // GNSS session
         public static int gpscoll_count = -1;
-        public static int gps_lastconfig = -1;
+        public static int gps_lastconfig = -1;     // kept in the settings (loadsettings)
         public static bool gps7_allowSimulButt = false;
         public static double RoverHorizontalOffset = 0;
         public static bool RoverIsLinearFeature = false;

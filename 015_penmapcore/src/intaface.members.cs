@@ -1996,6 +1996,8 @@ namespace penmapcore.net
             else
             {
                 next.elevmask = global.gpselevmask;
+                // the correction service last chosen
+                if (global.gps_lastconfig >= 0) next.ChangedRealTimeConfig(global.gps_lastconfig, next.CorrXlist.GetConfigName(next.CorrXlist.GetIndex(global.gps_lastconfig)), next.CorrParams.mode);
             }
             gpsunit = next;
         }

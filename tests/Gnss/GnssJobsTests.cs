@@ -151,6 +151,34 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void TheChosenCorrectionServiceIsStillChosenAfterARestart()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.UseStandIn();
+                rig.Answer<Form_GNSS_Corrections>(f =>
+                {
+                    SOL_ListButton list = Reflect.Field<SOL_ListButton>(f, "BL_Service");
+                    list.SelectedIndex = list.Items.IndexOf("NTRIP");
+                    Reflect.Call(f, "BI_OK_Click", f, EventArgs.Empty);
+                });
+                rig.Call("GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                // The next start: a new process (the session's choice gone), a new window.
+                global.gps_lastconfig = -1;
+                MainWindow next;
+                using (new FirstUse()) next = new MainWindow(new string[0]);
+                using (next)
+                {
+                    Assert.Equal("NTRIP", global.intface.gpsunit.CorrParams.Name);
+                    string shown = null;
+                    rig.Answer<Form_GNSS_Corrections>(f => { shown = Reflect.Field<SOL_ListButton>(f, "BL_Service").Text; Reflect.Call(f, "BI_Cancel_Click", f, EventArgs.Empty); });
+                    Reflect.Call(next, "GNSSsettingsPicker_Event", null, new MultiPurposeEventArgs(true, 3));
+                    Assert.Equal("NTRIP", shown);
+                }
+            }
+        }
+
+        [Fact]
         public void ANinthCorrectionServiceIsRefusedByTheListsOwnMessage()
         {
             using (GnssRig rig = new GnssRig(true, false))

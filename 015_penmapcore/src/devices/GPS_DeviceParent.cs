@@ -336,8 +336,9 @@ namespace penmapcore.net
             if (p.mode != oldmode || name != CorrParams.Name) StopCorrections();
             CorrParams.CopyFrom(p);
             lastmode = p.mode;
-            // the corrections list opens on it next time
+            // the corrections list opens on it next time, also after a restart
             global.gps_lastconfig = config;
+            penmapcore.net.config.UpdateEntry("gps_lastconfig", config);
         }
 
         /// <summary>
