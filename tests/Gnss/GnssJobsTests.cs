@@ -243,20 +243,6 @@ namespace Tests.Gnss
         }
 
         [Fact]
-        public void ABaseStationsEnteredPositionReadsFixedNotFloatInTheRtkPanel()
-        {
-            // GGA quality 7: manual input, a base station at the position it was given.
-            using (GnssRig rig = new GnssRig(true, false, "quality = 7\n"))
-            {
-                rig.UseStandIn();
-                rig.TurnOnGPS();
-                rig.Window.PresentRTKplot();
-                Label solution = Reflect.Field<Label>(Reflect.Field<RTKplot>(rig.Window, "rtkplot"), "LL_FixTypeValue");
-                Assert.True(GnssRig.Wait(() => solution.Text == AATools.GetTrText("_gpsqual_11") + " 3D", 4000), solution.Text);
-            }
-        }
-
-        [Fact]
         public void TheQualityLabelShowsTheReceiversValuesAsItsTapCyclesTheModes()
         {
             using (GnssRig rig = new GnssRig(true, false))

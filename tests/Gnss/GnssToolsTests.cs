@@ -30,7 +30,11 @@ namespace Tests.Gnss
                     f.DialogResult = DialogResult.OK;
                 });
                 rig.Call("InstSetupPicker_Event", null, new InstSetupPicker_EventArgs(InstSetupfunc.gnssbasesetup));
-                Assert.True(GnssRig.Wait(() => rig.Core.gpsunit.outqual == gpsquality.manual, 6000), rig.Core.gpsunit.outqual + " " + string.Join("|", rig.Left));
+                // GGA quality 7 (manual input): fixed at the position given, so the RTK panel's solution reads fixed
+                Assert.True(GnssRig.Wait(() => rig.Core.gpsunit.outqual == gpsquality.RTKFix, 6000), rig.Core.gpsunit.outqual + " " + string.Join("|", rig.Left));
+                rig.Window.PresentRTKplot();
+                Label solution = Reflect.Field<Label>(Reflect.Field<RTKplot>(rig.Window, "rtkplot"), "LL_FixTypeValue");
+                Assert.True(GnssRig.Wait(() => solution.Text == AATools.GetTrText("_gpsqual_11") + " 3D", 3000), solution.Text);
                 Assert.True(GnssRig.Wait(() => rig.Core.gpsunit.CurrentNode != null && Math.Abs(rig.Core.gpsunit.CurrentNode.grec.wgs84.lat - 52.1) < 1e-9, 3000));
                 Assert.Equal(40.5, rig.Core.gpsunit.CurrentNode.grec.wgs84.alt, 3);
             }
