@@ -118,6 +118,14 @@ namespace Tests.Editing
                 t.Fields = new List<string> { "Code", "East" };
                 exchange.WriteTemplate(dir + "/s.txt", st, t);
                 Assert.Equal(new string[] { "Code,East", "TREE,500100.125", ",500110.500", "OAK,10.000" }, File.ReadAllLines(dir + "/s.txt"));
+                List<string> report = exchange.Report(st, "s");
+                Assert.Equal("Points: 3", report[3]);
+                Assert.StartsWith("\tOAK\t10.000", report[7].Substring(report[7].IndexOf('\t')));
+                // saved and read again, the point keeps its code
+                surveyfile.Write(st, dir + "/s.pdn");
+                store back = new store(iface);
+                Assert.True(surveyfile.Read(back, dir + "/s.pdn"));
+                Assert.Equal("OAK", exchange.FromStore(back).FindAll(it => it.point)[2].code);
             }
             finally
             {

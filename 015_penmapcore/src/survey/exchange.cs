@@ -927,17 +927,19 @@ namespace penmapcore.net
             r.Add(title);
             r.Add(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
             r.Add("");
-            List<int> pts = st.PointNodes();
+            // the points of point codes too, as the exports list them
+            List<exchangeitem> items = FromStore(st);
+            List<exchangeitem> pts = items.FindAll(it => it.point);
             r.Add("Points: " + pts.Count);
             r.Add("Name\tCode\tEasting\tNorthing\tLevel");
-            foreach (int ni in pts)
+            foreach (exchangeitem it in pts)
             {
-                coord c = st.coordAtIndex(ni);
-                r.Add(st.NodeInfo(ni).name + "\t" + st.NodeInfo(ni).code + "\t" + c.xformatted() + "\t" + c.yformatted() + "\t" + c.zformatted());
+                coord c = it.coords[0];
+                r.Add(it.name + "\t" + it.code + "\t" + c.xformatted() + "\t" + c.yformatted() + "\t" + c.zformatted());
             }
             r.Add("");
             int nl = 0, na = 0;
-            foreach (exchangeitem it in FromStore(st))
+            foreach (exchangeitem it in items)
             {
                 if (it.point) continue;
                 if (it.closed)

@@ -116,7 +116,7 @@ namespace penmapcore.net
         {
             List<string> lines = new List<string>();
             string kind = g is graphicspolymix ? "P" : g is graphicstext ? "T" : g is graphicssymbol ? "S" : "G";
-            lines.Add("GFX\t" + kind + "\t" + g.id.ToString() + "\t" + g.layerindex.ToString(CultureInfo.InvariantCulture) + "\t" + (g.valid ? "1" : "0") + "\t" + Join(g.nodes));
+            lines.Add("GFX\t" + kind + "\t" + g.id.ToString() + "\t" + g.layerindex.ToString(CultureInfo.InvariantCulture) + "\t" + (g.valid ? "1" : "0") + "\t" + Join(g.nodes) + "\t" + Esc(g.codename));
             graphicstext gt = g as graphicstext;
             if (gt != null) lines.Add("TEXT\t" + Esc(gt.text) + "\t" + N(gt.height) + "\t" + N(gt.rotation));
             graphicssymbol gs = g as graphicssymbol;
@@ -216,6 +216,7 @@ namespace penmapcore.net
                             if (last.layerindex >= 0 && last.layerindex < st.layers.Count) last.layer = st.layers[last.layerindex];
                             last.valid = f[4] == "1";
                             last.nodes = Split(f[5]);
+                            if (f.Length > 6) last.codename = Unesc(f[6]);
                             st.WRAP.GFX_Add(last);
                             break;
                         case "TEXT":
