@@ -741,6 +741,9 @@ namespace penmapcore.net
                 if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_RecordingsInvalid", "The recording could not be read") + ": " + card.filename);
                 return false;
             }
+            // The survey's code library, GIS, symbols and point styles are those of its .pdt.
+            store kept = new store(this);
+            if (File.Exists(SurveySibling(card.filename, ".pdt")) && ReadSurveyFile(SurveySibling(card.filename, ".pdt"), kept, surveyinfo)) { st.codebank = kept.codebank; st.symbols = kept.symbols; }
             // The recording keeps the numbering of its start: the next point takes a free number.
             if (!st.pointsystem.ID_Available(st.pointsystem.GetCurrentPointID())) st.pointsystem.getnextfreeID(false, true);
             string name = SafePath.GetFileNameWithoutExtension(card.filename);
