@@ -164,6 +164,8 @@ namespace Tests.TotalStation
                 intaface iface = Brimeto(s, f, TS);
                 iface.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.55, new coord(1100, 2000, 51), 1.8, ResectionType.known);
                 iface.TSmeasure();
+                // the station typed in is a point with a number of its own
+                Assert.NotEqual(iface.st.NodeInfo(0).name, iface.st.NodeInfo(1).name);
                 resnode r = new resnode();
                 r.TypeOfResection = ResectionType.resection;
                 r.station = new coord(1000.25, 2000, 50);

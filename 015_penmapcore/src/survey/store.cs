@@ -422,6 +422,10 @@ namespace penmapcore.net
             if (!IsValidNodeIndex(stationnode))
             {
                 stationnode = WRAP.NODE_Add(r.station, true);
+                // a point of the survey: it takes the next number, as any new point
+                WRAP.NODE_Data(stationnode).id = pointsystem.GetCurrentPointID().ToString();
+                pointsystem.getnextfreeID(false, true);
+                owner.SendPointNumberUpdate(this, EventArgs.Empty);
                 Record(surveyfile.NodeLine(this, stationnode));
             }
             r.made = resections.Count == 0 ? 1 : resections.Count + 1;
