@@ -175,7 +175,7 @@ namespace Tests.TotalStation
                 When("Form_Custom", f =>
                 {
                     ComboBox cx = (ComboBox)f.Controls.Find("CX_but3", true)[0];
-                    cx.SelectedIndex = cx.Items.IndexOf("totstn_connect");
+                    cx.SelectedIndex = cx.Items.IndexOf(GalsaNor.AATools.GetTrText("_mbf_totstn_connect", "totstn_connect"));
                     ((Button)f.AcceptButton).PerformClick();
                 });
                 Call(mw, "SettingsPicker_Event", null, new MultiPurposeEventArgs(true, 4));
