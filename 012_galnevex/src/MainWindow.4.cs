@@ -170,7 +170,12 @@ namespace galnevex
                     @global.AutoSaveInhibit_CounterChange("PickerStartup", true, 18);
 
                     Picker_StartUp picker = new Picker_StartUp(StartUpPicker_Event, ESCODE0.Bottom, MB_1.Top);
+                    // Mono's Controls.Add measures every child's anchor distances afresh from where
+                    // it stands; a bar hidden while the window grew still stands at its design place
+                    // (the picker may come after the growth), so the panel's layout is held over it.
+                    CanvasPanel.SuspendLayout();
                     picker.Present(CanvasPanel, (Control)sender);
+                    CanvasPanel.ResumeLayout();
                     return;
                 }
                 catch (Exception ex)
