@@ -148,6 +148,16 @@ namespace Tests.Stakeout
             }
         }
 
+        /// <summary>The rig's core with its receiver stopped and the stand-in total station (settings ts).</summary>
+        static intaface TotalStationOnly(TotalStation.StandIns s, StakeRig rig, string ts)
+        {
+            intaface core = rig.Core;
+            core.gpsunit.StopGPS();
+            core.gpsunit = null;
+            core.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, s.Start("ts", "ts", ts), new comparams(), null, 0);
+            return core;
+        }
+
         [Fact]
         public void TotalStationGuidesToThePointAndItsMeasurementIsAccepted()
         {
@@ -156,10 +166,7 @@ namespace Tests.Stakeout
             using (TotalStation.StandIns s = new TotalStation.StandIns())
             using (StakeRig rig = new StakeRig(There))
             {
-                intaface core = rig.Core;
-                core.gpsunit.StopGPS();
-                core.gpsunit = null;
-                core.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, s.Start("ts", "ts", TS), new comparams(), null, 0);
+                intaface core = TotalStationOnly(s, rig, TS);
                 int station = core.st.AddNode(new coord(1000, 2000, 50), null);
                 core.TSsetupKnown(new coord(1000, 2000, 50), station, 1.5, new coord(1100, 2000, 51), 2, ResectionType.known);
                 int target = core.st.AddNode(new coord(1050.02, 2080, 49.3), null);
@@ -195,10 +202,7 @@ namespace Tests.Stakeout
             using (TotalStation.StandIns s = new TotalStation.StandIns())
             using (StakeRig rig = new StakeRig(There))
             {
-                intaface core = rig.Core;
-                core.gpsunit.StopGPS();
-                core.gpsunit = null;
-                core.SetTSdevice(tsmanufacturer.brimeto, tsmodel.brimeto_NetCom, s.Start("ts", "ts", TS), new comparams(), null, 0);
+                intaface core = TotalStationOnly(s, rig, TS);
                 core.TSsetupKnown(new coord(1000, 2000, 50), -1, 1.5, new coord(1100, 2000, 51), 2, ResectionType.known);
                 // The surface: a plane at 49.033 round the prism's place.
                 core.st.AddNode(new coord(1040, 2070, 49.033), null);
