@@ -742,8 +742,9 @@ namespace penmapcore.net
                 return false;
             }
             // The survey's code library, GIS, symbols and point styles are those of its .pdt.
+            string pdt = SurveySibling(card.filename, ".pdt");
             store kept = new store(this);
-            if (File.Exists(SurveySibling(card.filename, ".pdt")) && ReadSurveyFile(SurveySibling(card.filename, ".pdt"), kept, surveyinfo)) { st.codebank = kept.codebank; st.symbols = kept.symbols; }
+            if (File.Exists(pdt) && ReadSurveyFile(pdt, kept, surveyinfo)) { st.codebank = kept.codebank; st.symbols = kept.symbols; }
             // The recording keeps the numbering of its start: the next point takes a free number.
             if (!st.pointsystem.ID_Available(st.pointsystem.GetCurrentPointID())) st.pointsystem.getnextfreeID(false, true);
             string name = SafePath.GetFileNameWithoutExtension(card.filename);

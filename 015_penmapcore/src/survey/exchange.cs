@@ -61,6 +61,14 @@ namespace penmapcore.net
         }
 
         /// <summary>
+        /// The code (without its number) of a point code's point, null for any other graphic.
+        /// </summary>
+        static string PointCode(graphics g)
+        {
+            return g.id == graphic.point && g.nodes.Count == 1 ? new escodedef() { Name = g.codename }.VisibleName : null;
+        }
+
+        /// <summary>
         /// One graphic's runs as exchange items.
         /// </summary>
         public static List<exchangeitem> FromGraphic(store st, int gi)
@@ -74,7 +82,7 @@ namespace penmapcore.net
                 it.layer = g.layer == null ? "" : g.layer.name;
                 it.coords = st.CoordsOf(run.Key);
                 // a point code's point goes as a point with that code
-                if (g.id == graphic.point && run.Key.Count == 1) { it = FromNode(st, run.Key[0]); it.code = new escodedef() { Name = g.codename }.VisibleName; }
+                if (PointCode(g) != null) { it = FromNode(st, run.Key[0]); it.code = PointCode(g); }
                 items.Add(it);
             }
             return items;
@@ -327,7 +335,7 @@ namespace penmapcore.net
             foreach (int gi in st.LiveGraphics())
             {
                 graphics g = st.WRAP.GFX_GetData(gi);
-                if (g.id == graphic.point && g.nodes.Count == 1) { nodes.Add(g.nodes[0]); codes.Add(new escodedef() { Name = g.codename }.VisibleName); }
+                if (PointCode(g) != null) { nodes.Add(g.nodes[0]); codes.Add(PointCode(g)); }
             }
             for (int k = 0; k < nodes.Count; k++)
             {
