@@ -268,7 +268,9 @@ namespace galnevex
                                 // loading it.
                                 PE_folders.Folder_MyPenmap = folder;
 
-                                pm_interface.loadsurveynamedPDNorPDT(fn, false);
+                                // As Load Project: a changed survey is offered to be saved first,
+                                // and one whose recording holds more than its save is repaired.
+                                if (pm_interface.loadsurvey(false, ref fn) == 2) RepairSub(false, fn);
                             }
 
                             Focus();
