@@ -316,6 +316,18 @@ namespace Tests.Features
         }
 
         [Fact]
+        public void AReopenedSurveysCodeLibraryIsSavedToItsOwnCodeFile()
+        {
+            StartProject();
+            string codes = pi.st.FileName_Codes;
+            pi.ApplyTemplate(null);
+            Assert.True(pi.loadsurveynamedPDNorPDT(global.lastfilename, true));
+            pi.st.codebank.AddCode(new escodedef("NAME#*~10", "Kerbs", "", escodefeature.point, 1.5, 0, false, false, "", false), "Roads");
+            pi.ProcessFeatureSave(pi.st.codebank.GetScript(), true);
+            Assert.Equal(pi.st.codebank.GetScript(), File.ReadAllLines(codes).ToList());
+        }
+
+        [Fact]
         public void CodeLibraryEditedInFormFeaturesIsSavedToTheTemplateCodeFileAndReadBack()
         {
             StartProject();

@@ -13,6 +13,7 @@ namespace penmapcore.net
     /// PENMAP SURVEY	1
     /// UNITS	metric
     /// NEXT	&lt;point number&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
+    /// CODES	&lt;the code file the survey's codes came from, empty if none&gt;
     /// LAYER	&lt;name&gt;	&lt;1 visible / 0 hidden&gt;
     /// NODE	&lt;point number&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;	&lt;1 free / 0 in a graphic&gt;	&lt;code&gt;	&lt;note 1&gt;	&lt;note 2&gt;	&lt;note 3&gt;
     ///      	&lt;method&gt;	&lt;time, ISO 8601, empty if unknown&gt;	&lt;1 deleted / 0&gt;   (files without them read as "", unknown, 0)
@@ -148,6 +149,7 @@ namespace penmapcore.net
             lines.Add(Header);
             lines.Add(UnitsLine());
             lines.Add(NextLine(st.pointsystem));
+            lines.Add("CODES\t" + Esc(st.FileName_Codes));
             foreach (layerrec l in st.layers) lines.Add(LayerLine(l));
             for (int i = 0; i < st.WRAP.NODE_Count; i++) lines.Add(NodeLine(st, i));
             for (int i = 0; i < st.WRAP.GFX_ListCount; i++) lines.AddRange(GraphicLines(st.WRAP.GFX_GetData(i)));
@@ -191,6 +193,9 @@ namespace penmapcore.net
                             st.pointsystem.SetCurrentPointID(new PNholder(Unesc(f[1])));
                             st.pointsystem.PutCode(Unesc(f[2]));
                             for (int n = 1; n <= 3; n++) st.pointsystem.PutNote(n, Unesc(f[2 + n]));
+                            break;
+                        case "CODES":
+                            st.FileName_Codes = Unesc(f[1]);
                             break;
                         case "LAYER":
                             layerrec l = new layerrec();
