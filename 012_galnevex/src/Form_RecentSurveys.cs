@@ -22,6 +22,9 @@ namespace galnevex
 			but_ok.image = BIS.GetImageFromNameIfAvailable("#M_OK");
 			but_close.image = BIS.GetImageFromNameIfAvailable("#M_CANCEL");
 
+			// The callers take the selection as an index of the recent list, so a survey no longer
+			// there leaves the list rather than shift the others.
+			@global.recentlist.RemoveAll(delegate(string file) { return !System.IO.File.Exists(file); });
 			foreach (string file in @global.recentlist)
 			{
 				if (System.IO.File.Exists(file))
