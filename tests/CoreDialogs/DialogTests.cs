@@ -180,5 +180,32 @@ namespace Tests.CoreDialogs
                 Assert.Equal("new job", box.Text);
             }
         }
+
+        [Fact]
+        public void A_long_message_is_shown_whole_wrapped_above_the_buttons()
+        {
+            using (Form owner = ShowOwner())
+            {
+                string text = "Eight correction services at most: delete one first.";
+                Rectangle shown = Rectangle.Empty, button = Rectangle.Empty;
+                int needed = 0;
+                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+                t.Interval = 20;
+                t.Tick += delegate
+                {
+                    Form box = FindOpen("form_messx");
+                    if (box == null) return;
+                    t.Stop();
+                    Control lab = FindChild(box, c => c.Text == text);
+                    shown = lab.Bounds;
+                    needed = TextRenderer.MeasureText(text, lab.Font, new Size(lab.Width, 0), TextFormatFlags.WordBreak).Height;
+                    button = FindChild(box, c => c is Button).Bounds;
+                    box.Close();
+                };
+                t.Start();
+                new intaface(owner).messx_Simple(owner, text, "Blocked");
+                Assert.True(shown.Height >= needed && shown.Bottom <= button.Top && shown.Right <= button.Right, shown + " needs " + needed);
+            }
+        }
     }
 }

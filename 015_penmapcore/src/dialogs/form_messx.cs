@@ -41,10 +41,9 @@ namespace penmapcore.net
             {
                 Label lab = new Label();
                 lab.Name = "LL_Message";
-                lab.AutoSize = true;
-                lab.MaximumSize = new Size(width - x - 8, 0);
                 lab.Text = message;
-                lab.Location = new Point(x, y);
+                // A fixed label wraps its text; Mono's AutoSize one does not wrap within a MaximumSize
+                lab.Bounds = new Rectangle(x, y, width - x - 8, lab.GetPreferredSize(new Size(width - x - 8, 0)).Height);
                 Controls.Add(lab);
                 y = Math.Max(y + lab.GetPreferredSize(new Size(width - x - 8, 0)).Height, (img != null) ? 40 : 0) + 8;
             }
