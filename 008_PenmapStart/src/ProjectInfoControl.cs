@@ -815,7 +815,8 @@ namespace PenmapStart
     }
 
     /// <summary>
-    /// In edit mode, a click on the panel toggles selection instead of opening the menu.
+    /// In edit mode, a click on the panel or on its title or message toggles selection instead
+    /// of opening the menu (Mono's labels keep their clicks, so they are wired here too).
     /// </summary>
     private void ProjectInfoControlPanel_Click(object sender, EventArgs e)
     {
@@ -933,6 +934,7 @@ namespace PenmapStart
       this.title.Name = "title";
       this.title.Size = new System.Drawing.Size(200, 30);
       this.title.Text = "<title>";
+      this.title.Click += new System.EventHandler(this.ProjectInfoControlPanel_Click);
       // 
       // picture
       // 
@@ -979,6 +981,7 @@ namespace PenmapStart
       this.message.Name = "message";
       this.message.Size = new System.Drawing.Size(200, 32);
       this.message.Text = "<message>";
+      this.message.Click += new System.EventHandler(this.ProjectInfoControlPanel_Click);
       // 
       // panel
       // 

@@ -238,6 +238,31 @@ namespace Tests.Launcher
         }
 
         [Fact]
+        public void In_edit_mode_a_tap_on_a_tiles_title_or_message_ticks_and_unticks_it()
+        {
+            fx.Reset(null);
+            MakeProject(fx.Projects, "Alpha", "road", "", 10);
+            using (MainForm form = LauncherFixture.Start())
+            {
+                ProjectInfoControl tile = Tile(form, "Alpha");
+                Call(Field<Label>(tile, "title"), "OnClick", EventArgs.Empty);
+                Assert.False(tile.Checked);
+                EditMode(form, true);
+                try
+                {
+                    Call(Field<Label>(tile, "title"), "OnClick", EventArgs.Empty);
+                    Assert.True(tile.Checked);
+                    Call(Field<Label>(tile, "message"), "OnClick", EventArgs.Empty);
+                    Assert.False(tile.Checked);
+                }
+                finally
+                {
+                    StarterConfig.EditMode = false;
+                }
+            }
+        }
+
+        [Fact]
         public void The_sync_wizard_syncs_background_maps_and_map_packs_with_the_mobile_device()
         {
             string device = Path.Combine(fx.Projects, "device");
