@@ -1477,7 +1477,7 @@ namespace penmapcore.net
             // the point manager's descriptions of the points (all, or the measured ones), one a line
             PointManTools pmt = new PointManTools(this);
             List<string> lines = new List<string>();
-            for (int i = 0; i < st.PointNodes().Count; i++)
+            for (int i = 0; i < st.WRAP.NODE_Count; i++)
             {
                 ListViewItem lvi = pmt.GetDescription(i, all, PointManColumn.name, PointManColumn.code, PointManColumn.method, PointManColumn.eastings, PointManColumn.northings, PointManColumn.level);
                 if (lvi == null) continue;

@@ -56,6 +56,8 @@ namespace penmapcore.net
   public class PointManTools
   {
     intaface iface;
+    // the points of point codes among the listed points, with their graphic
+    Dictionary<int, int> pointcodes = new Dictionary<int, int>();
 
     public PointManTools(intaface iface)
     {
@@ -79,14 +81,18 @@ namespace penmapcore.net
 
     public bool DeleteNode(int index)
     {
-      // the point goes (its coordinate made invalid) and can be put back by undelete
+      // the point goes (its coordinate made invalid, a point code's point with its graphic) and
+      // can be put back by undelete
       if (!iface.st.IsLiveNode(index)) return false;
+      exchange.Points(iface.st, pointcodes);
+      graphics g = pointcodes.ContainsKey(index) ? iface.st.WRAP.GFX_GetData(pointcodes[index]) : null;
       coord c = iface.st.WRAP.NODE_Get(index);
       coord was = new coord(c);
       nodeinfo ni = iface.st.NodeInfo(index);
       c.copyfrom(coord.Invalid);
       ni.deleted = true;
-      undelete.Add(delegate { c.copyfrom(was); ni.deleted = false; });
+      if (g != null) g.valid = false;
+      undelete.Add(delegate { c.copyfrom(was); ni.deleted = false; if (g != null) g.valid = true; });
       return true;
     }
 
@@ -126,8 +132,9 @@ namespace penmapcore.net
 
     public ListViewItem GetDescription(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
-      // index counts the survey's points; all false keeps only the measured ones (GNSS, TS)
-      List<int> points = iface.st.PointNodes();
+      // index counts the survey's points, those of point codes among them; all false keeps only
+      // the measured ones (GNSS, TS)
+      List<int> points = exchange.Points(iface.st, pointcodes);
       if (index < 0 || index >= points.Count) return null;
       int ni = points[index];
       if (!all && !IsMeasured(ni)) return null;
@@ -156,6 +163,7 @@ namespace penmapcore.net
     public string[] GetDescriptionArray(int index, bool all, PointManColumn v1, PointManColumn v2, PointManColumn v3, PointManColumn v4, PointManColumn v5, PointManColumn v6)
     {
       if (!iface.st.IsValidNodeIndex(index)) return null;
+      exchange.Points(iface.st, pointcodes);
       return new string[] { Column(index, v1), Column(index, v2), Column(index, v3), Column(index, v4), Column(index, v5), Column(index, v6) };
     }
 
@@ -208,7 +216,7 @@ namespace penmapcore.net
       switch (col)
       {
         case PointManColumn.name: return info.name;
-        case PointManColumn.code: return info.code;
+        case PointManColumn.code: return pointcodes.ContainsKey(ni) ? exchange.PointCode(iface.st.WRAP.GFX_GetData(pointcodes[ni])) : info.code;
         case PointManColumn.method: return info.method;
         case PointManColumn.date: return info.time == DateTime.MinValue ? "" : info.time.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         case PointManColumn.time: return info.time == DateTime.MinValue ? "" : info.time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);

@@ -161,7 +161,7 @@ namespace penmapcore.net
                 else AskForTarget();
                 return;
             }
-            foreach (int ni in iface.st.PointNodes())
+            foreach (int ni in exchange.Points(iface.st, new Dictionary<int, int>()))
             {
                 if (ni > stakeouttarget && iface.st.WRAP.NODE_Data(ni).method != intaface.StakeMethod)
                 {

@@ -63,9 +63,26 @@ namespace penmapcore.net
         /// <summary>
         /// The code (without its number) of a point code's point, null for any other graphic.
         /// </summary>
-        static string PointCode(graphics g)
+        public static string PointCode(graphics g)
         {
             return g.id == graphic.point && g.nodes.Count == 1 ? new escodedef() { Name = g.codename }.VisibleName : null;
+        }
+
+        /// <summary>
+        /// The survey's points in index order: its live free nodes and the live points of point
+        /// codes, which pointcodes (emptied first) maps to their graphic.
+        /// </summary>
+        public static List<int> Points(store st, Dictionary<int, int> pointcodes)
+        {
+            List<int> nodes = st.PointNodes();
+            pointcodes.Clear();
+            foreach (int gi in st.LiveGraphics())
+            {
+                graphics g = st.WRAP.GFX_GetData(gi);
+                if (PointCode(g) != null && st.IsLiveNode(g.nodes[0])) { nodes.Add(g.nodes[0]); pointcodes[g.nodes[0]] = gi; }
+            }
+            nodes.Sort();
+            return nodes;
         }
 
         /// <summary>
@@ -329,14 +346,10 @@ namespace penmapcore.net
             List<string> lines = new List<string>();
             if (t.Header) lines.Add(string.Join(t.Separator, t.Fields.ToArray()));
             string dec = "F" + t.Decimals.ToString(inv);
-            List<int> nodes = st.PointNodes();
-            List<string> codes = nodes.ConvertAll(delegate(int ni) { return st.NodeInfo(ni).code; });
-            // then the points of point codes, with their code (as FromStore takes them)
-            foreach (int gi in st.LiveGraphics())
-            {
-                graphics g = st.WRAP.GFX_GetData(gi);
-                if (PointCode(g) != null) { nodes.Add(g.nodes[0]); codes.Add(PointCode(g)); }
-            }
+            Dictionary<int, int> pointcodes = new Dictionary<int, int>();
+            List<int> nodes = Points(st, pointcodes);
+            // the points of point codes with their code (as FromStore takes them)
+            List<string> codes = nodes.ConvertAll(delegate(int ni) { return pointcodes.ContainsKey(ni) ? PointCode(st.WRAP.GFX_GetData(pointcodes[ni])) : st.NodeInfo(ni).code; });
             for (int k = 0; k < nodes.Count; k++)
             {
                 int ni = nodes[k];
