@@ -291,6 +291,19 @@ namespace Tests.Editing
         }
 
         [Fact]
+        public void ACsvImportIsUnsavedWork()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                File.WriteAllText(PE_folders.Folder_Import + "\\points.csv", Csv);
+                rig.AnswerList("points.csv");
+                rig.Pick("WorkspacePicker_Event", 3);
+                Assert.Equal(3, rig.Core.st.PointNodes().Count);
+                Assert.True(global.modified);
+            }
+        }
+
+        [Fact]
         public void SectionReplaceOfALineAndSplitByDistanceGiveTheRightPieces()
         {
             // a line 1-2-3-4-5: the section between 4 and 2 (picked backwards) replaced by 4-9-2

@@ -82,8 +82,9 @@ namespace penmapcore.net
     public bool DeleteNode(int index)
     {
       // the point goes (its coordinate made invalid, a point code's point with its graphic) and
-      // can be put back by undelete
+      // can be put back by undelete; the survey has changed, as by a measured point
       if (!iface.st.IsLiveNode(index)) return false;
+      global.modified = true;
       exchange.Points(iface.st, pointcodes);
       graphics g = pointcodes.ContainsKey(index) ? iface.st.WRAP.GFX_GetData(pointcodes[index]) : null;
       coord c = iface.st.WRAP.NODE_Get(index);
