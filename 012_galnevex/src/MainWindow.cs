@@ -242,7 +242,8 @@ namespace galnevex
 
         /// <summary>
         /// This set covers the plot and picker panels, stake-out and the stake-out counterparts of
-        /// the collect functions. As in the collect set, blank holds a slot.
+        /// the collect functions. Slot 12 is the total-station button of the total-station bar's
+        /// middle button (ChangeStakeoutTotStnButton turns it to the instrument's function).
         /// </summary>
         public M_buttonbarfunc[] MainStakeSet = new M_buttonbarfunc[] { M_buttonbarfunc.default_button,
                 M_buttonbarfunc.p_skyplot,
@@ -256,7 +257,7 @@ namespace galnevex
                 M_buttonbarfunc.s_stakeout,
                 M_buttonbarfunc.s_prepolar,
                 M_buttonbarfunc.s_prerotate,
-                M_buttonbarfunc.blank,
+                M_buttonbarfunc.totstn_connect,
                 M_buttonbarfunc.s_prebilateration,
                 M_buttonbarfunc.s_prebilateration2D,
                 M_buttonbarfunc.s_hishare,
