@@ -398,7 +398,8 @@ namespace penmapcore.net
             graphics g = st.WRAP.GFX_GetData(gi);
             if (g == null || !g.valid) return;
             g.valid = false;
-            undelete.Add(delegate { g.valid = true; });
+            st.RecordDelete(-1, gi);
+            undelete.Add(delegate { g.valid = true; st.RecordDelete(-1, gi); });
         }
 
         graphics NewLine(List<int> nodes, layerrec layer)

@@ -303,6 +303,51 @@ namespace Tests.Editing
             }
         }
 
+        /// <summary>Undelete from the point manager's right click, its question answered "Undelete".</summary>
+        static void UndeleteFromThePointManager(EditingRig rig)
+        {
+            rig.Answer(delegate(Form f)
+            {
+                if (f.GetType().Name != "Form_PointManager") return false;
+                Reflect.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
+                return true;
+            });
+            rig.Answer(delegate(Form f)
+            {
+                if (f.GetType().Name != "form_messx") return false;
+                ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
+                return true;
+            });
+            Reflect.Call(rig.Window, "RunPointManager", 0, 0);
+        }
+
+        [Fact]
+        public void ImportsMapDeletesAndAnUndeleteComeBackFromTheRecordingAfterAKill()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                rig.Core.NewProject(rig.Dir + "\\Rec", "", "", new TemplateInfo());
+                ImportSurvey(rig);
+                store st = rig.Core.st;
+                // point 103 and the road go, point 102 goes and comes back
+                foreach (coord at in new coord[] { new coord(1012, 2040, 0), new coord(1015, 1998.333, 0), new coord(1030.5, 2010.25, 0) })
+                {
+                    rig.Pick("EditPicker_Event", 1);
+                    rig.Tap(at.x, at.y);
+                }
+                UndeleteFromThePointManager(rig);
+                Assert.Equal(2, st.PointNodes().Count);
+                Assert.Single(st.LiveGraphics());
+
+                // killed now: the next open rebuilds the survey from its recording as it stands
+                string rec = "", got = "";
+                Assert.Equal(DialogResult.OK, rig.Core.TestIfRepairNeeded(rig.Dir + "\\Rec.pdt", ref rec, true));
+                intaface fresh = new intaface(new Form());
+                Assert.True(fresh.repairsurvey(new librarycard(rec, new recordinginfo(rec), false), rig.Dir, ref got, true));
+                Assert.Equal(surveyfile.Lines(st).GetRange(3, surveyfile.Lines(st).Count - 3), surveyfile.Lines(fresh.st).GetRange(3, surveyfile.Lines(fresh.st).Count - 3));
+            }
+        }
+
         [Fact]
         public void SectionReplaceOfALineAndSplitByDistanceGiveTheRightPieces()
         {

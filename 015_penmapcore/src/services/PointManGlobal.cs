@@ -86,14 +86,16 @@ namespace penmapcore.net
       if (!iface.st.IsLiveNode(index)) return false;
       global.modified = true;
       exchange.Points(iface.st, pointcodes);
-      graphics g = pointcodes.ContainsKey(index) ? iface.st.WRAP.GFX_GetData(pointcodes[index]) : null;
+      int gi = pointcodes.ContainsKey(index) ? pointcodes[index] : -1;
+      graphics g = gi >= 0 ? iface.st.WRAP.GFX_GetData(gi) : null;
       coord c = iface.st.WRAP.NODE_Get(index);
       coord was = new coord(c);
       nodeinfo ni = iface.st.NodeInfo(index);
       c.copyfrom(coord.Invalid);
       ni.deleted = true;
       if (g != null) g.valid = false;
-      undelete.Add(delegate { c.copyfrom(was); ni.deleted = false; if (g != null) g.valid = true; });
+      iface.st.RecordDelete(index, gi);
+      undelete.Add(delegate { c.copyfrom(was); ni.deleted = false; if (g != null) g.valid = true; iface.st.RecordDelete(index, gi); });
       return true;
     }
 

@@ -67,6 +67,7 @@ namespace penmapcore.net
             ni.code = code == null ? "" : code;
             ni.method = method == null ? "" : method;
             ni.time = DateTime.Now;
+            Record(surveyfile.NodeLine(this, index));
             return index;
         }
 
@@ -80,7 +81,7 @@ namespace penmapcore.net
             g.id = id;
             SetGraphicLayer(g, layername);
             foreach (coord c in coords) g.nodes.Add(AddNamedNode(c, "", "", method, false));
-            return WRAP.GFX_Add(g);
+            return AddGraphic(g);
         }
 
         /// <summary>
@@ -89,16 +90,8 @@ namespace penmapcore.net
         public void SetGraphicLayer(graphics g, string layername)
         {
             if (layername == null) layername = "";
-            int li = GetLayerIndex(layername);
-            if (li < 0)
-            {
-                layerrec lr = new layerrec();
-                lr.name = layername;
-                layers.Add(lr);
-                li = layers.Count - 1;
-            }
-            g.layerindex = li;
-            g.layer = layers[li];
+            g.layerindex = EnsureLayer(layername);
+            g.layer = layers[g.layerindex];
         }
 
         /// <summary>

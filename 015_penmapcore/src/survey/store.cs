@@ -146,6 +146,14 @@ namespace penmapcore.net
             }
         }
 
+        /// <summary>
+        /// Records a delete or undelete of node ni and graphic gi (-1: none) as they now stand.
+        /// </summary>
+        public void RecordDelete(int ni, int gi)
+        {
+            foreach (string line in surveyfile.DeleteLines(this, ni, gi)) Record(line);
+        }
+
         void modified()
         {
             global.modified = true;

@@ -27,8 +27,9 @@ namespace penmapcore.net
     /// Nodes and graphics are numbered in the order of their lines, from 0; numbers use '.' as
     /// the decimal point. "name.rec", beside the project, is the recording: the same header, then
     /// the records in the order the work was done, with "ADDTO	&lt;graphic&gt;	&lt;node&gt;" when a node
-    /// joins a graphic and "UNDO" when the newest entry was taken back; a survey is repaired by
-    /// replaying it. Unknown records are skipped, so later versions may add their own.
+    /// joins a graphic, "UNDO" when the newest entry was taken back, and after a delete or an
+    /// undelete "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
+    /// a survey is repaired by replaying it. Unknown records are skipped, so later versions may add their own.
     /// </summary>
     public static class surveyfile
     {
@@ -111,6 +112,18 @@ namespace penmapcore.net
             return "RESECT\t" + stationnode.ToString(CultureInfo.InvariantCulture) + "\t" + r.TypeOfResection.ToString() + "\t" + C(r.station) + "\t" + N(r.instht)
                 + "\t" + N(r.orientation) + "\t" + N(r.scale) + "\t" + N(r.residual) + "\t" + r.made.ToString(CultureInfo.InvariantCulture)
                 + "\t" + C(r.backsight) + "\t" + string.Join(";", known.ToArray());
+        }
+
+        /// <summary>
+        /// The recording's lines of a delete or undelete: node ni's coordinate and deleted flag,
+        /// graphic gi's validity (-1: none).
+        /// </summary>
+        public static List<string> DeleteLines(store st, int ni, int gi)
+        {
+            List<string> lines = new List<string>();
+            if (ni >= 0) lines.Add("DELNODE\t" + ni.ToString(CultureInfo.InvariantCulture) + "\t" + C(st.WRAP.NODE_Get(ni)) + "\t" + (st.WRAP.NODE_Data(ni).deleted ? "1" : "0"));
+            if (gi >= 0) lines.Add("VALID\t" + gi.ToString(CultureInfo.InvariantCulture) + "\t" + (st.WRAP.GFX_GetData(gi).valid ? "1" : "0"));
+            return lines;
         }
 
         public static List<string> GraphicLines(graphics g)
@@ -253,6 +266,14 @@ namespace penmapcore.net
                             break;
                         case "UNDO":
                             st.RemoveNewestNode();
+                            break;
+                        case "DELNODE":
+                            int dn = int.Parse(f[1], CultureInfo.InvariantCulture);
+                            st.WRAP.NODE_Get(dn).copyfrom(C(f[2]));
+                            st.WRAP.NODE_Data(dn).deleted = f[3] == "1";
+                            break;
+                        case "VALID":
+                            st.WRAP.GFX_GetData(int.Parse(f[1], CultureInfo.InvariantCulture)).valid = f[2] == "1";
                             break;
                         case "RESECT":
                             resnode r = new resnode();
