@@ -349,6 +349,22 @@ namespace Tests.Editing
         }
 
         [Fact]
+        public void AnUndeleteIsUnsavedWork()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                rig.Core.NewProject(rig.Dir + "\\Und", "", "", new TemplateInfo());
+                ImportSurvey(rig);
+                rig.Pick("EditPicker_Event", 1);
+                rig.Tap(1012, 2040);
+                Assert.True(rig.Core.savesurvey(false, true));
+                UndeleteFromThePointManager(rig);
+                Assert.Equal(3, rig.Core.st.PointNodes().Count);
+                Assert.True(global.modified);
+            }
+        }
+
+        [Fact]
         public void SectionReplaceOfALineAndSplitByDistanceGiveTheRightPieces()
         {
             // a line 1-2-3-4-5: the section between 4 and 2 (picked backwards) replaced by 4-9-2
