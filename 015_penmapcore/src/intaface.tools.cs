@@ -391,12 +391,15 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// The graphic goes; undelete brings it back.
+        /// The graphic goes (a point code's point with its node, as the point manager deletes it);
+        /// undelete brings it back. The survey has changed.
         /// </summary>
         public void DeleteGraphic(int gi)
         {
             graphics g = st.WRAP.GFX_GetData(gi);
             if (g == null || !g.valid) return;
+            if (exchange.PointCode(g) != null) { new PointManTools(this).DeleteNode(g.nodes[0]); return; }
+            global.modified = true;
             g.valid = false;
             st.RecordDelete(-1, gi);
             undelete.Add(delegate { g.valid = true; st.RecordDelete(-1, gi); });

@@ -365,6 +365,30 @@ namespace Tests.Editing
         }
 
         [Fact]
+        public void TheMapsDeleteTakesAPointCodesPointWithItsCrossAndADeletedLineIsUnsavedWork()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                rig.Core.NewProject(rig.Dir + "\\Del", "", "", new TemplateInfo());
+                ImportSurvey(rig);
+                store st = rig.Core.st;
+                new escode(rig.Core, new escodedef("OAK#*~9", "Trees", "", escodefeature.point, escodetype.point, "", "", false), 1).AddNode(new coord(1025, 2030, 0));
+                int oak = st.WRAP.NODE_Count - 1;
+                Assert.True(rig.Core.savesurvey(false, true));
+                rig.Pick("EditPicker_Event", 1);
+                rig.Tap(1025, 2030);
+                Assert.False(st.IsLiveNode(oak));
+                Assert.True(global.modified);
+
+                Assert.True(rig.Core.savesurvey(false, true));
+                rig.Pick("EditPicker_Event", 1);
+                rig.Tap(1015, 1998.333);
+                Assert.False(st.WRAP.GFX_GetData(0).valid);
+                Assert.True(global.modified);
+            }
+        }
+
+        [Fact]
         public void SectionReplaceOfALineAndSplitByDistanceGiveTheRightPieces()
         {
             // a line 1-2-3-4-5: the section between 4 and 2 (picked backwards) replaced by 4-9-2
