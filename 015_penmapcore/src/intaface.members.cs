@@ -161,6 +161,8 @@ namespace penmapcore.net
         /// </summary>
         public void WipeAll(bool redraw)
         {
+            // the deletions of the survey that goes can't be put back into the next one
+            undelete.clear();
             escodes.Clear();
             escodeindex = -1;
             st.Clear(false, false);

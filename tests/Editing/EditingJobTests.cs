@@ -365,6 +365,23 @@ namespace Tests.Editing
         }
 
         [Fact]
+        public void AnUndeleteAfterAnotherSurveyIsOpenedLeavesThatSurveyAlone()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                rig.Core.NewProject(rig.Dir + "\\Gone", "", "", new TemplateInfo());
+                ImportSurvey(rig);
+                rig.Pick("EditPicker_Event", 1);
+                rig.Tap(1012, 2040);
+                Assert.True(rig.Core.savesurvey(false, true));
+                rig.Core.NewProject(rig.Dir + "\\Next", "", "", new TemplateInfo());
+                penmapcore.net.undelete.UndeleteLastItem();
+                Assert.Equal(0, rig.Core.st.WRAP.NODE_Count);
+                Assert.False(global.modified);
+            }
+        }
+
+        [Fact]
         public void TheMapsDeleteTakesAPointCodesPointWithItsCrossAndADeletedLineIsUnsavedWork()
         {
             using (EditingRig rig = new EditingRig())
