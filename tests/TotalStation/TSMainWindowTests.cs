@@ -216,6 +216,25 @@ namespace Tests.TotalStation
         }
 
         [Fact]
+        public void KnownStationDialogListsThePointsByTheirNames()
+        {
+            WithStandIn((mw, pm) =>
+            {
+                Configure(mw);
+                global.texthint = true;
+                pm.st.AddNamedNode(new coord(1100, 2000, 51), "BS", "", "CSV", true);
+                List<string> listed = new List<string>();
+                When("form_TSsetup", f =>
+                {
+                    foreach (object o in Field<ComboBox>(f, "CB_Target").Items) listed.Add(o.ToString());
+                    f.DialogResult = DialogResult.Cancel;
+                });
+                Pick(mw, InstSetupfunc.totstnknown);
+                Assert.Equal(new List<string> { "BS: 1100.000 2000.000 51.000" }, listed);
+            });
+        }
+
+        [Fact]
         public void WithoutTheLicenceThePickersSetUpAndTheBarsConnectRefuseAsTheWindowsButton()
         {
             WithStandIn((mw, pm) =>

@@ -92,7 +92,7 @@ namespace penmapcore.net
 
         string NodeText(int i)
         {
-            return (i + 1).ToString(CultureInfo.InvariantCulture) + ": " + Coords(iface.st.coordAtIndex(i));
+            return iface.st.NodeInfo(i).name + ": " + Coords(iface.st.coordAtIndex(i));
         }
 
         /// <summary>
