@@ -216,6 +216,21 @@ namespace Tests.TotalStation
         }
 
         [Fact]
+        public void StakeOutStartedOnAPointTakesDownTheBannerThatAsksForATap()
+        {
+            WithStandIn((mw, pm) =>
+            {
+                Configure(mw);
+                KnownSetup(mw, pm);
+                int target = pm.st.AddNode(new coord(1050.02, 2080, 49.3), null);
+                When("form_messx", f => { foreach (Control b in f.Controls) if (b.Text == GalsaNor.AATools.GetTrText("_TotStn")) ((Button)b).PerformClick(); });
+                // The point manager's stake button on the point.
+                mw.StartStakeout(target, false);
+                Assert.False(Field<Control>(mw, "message_label").Visible);
+            });
+        }
+
+        [Fact]
         public void KnownStationDialogListsThePointsByTheirNames()
         {
             WithStandIn((mw, pm) =>

@@ -123,6 +123,8 @@ namespace penmapcore.net
             stakeouttarget = nodeindex;
             lineA = lineB = -1;
             surfnav = false;
+            // the target is set: the banner that asked for a tap is taken down
+            if (picking != 0) iface.SendTopMessageStripEvent("", false, 0, false);
             picking = 0;
             OperationType = VerifyMode ? stakeoutoptype.Walk : stakeoutoptype.XY;
             UseVertical = !double.IsNaN(iface.st.coordAtIndex(nodeindex).z);
