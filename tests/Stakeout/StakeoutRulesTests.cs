@@ -37,7 +37,10 @@ namespace Tests.Stakeout
             Assert.Equal(5, e.dist, 9);
             Assert.Equal(143.13, e.az, 2);
 
-            // Line 1 -> 2 (east): chainage from its start, offset right (south) positive.
+            // Line 1 -> 2 (east): chainage from its start, offset right (south) positive; the
+            // banner that asked for its points is down once both are tapped.
+            bool banner = false;
+            core.TopMessageEvent += (s, a) => banner = a.a_bool;
             so.StartLineDefine();
             transform view = global.t;
             global.t = new transform();
@@ -55,6 +58,7 @@ namespace Tests.Stakeout
             {
                 global.t = view;
             }
+            Assert.False(banner);
             e = so.Offsets(new coord(4, -2, 0));
             Assert.Equal(4, e.xoff, 9);
             Assert.Equal(2, e.yoff, 9);

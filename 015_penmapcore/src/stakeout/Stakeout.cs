@@ -210,6 +210,8 @@ namespace penmapcore.net
             lineA = a;
             lineB = b;
             surfnav = false;
+            // the line is set: the banner that asked for its second point is taken down
+            if (picking != 0) iface.SendTopMessageStripEvent("", false, 0, false);
             picking = 0;
             OperationType = VerifyMode ? stakeoutoptype.Walk : stakeoutoptype.XY;
             coord ca = iface.st.coordAtIndex(a), cb = iface.st.coordAtIndex(b);
