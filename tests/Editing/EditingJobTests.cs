@@ -219,19 +219,7 @@ namespace Tests.Editing
                 Assert.Equal(900.0, Math.Max(a1, a2), 6);
 
                 // undelete from the point manager's right click: the point is back, the split stays
-                rig.Answer(delegate(Form f)
-                {
-                    if (f.GetType().Name != "Form_PointManager") return false;
-                    Reflect.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
-                    return true;
-                });
-                rig.Answer(delegate(Form f)
-                {
-                    if (f.GetType().Name != "form_messx") return false;
-                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
-                    return true;
-                });
-                Reflect.Call(rig.Window, "RunPointManager", 0, 0);
+                UndeleteFromThePointManager(rig);
                 Assert.Equal(3, st.PointNodes().Count);
                 Assert.Equal(a1, Math.Abs(exchange.SignedArea2(st.CoordsOf(st.WRAP.GFX_GetData(fieldgi).nodes))) / 2.0, 6);
             }

@@ -205,6 +205,8 @@ namespace Tests.TotalStation
                 // With the receiver there too, the total station is chosen.
                 When("form_messx", f => { foreach (Control b in f.Controls) if (b.Text == GalsaNor.AATools.GetTrText("_TotStn")) ((Button)b).PerformClick(); });
                 mw.StartStakeout(target, false);
+                // The banner that asked for a tap is down once the target is set.
+                Assert.False(Field<Control>(mw, "message_label").Visible);
                 // The stake bar's middle button follows the instrument that is set up: fetch and store.
                 Assert.Equal((int)M_buttonbarfunc.totstn_fetchstore, mw.MB_N2.ButtonFunction);
                 Call(mw, "MainButton_Click", mw.MB_N2, EventArgs.Empty);
@@ -212,21 +214,6 @@ namespace Tests.TotalStation
                 foreach (Control c in Field<Control>(mw, "CanvasPanel").Controls) if (c is Info_Stakeout) done = c;
                 Call(done, "BI_OK_Click", null, EventArgs.Empty);
                 Assert.StartsWith("STAKE " + pm.st.NodeInfo(target).name + " dE=-0.020", pm.st.WRAP.NODE_Data(pm.st.WRAP.NODE_Count - 1).notes[2]);
-            });
-        }
-
-        [Fact]
-        public void StakeOutStartedOnAPointTakesDownTheBannerThatAsksForATap()
-        {
-            WithStandIn((mw, pm) =>
-            {
-                Configure(mw);
-                KnownSetup(mw, pm);
-                int target = pm.st.AddNode(new coord(1050.02, 2080, 49.3), null);
-                When("form_messx", f => { foreach (Control b in f.Controls) if (b.Text == GalsaNor.AATools.GetTrText("_TotStn")) ((Button)b).PerformClick(); });
-                // The point manager's stake button on the point.
-                mw.StartStakeout(target, false);
-                Assert.False(Field<Control>(mw, "message_label").Visible);
             });
         }
 
