@@ -160,6 +160,30 @@ namespace Tests.Features
             Assert.InRange(la.Centroid.x, 109.99, 110.01);
         }
 
+        [Fact]
+        public void ALineAndACircleMeasuredUnderTheirCodesAreNumberedUnsavedWorkThatComesBackFromTheRecordingAfterAKill()
+        {
+            StartProject();
+            PickCode("KERB#*~1");
+            Assert.False(global.modified);
+            // points measured under the code (as the total station stores them) go to its graphic; the last is taken back
+            foreach (double x in new double[] { 0, 10, 20 }) pi.ESCODE_AddNode(new coord(x, x / 2, 0));
+            Assert.True(global.modified);
+            Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => pi.st.WRAP.NODE_Data(i).id));
+            pi.ESCODE_UndoRequested();
+            Call(mw, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+            PickCode("HEDGE#*~4");
+            Call(mw, "GFXPicker_Event", null, Activator.CreateInstance(typeof(MainWindow).Assembly.GetType("galnevex.GFXPicker_EventArgs"), escodetype.circle3));
+            foreach (double x in new double[] { 100, 110, 120 }) pi.ESCODE_AddNode(new coord(x, x == 110 ? 10 : 0, 0));
+
+            // killed now: the next open rebuilds the survey from its recording as it stands
+            string rec = "", got = "";
+            Assert.Equal(DialogResult.OK, pi.TestIfRepairNeeded(PE_folders.Folder_MyDocuments + "\\a16street.pdt", ref rec, true));
+            intaface fresh = new intaface(new Form());
+            Assert.True(fresh.repairsurvey(new librarycard(rec, new recordinginfo(rec), false), PE_folders.Folder_MyDocuments, ref got, true));
+            Assert.Equal(surveyfile.Lines(pi.st).Skip(3), surveyfile.Lines(fresh.st).Skip(3));
+        }
+
         /// <summary>
         /// A point code made in Form_FeatureCreator: graphic gfx (0 point style, 1 symbol, 3 text)
         /// with the first style or symbol of the template.

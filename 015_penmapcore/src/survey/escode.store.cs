@@ -85,14 +85,13 @@ namespace penmapcore.net
                 CanRedo = false;
                 return LastGFXindex;
             }
-            int ni = st.WRAP.NODE_Add(c, false);
             if (GFXindex < 0)
             {
-                GFXindex = st.WRAP.GFX_Add(NewGraphic(graphic.line));
+                GFXindex = st.AddGraphic(NewGraphic(graphic.line));
                 PointsPlaced = 0;
             }
             graphics g = st.WRAP.GFX_GetData(GFXindex);
-            g.nodes.Add(ni);
+            st.AddNode(c, g);
             PointsPlaced++;
             Started = true;
             CanUndo = true;
@@ -159,7 +158,7 @@ namespace penmapcore.net
             if (outline != null)
             {
                 g.nodes.Clear();
-                foreach (coord c in outline) g.nodes.Add(st.WRAP.NODE_Add(c, false));
+                foreach (coord c in outline) g.nodes.Add(st.AddNamedNode(c, "", "", "", false));
                 g.id = graphic.area;
             }
             else if (close || CloseOnEnd || FeatureType == escodefeature.area || FeatureType == escodefeature.Boundary)
@@ -169,9 +168,11 @@ namespace penmapcore.net
             if (g.nodes.Count < (g.id == graphic.area ? 3 : 2))
             {
                 g.valid = false;
+                st.RecordGraphic(gi);
                 LastGFXindex = -1;
                 return -1;
             }
+            st.RecordGraphic(gi);
             LastGFXindex = gi;
             return gi;
         }
@@ -252,6 +253,7 @@ namespace penmapcore.net
             if (g == null || g.nodes.Count == 0) return;
             redonodes.Add(g.nodes[g.nodes.Count - 1]);
             g.nodes.RemoveAt(g.nodes.Count - 1);
+            iface.st.RecordGraphic(GFXindex);
             PointsPlaced--;
             CanUndo = g.nodes.Count > 0;
             CanRedo = true;
@@ -263,6 +265,7 @@ namespace penmapcore.net
             if (g == null || redonodes.Count == 0) return;
             g.nodes.Add(redonodes[redonodes.Count - 1]);
             redonodes.RemoveAt(redonodes.Count - 1);
+            iface.st.RecordGraphic(GFXindex);
             PointsPlaced++;
             CanUndo = true;
             CanRedo = redonodes.Count > 0;
@@ -278,6 +281,7 @@ namespace penmapcore.net
             if (g == null) return;
             if (!endnode) g.nodes.Reverse();
             g.id = graphic.line;
+            iface.st.RecordGraphic(gfxindex);
             GFXindex = gfxindex;
             LastGFXindex = gfxindex;
             PointsPlaced = g.nodes.Count;
@@ -294,7 +298,7 @@ namespace penmapcore.net
         {
             if (FeatureType == escodefeature.point || FeatureType == escodefeature.NONE) return;
             store st = iface.st;
-            if (GFXindex < 0) GFXindex = st.WRAP.GFX_Add(NewGraphic(graphic.line));
+            if (GFXindex < 0) GFXindex = st.AddGraphic(NewGraphic(graphic.line));
             graphics g = st.WRAP.GFX_GetData(GFXindex);
             foreach (partholder ph in parts)
             {
@@ -305,6 +309,7 @@ namespace penmapcore.net
                     PointsPlaced++;
                 }
             }
+            st.RecordGraphic(GFXindex);
             Started = g.nodes.Count > 0;
             LastGFXindex = GFXindex;
         }

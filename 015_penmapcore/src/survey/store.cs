@@ -154,6 +154,17 @@ namespace penmapcore.net
             foreach (string line in surveyfile.DeleteLines(this, ni, gi)) Record(line);
         }
 
+        /// <summary>
+        /// Records graphic gi anew as it now stands (its kind, validity or nodes were changed).
+        /// </summary>
+        public void RecordGraphic(int gi)
+        {
+            List<string> lines = surveyfile.GraphicLines(WRAP.GFX_GetData(gi));
+            lines[0] += "\t" + gi.ToString();
+            foreach (string line in lines) Record(line);
+            modified();
+        }
+
         void modified()
         {
             global.modified = true;

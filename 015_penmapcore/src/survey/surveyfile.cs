@@ -27,7 +27,8 @@ namespace penmapcore.net
     /// Nodes and graphics are numbered in the order of their lines, from 0; numbers use '.' as
     /// the decimal point. "name.rec", beside the project, is the recording: the same header, then
     /// the records in the order the work was done, with "ADDTO	&lt;graphic&gt;	&lt;node&gt;" when a node
-    /// joins a graphic, "UNDO" when the newest entry was taken back, and after a delete or an
+    /// joins a graphic, a GFX line with the graphic's number after its fields when a graphic was
+    /// changed (it replaces that graphic), "UNDO" when the newest entry was taken back, and after a delete or an
     /// undelete "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
     /// a survey is repaired by replaying it. Unknown records are skipped, so later versions may add their own.
     /// </summary>
@@ -235,7 +236,8 @@ namespace penmapcore.net
                             last.valid = f[4] == "1";
                             last.nodes = Split(f[5]);
                             if (f.Length > 6) last.codename = Unesc(f[6]);
-                            st.WRAP.GFX_Add(last);
+                            if (f.Length > 7) st.WRAP.GFX_Replace(last, int.Parse(f[7], CultureInfo.InvariantCulture));
+                            else st.WRAP.GFX_Add(last);
                             break;
                         case "TEXT":
                             graphicstext gt = (graphicstext)last;
