@@ -629,10 +629,16 @@ namespace Tests.Features
         {
             StartProject();
             CodedGraphicsWithoutRecords();
+            // and a field tapped on the map under its code, its record's editor cancelled
+            PickCode("FIELD#*~3");
+            Form asked = null;
+            WhileModal(() => { foreach (coord c in new[] { new coord(20, 0, 0), new coord(30, 0, 0), new coord(30, 20, 0) }) pi.EnterNodeAt(c); Call(mw, "ButtonCodeEnd_Click", null, EventArgs.Empty); },
+                () => (asked = OpenForm("GIS_Editor")) != null,
+                () => { Call(asked, "menuItem_CANCEL_Click", null, EventArgs.Empty); return true; });
             pi.respond_menu_buildGISGFX();
             DataTable trees = pi.gismain.GetDataTable("Trees"), parcels = pi.gismain.GetDataTable("Parcels");
             Assert.Equal(new[] { "0", "1" }, trees.Rows.Cast<DataRow>().Select(r => (string)r["PM_GFX"]));
-            Assert.Equal("100", parcels.Rows[0]["Area"]);
+            Assert.Equal(new[] { "100", "100" }, parcels.Rows.Cast<DataRow>().Select(r => (string)r["Area"]));
             // a second build finds nothing left to do
             pi.respond_menu_buildGISGFX();
             Assert.Equal(2, trees.Rows.Count);
