@@ -27,8 +27,9 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Stores a GNSS point (its grid coordinate, method GNSS) as a point of the survey and redraws;
-        /// the point is the pole's foot, the antenna's position lowered by global.RoverPoleHeight.
+        /// Stores a GNSS point (its grid coordinate, method GNSS) as the total station does: into
+        /// the current feature code, else a free point; and redraws. The point is the pole's foot,
+        /// the antenna's position lowered by global.RoverPoleHeight.
         /// </summary>
         internal void GPS_StoreNode(gpsnode node)
         {
@@ -39,7 +40,9 @@ namespace penmapcore.net
             if (StakeObject != null && StakeObject.TakeGPSnode(n)) return;
             GPS_UI(delegate
             {
-                st.NodeInfo(st.AddNode(SensorLevel(n.grec.newc), null)).method = "GNSS";
+                st.NodeMethod = "GNSS";
+                ESCODE_AddNode(SensorLevel(n.grec.newc));
+                st.NodeMethod = "";
                 RedrawMap(RedrawMapMode.addition, 0);
                 GPSpointsStored++;
                 Location.Coordinates = new coord(n.grec.newc);

@@ -169,10 +169,10 @@ namespace penmapcore.net
         /// </summary>
         public void TSstorePoint(coord c)
         {
+            st.NodeMethod = "TS";
             ESCODE_AddNode(c);
+            st.NodeMethod = "";
             LastTSnode = st.WRAP.NODE_Count - 1;
-            st.NodeInfo(LastTSnode).method = "TS";
-            st.NodeInfo(LastTSnode).time = DateTime.Now;
             RedrawMap(RedrawMapMode.addition, 0);
         }
 

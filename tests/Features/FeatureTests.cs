@@ -166,8 +166,8 @@ namespace Tests.Features
             StartProject();
             PickCode("KERB#*~1");
             Assert.False(global.modified);
-            // points measured under the code (as the total station stores them) go to its graphic; the last is taken back
-            foreach (double x in new double[] { 0, 10, 20 }) pi.ESCODE_AddNode(new coord(x, x / 2, 0));
+            // points the total station stores under the code (method TS) go to its graphic; the last is taken back
+            foreach (double x in new double[] { 0, 10, 20 }) pi.TSstorePoint(new coord(x, x / 2, 0));
             Assert.True(global.modified);
             Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => pi.st.WRAP.NODE_Data(i).id));
             pi.ESCODE_UndoRequested();

@@ -336,6 +336,41 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void PointsStoredUnderALineCodeMakeItsLineAndAreRecordedAsGNSS()
+        {
+            Tests.Features.FeatureFixture.Write();
+            try
+            {
+                using (GnssRig rig = new GnssRig(true, false))
+                {
+                    TemplateInfo ti = new TemplateInfo();
+                    Assert.True(ti.Load(Tests.Features.FeatureFixture.Template));
+                    rig.Core.NewProject(PEFolders.PE_folders.Folder_MyDocuments + "\\gnssline", "", "", ti);
+                    rig.UseStandIn();
+                    rig.TurnOnGPS();
+                    GnssRig.Wait(() => Reflect.Field<int>(rig.Window, "satcount") == 9, 4000);
+                    // the line code KERB from the code picker, then three single points of the GPS button
+                    rig.Call("SelectCode", rig.Window, CodePickerMode.addCode, -1, 0);
+                    foreach (Control c in Reflect.Field<Control>(rig.Window, "CanvasPanel").Controls) if (c is Picker_Feature && c.Visible) ((Picker_Feature)c).Send_CodePicker_Event("KERB#*~1", false, false, false, false);
+                    global.gpscoll_mode = 0;
+                    global.gpsmaxrms_green = 5.0;
+                    for (int i = 1; i <= 3; i++)
+                    {
+                        rig.Window.ReactGPSButton(null);
+                        Assert.True(GnssRig.Wait(() => rig.Core.GPSpointsStored == i, 2000));
+                    }
+                    Assert.Equal(new List<int> { 0, 1, 2 }, rig.Core.st.WRAP.GFX_GetData(rig.Core.ESCODE_GetCurrentCode().GFXindex)?.nodes);
+                    // the recording (replayed by the repair after a kill) has them as GNSS points
+                    Assert.Equal(new[] { "GNSS", "GNSS", "GNSS" }, rig.Core.st.WRAP.Report.FindAll(l => l.StartsWith("NODE\t")).ConvertAll(l => l.Split('\t')[10]));
+                }
+            }
+            finally
+            {
+                Tests.Features.FeatureFixture.Remove();
+            }
+        }
+
+        [Fact]
         public void TheCollectBarsFirstSlotIsTheGPSButtonWhichWithoutAKeySaysSo()
         {
             using (GnssRig rig = new GnssRig(true, false))

@@ -171,9 +171,14 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Enters a point at c: it takes the point system's number, code and notes, and the next
-        /// free number becomes current. With gfx it becomes the graphic's next node (of its last
-        /// element for a polymix), else it is a free point. Returns the node's index.
+        /// The method (TS, GNSS) of the points an instrument stores, set while it stores them.
+        /// </summary>
+        public string NodeMethod = "";
+
+        /// <summary>
+        /// Enters a point at c: it takes the point system's number, code and notes and NodeMethod,
+        /// and the next free number becomes current. With gfx it becomes the graphic's next node
+        /// (of its last element for a polymix), else it is a free point. Returns the node's index.
         /// </summary>
         public int AddNode(coord c, graphics gfx)
         {
@@ -198,6 +203,7 @@ namespace penmapcore.net
                 d.id = pointsystem.GetCurrentPointID().ToString();
                 d.code = pointsystem.GetCode(-1);
                 for (int n = 0; n < 3; n++) d.notes[n] = pointsystem.GetNote(n + 1, -1);
+                d.method = NodeMethod;
                 d.time = DateTime.Now;
             }
             pointsystem.getnextfreeID(false, true);
