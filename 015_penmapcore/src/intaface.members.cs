@@ -1529,7 +1529,11 @@ namespace penmapcore.net
                 else
                 {
                     graphics g = st.WRAP.GFX_GetData(ec.GFXindex);
-                    if (g != null) g.valid = false;
+                    if (g != null)
+                    {
+                        g.valid = false;
+                        st.RecordGraphic(ec.GFXindex);
+                    }
                     ec.GFXindex = -1;
                     ec.Started = false;
                 }
@@ -1701,6 +1705,7 @@ namespace penmapcore.net
             List<int> nodes = ReplacedSection(g.nodes, g.id == graphic.area, global.ReplaceSectionData, ec.Placed);
             if (nodes == null) return false;
             g.nodes = nodes;
+            st.RecordGraphic(global.ReplaceSectionData.GFXindex);
             removeswap = false;
             removegfxindex = global.ReplaceSectionData.GFXindex;
             RedrawMap(RedrawMapMode.full, 0);
@@ -1717,11 +1722,12 @@ namespace penmapcore.net
             List<List<int>> parts = SplitRing(g.nodes, global.ReplaceSectionData, ec.Placed);
             if (parts == null) return false;
             g.nodes = parts[0];
+            st.RecordGraphic(global.ReplaceSectionData.GFXindex);
             graphics g2 = new graphics();
             g2.id = graphic.area;
             g2.nodes = parts[1];
             st.SetGraphicLayer(g2, g.layer == null ? "" : g.layer.name);
-            gfxindex = st.WRAP.GFX_Add(g2);
+            gfxindex = st.AddGraphic(g2);
             removesection = global.ReplaceSectionData.GFXindex;
             RedrawMap(RedrawMapMode.full, 0);
             return true;

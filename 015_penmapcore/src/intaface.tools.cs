@@ -234,7 +234,7 @@ namespace penmapcore.net
                             SendTopMessageStripEvent(GalsaNor.AATools.GetTrText("_NoPath", "No path"), true, 3000, false);
                             break;
                         }
-                        st.WRAP.GFX_Add(NewLine(path, LayerOfNode(a)));
+                        st.AddGraphic(NewLine(path, LayerOfNode(a)));
                         SendTopMessageStripEvent(exchange.Length(st.CoordsOf(path), false).ToString("F3", CultureInfo.InvariantCulture) + " " + GetSurveyUnitSuffix(), true, 5000, false);
                         RedrawMap(RedrawMapMode.full, 0);
                         break;
@@ -571,8 +571,8 @@ namespace penmapcore.net
                 if (first[first.Count - 1] != split) first.Add(split);
                 if (second[0] != split) second.Insert(0, split);
                 g.nodes = first;
-                graphics g2 = NewLine(second, g.layer);
-                st.WRAP.GFX_Add(g2);
+                st.RecordGraphic(gi);
+                st.AddGraphic(NewLine(second, g.layer));
                 return true;
             }
             return false;

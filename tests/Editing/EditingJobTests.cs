@@ -337,6 +337,73 @@ namespace Tests.Editing
         }
 
         [Fact]
+        public void MapEditsAndALineDroppedOnTheWayHomeAreUnsavedWorkThatComesBackFromTheRecordingAfterAKill()
+        {
+            using (EditingRig rig = new EditingRig())
+            {
+                intaface core = rig.Core;
+                core.NewProject(rig.Dir + "\\Edits", "", "", new TemplateInfo());
+                ImportSurvey(rig);
+                store st = core.st;
+                // each edit below, made on a saved survey, is unsaved work, and a kill after it loses nothing
+                Action killed = delegate
+                {
+                    Assert.True(global.modified);
+                    string rec = "", got = "";
+                    Assert.Equal(DialogResult.OK, core.TestIfRepairNeeded(rig.Dir + "\\Edits.pdt", ref rec, true));
+                    intaface fresh = new intaface(new Form());
+                    Assert.True(fresh.repairsurvey(new librarycard(rec, new recordinginfo(rec), false), rig.Dir, ref got, true));
+                    // the fresh core made itself the program's; the window's goes on
+                    global.intface = core;
+                    Assert.Equal(surveyfile.Lines(st).GetRange(3, surveyfile.Lines(st).Count - 3), surveyfile.Lines(fresh.st).GetRange(3, surveyfile.Lines(fresh.st).Count - 3));
+                    Assert.True(core.savesurvey(false, true));
+                };
+                Assert.True(core.savesurvey(false, true));
+
+                // the road split at 20 m, then the path along it
+                rig.Type("20");
+                rig.Pick("EditPicker_Event", 7);
+                rig.Tap(1035, 2012.5);
+                killed();
+                rig.Pick("EditPicker_Event", 6);
+                rig.Tap(990, 1990);
+                rig.Tap(1050, 2025);
+                killed();
+
+                // the field's section from (1000,2050) round to (1040,2080) replaced through (1060,2050), then the field split
+                rig.Answer(delegate(Form f)
+                {
+                    if (f.GetType().Name != "form_messx") return false;
+                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
+                    return true;
+                });
+                rig.Pick("EditPicker_Event", 12);
+                rig.Tap(1000, 2050);
+                rig.Tap(1040, 2080);
+                st.SendNodeIndex(st.AddNamedNode(new coord(1060, 2050, 0), "", "", "Keyed", false));
+                Reflect.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+                killed();
+                rig.Pick("EditPicker_Event", 13);
+                rig.Tap(1000, 2050);
+                rig.Tap(1040, 2080);
+                Reflect.Call(rig.Window, "ButtonCodeEnd_Click", null, EventArgs.Empty);
+                Assert.Equal(5, st.LiveGraphics().Count);
+                killed();
+
+                // a line measured under a code, dropped on the way home
+                core.escodes.Add(new escode(core, new escodedef("KERB", "Kerbs", "", escodefeature.line, 0, "K", false), 1));
+                core.escodeindex = core.escodes.Count - 1;
+                core.codingactive = true;
+                core.ESCODE_AddNode(new coord(1060, 2000, 0));
+                core.ESCODE_AddNode(new coord(1070, 2010, 0));
+                Assert.True(core.savesurvey(false, true));
+                Reflect.Call(rig.Window, "HomeWarn_Event", null, new galnevex.HomeWarn_EventArgs(2));
+                Assert.Equal(5, st.LiveGraphics().Count);
+                killed();
+            }
+        }
+
+        [Fact]
         public void AnUndeleteIsUnsavedWork()
         {
             using (EditingRig rig = new EditingRig())
