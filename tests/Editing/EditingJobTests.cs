@@ -404,7 +404,7 @@ namespace Tests.Editing
         }
 
         [Fact]
-        public void AnUndeleteIsUnsavedWork()
+        public void AnUndeleteIsUnsavedWorkOfItsOwnSurveyOnly()
         {
             using (EditingRig rig = new EditingRig())
             {
@@ -416,16 +416,8 @@ namespace Tests.Editing
                 UndeleteFromThePointManager(rig);
                 Assert.Equal(3, rig.Core.st.PointNodes().Count);
                 Assert.True(global.modified);
-            }
-        }
 
-        [Fact]
-        public void AnUndeleteAfterAnotherSurveyIsOpenedLeavesThatSurveyAlone()
-        {
-            using (EditingRig rig = new EditingRig())
-            {
-                rig.Core.NewProject(rig.Dir + "\\Gone", "", "", new TemplateInfo());
-                ImportSurvey(rig);
+                // a deletion in a survey that was left is not put back into the next one
                 rig.Pick("EditPicker_Event", 1);
                 rig.Tap(1012, 2040);
                 Assert.True(rig.Core.savesurvey(false, true));
