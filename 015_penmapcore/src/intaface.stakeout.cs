@@ -10,8 +10,8 @@ namespace penmapcore.net
     /// A point that stake-out keeps is a free node whose method is StakeMethod and whose third
     /// note tells what it was staked or verified against; the recording gets a line
     /// "STAKE	&lt;target&gt;	&lt;kind&gt;	&lt;mode&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;	&lt;dx&gt;	&lt;dy&gt;	&lt;dz&gt;"
-    /// (the found point less the target), and "MOVE	&lt;node&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;" when a
-    /// verification overrides the old point.
+    /// (the found point less the target), a log that the repair skips; when a verification
+    /// overrides the old point, the moved node's "DELNODE" line (store.RecordDelete) that it replays.
     /// </summary>
     public partial class intaface
     {
@@ -186,7 +186,7 @@ namespace penmapcore.net
                 case verifyacceptmode.OverrideOld:
                     if (target < 0) return;
                     st.WRAP.NODE_Get(target).copyfrom(c);
-                    st.RecordStake("MOVE\t" + target.ToString(CultureInfo.InvariantCulture) + "\t" + F(c.x) + "\t" + F(c.y) + "\t" + F(c.z));
+                    st.RecordDelete(target, -1);
                     break;
                 default:
                     AddStakePoint(c, note);
@@ -205,11 +205,10 @@ namespace penmapcore.net
 
         int AddStakePoint(coord c, string note)
         {
+            st.NodeMethod = StakeMethod;
+            st.NodeNote = note;
             int ni = st.AddNode(new coord(c), null);
-            nodedata d = st.WRAP.NODE_Data(ni);
-            d.method = StakeMethod;
-            d.notes[2] = note;
-            d.time = DateTime.Now;
+            st.NodeMethod = st.NodeNote = "";
             return ni;
         }
 

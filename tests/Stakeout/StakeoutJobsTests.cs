@@ -148,6 +148,44 @@ namespace Tests.Stakeout
             }
         }
 
+        [Fact]
+        public void AVerifiedPointKeptAsNewAndAnOverrideComeBackFromTheRecordingAfterAKill()
+        {
+            using (StakeRig rig = new StakeRig(There))
+            {
+                coord g = StakeRig.Grid(There);
+                intaface core = rig.Core;
+                string pdt = PEFolders.PE_folders.Folder_MyDocuments + "\\stakerec.pdt";
+                core.NewProject(pdt.Replace(".pdt", ""), "", "", new TemplateInfo());
+                core.st.Addfreenode(new coord(g.x + 0.2, g.y, g.z), false);
+                core.zoomlimits();
+                core.EnsureStakeobject(true);
+                rig.Record();
+                rig.Window.StartStakeout(0, true);
+                // 0.2 m off: the point found is kept as a new record (a stake point), then it overrides the old one
+                foreach (int choice in new[] { 2, 1 })
+                {
+                    rig.Window.ReactSTAKEOUTCONTROL(null, M_buttonbarfunc.STK2_VERIFY_CUR_POINT);
+                    rig.Gnss.Pump(500);
+                    rig.Window.ReactGPSButton(null);
+                    Info_Verify v = rig.Panel<Info_Verify>();
+                    Reflect.Call(v, "LBX_Verify_SelectedIndexChanged", null, new Sol_ListButtonEventArgs(choice, ""));
+                    Click(v, "BI_OK_Click");
+                }
+                Assert.Equal(intaface.StakeMethod, core.st.WRAP.NODE_Data(1).method);
+                Assert.Equal(g.x, core.st.coordAtIndex(0).x, 1);
+
+                // killed now: the next open rebuilds the survey from its recording as it stands
+                string rec = "", got = "";
+                Assert.Equal(DialogResult.OK, core.TestIfRepairNeeded(pdt, ref rec, true));
+                intaface fresh = new intaface(new Form());
+                global.intface = core;
+                Assert.True(fresh.repairsurvey(new librarycard(rec, new recordinginfo(rec), false), PEFolders.PE_folders.Folder_MyDocuments, ref got, true));
+                List<string> kept = surveyfile.Lines(core.st), repaired = surveyfile.Lines(fresh.st);
+                Assert.Equal(kept.GetRange(3, kept.Count - 3), repaired.GetRange(3, repaired.Count - 3));
+            }
+        }
+
         /// <summary>The rig's core with its receiver stopped and the stand-in total station (settings ts).</summary>
         static intaface TotalStationOnly(TotalStation.StandIns s, StakeRig rig, string ts)
         {

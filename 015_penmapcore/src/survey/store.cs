@@ -147,7 +147,7 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Records a delete or undelete of node ni and graphic gi (-1: none) as they now stand.
+        /// Records a delete or undelete (or a move) of node ni and graphic gi (-1: none) as they now stand.
         /// </summary>
         public void RecordDelete(int ni, int gi)
         {
@@ -171,14 +171,16 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// The method (TS, GNSS) of the points an instrument stores, set while it stores them.
+        /// The method (TS, GNSS, stake) of the points an instrument or stake-out stores, and
+        /// stake-out's third note of them (empty: the point system's), set while it stores them.
         /// </summary>
-        public string NodeMethod = "";
+        public string NodeMethod = "", NodeNote = "";
 
         /// <summary>
-        /// Enters a point at c: it takes the point system's number, code and notes and NodeMethod,
-        /// and the next free number becomes current. With gfx it becomes the graphic's next node
-        /// (of its last element for a polymix), else it is a free point. Returns the node's index.
+        /// Enters a point at c: it takes the point system's number, code and notes (NodeNote for the
+        /// third when set) and NodeMethod, and the next free number becomes current. With gfx it
+        /// becomes the graphic's next node (of its last element for a polymix), else it is a free
+        /// point. Returns the node's index.
         /// </summary>
         public int AddNode(coord c, graphics gfx)
         {
@@ -203,6 +205,7 @@ namespace penmapcore.net
                 d.id = pointsystem.GetCurrentPointID().ToString();
                 d.code = pointsystem.GetCode(-1);
                 for (int n = 0; n < 3; n++) d.notes[n] = pointsystem.GetNote(n + 1, -1);
+                if (NodeNote != "") d.notes[2] = NodeNote;
                 d.method = NodeMethod;
                 d.time = DateTime.Now;
             }
