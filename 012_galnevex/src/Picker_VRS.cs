@@ -33,6 +33,8 @@ namespace galnevex
 				new int[] { (int)GNSSfunc.connectto, (int)GNSSfunc.rtkstat, (int)GNSSfunc.position, (int)GNSSfunc.skyplot, (int)GNSSfunc.stop },
 				new EventHandler(ProcessButtonClick));
 			But_connect = (SOL_O_RoundRectButton)Controls["but_" + ((int)GNSSfunc.connectto).ToString()];
+			// As Picker_GNSS's title, a tap on the title reports none: the picker closes without a choice.
+			Controls["LL_Title"].Click += delegate { if (GNSSPicker_Event != null) GNSSPicker_Event(this, new GNSSPicker_EventArgs(GNSSfunc.none)); };
 		}
 
 		public override void Present(SOL_MainPanel MainPanel, Control Creator)

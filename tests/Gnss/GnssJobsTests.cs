@@ -200,6 +200,19 @@ namespace Tests.Gnss
         }
 
         [Fact]
+        public void TheCorrectionsPickerOfTheTopStripClosesByItsTitle()
+        {
+            using (GnssRig rig = new GnssRig(true, false))
+            {
+                rig.Call("TopStrip_VRS_Click", rig.Window, EventArgs.Empty);
+                Control picker = Reflect.Field<Control>(rig.Window, "vrspicker");
+                Reflect.Call(picker.Controls["LL_Title"], "OnClick", EventArgs.Empty);
+                Assert.Null(Reflect.Field<Control>(rig.Window, "vrspicker"));
+                Assert.False(picker.Visible);
+            }
+        }
+
+        [Fact]
         public void SkyPositionAndRtkPlotsShowTheReceiversFix()
         {
             using (GnssRig rig = new GnssRig(true, false, "tilt = 0.05, -0.03\n"))
