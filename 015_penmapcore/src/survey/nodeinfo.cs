@@ -57,7 +57,8 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Adds a node with its details; free for a point, not free for a vertex of a graphic.
+        /// Adds a node with its details; free for a point, not free for a vertex of a graphic. The
+        /// survey has changed, as by a measured point.
         /// </summary>
         public int AddNamedNode(coord c, string name, string code, string method, bool free)
         {
@@ -68,6 +69,7 @@ namespace penmapcore.net
             ni.method = method == null ? "" : method;
             ni.time = DateTime.Now;
             Record(surveyfile.NodeLine(this, index));
+            modified();
             return index;
         }
 
