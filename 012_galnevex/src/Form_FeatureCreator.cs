@@ -1134,8 +1134,11 @@ namespace galnevex
                     if (find_existing_page < 0)
                     {
                         int _i = comboBox_Page.Items.Count - 1;
-                        // Inserted just before "[ New ]" so that entry stays last.
+                        // Inserted just before "[ New ]" so that entry stays last. The insert
+                        // leaves the selected index at _i, so the selection is cleared first,
+                        // or setting _i is no change and the box keeps showing "[ New ]".
                         comboBox_Page.Items.Insert(_i, newpagename);
+                        comboBox_Page.SelectedIndex = -1;
                         comboBox_Page.SelectedIndex = _i;
                         oldselectedpageindex = _i;
                     }

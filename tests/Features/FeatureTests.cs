@@ -298,6 +298,23 @@ namespace Tests.Features
         }
 
         [Fact]
+        public void ANewPageNamedInTheCreatorIsShownInThePageBoxAndTakesTheCode()
+        {
+            StartProject();
+            Form_FeatureCreator fc = new Form_FeatureCreator(pi.st.codebank);
+            ComboBox page = Field<ComboBox>(fc, "comboBox_Page");
+            WhileModal(() => page.SelectedIndex = page.Items.Count - 1, Type("form_popkeyboard", "Fences"));
+            Field<TextBox>(fc, "textBox_FeatName").Text = "RAIL";
+            Field<ComboBox>(fc, "comboBox_FeatType").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_GFX").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_Layer").SelectedIndex = 0;
+            Field<ComboBox>(fc, "comboBox_Pointstyle").SelectedIndex = 0;
+            WhileModal(() => Call(fc, "menuItem_OK_Click", null, EventArgs.Empty));
+            Assert.Equal("Fences", page.Text);
+            Assert.Equal("Fences", fc.returnTri.groupname);
+        }
+
+        [Fact]
         public void ATextCodeEditedInTheCreatorShowsAndKeepsItsHeightAndRotation()
         {
             StartProject();
