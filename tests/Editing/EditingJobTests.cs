@@ -188,13 +188,8 @@ namespace Tests.Editing
                 // replace the field's section from (1000,2050) round to (1040,2080) by a run through
                 // (1060,2050); the window's handler places the start node
                 int fieldgi = 1;
-                rig.Answer(delegate(Form f)
-                {
-                    // the route chooser: the first way round, from the start node on
-                    if (f.GetType().Name != "form_messx") return false;
-                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
-                    return true;
-                });
+                // the route chooser: the first way round, from the start node on
+                AnswerTheFirstChoice(rig);
                 rig.Pick("EditPicker_Event", 12);
                 rig.Tap(1000, 2050);
                 rig.Tap(1040, 2080);
@@ -300,13 +295,19 @@ namespace Tests.Editing
                 Reflect.Call(f, "button_delete_RightClick", null, EventArgs.Empty);
                 return true;
             });
+            AnswerTheFirstChoice(rig);
+            Reflect.Call(rig.Window, "RunPointManager", 0, 0);
+        }
+
+        /// <summary>The next choice box the core shows is answered with its first button.</summary>
+        static void AnswerTheFirstChoice(EditingRig rig)
+        {
             rig.Answer(delegate(Form f)
             {
                 if (f.GetType().Name != "form_messx") return false;
                 ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
                 return true;
             });
-            Reflect.Call(rig.Window, "RunPointManager", 0, 0);
         }
 
         [Fact]
@@ -371,12 +372,7 @@ namespace Tests.Editing
                 killed();
 
                 // the field's section from (1000,2050) round to (1040,2080) replaced through (1060,2050), then the field split
-                rig.Answer(delegate(Form f)
-                {
-                    if (f.GetType().Name != "form_messx") return false;
-                    ((Button)f.Controls.Find("but_0", true)[0]).PerformClick();
-                    return true;
-                });
+                AnswerTheFirstChoice(rig);
                 rig.Pick("EditPicker_Event", 12);
                 rig.Tap(1000, 2050);
                 rig.Tap(1040, 2080);
