@@ -132,5 +132,25 @@ namespace Tests.Editing
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void ACodeWithASemicolonComesBackFromTheCsvExport()
+        {
+            intaface iface = NewCore();
+            store st = MakeSurvey(iface);
+            st.AddNamedNode(new coord(10, 20, 3), "P3", "WALL;N", "GNSS", true);
+            string path = Path.Combine(Path.GetTempPath(), "pmx" + Guid.NewGuid().ToString("N") + ".csv");
+            try
+            {
+                exchange.WriteCSV(path, exchange.FromStore(st));
+                List<exchangeitem> csv = exchange.ReadCSV(path);
+                Assert.Equal(new List<string> { "TREE", "", "WALL;N" }, csv.ConvertAll(it => it.code));
+                Assert.Equal(20, csv[2].coords[0].y, 3);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

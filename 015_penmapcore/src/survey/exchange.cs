@@ -317,7 +317,7 @@ namespace penmapcore.net
         #region CSV
         static string CsvField(string s)
         {
-            if (s.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0) return s;
+            if (s.IndexOfAny(new char[] { ',', ';', '\t', '"', '\r', '\n' }) < 0) return s;
             return "\"" + s.Replace("\"", "\"\"") + "\"";
         }
 
@@ -413,7 +413,9 @@ namespace penmapcore.net
             foreach (string line in File.ReadAllLines(path))
             {
                 if (line.Trim().Length == 0) continue;
-                char sep = line.IndexOf('\t') >= 0 ? '\t' : (line.IndexOf(';') >= 0 ? ';' : ',');
+                // the separator is found outside quoted fields (a code "WALL;N" in a comma file)
+                string bare = System.Text.RegularExpressions.Regex.Replace(line, "\"[^\"]*\"", "");
+                char sep = bare.IndexOf('\t') >= 0 ? '\t' : (bare.IndexOf(';') >= 0 ? ';' : ',');
                 List<string> f = CsvSplit(line, sep);
                 if (f.Count < 3) continue;
                 double e, n, z = 0.0;
