@@ -152,5 +152,30 @@ namespace Tests.Editing
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void NamesAndLayersWithUmlautsComeBackFromTheDxfAndUnvExports()
+        {
+            intaface iface = NewCore();
+            store st = iface.st;
+            st.Clear(false, false);
+            st.AddNamedNode(new coord(1, 2, 3), "Brücke", "", "GNSS", true);
+            st.AddGraphicOfCoords(graphic.line, new List<coord> { new coord(0, 0, 0), new coord(10, 0, 0) }, "Böschung", "GNSS");
+            string path = Path.Combine(Path.GetTempPath(), "pmx" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                exchange.WriteDXF(path + ".dxf", exchange.FromStore(st), 0.5);
+                List<exchangeitem> dxf = exchange.ReadDXF(path + ".dxf");
+                Assert.Equal("Brücke", dxf[0].name);
+                Assert.Equal("Böschung", dxf[1].layer);
+                exchange.WriteUNV(path + ".unv", exchange.FromStore(st));
+                Assert.Equal("Böschung", exchange.ReadUNV(path + ".unv")[1].layer);
+            }
+            finally
+            {
+                File.Delete(path + ".dxf");
+                File.Delete(path + ".unv");
+            }
+        }
     }
 }

@@ -196,7 +196,8 @@ namespace penmapcore.net
             }
             Group(sb, 0, "ENDSEC");
             Group(sb, 0, "EOF");
-            File.WriteAllText(path, sb.ToString(), Encoding.ASCII);
+            // R12 text is in the Windows code page (ANSI_1252): a "Brücke" is not written as "Br?cke"
+            File.WriteAllText(path, sb.ToString(), Encoding.GetEncoding(1252));
         }
 
         /// <summary>
@@ -205,7 +206,7 @@ namespace penmapcore.net
         /// </summary>
         public static List<exchangeitem> ReadDXF(string path)
         {
-            string[] lines = File.ReadAllLines(path);
+            string[] lines = File.ReadAllLines(path, Encoding.GetEncoding(1252));
             List<KeyValuePair<int, string>> groups = new List<KeyValuePair<int, string>>();
             for (int i = 0; i + 1 < lines.Length; i += 2)
             {
@@ -812,7 +813,7 @@ namespace penmapcore.net
                 }
                 o.Add("    -1");
             }
-            File.WriteAllLines(path, o.ToArray(), Encoding.ASCII);
+            File.WriteAllLines(path, o.ToArray(), new UTF8Encoding(false));
         }
 
         /// <summary>
