@@ -292,8 +292,8 @@ namespace penmapcore.net
         /// <summary>
         /// Enters a point at canvas pixel x, y with the point system's number, code and notes.
         /// While a line or area code is current, the point is its graphic's next node (the
-        /// graphic is made, on the code's layer and under its name, with the first point); under a point code it is
-        /// that code's point; else it is a free point.
+        /// graphic is made, on the code's layer and under its name, with the first point); under a
+        /// point code it is that code's point; else it is a free point.
         /// </summary>
         public int EnterNodeAt(int x, int y)
         {

@@ -399,7 +399,6 @@ namespace penmapcore.net
             graphics g = st.WRAP.GFX_GetData(gi);
             if (g == null || !g.valid) return;
             if (exchange.PointCode(g) != null) { new PointManTools(this).DeleteNode(g.nodes[0]); return; }
-            global.modified = true;
             g.valid = false;
             st.RecordDelete(-1, gi);
             undelete.Add(delegate { g.valid = true; st.RecordDelete(-1, gi); });

@@ -84,7 +84,6 @@ namespace penmapcore.net
       // the point goes (its coordinate made invalid, a point code's point with its graphic) and
       // can be put back by undelete; the survey has changed, as by a measured point
       if (!iface.st.IsLiveNode(index)) return false;
-      global.modified = true;
       exchange.Points(iface.st, pointcodes);
       int gi = pointcodes.ContainsKey(index) ? pointcodes[index] : -1;
       graphics g = gi >= 0 ? iface.st.WRAP.GFX_GetData(gi) : null;

@@ -26,8 +26,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Puts back the latest deletion and drops it from the queue, which changes the survey as the
-    /// deletion did; nothing when the queue is empty.
+    /// Puts back the latest deletion and drops it from the queue; nothing when the queue is empty.
     /// </summary>
     public static void UndeleteLastItem()
     {
@@ -39,7 +38,6 @@ namespace penmapcore.net
         items.RemoveAt(items.Count - 1);
       }
       restore();
-      global.modified = true;
     }
 
     public static void clear()

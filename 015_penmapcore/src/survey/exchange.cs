@@ -106,12 +106,10 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Adds the items to the survey: points as free nodes, lines and areas as graphics. What
-        /// comes in is unsaved work, as a measured point is.
+        /// Adds the items to the survey: points as free nodes, lines and areas as graphics.
         /// </summary>
         public static void ToStore(store st, List<exchangeitem> items, string method)
         {
-            if (items.Count > 0) global.modified = true;
             foreach (exchangeitem it in items)
             {
                 if (it.point)

@@ -147,11 +147,13 @@ namespace penmapcore.net
         }
 
         /// <summary>
-        /// Records a delete or undelete (or a move) of node ni and graphic gi (-1: none) as they now stand.
+        /// Records a delete or undelete (or a move) of node ni and graphic gi (-1: none) as they
+        /// now stand; the survey has changed.
         /// </summary>
         public void RecordDelete(int ni, int gi)
         {
             foreach (string line in surveyfile.DeleteLines(this, ni, gi)) Record(line);
+            modified();
         }
 
         /// <summary>

@@ -28,9 +28,11 @@ namespace penmapcore.net
     /// the decimal point. "name.rec", beside the project, is the recording: the same header, then
     /// the records in the order the work was done, with "ADDTO	&lt;graphic&gt;	&lt;node&gt;" when a node
     /// joins a graphic, a GFX line with the graphic's number after its fields when a graphic was
-    /// changed (it replaces that graphic), "UNDO" when the newest entry was taken back, and after a delete or an
-    /// undelete (or a stake-out's move of the node) "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
-    /// a survey is repaired by replaying it. Unknown records are skipped, so later versions may add their own.
+    /// changed (it replaces that graphic), "UNDO" when the newest entry was taken back, and after
+    /// a delete or an undelete (or a stake-out's move of the node)
+    /// "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
+    /// a survey is repaired by replaying it. Unknown records are skipped, so later versions may
+    /// add their own.
     /// </summary>
     public static class surveyfile
     {
