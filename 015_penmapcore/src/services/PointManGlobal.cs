@@ -109,7 +109,9 @@ namespace penmapcore.net
     {
       if (!iface.st.IsLiveNode(index)) return;
       string text = iface.AskText(iface.st.NodeInfo(index).name);
-      if (text != null && text.Trim().Length > 0) iface.st.NodeInfo(index).name = text.Trim();
+      if (text == null || text.Trim().Length == 0) return;
+      iface.st.NodeInfo(index).name = text.Trim();
+      iface.st.RecordNode(index);
     }
 
     public void EditPointCodeAndNotes(int index, ref bool changed)
@@ -118,6 +120,7 @@ namespace penmapcore.net
       string text = iface.AskText(iface.st.NodeInfo(index).code);
       if (text == null || text == iface.st.NodeInfo(index).code) return;
       iface.st.NodeInfo(index).code = text;
+      iface.st.RecordNode(index);
       changed = true;
     }
 

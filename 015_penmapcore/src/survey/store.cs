@@ -167,6 +167,15 @@ namespace penmapcore.net
             modified();
         }
 
+        /// <summary>
+        /// Records node ni anew as it now stands (its number, code or notes were edited).
+        /// </summary>
+        public void RecordNode(int ni)
+        {
+            Record(surveyfile.NodeLine(this, ni) + "\t" + ni.ToString());
+            modified();
+        }
+
         void modified()
         {
             global.modified = true;

@@ -28,7 +28,8 @@ namespace penmapcore.net
     /// the decimal point. "name.rec", beside the project, is the recording: the same header, then
     /// the records in the order the work was done, with "ADDTO	&lt;graphic&gt;	&lt;node&gt;" when a node
     /// joins a graphic, a GFX line with the graphic's number after its fields when a graphic was
-    /// changed (it replaces that graphic), "UNDO" when the newest entry was taken back, and after
+    /// changed (it replaces that graphic), a NODE line with the node's number after its fields
+    /// when its number, code or notes were edited (they replace the node's), "UNDO" when the newest entry was taken back, and after
     /// a delete or an undelete (or a stake-out's move of the node)
     /// "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
     /// a survey is repaired by replaying it. Unknown records are skipped, so later versions may
@@ -220,7 +221,7 @@ namespace penmapcore.net
                             st.layers.Add(l);
                             break;
                         case "NODE":
-                            int ni = st.WRAP.NODE_Add(new coord(D(f[2]), D(f[3]), D(f[4])), f[5] == "1");
+                            int ni = f.Length > 13 ? int.Parse(f[13], CultureInfo.InvariantCulture) : st.WRAP.NODE_Add(new coord(D(f[2]), D(f[3]), D(f[4])), f[5] == "1");
                             nodedata d = st.WRAP.NODE_Data(ni);
                             d.id = Unesc(f[1]);
                             d.code = Unesc(f[6]);
