@@ -571,7 +571,9 @@ namespace penmapcore.net
                 if (second[0] != split) second.Insert(0, split);
                 g.nodes = first;
                 st.RecordGraphic(gi);
-                st.AddGraphic(NewLine(second, g.layer));
+                graphics rest = NewLine(second, g.layer);
+                rest.codename = g.codename;
+                st.AddGraphic(rest);
                 return true;
             }
             return false;

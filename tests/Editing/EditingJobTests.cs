@@ -470,9 +470,12 @@ namespace Tests.Editing
             store st = ExchangeTests.MakeSurvey(iface);
             // the road of 3 vertices, (500000,5200000)-(500050,5200010)-(500080,5200060)
             double len = exchange.Length(st.CoordsOf(st.WRAP.GFX_GetData(0).nodes), false);
+            st.WRAP.GFX_GetData(0).codename = "KERB";
             Assert.False(iface.SplitLineAtDistance(0, len));
             Assert.True(iface.SplitLineAtDistance(0, Math.Sqrt(50 * 50 + 10 * 10)));
             Assert.Equal(2, st.WRAP.GFX_GetData(0).nodes.Count);
+            // both pieces stay the code's lines
+            Assert.Equal("KERB", st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1).codename);
             Assert.Equal(st.WRAP.GFX_GetData(0).nodes[1], st.WRAP.GFX_GetData(st.WRAP.GFX_ListCount - 1).nodes[0]);
             Assert.True(iface.SplitLineAtDistance(0, 10));
             Assert.Equal(10.0, exchange.Length(st.CoordsOf(st.WRAP.GFX_GetData(0).nodes), false), 9);
