@@ -131,17 +131,29 @@ namespace galnevex
                     // The backup list is dropped once a restore is chosen.
                     backups.Clear();
                     backups = null;
-                    pm_interface.loadsurveynamedPDNorPDT(backup0[0], false);
-                    @global.lastfilename = backup0[1];
-                    // The restored survey is recorded under its own name, as a load records it.
-                    if (backup0[1] != "") pm_interface.st.StartRecording(intaface.SurveySibling(backup0[1], ".rec"));
+                    // A survey whose recording holds more than its save is repaired from the
+                    // recording, as the other opens do: the recording holds at least what the
+                    // backup holds, and the repair saves it.
+                    string rec = "";
+                    if (backup0[1] != "" && pm_interface.TestIfRepairNeeded(backup0[1], ref rec, true) == DialogResult.OK)
+                    {
+                        PEFolders.PE_folders.Folder_MyPenmap = SafePath.GetDirectoryName(backup0[1]);
+                        RepairSub(true, rec);
+                    }
+                    else
+                    {
+                        pm_interface.loadsurveynamedPDNorPDT(backup0[0], false);
+                        @global.lastfilename = backup0[1];
+                        // The restored survey is recorded under its own name, as a load records it.
+                        if (backup0[1] != "") pm_interface.st.StartRecording(intaface.SurveySibling(backup0[1], ".rec"));
+                        // The survey is marked modified so the restored data gets saved under
+                        // lastfilename.
+                        @global.modified = true;
+                    }
                     Focus();
                     // Each branch releases the auto-save inhibit taken in RestorePick before
                     // returning.
                     global.AutoSaveInhibit_CounterChange("", false, 20);
-                    // The survey is marked modified so the restored data gets saved under
-                    // lastfilename.
-                    @global.modified = true;
                     return;
 
                 default:
