@@ -544,7 +544,7 @@ namespace penmapcore.net
             list.RemoveAll(delegate(string l)
             {
                 List<string> parts = primitives.SplitLineTextAtBar(l);
-                if (parts.Count < 2 || string.Compare(parts[1], pdt, StringComparison.OrdinalIgnoreCase) != 0) return false;
+                if (parts.Count < 2 || string.Compare(parts[1].Replace('\\', '/'), pdt.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase) != 0) return false;
                 try { File.Delete(parts[0]); } catch { }
                 return true;
             });
