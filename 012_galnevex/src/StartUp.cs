@@ -59,8 +59,11 @@ namespace galnevex
           else if (args[0] == "/O")
             StartUp.mainWindow.StartUpPicker_Event(null, new MultiPurposeEventArgs(true, 5, args[1]));
         }
-        StartUp.mainWindow.WindowState = FormWindowState.Maximized;
         StartUp.mainWindow.Show();
+        // Maximised once shown: under Mono a state set on a hidden window never reaches the
+        // window manager, which dropped the maximised state when the window was last hidden, so a
+        // reused window came back at its handheld size.
+        StartUp.mainWindow.WindowState = FormWindowState.Maximized;
         StartUp.mainWindow.BringToFront();
         StartUp.mainWindow.Refresh();
         foreach (string str in args)

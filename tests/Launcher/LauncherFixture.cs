@@ -3,6 +3,7 @@
 // the settings folder is put back when the tests are done.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -234,6 +235,37 @@ namespace Tests.Launcher
         public static string Tr(string key)
         {
             return GalsaNor.AATools.GetTrText(key);
+        }
+    }
+
+    /// <summary>
+    /// A window manager (openbox) on the tests' display while alive: the run's Xvfb has none, and
+    /// without one no window is maximised. Started once it runs; stopped at the end.
+    /// </summary>
+    public sealed class WindowManager : IDisposable
+    {
+        private readonly Process wm;
+
+        public WindowManager()
+        {
+            string ready = Path.Combine(Path.GetTempPath(), "wm-" + Guid.NewGuid().ToString("N"));
+            wm = Process.Start(new ProcessStartInfo("openbox", "--sm-disable --startup \"touch " + ready + "\"") { UseShellExecute = false });
+            // openbox ends at once when the display already has a window manager.
+            if (!LauncherFixture.PumpUntil(() => File.Exists(ready) || wm.HasExited)) throw new TimeoutException("openbox");
+            File.Delete(ready);
+        }
+
+        public void Dispose()
+        {
+            if (!wm.HasExited)
+            {
+                using (Process kill = Process.Start(new ProcessStartInfo("kill", "-TERM " + wm.Id) { UseShellExecute = false }))
+                {
+                    kill.WaitForExit(5000);
+                }
+                wm.WaitForExit(5000);
+            }
+            wm.Dispose();
         }
     }
 }

@@ -493,6 +493,55 @@ namespace Tests.Launcher
         }
 
         [Fact]
+        public void Under_a_window_manager_each_project_opened_from_the_launcher_fills_the_screen()
+        {
+            fx.Reset(null);
+            // Two saved projects, made by the main program.
+            galnevex.MainWindow w;
+            using (new FirstUse())
+            {
+                w = new galnevex.MainWindow(new string[0]);
+            }
+            using (w)
+            {
+                w.Show();
+                foreach (string name in new[] { "East", "West" })
+                {
+                    penmapcore.net.intaface core = penmapcore.net.global.intface;
+                    core.NewProject(fx.Projects + "\\" + name, name + " side", "", new penmapcore.net.TemplateInfo());
+                    core.EnterNodeAt(40, 60);
+                    Assert.True(core.savesurvey(true, true));
+                }
+            }
+            try
+            {
+                using (new WindowManager())
+                using (MainForm form = LauncherFixture.Start())
+                {
+                    // Open, back to the launcher (logo > LaunchPad), the next: the main window is
+                    // the one of the first open, hidden in between.
+                    foreach (string name in new[] { "East", "West", "East" })
+                    {
+                        Answer(Tr("_gl_Open"));
+                        using (new FirstUse())
+                        {
+                            Tap(Tile(form, name));
+                        }
+                        galnevex.MainWindow main = galnevex.StartUp.mainWindow;
+                        Assert.EndsWith(name + ".pdt", penmapcore.net.global.lastfilename);
+                        Assert.True(PumpUntil(() => main.Bounds == Screen.PrimaryScreen.Bounds), name + " opened in " + main.Bounds);
+                        Call(main, "LogoPicker_Event", null, new penmapcore.net.MultiPurposeEventArgs(true, 4));
+                        Assert.True(PumpUntil(() => !main.Visible));
+                    }
+                }
+            }
+            finally
+            {
+                CloseMainWindow();
+            }
+        }
+
+        [Fact]
         public void About_shows_the_program_and_its_version()
         {
             fx.Reset(null);
