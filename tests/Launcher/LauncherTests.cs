@@ -361,6 +361,18 @@ namespace Tests.Launcher
             Call(slot, "OnMouseUp", pen);
         }
 
+        /// <summary>The main program's window, shown, past the first-use wizard.</summary>
+        private static galnevex.MainWindow MainProgram()
+        {
+            galnevex.MainWindow w;
+            using (new FirstUse())
+            {
+                w = new galnevex.MainWindow(new string[0]);
+            }
+            w.Show();
+            return w;
+        }
+
         /// <summary>Closes the main window the launcher started, so the next start makes a new one.</summary>
         private static void CloseMainWindow()
         {
@@ -441,14 +453,8 @@ namespace Tests.Launcher
         {
             fx.Reset(null);
             // The main program makes the survey: a new project, three points, a closer view, saved.
-            galnevex.MainWindow w;
-            using (new FirstUse())
+            using (MainProgram())
             {
-                w = new galnevex.MainWindow(new string[0]);
-            }
-            using (w)
-            {
-                w.Show();
                 penmapcore.net.intaface core = penmapcore.net.global.intface;
                 core.NewProject(fx.Projects + "\\Pit", "North pit", "gravel", new penmapcore.net.TemplateInfo());
                 core.EnterNodeAt(40, 60);
@@ -497,14 +503,8 @@ namespace Tests.Launcher
         {
             fx.Reset(null);
             // Two saved projects, made by the main program.
-            galnevex.MainWindow w;
-            using (new FirstUse())
+            using (MainProgram())
             {
-                w = new galnevex.MainWindow(new string[0]);
-            }
-            using (w)
-            {
-                w.Show();
                 foreach (string name in new[] { "East", "West" })
                 {
                     penmapcore.net.intaface core = penmapcore.net.global.intface;
