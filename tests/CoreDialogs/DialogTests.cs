@@ -41,6 +41,22 @@ namespace Tests.CoreDialogs
             return null;
         }
 
+        /// <summary>A started timer of this thread that, once a form of that type is open, stops and hands it to act.</summary>
+        private static System.Windows.Forms.Timer WhenOpen(string typename, Action<Form> act)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 20;
+            t.Tick += delegate
+            {
+                Form f = FindOpen(typename);
+                if (f == null) return;
+                t.Stop();
+                act(f);
+            };
+            t.Start();
+            return t;
+        }
+
         /// <summary>Pumps the UI thread until the condition holds or 10 s pass.</summary>
         private static bool PumpUntil(Func<bool> done)
         {
@@ -64,17 +80,11 @@ namespace Tests.CoreDialogs
                 bool onownerthread = false;
                 // The box runs its modal loop on this (the owner's) thread, so a timer of this
                 // thread presses its button.
-                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-                t.Interval = 20;
-                t.Tick += delegate
+                System.Windows.Forms.Timer t = WhenOpen("form_messx", delegate(Form box)
                 {
-                    Form box = FindOpen("form_messx");
-                    if (box == null) return;
-                    t.Stop();
                     onownerthread = !box.InvokeRequired;
                     ((Button)FindChild(box, c => c is Button && c.Text == "Delete")).PerformClick();
-                };
-                t.Start();
+                });
                 Thread worker = new Thread(delegate ()
                 {
                     answer = iface.messx_3Choice(owner, "Open", "Delete", "Cancel", "Project");
@@ -159,20 +169,14 @@ namespace Tests.CoreDialogs
                 box.Text = "old";
                 host.Controls.Add(box);
                 string shown = null, title = null;
-                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-                t.Interval = 20;
-                t.Tick += delegate
+                System.Windows.Forms.Timer t = WhenOpen("form_popkeyboard", delegate(Form pop)
                 {
-                    Form pop = FindOpen("form_popkeyboard");
-                    if (pop == null) return;
-                    t.Stop();
                     title = pop.Text;
                     TextBox typed = (TextBox)FindChild(pop, c => c is TextBox);
                     shown = typed.Text;
                     typed.Text = "new job";
                     ((Button)FindChild(pop, c => c is Button && c.Text == "OK")).PerformClick();
-                };
-                t.Start();
+                });
                 typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
                 t.Stop();
                 Assert.Equal("Project name", title);
@@ -189,20 +193,14 @@ namespace Tests.CoreDialogs
                 string text = "Eight correction services at most: delete one first.";
                 Rectangle shown = Rectangle.Empty, button = Rectangle.Empty;
                 int needed = 0;
-                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-                t.Interval = 20;
-                t.Tick += delegate
+                WhenOpen("form_messx", delegate(Form box)
                 {
-                    Form box = FindOpen("form_messx");
-                    if (box == null) return;
-                    t.Stop();
                     Control lab = FindChild(box, c => c.Text == text);
                     shown = lab.Bounds;
                     needed = TextRenderer.MeasureText(text, lab.Font, new Size(lab.Width, 0), TextFormatFlags.WordBreak).Height;
                     button = FindChild(box, c => c is Button).Bounds;
                     box.Close();
-                };
-                t.Start();
+                });
                 new intaface(owner).messx_Simple(owner, text, "Blocked");
                 Assert.True(shown.Height >= needed && shown.Bottom <= button.Top && shown.Right <= button.Right, shown + " needs " + needed);
             }

@@ -45,7 +45,7 @@ namespace penmapcore.net
                 // A fixed label wraps its text; Mono's AutoSize one does not wrap within a MaximumSize
                 lab.Bounds = new Rectangle(x, y, width - x - 8, lab.GetPreferredSize(new Size(width - x - 8, 0)).Height);
                 Controls.Add(lab);
-                y = Math.Max(y + lab.GetPreferredSize(new Size(width - x - 8, 0)).Height, (img != null) ? 40 : 0) + 8;
+                y = Math.Max(y + lab.Height, (img != null) ? 40 : 0) + 8;
             }
             else if (img != null)
             {

@@ -29,9 +29,9 @@ namespace penmapcore.net
     /// the records in the order the work was done, with "ADDTO	&lt;graphic&gt;	&lt;node&gt;" when a node
     /// joins a graphic, a GFX line with the graphic's number after its fields when a graphic was
     /// changed (it replaces that graphic), a NODE line with the node's number after its fields
-    /// when its number, code or notes were edited (they replace the node's), "UNDO" when the newest entry was taken back, and after
-    /// a delete or an undelete (or a stake-out's move of the node)
-    /// "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
+    /// when its number, code or notes were edited (they replace the node's), "UNDO" when the
+    /// newest entry was taken back, and after a delete or an undelete (or a stake-out's move of
+    /// the node) "DELNODE	&lt;node&gt;	&lt;x,y,z&gt;	&lt;1 deleted / 0&gt;" and "VALID	&lt;graphic&gt;	&lt;1 valid / 0&gt;";
     /// a survey is repaired by replaying it. Unknown records are skipped, so later versions may
     /// add their own.
     /// </summary>
