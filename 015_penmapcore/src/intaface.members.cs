@@ -744,8 +744,11 @@ namespace penmapcore.net
                 if (!silent) MessageBox.Show(GalsaNor.AATools.GetTrText("_RecordingsInvalid", "The recording could not be read") + ": " + card.filename);
                 return false;
             }
-            // The survey's code library, GIS, symbols and point styles are those of its .pdt.
+            // The survey's code library, GIS, symbols and point styles are those of its newest
+            // save: its .pdt, or its autosave backup where that is newer (a save drops the backup).
             string pdt = SurveySibling(card.filename, ".pdt");
+            string backup = PEFolders.PE_folders.Folder_AutoSaveList + "\\" + SafePath.GetFileNameWithoutExtension(pdt) + "_bak.pdt";
+            if (File.Exists(backup) && (!File.Exists(pdt) || File.GetLastWriteTimeUtc(backup) > File.GetLastWriteTimeUtc(pdt))) pdt = backup;
             store kept = new store(this);
             if (File.Exists(pdt) && ReadSurveyFile(pdt, kept, surveyinfo)) { st.codebank = kept.codebank; st.symbols = kept.symbols; }
             // The recording keeps the numbering of its start: the next point takes a free number.
