@@ -176,15 +176,20 @@ namespace Privitix.Protocols.Obex.FTPClient
 		/// </summary>
 		private void CleanUp()
 		{
-			lock( m_objectBusySynchronize )
+			// The queue lock is held from clearing busy to the next dequeue, so an Enqueue cannot
+			// start its event in between and run it alongside the queued one.
+			lock( m_EventQueue.SyncRoot )
 			{
-				// Busy is cleared before the queue is checked. If the queue is empty, the next
-				// Enqueue starts the work directly.
-				m_busy = false;
+				lock( m_objectBusySynchronize )
+				{
+					// Busy is cleared before the queue is checked. If the queue is empty, the next
+					// Enqueue starts the work directly.
+					m_busy = false;
+				}
+				// since the thread is dead, there must be space for the next event.
+				if( Dead == false )
+					m_HandleEvents();
 			}
-			// since the thread is dead, there must be space for the next event.
-			if( Dead == false )
-				m_HandleEvents();
 		}
 
 
@@ -198,7 +203,7 @@ namespace Privitix.Protocols.Obex.FTPClient
 			ObexQueueEvent operationevent = null;
 			// We must lock the whole queue to avoid 
 			// concurrency problems.
-			lock ( m_EventQueue )
+			lock ( m_EventQueue.SyncRoot )
 			{
 				if( m_EventQueue.Count > 0 )
 				{
@@ -216,7 +221,8 @@ namespace Privitix.Protocols.Obex.FTPClient
 					operationevent = (ObexQueueEvent)m_EventQueue.Dequeue();
 				}
 			}
-			// we MUST do this after the queue has been unlocked or we will dead lock.
+			// Dispatched after the dequeue. CleanUp still holds the queue lock here, which is safe:
+			// a queued event is asynchronous and only goes to the thread pool.
 			if( operationevent != null )
 				m_ThreadWrapper.DoEvents( operationevent );
 		}
