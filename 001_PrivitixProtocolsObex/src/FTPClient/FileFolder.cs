@@ -49,10 +49,9 @@ namespace Privitix.Protocols.Obex.FTPClient
 				// name is taken as a file.
 				m_isfolder = (nodeData.Name.Equals("folder"));
                 
-				// The modified and accessed times are read only when a "created" attribute is
-				// present, so an entry that lacks "created" keeps all three times at
-				// DateTime.MinValue.
-				if (nodeData.Attributes["created"] != null)
+				// Each of the created, modified and accessed times is read when its own attribute
+				// is present; a time whose attribute is missing stays at DateTime.MinValue.
+				if (nodeData.Attributes["created"] != null || nodeData.Attributes["modified"] != null || nodeData.Attributes["accessed"] != null)
 				{
 					// Takes basic ISO 8601 with or without a trailing Z, for example
 					// "20240105T134501Z". With NoCurrentDateDefault, a value without a date is not
