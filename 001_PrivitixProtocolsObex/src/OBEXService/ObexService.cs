@@ -497,9 +497,10 @@ namespace Privitix.Protocols.Obex.OBEXService
 				ObexException oex = (ObexException)exception;
 				if (oex.ErrorCode == ErrorCode.StreamError)
 				{
-					ObexServiceSession session = (ObexServiceSession)sender;
-					if (m_obexSessions.Contains(session.ConnectionID))
-						m_obexSessions.Remove(session.ConnectionID);
+					ObexServiceSession session = sender as ObexServiceSession;
+					object key = (session != null) ? (object)session.ConnectionID : (object)obexSession.ConnectionID;
+					if (m_obexSessions.Contains(key))
+						m_obexSessions.Remove(key);
 				}
 			}
 			else
