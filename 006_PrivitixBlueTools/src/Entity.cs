@@ -97,11 +97,12 @@ namespace Privitix.BlueTools
 		}
 
 		/// <summary>
-		/// Throws NullReferenceException if Name returns null.
+		/// A null Name contributes zero to the hash.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return this.Address.GetHashCode() ^ this.Name.GetHashCode();
+			string name = this.Name;
+			return this.Address.GetHashCode() ^ (name == null ? 0 : name.GetHashCode());
 		}
 	}
 }
