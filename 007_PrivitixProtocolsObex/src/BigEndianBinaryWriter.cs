@@ -119,7 +119,10 @@ namespace Privitix.Protocols.Obex
 					int bytesReceived;
 					do 
 					{
-						bytesReceived = offset + source.Read(buffer, offset, 2 - offset);
+						int bytesRead = source.Read(buffer, offset, 2 - offset);
+						if (bytesRead == 0)
+							throw new EndOfStreamException();
+						bytesReceived = offset + bytesRead;
 						offset = bytesReceived; 
 						
 					}
@@ -162,7 +165,10 @@ namespace Privitix.Protocols.Obex
 					{
 						// This reads through BinaryReader.Read, which uses the same stream as
 						// source.
-						bytesReceived = offset + Read(buffer, 0, 1);
+						int bytesRead = Read(buffer, 0, 1);
+						if (bytesRead == 0)
+							throw new EndOfStreamException();
+						bytesReceived = offset + bytesRead;
 						offset = bytesReceived; 
 						
 					}
@@ -200,7 +206,10 @@ namespace Privitix.Protocols.Obex
 					m_TimerAbortTimer.Change(TimeoutValue, System.Threading.Timeout.Infinite);
 					do 
 					{
-						bytesReceived = offset + source.Read(buffer, offset, 2 - offset);
+						int bytesRead = source.Read(buffer, offset, 2 - offset);
+						if (bytesRead == 0)
+							throw new EndOfStreamException();
+						bytesReceived = offset + bytesRead;
 						offset = bytesReceived; 
 						
 					}
@@ -208,8 +217,8 @@ namespace Privitix.Protocols.Obex
 
 					m_TimerAbortTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 					// The bytes are combined low byte first, so 34 12 gives 0x1234. A result above
-					// 32767 makes Convert.ToInt16 throw OverflowException.
-					return Convert.ToInt16(buffer[1] << 8 | buffer[0]);
+					// 32767 wraps to a negative 16-bit value.
+					return unchecked((Int16)(buffer[1] << 8 | buffer[0]));
 				}
 				catch
 				{
@@ -244,7 +253,10 @@ namespace Privitix.Protocols.Obex
 					int bytesReceived;
 					do 
 					{
-						bytesReceived = offset + source.Read(buffer, offset, count - offset);
+						int bytesRead = source.Read(buffer, offset, count - offset);
+						if (bytesRead == 0)
+							throw new EndOfStreamException();
+						bytesReceived = offset + bytesRead;
 						offset = bytesReceived; 
 						
 					}
@@ -290,7 +302,7 @@ namespace Privitix.Protocols.Obex
 		#region Private static members
 
 		private static System.Threading.TimerCallback m_TimerCallBack = new System.Threading.TimerCallback(m_abortStreamRead);
-		private static System.Threading.Timer m_TimerAbortTimer = null;
+		private System.Threading.Timer m_TimerAbortTimer = null;
 		#endregion
 		#region Members
 		private Stream source;
