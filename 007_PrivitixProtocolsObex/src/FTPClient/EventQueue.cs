@@ -157,14 +157,17 @@ namespace Privitix.Protocols.Obex.FTPClient
 			
 			// Runs after every completed operation, synchronous ones included. It clears busy and
 			// then starts the next queued event, unless Dead is true.
-			lock(m_objectBusySynchronize)
+			lock(m_EventQueue.SyncRoot)
 			{
-				m_busy = false;
-			}
-			if(this.Dead == true)
-				return;
+				lock(m_objectBusySynchronize)
+				{
+					m_busy = false;
+				}
+				if(this.Dead == true)
+					return;
 			
-			this.m_HandleEvents();
+				this.m_HandleEvents();
+			}
 
 		}
 
@@ -177,14 +180,15 @@ namespace Privitix.Protocols.Obex.FTPClient
 
 			// The dequeue and the setting of busy happen together, so a new Enqueue cannot
 			// dispatch alongside this event.
-			lock(m_EventQueue)
+			lock(m_EventQueue.SyncRoot)
 				if(m_EventQueue.Count > 0)
 				{
 					lock(m_objectBusySynchronize){m_busy = true;}
 					qe = (ObexQueueEvent)m_EventQueue.Dequeue();
 				}
 
-			// Dispatch happens outside the lock, because DoEvents may run the operation inline.
+			// Dispatch happens after the dequeue; DoEvents may run the operation inline, and the
+			// queue lock held by CleanUp is reentrant on the same thread.
 			if(qe != null)
 				m_ThreadWrapper.DoEvents(qe);
 
