@@ -40,9 +40,9 @@ namespace Privitix.Protocols.Obex.FTPClient
 				// name, including "file", gives false.
 				this.m_isfolder = nodeData.Name.Equals("folder")?true:false;
 			   
-				// Dates are parsed only when a "created" attribute exists. Without it, modified
-				// and accessed stay at MinValue even if the entry has them.
-				if(nodeData.Attributes["created"] != null) 
+				// Dates are parsed when any of the "created", "modified" or "accessed" attributes
+				// exists. Each date the entry lacks stays at MinValue.
+				if(nodeData.Attributes["created"] != null || nodeData.Attributes["modified"] != null || nodeData.Attributes["accessed"] != null) 
 				{
 					// Accepts timestamps with or without a trailing Z. Neither form is converted,
 					// so the values keep whatever clock the sender used.
