@@ -69,7 +69,7 @@ namespace Privitix.Protocols.Obex.OBEXService
 		/// </summary>
 		public void Sort()
 		{
-			// Sorting uses ObexFolderItem.CompareTo, which orders items by Path, descending.
+			// Sorting uses ObexFolderItem.CompareTo, which orders items by Path, ascending.
 			m_arrayListFolderContent.Sort();
 		}
 

@@ -139,9 +139,9 @@ namespace Privitix.Protocols.Obex.OBEXService
 		/// <returns>Zero if this instance is equal to the obj parameter. A value less than zero if this instance is less than obj. A value greater than zero if this instance is greater than obj.</returns>
 		public int CompareTo(object obj)
 		{
-			// This compares obj's path against this one, so ArrayList.Sort puts items in
-			// descending path order. obj must be an ObexFolderItem or the cast throws.
-			return ((ObexFolderItem)obj).Path.CompareTo(this.Path);
+			// This compares this path against obj's one, so ArrayList.Sort puts items in
+			// ascending path order. obj must be an ObexFolderItem or the cast throws.
+			return this.Path.CompareTo(((ObexFolderItem)obj).Path);
 		}
 	}
 }
