@@ -578,10 +578,17 @@ namespace Privitix.Protocols.Obex.OBEXService
 					// table. Other codes are ignored.
 					case ErrorCode.StreamError:
 					{
-						ObexServiceSession session = (ObexServiceSession)sender;
-						if(m_obexSessions.Contains(session.ConnectionID))
+						ObexServiceSession session = sender as ObexServiceSession;
+						if(session != null)
 						{
-							m_obexSessions.Remove(session.ConnectionID);
+							if(m_obexSessions.Contains(session.ConnectionID))
+							{
+								m_obexSessions.Remove(session.ConnectionID);
+							}
+						}
+						else if(obexSession != null && m_obexSessions.Contains(obexSession.ConnectionID))
+						{
+							m_obexSessions.Remove(obexSession.ConnectionID);
 						}
 						break;
 					}
