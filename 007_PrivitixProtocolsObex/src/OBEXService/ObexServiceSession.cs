@@ -184,7 +184,7 @@ namespace Privitix.Protocols.Obex.OBEXService
 
 			m_obexServiceType	= obexServiceType;
 
-			m_TxQueue			= new ArrayList();
+			m_TxQueue			= ArrayList.Synchronized(new ArrayList());
 			m_PutGetWaiter		= new AutoResetEvent(false);
 		}
 		#endregion
@@ -238,6 +238,7 @@ namespace Privitix.Protocols.Obex.OBEXService
 				catch(Exception e)
 				{
 					Console.WriteLine(e.Message);
+					m_currentRxMsg = null;
 				}
 			#endregion
 
@@ -297,6 +298,7 @@ namespace Privitix.Protocols.Obex.OBEXService
 								switch(responseAbortRequest)
 								{
 									case Response.DENIED:
+										m_TxQueue.Add(new ObexMsg(StatusCode.Forbidden));
 										break;
 
 									case Response.SUCCESS:
@@ -958,7 +960,7 @@ namespace Privitix.Protocols.Obex.OBEXService
 				}
 				else if(state.Equals(ThreadStateObject.GET))
 				{
-					Response responseGetRequest=m_onGetRequest(m_obexSession,m_obexFile,m_obexStream);
+					Response responseGetRequest=(m_onGetRequest!=null) ? m_onGetRequest(m_obexSession,m_obexFile,m_obexStream) : Response.DENIED;
 
 					switch(responseGetRequest)
 					{
