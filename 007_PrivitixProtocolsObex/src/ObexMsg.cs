@@ -368,6 +368,16 @@ namespace Privitix.Protocols.Obex
 								iDataSize += colSize;
 								AddHeader(hd,data);
 							}
+							else if(((byte)hd & 0xC0) == 0xC0)
+							{
+								reader.ReadByteArray(4);
+								iDataSize += 5;
+							}
+							else if(((byte)hd & 0xC0) == 0x80)
+							{
+								reader.ReadByteArray(1);
+								iDataSize += 2;
+							}
 							else
 							{
 								tempsize = ReadHeaderLength(reader);
@@ -523,9 +533,22 @@ namespace Privitix.Protocols.Obex
 									 */
 								default:
 								{
-									colSize = ReadHeaderLength(reader);
-									reader.ReadByteArray(colSize - 3);
-									iDataSize += colSize;
+									if(((byte)hd & 0xC0) == 0xC0)
+									{
+										reader.ReadByteArray(4);
+										iDataSize += 5;
+									}
+									else if(((byte)hd & 0xC0) == 0x80)
+									{
+										reader.ReadByteArray(1);
+										iDataSize += 2;
+									}
+									else
+									{
+										colSize = ReadHeaderLength(reader);
+										reader.ReadByteArray(colSize - 3);
+										iDataSize += colSize;
+									}
 									break;
 								}
 							}
