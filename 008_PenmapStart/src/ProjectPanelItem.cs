@@ -145,6 +145,7 @@ namespace PenmapStart
                 // Sorted by Info.LastWriteTime descending; the loop below reindexes children in
                 // that order, so the flow shows newest projects first.
                 IEnumerable<ProjectInfoControl> items = from muc in this.flowLayout.Controls.OfType<ProjectInfoControl>() orderby muc.Info.LastWriteTime descending select muc;
+                this.allowResizeLayout = false;
                 this.flowLayout.SuspendLayout();
                 this.Height++;
                 int childIndex = 100;
