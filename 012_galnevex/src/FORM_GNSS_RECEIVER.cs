@@ -907,7 +907,7 @@ namespace galnevex
                   global.loadPenmapTrmGNSSDevice(localmake, localmodel);
                   theportname = "";
                   set_but_comm_Text(global.TrmPSDK_GNSS.Connection.ToString()); 
-                  trm.Connection = TrmConnectionType.TCP;
+                  trm.Connection = global.TrmPSDK_GNSS.Connection;
                   trm.Port = global.TrmPSDK_GNSS.Port;
                   trm.Channel = global.TrmPSDK_GNSS.Channel;
                   trm.NetworkID = global.TrmPSDK_GNSS.NetworkID;
@@ -922,7 +922,11 @@ namespace galnevex
                    {
                         global.loadPenmap7gpsCOM(localmake, localmodel);
                    }
-                    if (defaultPortSet)
+                    if (embeddedDevice)
+                    {
+                        theportname = but_comm.Text;
+                    }
+                    else if (defaultPortSet)
                     {
                         set_but_comm_Text(theportname);
                     }
