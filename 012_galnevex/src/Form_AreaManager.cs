@@ -697,7 +697,7 @@ namespace galnevex
                     // text of the third subitem.
                     if (AreaManGlobal.filtmode == 2)
                     {
-                        if (lvi.SubItems[2].Text == AATools.GetTrText("Picker_InstrumentSetup.But_KnownStn"))
+                        if ((lvi.SubItems.Count > 2) && (lvi.SubItems[2].Text == AATools.GetTrText("Picker_InstrumentSetup.But_KnownStn")))
                         {
                             isfixed = true;
                         }
