@@ -242,6 +242,7 @@ namespace galnevex
             {
                 if (l != null)
                 {
+                    idx = -1;
                     switch (comboBox_FeatType.SelectedIndex)
                     {
                         case 0:
@@ -287,10 +288,9 @@ namespace galnevex
                             idx = comboBox_Layer.Items.Add(l.name);
                             break;
                     }
-                    // Only a layer that was actually added in this pass can match. idx still holds
-                    // the last added index when the current layer was skipped, but then the name
-                    // comparison refers to a different layer.
-                    if ((definitionlayer.Length >0) && (l.name.ToLower().Equals(definitionlayer)) && (idx <= comboBox_Layer.Items.Count))
+                    // Only a layer that was actually added in this pass can match. idx is -1 when
+                    // the current layer was skipped.
+                    if ((definitionlayer.Length >0) && (l.name.ToLower().Equals(definitionlayer)) && (idx >= 0) && (idx < comboBox_Layer.Items.Count))
                     {
                         comboBox_Layer.SelectedIndex = idx;
                     }
@@ -344,7 +344,7 @@ namespace galnevex
         /// <summary>
         /// Item order defines the index codes used by preset and by Save. Point: 0 point style, 1
         /// symbol, 2 symbol with text hole, 3 text. Line/area: 0 no graphic, 1 circle, 2 ellipse
-        /// arc, 3 full ellipse, 4 curve, 5 polyline, 6 rectangle, 7 rectangle from three points.
+        /// arc, 3 full ellipse, 4 curve, 5 polyline, 6 rectangle, 7 rectangle from three points, 8 text.
         /// Reordering these items breaks that mapping in both places.
         /// </summary>
         private void fill_comboGFX()
@@ -369,6 +369,7 @@ namespace galnevex
                     comboBox_GFX.Items.Add(GalsaNor.AATools.GetTrText("_gfxPolyline"));
                     comboBox_GFX.Items.Add(GalsaNor.AATools.GetTrText("_gfxRectange2"));
                     comboBox_GFX.Items.Add(GalsaNor.AATools.GetTrText("_gfxRectange3"));
+                    comboBox_GFX.Items.Add(GalsaNor.AATools.GetTrText("_gfxText"));
                     break;
             }
         }

@@ -325,6 +325,11 @@ namespace Tests.Features
             Assert.Equal("20.0", Field<Control>(fc, "numBoxPop_Rotation").Text);
             WhileModal(() => Call(fc, "menuItem_OK_Click", null, EventArgs.Empty));
             Assert.Equal(3, fc.returnDef.TextHeight, 6);
+            // a line code may take the text graphic too: the list offers it as its ninth entry
+            pi.st.codebank.AddCode(new escodedef("ROADNAME#*~11", "Kerbs", "", escodefeature.line, 2, 0, false, false, "", false), "Roads");
+            fc = new Form_FeatureCreator(pi.st.codebank);
+            fc.preset(pi.st.codebank.GetCode("ROADNAME#*~11"), new triname("ROADNAME", "ROADNAME#*~11", "Roads", false), true);
+            Assert.Equal(8, Field<ComboBox>(fc, "comboBox_GFX").SelectedIndex);
         }
 
         [Fact]
