@@ -112,6 +112,7 @@ namespace galnevex
 					// used config, nothing is selected yet and the fallback below takes over.
 					case 2:
 						sd = intface.gpsunit.CorrXlist.GetIndex (global.gps_lastconfig);
+						index = sd;
 						nm = intface.gpsunit.CorrXlist.GetConfigName(sd);
 						if (name == nm)
 						{
@@ -167,7 +168,7 @@ namespace galnevex
 		private void BI_OK_Click(object sender, EventArgs e)
 		{
 			// The returned number is the stored config number, not the list position; resname
-			// stays empty when the number falls outside the list's range.
+			// stays empty when no listed entry is selected.
 			int tsel = BL_Service.SelectedIndex;
 			if ( intface.gpsunit != null )
 			{
@@ -177,7 +178,7 @@ namespace galnevex
 			{
 				result = -1;
 			}
-			if ( (result < 0) || (result >= BL_Service.Items.Count) )
+			if ( (result < 0) || (tsel < 0) || (tsel >= BL_Service.Items.Count) )
 			{
 				resname = "";
 			}
