@@ -126,8 +126,8 @@ namespace galnevex
 
             SetupCOMType();
 
-            // Without a mobile AT controller the port controls are hidden. VerifyInput still
-            // requires a non-empty port name on but_comm.
+            // Without a mobile AT controller the port controls are hidden. VerifyInput then
+            // does not require a port name on but_comm.
             if (!supportsMobileAtController)
             {
                 LL_Connection.Visible = false;
@@ -244,7 +244,8 @@ namespace galnevex
         }
 
         /// <summary>
-        /// The phone number and the port button text must both be non-blank. The port button text
+        /// The phone number must be non-blank, and so must the port button text when that button is
+        /// reachable (not compact, mobile AT controller supported). The port button text
         /// mirrors GParams.PortName. A warning is shown for the first blank one, and the method
         /// returns false so the dialog stays open.
         /// </summary>
@@ -256,7 +257,7 @@ namespace galnevex
                 intface.messx_SimpleWarning(AATools.GetTrText("_messx_nonumber"), AATools.GetTrText("_gl_Warning"));
                 return false;
             }
-            if (but_comm.Text.Trim() == "")
+            if (!compact && supportsMobileAtController && but_comm.Text.Trim() == "")
             {
                 intface.messx_SimpleWarning(AATools.GetTrText("_messx_noport"), AATools.GetTrText("_gl_Warning"));
                 return false;
