@@ -72,7 +72,7 @@ namespace galnevex
 		public Form_NTRIPcaster(intaface iface, string editname)
 		{
 			CommonInit(iface);
-			TX_CasterName.Text = confname;
+			TX_CasterName.Text = editname;
 			TX_CasterName.Focus();
 		}
 
