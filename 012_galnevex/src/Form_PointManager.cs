@@ -1066,6 +1066,9 @@ namespace galnevex {
 			PointManGlobal.c2w = ch_2.Width;
 			PointManGlobal.c3w = ch_3.Width;
 
+			if (Filter >= 0)
+				PointManGlobal.PtMan_Mode = Old_PtMan_Mode;
+
 		}
 		
 		#region Buttons
