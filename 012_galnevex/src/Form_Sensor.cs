@@ -126,7 +126,7 @@ namespace galnevex
 		}
 		
 		/// <summary>
-		/// Picking a model replaces intface.sensor at once with a new instance of that type, before
+		/// Picking a different model replaces intface.sensor at once with a new instance of that type, before
 		/// OK is pressed. Closing with Cancel does not put the earlier sensor back.
 		/// </summary>
 		void but_model_SelectedIndexChanged(object sender,GalsaNor.Sol_ListButtonEventArgs fe)
@@ -142,7 +142,7 @@ namespace galnevex
 						}
 					}
 					
-					intface.sensor = new penmapcore.net.Sensor_HT100(intface);
+					if(intface.sensor == null) intface.sensor = new penmapcore.net.Sensor_HT100(intface);
 					
 					this.themodel = penmapcore.net.SensorModel.HT100;
 				
@@ -158,7 +158,7 @@ namespace galnevex
 						}
 					}
 					
-					intface.sensor = new penmapcore.net.Sensor_Simul(intface);
+					if(intface.sensor == null) intface.sensor = new penmapcore.net.Sensor_Simul(intface);
 					
 					this.themodel = penmapcore.net.SensorModel.SIMULATOR;
 					break;
@@ -172,7 +172,7 @@ namespace galnevex
 						}
 					}
 					
-					intface.sensor = new penmapcore.net.Sensor(intface);
+					if(intface.sensor == null) intface.sensor = new penmapcore.net.Sensor(intface);
 					this.themodel = penmapcore.net.SensorModel.NONE;
 					break;
 				}
