@@ -431,10 +431,9 @@ namespace galnevex
 						unitmodel = intface.TSunit.TS_model;
 						unitmanu = intface.TSunit.TS_manufacturer;
 					}
-					// When TSunit is null, unitmanu and unitmodel stay unknown, so this compares
-					// against unknown; if the make and model are both unknown as well, TSunit is
-					// then dereferenced while null.
-					if ((LocalMake == unitmanu) && (localmodel == unitmodel))
+					// When TSunit is null, unitmanu and unitmodel stay unknown, and the live unit's
+					// flags are only read when the unit exists.
+					if ((intface.TSunit != null) && (LocalMake == unitmanu) && (localmodel == unitmodel))
 					{
 						suppports = intface.TSunit.SupportsRemote;
 						enabled = intface.TSunit.RemoteEnabled;
@@ -841,6 +840,8 @@ namespace galnevex
                         trm.NetworkID = global.TrmPSDK_TS.NetworkID;
                         trm.Host = global.TrmPSDK_TS.Host;
                         trm.PortIP = global.TrmPSDK_TS.PortIP;
+                        trm.BTName = global.TrmPSDK_TS.BTName;
+                        trm.BTAdress = global.TrmPSDK_TS.BTAdress;
                     }
 					else
 					{
