@@ -302,7 +302,7 @@ namespace galnevex
             tabControl1.TabPages.RemoveAt(oindex);
             tabControl1.SelectedIndex = currentTabPage; 
 
-            if (lsrBtn.Text != GalsaNor.AATools.GetTrText("_gisCalc"))
+            if (lsrBtn.Text != GalsaNor.AATools.GetTrText("_gisCalc") && lsrBtn.Text != GalsaNor.AATools.GetTrText("_gisRecalc"))
             {
 
                 // The column that opened the diameter page was saved in ColumnCallingTabPage when
@@ -552,7 +552,8 @@ namespace galnevex
             penmapcore.net.pmBitButton ch = (penmapcore.net.pmBitButton)(sender);
             diam_butt.Tag = ch.Tag;
             penmapcore.net.buttgisinfo df = (penmapcore.net.buttgisinfo)diam_butt.Tag;
-            // Each call attaches another Click handler to diam_butt.
+            // Any earlier Click handler is detached first, so diam_butt keeps only one.
+            diam_butt.Click -= new EventHandler(this.button_diameter2_click);
             diam_butt.Click += new EventHandler(this.button_diameter2_click);
             df.gistype = penmapcore.net.GIScontroltype.diameterbutton;
 
@@ -567,6 +568,7 @@ namespace galnevex
             penmapcore.net.pmBitButton ch = (penmapcore.net.pmBitButton)(sender);
             diam_butt.Tag = ch.Tag;
             penmapcore.net.buttgisinfo df = (penmapcore.net.buttgisinfo)diam_butt.Tag;
+            diam_butt.Click -= new EventHandler(this.button_diameter2_click);
             diam_butt.Click += new EventHandler(this.button_diameter2_click);
 
         }
@@ -910,7 +912,7 @@ namespace galnevex
                             }
                             // A pending calculated value from the manual panel overrides the
                             // sensor text in the target button.
-                            if (lsrBtn.Text != GalsaNor.AATools.GetTrText("_gisCalc"))
+                            if (lsrBtn.Text != GalsaNor.AATools.GetTrText("_gisCalc") && lsrBtn.Text != GalsaNor.AATools.GetTrText("_gisRecalc"))
                             {
                                 ds.Text = lsrBtn.Text;
                             }
