@@ -637,6 +637,7 @@ namespace galnevex
         void BuildHighlight()
         {
             graphics gfx;
+            higfx.Clear();
             foreach (int g in PMgraphics)
             {
                 if (g >= 0)
