@@ -938,9 +938,9 @@ namespace galnevex
                 {
                     MessageBox.Show(AATools.GetTrText("_gisErrorDBFMess1") + " " + e60.Message + " " + AATools.GetTrText("_gisErrorDBFMess2") + " " + dbffilename);
                 }
-                // Runs even after a read failure; if the reader added no table, Tables[0] throws
-                // out of this method. Each combo entry is all field values of a row concatenated
-                // with no separator.
+                // Runs even after a read failure, but only when the reader added a table. Each
+                // combo entry is all field values of a row concatenated with no separator.
+                if (readDBFds.Tables.Count > 0)
                 foreach (DataRow r in readDBFds.Tables[0].Rows)
                 {
                     string thestring = "";
