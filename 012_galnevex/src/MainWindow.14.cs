@@ -12,8 +12,8 @@ namespace galnevex
         /// <summary>
         /// Handles the instrument-setup picker choice. The picker is closed first, then the total
         /// station, receiver, sensor or transformation action runs. Every path that reaches the end
-        /// releases the autosave inhibit with counter id 1. The Cancel choices return early and
-        /// skip that release.
+        /// releases the autosave inhibit with counter id 1. Cancel in a continue-or-new prompt
+        /// releases it before returning.
         /// </summary>
         void InstSetupPicker_Event(object sender, InstSetupPicker_EventArgs e)
         {
@@ -56,8 +56,8 @@ namespace galnevex
                             if (pm_interface.TSunit.Running)
                             {
                                 // Choice 0 keeps the running setup, choice 1 starts a new one, and
-                                // choice 2 cancels the whole action. Cancel returns before the
-                                // autosave release at the end of the method.
+                                // choice 2 cancels the whole action. Cancel releases the autosave
+                                // inhibit before returning.
                                 switch (pm_interface.messx_3Choice(this, AATools.GetTrText("_messx250"), AATools.GetTrText("_messx251"), AATools.GetTrText("_gl_Cancel"), AATools.GetTrText("$_aa_ISU")))
                                 {
                                     case 0:
@@ -67,6 +67,7 @@ namespace galnevex
                                         doitnew = true;
                                         break;
                                     case 2:
+                                        penmapcore.net.global.AutoSaveInhibit_CounterChange("", false, 1);
                                         return;
                                 }
                             }
@@ -86,6 +87,7 @@ namespace galnevex
                                         doitnew = true;
                                         break;
                                     case 2:
+                                        penmapcore.net.global.AutoSaveInhibit_CounterChange("", false, 1);
                                         return;
                                 }
                             }
@@ -153,6 +155,7 @@ namespace galnevex
                                         pm_interface.TSunit.StopTS();
                                         break;
                                     case 2:
+                                        penmapcore.net.global.AutoSaveInhibit_CounterChange("", false, 1);
                                         return;
                                 }
                             }
@@ -168,6 +171,7 @@ namespace galnevex
                                         pm_interface.messx_SimpleWarning(AATools.GetTrText("$_aa_OrientVerify"), AATools.GetTrText("_gl_Warning"));
                                         break;
                                     case 2:
+                                        penmapcore.net.global.AutoSaveInhibit_CounterChange("", false, 1);
                                         return;
                                 }
                             }
@@ -944,9 +948,10 @@ namespace galnevex
                     }
                     break;
                 case GNSSfunc.connectto:
-                    // gpsunit is not checked for null here, so this option assumes a connected
-                    // receiver. Connecting and disconnecting toggle on the current correction
-                    // state.
+                    // With no receiver this option does nothing. Connecting and disconnecting
+                    // toggle on the current correction state.
+                    if (pm_interface.gpsunit == null)
+                        break;
                     if (pm_interface.gpsunit.ConnectedCorr)
                     {
                         pm_interface.gpsunit.StopCorrections(); //does a callback
