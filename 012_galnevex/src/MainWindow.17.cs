@@ -687,6 +687,7 @@ private void ExitRequested()
         string message3 = "";
         bool troubleExit = false;
         bool hasCrashed = false;
+        bool exitCancelled = false;
         bugtrace = 7;
         if (@global.modified)
         {
@@ -754,6 +755,7 @@ private void ExitRequested()
                     // Any other answer cancels the exit and restores the autosave setting kept in
                     // memAutoSaveEnabled.
                     troubleExit = true;
+                    exitCancelled = true;
                     pm_interface.AutoSave = memAutoSaveEnabled;
                     break;
             }
@@ -783,9 +785,9 @@ private void ExitRequested()
         }
         bugtrace = 15;
 
-        // Outside Demo mode a false result from CloseDown is expected, so troubleExit is cleared;
-        // only in Demo mode does a failed close or a cancel keep the window open.
-        if (startMode != StartUp.StartMode.Demo) troubleExit = false;       // on return from normal mode, we will have a result where this is true, so correct it
+        // Outside Demo mode a false result from CloseDown is expected, so troubleExit is cleared
+        // unless the user cancelled; in Demo mode a failed close also keeps the window open.
+        if (startMode != StartUp.StartMode.Demo && !exitCancelled) troubleExit = false;       // on return from normal mode, we will have a result where this is true, so correct it
         if (troubleExit)
         {
             MessageBox.Show(AATools.GetTrText("_messBx057"));

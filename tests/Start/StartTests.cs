@@ -150,6 +150,24 @@ namespace Tests.Start
                 Assert.Equal(folder + "\\Site.pdt", global.lastfilename);
                 Assert.Equal(1, global.thestore.WRAP.NODE_Count);
 
+                // Cancel in the exit box keeps the window and the point not saved yet.
+                Reflect.Field<intaface>(mw, "pm_interface").EnterNodeAt(50, 70);
+                global.modified = true;
+                using (Timer answer = new Timer { Interval = 100 })
+                {
+                    answer.Tick += (s, e) =>
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                            if (f.GetType().Name == "form_Exitbox") f.DialogResult = DialogResult.Cancel;
+                            else if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.OK;
+                    };
+                    answer.Start();
+                    typeof(MainWindow).GetMethod("ExitRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mw, null);
+                }
+                Assert.False(mw.IsDisposed);
+                Assert.Equal(2, global.thestore.WRAP.NODE_Count);
+                global.modified = false;
+
                 // No launcher to go back to: the exit closes the window (Application.Run ends).
                 typeof(MainWindow).GetMethod("ExitRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mw, null);
                 Assert.True(mw.IsDisposed);
