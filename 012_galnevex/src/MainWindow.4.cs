@@ -493,9 +493,9 @@ namespace galnevex
                             @global.lastfilename = PEFolders.PE_folders.Folder_MyPenmap + "\\" + usename + ".pdt";
                         }
 
-                        // This path has no "_num" suffix even when lastfilename got one above. The
-                        // reload therefore looks for "<usename>.pdt".
-                        var pdtname = PEFolders.PE_folders.Folder_MyPenmap + "\\" + usename + ".pdt";
+                        // This path is the same as lastfilename, including any "_num" suffix added
+                        // above. The reload therefore looks for the file just saved.
+                        var pdtname = @global.lastfilename;
                         bool OpenGot = true;
                         try
                         {
