@@ -468,7 +468,11 @@ namespace galnevex
                 // Restore only runs if all eight buttons are disabled. This keeps a second enable
                 // call from overwriting the current state with stale stored values. Slots 1-8 of
                 // enabledStore are used.
-                if (MB_1.Enabled || MB_2.Enabled || MB_3.Enabled || MB_4.Enabled || MB_5.Enabled || MB_6.Enabled || MB_7.Enabled || MB_8.Enabled) return;
+                if (MB_1.Enabled || MB_2.Enabled || MB_3.Enabled || MB_4.Enabled || MB_5.Enabled || MB_6.Enabled || MB_7.Enabled || MB_8.Enabled)
+                {
+                    base.ResumeLayout();
+                    return;
+                }
                 MB_1.Enabled = enabledStore[1];
                 MB_2.Enabled = enabledStore[2];
                 MB_3.Enabled = enabledStore[3];
