@@ -156,7 +156,7 @@ namespace galnevex
             int tx = 2 + 2 * (fixsize / 2);
 
             {
-                if (backimage == null || backimage.Width != fixsize)
+                if (backimage == null || backimage.Width != 2 * fixsize)
                 {
                     backimage = Microsoft.Drawing.ImagingFactory.GetImaging().CreateImage(2 * fixsize, fixsize, Microsoft.Drawing.ImagePixelFormat.Format24bppRgb);
                 }
