@@ -147,10 +147,10 @@ namespace galnevex
                 }
                 else
                 {
-                    // Latitude and longitude are passed different display unit types, so the two
-                    // rows can be formatted differently.
+                    // Latitude and longitude are passed the same display unit type, so the two
+                    // rows are formatted alike.
                     label_Vlat.Text = latlon(wgs84.lat, displayangleunittype.displayangleunitidm);
-                    label_Vlon.Text = latlon(wgs84.lon, displayangleunittype.displayangleunitidd);
+                    label_Vlon.Text = latlon(wgs84.lon, displayangleunittype.displayangleunitidm);
                     // The invariant format always uses '.' as the decimal separator with three
                     // decimals, whatever the device culture. For example, 12.3456 shows as
                     // "12.346".
