@@ -486,8 +486,7 @@ namespace galnevex
         {
             try
             {
-                // Only the list of the given type is emptied. The BeiDou and RTX lists are cleared
-                // only by allsats.
+                // Only the list of the given type is emptied. RTK and PDP both empty the RTX list.
                 switch (stype)
                 {
                     case sattype.GPSsattype:
@@ -506,6 +505,15 @@ namespace galnevex
                         this.sbassats.Clear();
                         break;
 
+                    case sattype.BEIDOUsattype:
+                        this.beidoosats.Clear();
+                        break;
+
+                    case sattype.RTKsattype:
+                    case sattype.PDPsattype:
+                        this.rtxsats.Clear();
+                        break;
+
                     case sattype.allsats:
                         this.sats.Clear();
                         this.glonsats.Clear();
@@ -515,6 +523,7 @@ namespace galnevex
                         this.rtxsats.Clear();
                         break;
                 }
+                this.panel_constellation.Invalidate();
                 // Null records are skipped. Records of any type are added whatever stype was
                 // passed, so a call for one system can also append to other lists.
                 foreach (satrec rec1 in satlist)
@@ -525,9 +534,7 @@ namespace galnevex
                         {
                             case sattype.GPSsattype:
                                 this.sats.Add(rec1);
-                                // A repaint is requested only when a record is added, so clearing
-                                // lists with an empty satlist leaves the old chart on screen until
-                                // the next paint.
+                                // A repaint is also requested when a record is added.
                                 this.panel_constellation.Invalidate();
                                 break;
 
