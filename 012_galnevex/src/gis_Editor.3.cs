@@ -278,7 +278,7 @@ namespace galnevex
                         {
                             // The running product starts from 1 on the first factor. Lengths 2, 3
                             // and 4 give 24.
-                            if (ret == 0) { ret = 1.0M; }
+                            if (j == 0) { ret = 1.0M; }
                             ret = ret * asked;
                         }
                         else if (firstsplit[0].ToString().ToLower().Trim() == "cubic feet lumber")
@@ -300,17 +300,17 @@ namespace galnevex
                             ret = asked / 3.14159265358979M;
                         }
                         else if (firstsplit[0].ToString().ToLower().Trim() == "area circle" && 
-                            firstsplit[2].ToString().ToLower().Trim() == "diameter")
+                            firstsplit.Length > 2 && firstsplit[2].ToString().ToLower().Trim() == "diameter")
                         {
                             ret = areaCircleFromDiameter(asked);
                         }
                         else if (firstsplit[0].ToString().ToLower().Trim() == "area circle" && 
-                            firstsplit[2].ToString().ToLower().Trim() == "radius")
+                            firstsplit.Length > 2 && firstsplit[2].ToString().ToLower().Trim() == "radius")
                         {
                             ret = areaCircleFromRadius(asked);
                         }
                         else if (firstsplit[0].ToString().ToLower().Trim() == "area circle" && 
-                            firstsplit[2].ToString().ToLower().Trim() == "circumference")
+                            firstsplit.Length > 2 && firstsplit[2].ToString().ToLower().Trim() == "circumference")
                         {
                             ret = areaCircleFromCircumference(asked);
                         }
@@ -329,7 +329,7 @@ namespace galnevex
                         else if (firstsplit[0].ToString().ToLower().Trim() == "multiply")
                         {
                             // Same as volume: the product starts at 1. Values 1.5 and 4 give 6.
-                            if (ret == 0) { ret = 1.0M; }
+                            if (j == 0) { ret = 1.0M; }
                             ret = ret * asked;
                         }
                         else if (firstsplit[0].ToString().ToLower().Trim() == "divide")
@@ -452,6 +452,7 @@ namespace galnevex
                     gg = findValue(colFound, ref found);
                 }
 
+                if (firstsplit.Length < 3) { return 0.0M; }
                 // The qualifier picks the units. "circumference" and "diameter" are in metres and
                 // are converted to feet. The "ft" forms are already in feet.
                 if (firstsplit[2].ToString().ToLower() == "circumference")
@@ -501,8 +502,8 @@ namespace galnevex
             {
                 int colFound = 0;
                 string[] firstsplit = adType.Split(';');
-                // Only two ';' parts are checked here, but firstsplit[2] is read below, so adType
-                // must still contain three.
+                // Only two ';' parts are checked here. firstsplit[2] is read below, so without a
+                // third part the result is 0.
                 if (firstsplit.Length > 1)
                 {
                     string[] secondsplit = firstsplit[1].Split(',');
@@ -511,6 +512,7 @@ namespace galnevex
                     colFound = pickedtable.Columns.IndexOf(secondsplit[1]);
                     gg = findValue(colFound, ref found);
                 }
+                if (firstsplit.Length < 3) { return 0.0M; }
                 if (firstsplit[2].ToString().ToLower() == "circumference")
                 {
                     gg = gg * 3.280839895M; //metres to feet

@@ -555,6 +555,11 @@ namespace Tests.Features
                     Assert.Equal("Council|Private", string.Join("|", owner.Items.Cast<object>().Where(i => i.ToString() != "")));
                     owner.SelectedItem = "Council";
                     Field(ed, "Note").Text = "by the gate";
+                    // a zero factor makes the product zero, wherever it stands
+                    Field(ed, "Girth").Text = "0";
+                    Call(ed, "buttonCalc_Click", Field(ed, "Spread"), EventArgs.Empty);
+                    Assert.Equal("0.000", Field(ed, "Spread").Text);
+                    Field(ed, "Girth").Text = "1.5";
                     Call(ed, "buttonCalc_Click", Field(ed, "Spread"), EventArgs.Empty);
                     Assert.Equal("6.000", Field(ed, "Spread").Text);
                     mw.BeginInvoke((Action)(() => Call(ed, "buttonTree_Click", Field(ed, "Kind"), EventArgs.Empty)));
