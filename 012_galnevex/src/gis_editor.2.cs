@@ -440,7 +440,7 @@ namespace galnevex
                                 if (indexFound == false)
                                     count++;                                
                             }
-                            if (!indexFound)
+                            if (!indexFound && cmbb.Items.Count > 0)
                             {
                                 cmbb.SelectedIndex = indexStart;
                             }
@@ -472,10 +472,10 @@ namespace galnevex
                                     string format = primitives.FindProperty(dc, "DATE TIME FORMAT");
                                     if (format != "")
                                     {
-                                        // For an existing date-time record the parsed value is
-                                        // discarded, so the read-only control keeps its created
-                                        // text.
-                                        primitives.ParseDateTime(DR[i].ToString());
+                                        // For an existing date-time record the stored value is
+                                        // shown in the read-only control as its own text, which
+                                        // Accept parses back.
+                                        control.Text = DR[i].ToString();
                                     }
                                 }
                                 else
@@ -949,8 +949,8 @@ namespace galnevex
         /// <summary>
         /// Selects the first item whose text matches text, ignoring case and surrounding spaces. If
         /// nothing matches, it selects the last item matching defaultItem, or index 0 when neither
-        /// matches. Returns the resulting selected index. An empty combo makes index 0 out of
-        /// range, which throws.
+        /// matches. Returns the resulting selected index. An empty combo is left with no
+        /// selection.
         /// </summary>
         private int comboBoxSelectField(ComboBox cb, string text, string defaultItem)
         {
@@ -976,7 +976,7 @@ namespace galnevex
                 if (indexFound == false)
                     count++;
             }
-            if (!indexFound)
+            if (!indexFound && cb.Items.Count > 0)
             {
                 cb.SelectedIndex = indexStart;
             }
