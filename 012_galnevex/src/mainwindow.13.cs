@@ -1138,8 +1138,9 @@ namespace galnevex
 
 				case GNSSfunc.connectto:		// corrections start/stop
 					{
-						// gpsunit is used with no null check here, unlike when the picker text is
+						// gpsunit is checked for null here, as when the picker text is
 						// set.
+						if (pm_interface.gpsunit != null)
 						if (pm_interface.gpsunit.ConnectedCorr)
 						{
 							// Kill the corrections
