@@ -126,6 +126,7 @@ namespace DalroRo
             int maxheight = 0;
             int maxwidth = 0;
             int parentwidth;
+            Point scroll = this.AutoScrollPosition;
                 // The wrap width comes from the parent when there is one, otherwise from the panel
                 // itself.
                 if(this.Parent != null) parentwidth = this.Parent.Width ;
@@ -134,8 +135,8 @@ namespace DalroRo
             foreach (Control c in Controls)
             {	if(c.Visible)
                 {
-                c.Top = y;
-                c.Left = x;
+                c.Top = y + scroll.Y;
+                c.Left = x + scroll.X;
                 if(c.Height > maxheight) maxheight = c.Height;
                 if(c.Width > maxwidth) maxwidth= c.Width ;
                 // Reserves room for the widest control seen so far. The control just placed stays
@@ -151,7 +152,7 @@ namespace DalroRo
                 else x = x + c.Width  +tilemargin2;
                 }
             }
-            this.AutoScrollPosition = new Point(0, 0);
+            this.AutoScrollPosition = new Point(-scroll.X, -scroll.Y);
             }    
         }
 
