@@ -306,7 +306,7 @@ namespace DalroRo
                             break;
                         }
                     }
-                    if (sp != null)
+                    if (sp != null && sp.Level2 != null)
                     {
                         // Children go immediately after the clicked section.
                         int itemindex = smoothListbox.GetChildIndex(li) + 1;
