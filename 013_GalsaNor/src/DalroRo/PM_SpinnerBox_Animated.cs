@@ -76,6 +76,8 @@ namespace DalroRo
           pictureBox1.Bitmap = Properties.Resources.Progress_LightBlue_bmp_64;
           this.BackColor = Color.White;
           this.ForeColor = Color.Black;
+          this.labelMessage.ForeColor = Color.Black;
+          this.labelSubMessage.ForeColor = Color.Black;
           break;
         case SpinnerType.darkyellow:
         default:
