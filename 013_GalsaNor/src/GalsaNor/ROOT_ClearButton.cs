@@ -389,6 +389,8 @@ namespace GalsaNor
 				DoSpecificContent(TB, gbd, g, buttbitmap, r);
 				DoMask(g, buttmask, r);
 				DrawScrollArrow(g);
+				gbd.Dispose();
+				if(gmask != null){gmask.Dispose();}
 			}
 		}
 		#endregion
