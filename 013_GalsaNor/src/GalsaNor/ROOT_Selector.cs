@@ -203,7 +203,7 @@ namespace GalsaNor
         {
             if (base.IsDisposed || SOL_global.InShutdown)
             { return; }
-            Graphics g = this.CreateGraphics();
+            Graphics g = e.Graphics;
             // List mode draws a white body with a one-pixel black border. Otherwise a sculpted
             // frame is drawn.
             if (listmode == true)
