@@ -311,6 +311,10 @@ namespace GalsaNor
             TRIK_bitmap TB = new TRIK_bitmap(final_image, this.Width, this.Height);
 
             DoSpecificContent(TB, gbd, g, final_image, destination);
+            gbd.Dispose();
+            SOL_MainPanel vp = BaseDrawPanel;
+            if (final_image != bufferbitmap && (vp == null || final_image != vp.WideSmallBuffer))
+                final_image.Dispose();
         }
 
         // getting painting rights...
