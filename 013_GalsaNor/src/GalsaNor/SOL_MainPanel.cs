@@ -951,7 +951,8 @@ namespace GalsaNor
 
 		    if(hasexternalback)
 		    {
-			    paintBackHandlers(this, e);
+			    SOL_MainPanel_PaintBackEventHandler h=paintBackHandlers;
+			    if(h!=null) h(this, e);
 			}
 		    
 		}   	
