@@ -89,11 +89,16 @@ namespace Tests.GalsaNorParts
                 Assert.True(panel.StartBatchDraw());
                 panel.BatchLine(Color.Red, 10, 20, 60, 20);
                 panel.BatchLine(Color.Red, 10, 30, 60, 80);
+                panel.BatchLine(Color.Red, 100, 40, 101, 30);
                 panel.EndBatchDraw();
                 Assert.Equal(Color.Red.ToArgb(), panel.bitmap.GetPixel(10, 20).ToArgb());
                 Assert.Equal(Color.Red.ToArgb(), panel.bitmap.GetPixel(60, 20).ToArgb());
                 Assert.Equal(white, panel.bitmap.GetPixel(61, 20).ToArgb());
                 Assert.Equal(Color.Red.ToArgb(), panel.bitmap.GetPixel(60, 80).ToArgb());
+                // a steep line rising to the right ends on its end points, not a column past them
+                Assert.Equal(Color.Red.ToArgb(), panel.bitmap.GetPixel(100, 40).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), panel.bitmap.GetPixel(101, 30).ToArgb());
+                Assert.Equal(white, panel.bitmap.GetPixel(99, 40).ToArgb());
 
                 // The rubber band is XORed with the inverse of its colour (black gives white: white turns
                 // black) and leaves no trace.

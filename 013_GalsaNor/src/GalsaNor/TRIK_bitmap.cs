@@ -87,7 +87,7 @@ namespace GalsaNor
         private void DrawLine(int x1, int y1, int x2, int y2, int pred, int incdec,
             Color c, ref int e, ref int e_inc, ref int e_noinc, bool xor)
         {
-            if (x1 < 0 || y1 < 0 || x2 >= actwidth || y2 >= actheight) return;
+            if (Math.Min(x1, x2) < 0 || Math.Min(y1, y2) < 0 || Math.Max(x1, x2) >= actwidth || Math.Max(y1, y2) >= actheight) return;
             int R, S, RX;
             // pred 1 walks along x and steps y (shallow line). pred 0 walks along y and steps x
             // (steep line).
@@ -222,7 +222,7 @@ namespace GalsaNor
             {
                 dx = -dx;
                 e_inc_dec_x = -(2 * dx);
-                e = 2 * dx - dy;
+                e = -(2 * dx) + dy;
                 e_noinc_nodec_x = -2 * (dx - dy);
                 DrawLine(x2, y2, x1, y1, e2, incdec = incy, c, ref e, ref e_noinc_nodec_x, ref e_inc_dec_x, xor);
             }
@@ -355,7 +355,7 @@ namespace GalsaNor
             {
                 dx = -dx;
                 e_inc_dec_x = -(2 * dx);
-                e = 2 * dx - dy;
+                e = -(2 * dx) + dy;
                 e_noinc_nodec_x = -2 * (dx - dy);
                 BLine(x2, y2, x1, y1, e2, incdec = incy, c, e, e_noinc_nodec_x, e_inc_dec_x);
                 return;
