@@ -207,11 +207,12 @@ namespace PMWDwrap
                         displayName = new Independentsoft.Webdav.Property("DisplayName", "DAV:", System.IO.Path.GetFileName(item.Address));
                     }
 
+                    // skip the entry for the current folder itself
+                    if (item.Address == null || !Uri.UnescapeDataString(_currentWebdavURL.TrimEnd('/')).EndsWith(Uri.UnescapeDataString(item.Address.TrimEnd('/'))))
                     {
                         f = new PMFileInfo(); // set the values to PenMapFileInfo
                         // FullName is built from the current folder URL and the display name, not
-                        // from the item address. The entry for the folder itself is therefore
-                        // added too, under the folder URL plus its own name.
+                        // from the item address.
                         f.FullName = _currentWebdavURL + displayName.Value;
                         f.Name = Path.GetFileNameWithoutExtension(f.FullName);
                         if (creationDate == null)
