@@ -932,6 +932,10 @@ namespace PMWDwrap
         /// </summary>
         private void ftp_Connected(OpenNETCF.Net.Ftp.FTP source)
         {
+            if (source != ftp)
+            {
+                return;
+            }
             System.Diagnostics.Trace.WriteLine("Connected.");
             ftp.TransferType = OpenNETCF.Net.Ftp.FTPTransferType.Binary;
 
@@ -960,11 +964,10 @@ namespace PMWDwrap
         }
 
         /// <summary>
-        /// Static, so every CloudIOFTP instance shares one connect signal. Two connections started
-        /// at once can release each other's wait, and a late Connected from a timed-out attempt can
-        /// leave it set.
+        /// Per instance, so each CloudIOFTP instance has its own connect signal. A Connected event
+        /// from an earlier FTP object of this instance is ignored.
         /// </summary>
-        private static AutoResetEvent waitEvent = new AutoResetEvent(false);
+        private AutoResetEvent waitEvent = new AutoResetEvent(false);
 
     }
 
