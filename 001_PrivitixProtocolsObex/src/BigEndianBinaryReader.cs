@@ -75,6 +75,16 @@ namespace Privitix.Protocols.Obex
 			catch{}
 		}
 
+		/// <summary>
+		/// Passes on the count of one Read; a Read that gives nothing means the peer closed the stream.
+		/// </summary>
+		private static int m_checkEndOfStream( int bytesRead )
+		{
+			if( bytesRead == 0 )
+				throw new EndOfStreamException();
+			return bytesRead;
+		}
+
 
 		/// <summary>
 		/// Create a new Reader with the correct endianness on the defiend stream. The stream should be open and 
@@ -114,9 +124,9 @@ namespace Privitix.Protocols.Obex
 				do
 				{
 					// A Read may return fewer bytes than asked for, so the loop keeps going from
-					// the current offset. A Read that returns 0 at end of stream adds nothing, so
-					// the loop only ends through the timer closing the stream or an exception.
-					bytesRead += source.Read( shortbuffer, bytesRead , 2 - bytesRead );
+					// the current offset. A Read that returns 0 at end of stream ends it with
+					// EndOfStreamException.
+					bytesRead += m_checkEndOfStream( source.Read( shortbuffer, bytesRead , 2 - bytesRead ) );
 
 				} while ( bytesRead != 2);
 				// The timer is disarmed on success so it cannot close the stream during a later,
@@ -167,7 +177,7 @@ namespace Privitix.Protocols.Obex
 				{
 					// This reads through BinaryReader.Read rather than the raw stream. The offset
 					// is always 0, which works because only one byte is requested.
-					bytesRead += base.Read( buffer, 0, 1 );
+					bytesRead += m_checkEndOfStream( base.Read( buffer, 0, 1 ) );
 
 				} while ( bytesRead != 1);
 				m_TimerAbortTimer.Change( System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite );
@@ -200,13 +210,14 @@ namespace Privitix.Protocols.Obex
 				// We are not sure that we can read 2 bytes at a time, make sure we always do
 				do
 				{
-					bytesRead += source.Read( shortbuffer, bytesRead , 2 - bytesRead );
+					bytesRead += m_checkEndOfStream( source.Read( shortbuffer, bytesRead , 2 - bytesRead ) );
 
 				} while ( bytesRead != 2);
 
 				m_TimerAbortTimer.Change( System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite );
 				// You would have thought that BE is BE and LE is LE but NO Frickin NO!! you have to convert.....
-				return Convert.ToInt16((int)( (shortbuffer[1] << 8) | shortbuffer[0] ));
+				// A value above 32767 wraps to a negative 16-bit value.
+				return unchecked((Int16)( (shortbuffer[1] << 8) | shortbuffer[0] ));
 
 			}
 			catch
@@ -242,7 +253,7 @@ namespace Privitix.Protocols.Obex
 				// one chunk, make sure we always do
 				do
 				{
-					bytesRead += source.Read( b, bytesRead , count - bytesRead );
+					bytesRead += m_checkEndOfStream( source.Read( b, bytesRead , count - bytesRead ) );
 
 				} while ( bytesRead != count);
 				m_TimerAbortTimer.Change( System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite );
