@@ -103,9 +103,9 @@ namespace Privitix.Protocols.Obex.OBEXService
 		}
 		public int CompareTo(object obj)
 		{
-			// The comparison is reversed (obj against this), so sorting puts paths in descending
-			// order. Any argument that is not an ObexFolderItem throws InvalidCastException.
-			return ((ObexFolderItem) obj).Path.CompareTo(Path);
+			// This path is compared against obj's, so sorting puts paths in ascending order. Any
+			// argument that is not an ObexFolderItem throws InvalidCastException.
+			return Path.CompareTo(((ObexFolderItem) obj).Path);
 		}
 	}
 }
