@@ -73,7 +73,7 @@ namespace Privitix.Protocols.Obex.OBEXService
             m_obexStream = new ObexStream();
             m_obexServiceType = obexServiceType;
 
-            m_TxQueue = new ArrayList();
+            m_TxQueue = ArrayList.Synchronized(new ArrayList());
 
             m_PutGetWaiter = new AutoResetEvent(false);
         }
@@ -216,6 +216,7 @@ namespace Privitix.Protocols.Obex.OBEXService
                                         m_TxQueue.Add(new ObexMsg(StatusCode.OkFinal));
                                         break;
                                     case Response.DENIED:
+                                        m_TxQueue.Add(new ObexMsg(StatusCode.Forbidden));
                                         break;
                                     default:
                                         m_TxQueue.Add(new ObexMsg(StatusCode.OkFinal));
