@@ -417,9 +417,24 @@ namespace Privitix.Protocols.Obex
 									iCounter += 2;
 									break;
 								default:
-									len = readHeaderLength(bs, iCounter, iMsgSize);
-									bs.ReadByteArray(len - 3);
-									iCounter += len;
+									// The two top bits of the header id give its form: a four-byte or a one-byte value,
+									// else a length-prefixed one.
+									if (((byte)hi & 0xC0) == 0xC0)
+									{
+										bs.ReadByteArray(4);
+										iCounter += 5;
+									}
+									else if (((byte)hi & 0xC0) == 0x80)
+									{
+										bs.ReadByteArray(1);
+										iCounter += 2;
+									}
+									else
+									{
+										len = readHeaderLength(bs, iCounter, iMsgSize);
+										bs.ReadByteArray(len - 3);
+										iCounter += len;
+									}
 									break;
 							}
 						}
