@@ -2119,6 +2119,19 @@ namespace Privitix.Protocols.Obex.FTPClient
                                     {
                                         // Headers this client does not use are read and thrown
                                         // away so the reader stays aligned with the next header.
+                                        // A four-byte or one-byte header has no length prefix.
+                                        if (((byte)header & 0xC0) == 0xC0)
+                                        {
+                                            reader.ReadByteArray(4);
+                                            bytesRead += 4;
+                                            break;
+                                        }
+                                        if (((byte)header & 0xC0) == 0x80)
+                                        {
+                                            reader.ReadOneByte();
+                                            bytesRead += 1;
+                                            break;
+                                        }
                                         UInt16 headerLength = 
                                             reader.readBigEndianUInt16();
                                         reader.ReadByteArray(m_payloadLength(headerLength, 3));
