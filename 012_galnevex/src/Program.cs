@@ -152,7 +152,7 @@ namespace galnevex
             // This requests an update of the displayed collection status icon.
             // If the GPS is already running, must make sure that this causes a real change in the
             // collection status indication as the mode changes - otherwise the GNSS settings display
-            // icon on the top strip remains stuck (see ticket #547).
+            // icon on the top strip remains stuck.
 
             if (!global.intface.gpsunit.Running)
             {

@@ -100,13 +100,13 @@ namespace PMWDwrap
             {
                 webdavResource.UserAgent = "Penmap V" + _penmapVersion + ", www.fieldsurvey.example";
             }
-            // attach progress notification (M#1841 to display progress also for small files)
+            // attach progress notification (to display progress also for small files)
             if (UploadProgressEventHandlerLocal != null)
                 webdavResource.UploadProgress += new Independentsoft.Webdav.UploadProgressEventHandler(webdav_LocalUploadProgress);
             if (DownloadProgressEventHandlerLocal != null)
                 webdavResource.DownloadProgress += new Independentsoft.Webdav.DownloadProgressEventHandler(webdav_LocalDownloadProgress);
 
-            // PM#1820: to distinguish between successful connection attempt to empty WebDAV server and
+            // To distinguish between successful connection attempt to empty WebDAV server and
             // unsuccessful connection attempt (wrong login/password or non-existing WebDAV URL), we try
             // to obtain  a list of folders/files ( = connet attempt) and verify that no exceptions were thrown.
 
@@ -171,7 +171,7 @@ namespace PMWDwrap
         /// <returns>a list of PMFileInfo with the file related properties, or null if the listing failed.</returns>
         public override PMFileInfo[] ListProperties()
         {
-            // PM#1834: do a list of files/folders (not recursively)
+            // do a list of files/folders (not recursively)
             List<PMFileInfo> filelist = new List<PMFileInfo>();
 
             try
@@ -293,7 +293,7 @@ namespace PMWDwrap
                     _errormessage = "(C1) ListProperties failed: " + ex.Message;
                     resources = null;
                 }
-                // PM#1834:  we don't know whether the given URL is folder or file => if nothing found => try to list currentWebdavURL
+                // we don't know whether the given URL is folder or file => if nothing found => try to list currentWebdavURL
                 bool ok = false;
                 // A failed or empty lookup of the name as a file is not treated as an error: the
                 // name may be a folder, or the server may not answer for a single file, so the

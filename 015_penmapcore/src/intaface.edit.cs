@@ -11,7 +11,7 @@ using Solvarix.MapView.WindowsForms;
 namespace penmapcore.net
 {
     /// <summary>
-    /// intaface: #15 editing tools and background maps.
+    /// intaface: editing tools and background maps.
     /// </summary>
     public partial class intaface
     {

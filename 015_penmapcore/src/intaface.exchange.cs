@@ -9,7 +9,7 @@ using PEFolders;
 namespace penmapcore.net
 {
     /// <summary>
-    /// The export and import menus' file work (#15): names in the export folder, the file choice
+    /// The export and import menus' file work: names in the export folder, the file choice
     /// for imports, and the imported items put into the survey.
     /// </summary>
     public partial class intaface

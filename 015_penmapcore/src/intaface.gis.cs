@@ -10,7 +10,7 @@ using GalsaNor;
 namespace penmapcore.net
 {
     /// <summary>
-    /// intaface: #16 feature codes and GIS.
+    /// intaface: feature codes and GIS.
     /// </summary>
     public partial class intaface
     {

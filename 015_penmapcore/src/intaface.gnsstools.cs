@@ -8,7 +8,7 @@ using GalsaNor;
 namespace penmapcore.net
 {
     /// <summary>
-    /// intaface: #17 GNSS tools.
+    /// intaface: GNSS tools.
     /// </summary>
     public partial class intaface
     {

@@ -9,10 +9,10 @@ using Solvarix.MapView.WindowsForms;
 namespace penmapcore.net
 {
     /// <summary>
-    /// What intaface hands out, and the commands the windows call. Members whose work belongs to
-    /// a later area say which: #14 map and survey, #15 editing, import/export, managers and
-    /// background maps, #16 feature codes, templates and GIS, #17 GNSS, #18 total station and
-    /// sensors, #19 stake-out and methods, #20 properties, licence, share and external programs.
+    /// What intaface hands out, and the commands the windows call, in sections: map and survey;
+    /// editing, import/export, managers and background maps; feature codes, templates and GIS;
+    /// GNSS; total station and sensors; stake-out and methods; properties, licence, share and
+    /// external programs.
     /// </summary>
     public partial class intaface
     {
@@ -255,7 +255,7 @@ namespace penmapcore.net
             return model.ToString();
         }
 
-        // ---- #14 map and survey ----
+        // ---- map and survey ----
 
         /// <summary>
         /// The endings of a survey's files in its .pdt (see onefile), as one2many takes them: with
@@ -1171,7 +1171,7 @@ namespace penmapcore.net
             }
         }
 
-        // ---- #15 editing, import/export, managers, background maps ----
+        // ---- editing, import/export, managers, background maps ----
 
         public void BroadcastMainButtonEvent(M_buttonbarfunc function)
         {
@@ -1180,7 +1180,7 @@ namespace penmapcore.net
                 TSbutton(function);
                 return;
             }
-            // The share buttons (#20) send the survey to the share account, also while they show
+            // The share buttons send the survey to the share account, also while they show
             // the progress of a share (Share_Idle to Share_UploadFailed).
             if (function >= M_buttonbarfunc.share && function <= M_buttonbarfunc.Share_UploadFailed)
             {
@@ -1408,7 +1408,7 @@ namespace penmapcore.net
 
         /// <summary>
         /// Drops the background data shown under the survey. This core keeps none beside the
-        /// store yet (background maps, #15, add theirs here), so the exit finds nothing to drop.
+        /// store yet (background maps add theirs here), so the exit finds nothing to drop.
         /// </summary>
         public void clearbackgrounddata()
         {
@@ -1494,7 +1494,7 @@ namespace penmapcore.net
             ExportFile(ExportPath("_descriptions.txt"), delegate(string f, List<exchangeitem> items) { File.WriteAllLines(f, lines.ToArray()); }, false);
         }
 
-        // ---- #16 feature codes, templates, GIS ----
+        // ---- feature codes, templates, GIS ----
 
         int escodeuniqueid;
 
@@ -1936,7 +1936,7 @@ namespace penmapcore.net
             }
         }
 
-        // ---- #17 GNSS ----
+        // ---- GNSS ----
 
         /// <summary>
         /// False while the receiver collects a point (averaging); the GPS button waits then.
@@ -2076,7 +2076,7 @@ namespace penmapcore.net
             if (node != null) GPS_StoreNode(node);
         }
 
-        // ---- #18 total station and sensors ----
+        // ---- total station and sensors ----
 
         public bool TSnotbusy
         {
@@ -2243,9 +2243,9 @@ namespace penmapcore.net
             settings.baudrate = f.new_settings.BaudRate;
         }
 
-        // ---- #19 stake-out and methods ----
+        // ---- stake-out and methods ----
 
-        // ---- #20 properties, licence, share, external programs ----
+        // ---- properties, licence, share, external programs ----
 
         /// <summary>
         /// The program, its version, the licence (with the dealer text and the days left where

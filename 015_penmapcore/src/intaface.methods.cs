@@ -6,7 +6,7 @@ using GalsaNor;
 namespace penmapcore.net
 {
     /// <summary>
-    /// intaface: #19 measuring methods. A method runs as the non-modal method (NonModalMethod, an
+    /// intaface: measuring methods. A method runs as the non-modal method (NonModalMethod, an
     /// MBmethod): it takes the taps on the map (MethodPenUp, MethodPenMove), asks for the
     /// measurements on the number pads and enters its points as a tap does (EnterNodeAt), so they
     /// are numbered, coded and recorded like any other point.

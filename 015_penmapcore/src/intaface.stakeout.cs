@@ -6,7 +6,7 @@ using System.Globalization;
 namespace penmapcore.net
 {
     /// <summary>
-    /// intaface: #19 stake-out.
+    /// intaface: stake-out.
     /// A point that stake-out keeps is a free node whose method is StakeMethod and whose third
     /// note tells what it was staked or verified against; the recording gets a line
     /// "STAKE	&lt;target&gt;	&lt;kind&gt;	&lt;mode&gt;	&lt;x&gt;	&lt;y&gt;	&lt;z&gt;	&lt;dx&gt;	&lt;dy&gt;	&lt;dz&gt;"

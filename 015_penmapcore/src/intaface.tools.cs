@@ -8,7 +8,7 @@ using GalsaNor;
 namespace penmapcore.net
 {
     /// <summary>
-    /// The identify and edit tools (#15): a tool chosen from the ID or edit picker takes the next
+    /// The identify and edit tools: a tool chosen from the ID or edit picker takes the next
     /// taps on the map (EditToolTap) and acts on the node or graphic tapped.
     /// </summary>
     public partial class intaface

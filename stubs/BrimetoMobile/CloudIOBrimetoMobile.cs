@@ -1,5 +1,5 @@
 // Stand-in of the maker's backend of the cloud mode CloudMode.BrimetoMobile (a mobile device
-// linked to the handheld), which the first commit does not hold. A local folder plays the
+// linked to the handheld), which this repository does not hold. A local folder plays the
 // device's storage: the account URL is that folder's path, and user and password are not checked.
 // It is a CloudIO of PMWDwrap's family, in an assembly of its own that references PMWDwrap, so
 // that the launcher (Launchpad.EnsureCloudIO) can create it without a reference cycle.

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.Editing
 {
     /// <summary>
-    /// The #15 jobs as a user runs them in the main window: imports and exports from the workspace
+    /// The editing jobs as a user runs them in the main window: imports and exports from the workspace
     /// and export pickers, identify, the edit tools, and the point manager.
     /// </summary>
     public class EditingJobTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.Editing
 {
     /// <summary>
-    /// The workspace jobs of #15 in the main window: a background map from the stand-in tile
+    /// The workspace jobs in the main window: a background map from the stand-in tile
     /// server under the survey, the shape list and layers, the menus whose module is not here;
     /// then the grid and WGS84 rule and the graphics a section or record stands for.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Methods
 {
     /// <summary>
-    /// The #19 measuring methods as a user runs them in the main window: the method button, taps
+    /// The measuring methods as a user runs them in the main window: the method button, taps
     /// on the map, the values typed on the pads.
     /// </summary>
     public class MethodJobTests

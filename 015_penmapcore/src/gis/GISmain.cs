@@ -7,7 +7,7 @@ namespace penmapcore.net
 {
     /// <summary>
     /// The survey's GIS data (intaface.gismain): one table per GIS feature class in dataSet, whose
-    /// rows point at the graphics they describe. Its work belongs to area #16.
+    /// rows point at the graphics they describe.
     /// </summary>
     public class GISmain
     {
@@ -389,7 +389,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The tree-structured pick lists of GIS fields (area #16).
+    /// The tree-structured pick lists of GIS fields.
     /// </summary>
     public class GIStreestore
     {

@@ -9,7 +9,7 @@ namespace penmapcore.net
 {
     /// <summary>
     /// The parcel logic of the InVeKoS (IACS) template: farm (Betrieb) and field (Schlag) numbers
-    /// of a GIS row, and the values the program fills in from a field's graphics (area #16).
+    /// of a GIS row, and the values the program fills in from a field's graphics.
     /// </summary>
     public class InVeKoS
     {
@@ -220,7 +220,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Reads a dBASE table file into a table of the data set, named tablename (area #16).
+    /// Reads a dBASE table file into a table of the data set, named tablename.
     /// </summary>
     public class DBFreader
     {

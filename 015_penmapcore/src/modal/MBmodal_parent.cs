@@ -55,7 +55,7 @@ namespace penmapcore.net
             get { return false; }
         }
 
-        // The tools' own work (editing #15, GIS #16, total station #18) overrides these; a
+        // The tools' own work (editing, GIS, total station) overrides these; a
         // toolbox of none of its own has no menu, no undo and nothing to clean up.
         /// <summary>
         /// The right-click (long press) on the canvas or a bar button of the toolbox.
@@ -115,7 +115,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The set-up on a known point of a total station (area #18).
+    /// The set-up on a known point of a total station.
     /// </summary>
     public class MBmodal_TSknown : MBmodal_parent
     {
@@ -128,7 +128,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Adjusts the rotation of the placed symbol GFXindex (area #15): its bar holds the rotation,
+    /// Adjusts the rotation of the placed symbol GFXindex: its bar holds the rotation,
     /// height and width buttons, whose right-click (MainWindow's SYMADJUST_RightClick) asks for
     /// them, and the finish button. When it ends, a symbol placed by an adjust-after-place code
     /// (Escode) gets its GIS record (GeneralSignalPlus.AdjGISreturn).

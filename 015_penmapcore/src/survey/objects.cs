@@ -179,7 +179,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The transformation a GNSS correction stream sends (RTCM); area #17.
+    /// The transformation a GNSS correction stream sends (RTCM).
     /// </summary>
     public class RTCMOnlineTransformation
     {
@@ -221,7 +221,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Initialises an RTX correction from a known GNSS node (area #17).
+    /// Initialises an RTX correction from a known GNSS node.
     /// </summary>
     public class RTXManager
     {
@@ -262,7 +262,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// A client of the total station's measurements (area #18).
+    /// A client of the total station's measurements.
     /// </summary>
     public class tbox_totstn
     {

@@ -353,7 +353,7 @@ namespace penmapcore.net
             WRAP.GFX_Replace(g, index);
         }
 
-        // Point numbers and node kinds of the survey; resections belong to area #18.
+        // Point numbers and node kinds of the survey.
         /// <summary>
         /// Forgets the point numbers, codes and notes of every node and starts numbering at 1.
         /// </summary>

@@ -5,7 +5,7 @@ using GalsaNor;
 
 namespace penmapcore.net
 {
-    // Dialogs whose work belongs to a later area, each in its plainest form: the fields, results
+    // Dialogs in their plainest form: the fields, results
     // and events their callers use.
 
     /// <summary>
@@ -55,7 +55,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The robotic control of a total station (area #18).
+    /// The robotic control of a total station.
     /// </summary>
     public class form_TScontrol : AAForm
     {
@@ -80,7 +80,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The settings of a total station, opened at a page (area #18).
+    /// The settings of a total station, opened at a page.
     /// </summary>
     public class form_TSsettings : AAForm
     {
@@ -136,7 +136,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// Picks the prism of a total station, opened at a screen point (area #18).
+    /// Picks the prism of a total station, opened at a screen point.
     /// </summary>
     public class form_PrismSelect : AAForm
     {
@@ -168,7 +168,7 @@ namespace penmapcore.net
     }
 
     /// <summary>
-    /// The connection of a receiver or total station through the vendor SDK (areas #17 and #18).
+    /// The connection of a receiver or total station through the vendor SDK.
     /// LicenseOK false means the dialog is not to be shown.
     /// </summary>
     public class form_TrmConnection : AAForm
