@@ -13,10 +13,10 @@ namespace galnevex
 			InitializeComponent();
 		}
 
-		public Picker_Edit(PickerBasic_EventHandler Desthandler, int topRef, int bottomRef, Boolean altmode, Boolean testBGG)
+		public Picker_Edit(PickerBasic_EventHandler Desthandler, int topRef, int bottomRef, Boolean altmode, Boolean brandenburgAdditions)
 			: base(Desthandler, topRef, bottomRef)
 		{
-			TestBGG = testBGG;
+			BrandenburgAdditions = brandenburgAdditions;
 			AlternativeMode = altmode;
 			InitializeComponent();
 			// Both flags must be set before this call, because SetButtons reads them to pick which
@@ -58,7 +58,7 @@ namespace galnevex
 			SetOneButton(button6, "", "#E_FINDPATH", 6, enabled);
 
 			// button15 and button7 share a cell too.
-			if (TestBGG)
+			if (BrandenburgAdditions)
 			{
 				button7.Hide();
 				SetOneButton(button15, "", "#E_FINDPATHOLD", 15, enabled);
@@ -76,6 +76,6 @@ namespace galnevex
 		}
 
 		Boolean AlternativeMode;
-		Boolean TestBGG;
+		Boolean BrandenburgAdditions;
 	}
 }
