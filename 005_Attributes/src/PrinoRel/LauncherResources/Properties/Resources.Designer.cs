@@ -1,4 +1,4 @@
-namespace PrinoRel.Tf0abd3c99b11477f87354b4a6b6e1558.Properties {
+namespace PrinoRel.LauncherResources.Properties {
     
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
