@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 # Stand-in GNSS receiver (stubs/GnssReceiver): a plain NMEA 0183 receiver for Penmap's driver
-# (015 GPS_NMEA). Started by socat on a pseudo-terminal, it talks over stdin/stdout:
+# (penmapcore.net's GPS_NMEA). Started by socat on a pseudo-terminal, it talks over stdin/stdout:
 #   socat pty,link=/tmp/gnss0,raw,echo=0 EXEC:"python3 gnss_receiver.py receiver.txt"
 # Each epoch it sends GGA, GSA, GSV, RMC and GST for the next point of the track in its settings
 # file. It answers $PSTND,INFO (its own sentence: maker, name, firmware, serial, antenna, mount

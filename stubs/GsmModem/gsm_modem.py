@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in GSM modem (stubs/GsmModem) for Penmap's GSM corrections (015 GPS_NMEA, the settings of
+# Stand-in GSM modem (stubs/GsmModem) for Penmap's GSM corrections (penmapcore.net's GPS_NMEA, the settings of
 # Form_GNSS_GSM). Started by socat on a pseudo-terminal, it talks over stdin/stdout:
 #   socat pty,link=/tmp/gsm0,raw,echo=0 EXEC:"python3 gsm_modem.py [number]"
 # Every AT line (the init strings, AT+CPIN=...) is answered OK. A dial line (ATD...) is answered

@@ -1,6 +1,6 @@
 // Replacement of the outside library Independentsoft.Webdav (commercial): the data types that
-// 014_PMWDwrap uses (session, property names and values, PROPFIND entries, progress events).
-// Written from the callers in 014; not the vendor's code.
+// PMWDwrap uses (session, property names and values, PROPFIND entries, progress events).
+// Written from the callers in PMWDwrap; not the vendor's code.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -42,7 +42,7 @@ namespace Independentsoft.Webdav
         }
     }
 
-    /// <summary>The DAV: properties that 014 asks for.</summary>
+    /// <summary>The DAV: properties that PMWDwrap asks for.</summary>
     public static class DavProperty
     {
         public static readonly PropertyName DisplayName = new PropertyName("displayname", "DAV:");

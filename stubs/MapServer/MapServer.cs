@@ -1,5 +1,5 @@
 // Stand-in of a map tile server and an OGC WMS GetMap server on 127.0.0.1, for the map control of
-// 009_SolvarixMapView. Each answer is a PNG made from the request: white, with a border, the image
+// Solvarix.MapView. Each answer is a PNG made from the request: white, with a border, the image
 // size and the tile's zoom/x/y (path .../{zoom}/{x}/{y}.png) or the BBOX of a GetMap request drawn
 // on it. Any path prefix (e.g. the {SERVER} letter) is allowed. Other requests get 404.
 // Run alone: mono MapServer.exe [port]   (stops on Enter)

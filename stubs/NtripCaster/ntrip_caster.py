@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in NTRIP caster (stubs/NtripCaster) on 127.0.0.1 for Penmap's NTRIP client (015
+# Stand-in NTRIP caster (stubs/NtripCaster) on 127.0.0.1 for Penmap's NTRIP client (penmapcore.net
 # NTRIPclient, Internet.GetSourceTable). NTRIP 1 over HTTP/1.0:
 #   GET /            -> "SOURCETABLE 200 OK", one CAS and one STR line, ENDSOURCETABLE
 #   GET /<mount>     -> with the right Basic account "ICY 200 OK", then RTCM 3 frames (message

@@ -1,8 +1,8 @@
 // Replacement of the outside library OpenNETCF.Net.Ftp (the vendor's modified copy, whose progress
-// events use PMWDwrap's own delegate types): the members CloudIOFTP (014_PMWDwrap/src/WD.cs) calls,
+// events use PMWDwrap's own delegate types): the members CloudIOFTP (PMWDwrap/src/WD.cs) calls,
 // working over the NuGet FTP client FluentFTP. It is compiled into the PMWDwrap assembly (see
-// 014_PMWDwrap/PMWDwrap.csproj) because its events use PMWDwrap.CloudIO's delegates.
-// Written from the callers in 014; not the vendor's code.
+// PMWDwrap/PMWDwrap.csproj) because its events use PMWDwrap.CloudIO's delegates.
+// Written from the callers in PMWDwrap; not the vendor's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;

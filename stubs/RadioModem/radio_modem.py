@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in radio modem (stubs/RadioModem) for Penmap's radio corrections (015 GPS_NMEA, the
+# Stand-in radio modem (stubs/RadioModem) for Penmap's radio corrections (penmapcore.net's GPS_NMEA, the
 # settings of Form_GNSS_Radio). Started by socat on a pseudo-terminal, it talks over stdin/stdout:
 #   socat pty,link=/tmp/radio0,raw,echo=0 EXEC:"python3 radio_modem.py [channel]"
 # The base station transmits on its channel (default 3): an RTCM 3 frame (message 1005, as

@@ -1,6 +1,6 @@
 // Stand-in of the vendor's light tag library: TagLib.ExifTools.WriteCoordinatesToImage geotags a
 // photo (JPEG/TIFF Exif GPS block), written over the NuGet package TagLibSharp. The namespace
-// TagLibLight is named by 012's using lines only.
+// TagLibLight is named by galnevex's using lines only.
 using System;
 using System.Globalization;
 

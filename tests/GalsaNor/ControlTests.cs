@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.GalsaNorParts
 {
     /// <summary>
-    /// The jobs of 013_GalsaNor, through its controls shown on a form under Xvfb.
+    /// The jobs of GalsaNor, through its controls shown on a form under Xvfb.
     /// </summary>
     public class ControlTests
     {

@@ -1,5 +1,5 @@
 // The launcher's world for its tests: the settings a finished first-use wizard leaves (lang.txt),
-// a projects folder of its own, and the local WebDAV server of the 014 tests. What it changes in
+// a projects folder of its own, and the local WebDAV server of the PMWDwrap tests. What it changes in
 // the settings folder is put back when the tests are done.
 using System;
 using System.Collections.Generic;

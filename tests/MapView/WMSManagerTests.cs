@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests.MapView
 {
-    /// <summary>009 map control against the tile/WMS stand-in stubs/MapServer on 127.0.0.1.</summary>
+    /// <summary>Solvarix.MapView's map control against the tile/WMS stand-in stubs/MapServer on 127.0.0.1.</summary>
     public class WMSManagerTests : IDisposable
     {
         private const double Lat = 50.92, Lon = 11.58;

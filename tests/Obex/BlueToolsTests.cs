@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Obex
 {
 	/// <summary>
-	/// The Bluetooth wrapper of 006 over the stand-in stack.
+	/// The Bluetooth wrapper Privitix.BlueTools over the stand-in stack.
 	/// </summary>
 	public class BlueToolsTests
 	{

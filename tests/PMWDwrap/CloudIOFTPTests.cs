@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.PMWDwrap
 {
-    /// <summary>014 over FTP, against `python3 -m pyftpdlib` on 127.0.0.1.</summary>
+    /// <summary>PMWDwrap over FTP, against `python3 -m pyftpdlib` on 127.0.0.1.</summary>
     public class CloudIOFTPTests : IClassFixture<FtpServer>
     {
         private readonly FtpServer server;

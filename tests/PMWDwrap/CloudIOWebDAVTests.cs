@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.PMWDwrap
 {
-    /// <summary>014 over WebDAV, against `rclone serve webdav` on 127.0.0.1.</summary>
+    /// <summary>PMWDwrap over WebDAV, against `rclone serve webdav` on 127.0.0.1.</summary>
     public class CloudIOWebDAVTests : IClassFixture<WebdavServer>
     {
         private readonly WebdavServer server;

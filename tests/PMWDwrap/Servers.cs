@@ -1,4 +1,4 @@
-// Test servers on 127.0.0.1 for the 014 tests: Debian's `rclone serve webdav` and
+// Test servers on 127.0.0.1 for the PMWDwrap tests: Debian's `rclone serve webdav` and
 // `python3 -m pyftpdlib`, each with a user and password over a temp folder, started on a free
 // port and stopped when the tests of the class are done.
 using System;

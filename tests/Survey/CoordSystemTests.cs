@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Survey
 {
     /// <summary>
-    /// The survey's coordinate system (HeXML files read by 011), the node details the survey file
+    /// The survey's coordinate system (HeXML files read by solvarix.core), the node details the survey file
     /// keeps, and the point-manager pick and bar buttons that reach the core.
     /// </summary>
     public class CoordSystemTests

@@ -1,5 +1,5 @@
 // Stand-in of the BlueTools SDK core (stubs/BlueTools): the small types and enums of the
-// Privitix.BlueTools namespace that the wrapper classes of 006 use.
+// Privitix.BlueTools namespace that the wrapper classes of Privitix.BlueTools use.
 using System;
 
 namespace Privitix.BlueTools

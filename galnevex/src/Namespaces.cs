@@ -1,4 +1,4 @@
-// Namespaces that 012's files still name in using directives but that hold no type today (old
+// Namespaces that galnevex's files still name in using directives but that hold no type today (old
 // homes of the program's tools, map proxies and importers). A marker type keeps each namespace.
 namespace utility.net { internal static class NamespaceMarker { } }
 namespace MapView { internal static class NamespaceMarker { } }
