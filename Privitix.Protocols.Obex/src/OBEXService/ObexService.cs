@@ -498,7 +498,7 @@ namespace Privitix.Protocols.Obex.OBEXService
 				if (oex.ErrorCode == ErrorCode.StreamError)
 				{
 					ObexServiceSession session = sender as ObexServiceSession;
-					object key = (session != null) ? (object)session.ConnectionID : (object)obexSession.ConnectionID;
+					int key = (session != null) ? session.ConnectionID : obexSession.ConnectionID;
 					if (m_obexSessions.Contains(key))
 						m_obexSessions.Remove(key);
 				}
