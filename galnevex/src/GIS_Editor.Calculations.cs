@@ -677,14 +677,14 @@ namespace galnevex
             RadioButton rb = new RadioButton();
             rb.Text = mytext;
             Font f1 = primitives.GetSafeFont(fontname, fontsize, fontstyle);
-            int sb1 = 26; int num1 = 2;
+            int scrollBarMargin = 26; int buttonsPerRow = 2;
             // Two buttons per row. For example, a panel width of 300 gives (300 - 26) / 2 - 4 =
             // 133 pixels per button.
-            int width = (panel_main .Width  - sb1) / num1-4;
+            int width = (panel_main .Width  - scrollBarMargin) / buttonsPerRow-4;
             rb.Size = new Size(width, rbheight);
             // A button is placed beside the previous one while the row width stays below two
             // button widths. Otherwise it wraps to a new row at xstart.
-            if (widthToDate < (rb.Width * num1)-4)
+            if (widthToDate < (rb.Width * buttonsPerRow)-4)
             {               
                 x = widthToDate + 2;
                 rb.Location = new Point(x, y);

@@ -98,14 +98,14 @@ namespace galnevex
         protected void DrawConstellation(Graphics gggg)
         {
             Brush brush1;
-            Rectangle rectangle1;
-            int num9;
-            int num10;
-            int num1;
-            int num2;
-            int num3;
-            int num11;
-            int num12;
+            Rectangle panelRect;
+            int centreX;
+            int centreY;
+            int radius;
+            int innerRadius;
+            int bandSizeX;
+            int bandSize;
+            int dotQuarter;
             // Any drawing failure is swallowed, so a paint can end partway with only some sets
             // drawn.
             try
@@ -113,72 +113,72 @@ namespace galnevex
                 if (gggg != null)
                 {
                     brush1 = new SolidBrush(Color.White);
-                    rectangle1 = this.panel_constellation.ClientRectangle;
+                    panelRect = this.panel_constellation.ClientRectangle;
                     gggg.Clear(this.panel_constellation.BackColor);
-                    primitives.PaintNorthArrow(gggg, (int)Math.Round((double)(rectangle1.Left + 10)), rectangle1.Top, 12, 32, 6, 0x10, Color.Black, Color.Red);
-                    string text1 = international.GetString("north");
-                    this.DrawGPSText(gggg, text1, (int)Math.Round((double)(rectangle1.Left + 0x10)), (int)Math.Round((double)(rectangle1.Top + 4)), 0x12, Color.White);
-                    num9 = (int)Math.Round((double)((rectangle1.Left + rectangle1.Right) / 2));
-                    num10 = (int)Math.Round((double)((rectangle1.Top + rectangle1.Bottom) / 2));
-                    num1 = rectangle1.Height - 2;
-                    if (rectangle1.Width < rectangle1.Height)
+                    primitives.PaintNorthArrow(gggg, panelRect.Left + 10, panelRect.Top, 12, 32, 6, 0x10, Color.Black, Color.Red);
+                    string northText = international.GetString("north");
+                    this.DrawGPSText(gggg, northText, panelRect.Left + 0x10, panelRect.Top + 4, 0x12, Color.White);
+                    centreX = (panelRect.Left + panelRect.Right) / 2;
+                    centreY = (panelRect.Top + panelRect.Bottom) / 2;
+                    radius = panelRect.Height - 2;
+                    if (panelRect.Width < panelRect.Height)
                     {
-                        num1 = rectangle1.Width - 2;
+                        radius = panelRect.Width - 2;
                     }
-                    num1 = (int)Math.Round((double)(num1 / 2));
+                    radius = radius / 2;
                     // The inner grid ring sits at half the outer radius.
-                    num2 = (int)Math.Round((double)(num1 / 2));
+                    innerRadius = radius / 2;
                     Pen pen1 = new Pen(Color.LightGray, 1f);
-                    gggg.DrawLine(pen1, num9, num10 - num1, num9, num10 + num1);
-                    gggg.DrawLine(pen1, num9 - num1, num10, num9 + num1, num10);
-                    primitives.SafeDrawEllipse(gggg, pen1, num9 - num1, num10 - num1, num1 + num1, num1 + num1);
-                    primitives.SafeDrawEllipse(gggg, pen1, num9 - num2, num10 - num2, num1, num1);
+                    gggg.DrawLine(pen1, centreX, centreY - radius, centreX, centreY + radius);
+                    gggg.DrawLine(pen1, centreX - radius, centreY, centreX + radius, centreY);
+                    primitives.SafeDrawEllipse(gggg, pen1, centreX - radius, centreY - radius, radius + radius, radius + radius);
+                    primitives.SafeDrawEllipse(gggg, pen1, centreX - innerRadius, centreY - innerRadius, radius, radius);
                     pen1.Dispose();
                     // dd is one sixth of the smaller half-extent, giving six 15 degree bands
                     // between zenith and horizon. Satellite positions and the mask ring both scale
                     // from it.
-                    num3 = (int)Math.Round((double)((rectangle1.Right - num9) / 6));
-                    int num4 = (int)Math.Round((double)((rectangle1.Bottom - num10) / 6));
-                    num11 = (num3 < num4) ? num3 : num4;
-                    double num5 = this.elevmaskdeg / 90.0;
+                    bandSizeX = (panelRect.Right - centreX) / 6;
+                    int bandSizeY = (panelRect.Bottom - centreY) / 6;
+                    bandSize = (bandSizeX < bandSizeY) ? bandSizeX : bandSizeY;
+                    double maskFraction = this.elevmaskdeg / 90.0;
                     // Number of 15 degree bands from the zenith to the mask. A 10 degree mask
                     // gives 6 - 6 * 10 / 90 = 5.33 bands.
-                    double num6 = 6.0 - (6.0 * num5);
+                    double maskBands = 6.0 - (6.0 * maskFraction);
                     Pen pen2 = new Pen(Color.DarkGray, 3f);
-                    double num7 = num6 * num11;
+                    double maskRadius = maskBands * bandSize;
                     // Pulled in 2 pixels so the 3-pixel mask pen stays inside the panel when the
                     // mask is 0.
-                    int num8 = ((int)num7) - 2;
-                    primitives.SafeDrawEllipse(gggg, pen2, num9 - num8, num10 - num8, num8 + num8, num8 + num8);
+                    int maskRingRadius = ((int)maskRadius) - 2;
+                    primitives.SafeDrawEllipse(gggg, pen2, centreX - maskRingRadius, centreY - maskRingRadius, maskRingRadius + maskRingRadius, maskRingRadius + maskRingRadius);
                     pen2.Dispose();
-                    Rectangle rectangle2 = new Rectangle();
-                    rectangle2.Width = this.dothalfsize + this.dothalfsize;
-                    rectangle2.Height = this.dothalfsize + this.dothalfsize;
-                    Rectangle rectangle3 = new Rectangle();
-                    rectangle3.Width = this.dothalfsize;
-                    rectangle3.Height = this.dothalfsize;
+                    Rectangle satRect = new Rectangle();
+                    satRect.Width = this.dothalfsize + this.dothalfsize;
+                    satRect.Height = this.dothalfsize + this.dothalfsize;
+                    Rectangle dotRect = new Rectangle();
+                    dotRect.Width = this.dothalfsize;
+                    dotRect.Height = this.dothalfsize;
                     // The used-in-fix marker is half the size of the satellite disc and is centred
                     // by offsetting it by a quarter of the disc.
-                    num12 = this.dothalfsize / 2;
+                    dotQuarter = this.dothalfsize / 2;
                     Brush brush2 = new SolidBrush(Color.FromArgb(100, 0x95, 0xed));
                     // Systems are drawn in this order, so later sets paint over earlier ones where
                     // satellites overlap and RTX ends up on top.
-                    this.DrawSatSet(gggg, ref this.label_gpscount, ref this.sats, ref brush2, ref rectangle2, ref brush1, ref rectangle3, num12, num9, num10, num11);
+                    this.DrawSatSet(gggg, ref this.label_gpscount, ref this.sats, ref brush2, ref satRect, ref brush1, ref dotRect, dotQuarter, centreX, centreY, bandSize);
                     brush2.Dispose();
                     Brush brush3 = new SolidBrush(Color.FromArgb(240, 0x80, 0x80));
-                    this.DrawSatSet(gggg, ref this.label_gloncount, ref this.glonsats, ref brush3, ref rectangle2, ref brush1, ref rectangle3, num12, num9, num10, num11);
+                    this.DrawSatSet(gggg, ref this.label_gloncount, ref this.glonsats, ref brush3, ref satRect, ref brush1, ref dotRect, dotQuarter, centreX, centreY, bandSize);
                     brush3.Dispose();
                     Brush brush4 = new SolidBrush(Color.FromArgb(0x90, 0xee, 0x90));
-                    this.DrawSatSet(gggg, ref this.label_galcount, ref this.galsats, ref brush4, ref rectangle2, ref brush1, ref rectangle3, num12, num9, num10, num11);
+                    this.DrawSatSet(gggg, ref this.label_galcount, ref this.galsats, ref brush4, ref satRect, ref brush1, ref dotRect, dotQuarter, centreX, centreY, bandSize);
                     brush4.Dispose();
                     Brush brush5 = new SolidBrush(Color.FromArgb(0xff, 0, 0xff));
-                    this.DrawSatSet(gggg, ref this.label_sbascount, ref this.sbassats, ref brush5, ref rectangle2, ref brush1, ref rectangle3, num12, num9, num10, num11);
+                    this.DrawSatSet(gggg, ref this.label_sbascount, ref this.sbassats, ref brush5, ref satRect, ref brush1, ref dotRect, dotQuarter, centreX, centreY, bandSize);
                     brush5.Dispose();
                     Brush brush6 = new SolidBrush(Color.FromArgb(0xff, 0xff, 0));
-                    this.DrawSatSet(gggg, ref this.label_beidoocount, ref this.beidoosats, ref brush6, ref rectangle2, ref brush1, ref rectangle3, num12, num9, num10, num11);
+                    this.DrawSatSet(gggg, ref this.label_beidoocount, ref this.beidoosats, ref brush6, ref satRect, ref brush1, ref dotRect, dotQuarter, centreX, centreY, bandSize);
                     brush6.Dispose();
                     Brush brush7 = new SolidBrush(Color.FromArgb(0xff, 0xa5, 0));
-                    this.DrawSatSet(gggg, ref this.label_rtxcount, ref this.rtxsats, ref brush7, ref rectangle2, ref brush1, ref rectangle3, num12, num9, num10, num11);
+                    this.DrawSatSet(gggg, ref this.label_rtxcount, ref this.rtxsats, ref brush7, ref satRect, ref brush1, ref dotRect, dotQuarter, centreX, centreY, bandSize);
                     brush7.Dispose();
                     // The white brush is shared by every set for the used-in-fix dots, so it is
                     // released only after the last set.
@@ -207,36 +207,36 @@ namespace galnevex
             {
                 return;
             }
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            double num5 = 0.0;
-            double num6 = 0.0;
+            double azimuth = 0.0;
+            double radialDistance = 0.0;
+            double sinAzimuth = 0.0;
+            double cosAzimuth = 0.0;
+            double plotX = 0.0;
+            double plotY = 0.0;
             foreach (satrec recArg in Sats)
             {
-                num = recArg.azimuth;
-                num2 = recArg.elevation;
+                azimuth = recArg.azimuth;
+                radialDistance = recArg.elevation;
                 // Elevation becomes zenith distance, so 90 degrees lands on the centre and 0
                 // degrees on the outer edge.
-                num2 = 90.0 - num2;
+                radialDistance = 90.0 - radialDistance;
                 // Each dd pixels stands for 15 degrees, which puts the horizon at 6 * dd. For
                 // example, dd = 12 and elevation 30 give (12 * 60) / 15 = 48 pixels from the
                 // centre.
-                num2 = (dd * num2) / 15.0;
+                radialDistance = (dd * radialDistance) / 15.0;
                 // Azimuth is measured clockwise from north. Sine drives x and cosine drives y, so
                 // 0 degrees points straight up.
-                num3 = Math.Sin(primitives.DegreesToRadians(num));
-                num4 = Math.Cos(primitives.DegreesToRadians(num));
-                num5 = xc + (num2 * num3);
+                sinAzimuth = Math.Sin(primitives.DegreesToRadians(azimuth));
+                cosAzimuth = Math.Cos(primitives.DegreesToRadians(azimuth));
+                plotX = xc + (radialDistance * sinAzimuth);
                 // Screen y grows downward, so the northward component is subtracted.
-                num6 = yc - (num2 * num4);
+                plotY = yc - (radialDistance * cosAzimuth);
                 // The satellite disc is centred on the truncated plot point, and the used-in-fix
                 // dot below shares that same centre.
-                satrect.X = ((int)num5) - this.dothalfsize;
-                satrect.Y = ((int)num6) - this.dothalfsize;
-                dotrect.X = ((int)num5) - dotquarter;
-                dotrect.Y = ((int)num6) - dotquarter;
+                satrect.X = ((int)plotX) - this.dothalfsize;
+                satrect.Y = ((int)plotY) - this.dothalfsize;
+                dotrect.X = ((int)plotX) - dotquarter;
+                dotrect.Y = ((int)plotY) - dotquarter;
                 primitives.SafeFillEllipse(gggg, satbrush, satrect);
                 if (recArg.used)
                 {
@@ -256,8 +256,8 @@ namespace galnevex
 
         private void InitializeComponent()
         {
-            int num = 12;
-            float num2 = 6f;
+            int legendRowHeight = 12;
+            float legendFontSize = 6f;
             ComponentResourceManager manager = new ComponentResourceManager(typeof(SkyPlot));
             this.panel_constellation = new Panel();
             this.label_title = new AALabel();
@@ -308,68 +308,68 @@ namespace galnevex
             this.pictureBox1.Image = (Image)manager.GetObject("pictureBox1.Image");
             this.pictureBox1.Location = new Point(3, 0xaf);
             this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new Size(num, num);
+            this.pictureBox1.Size = new Size(legendRowHeight, legendRowHeight);
             this.pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox2.Image = (Image)manager.GetObject("pictureBox2.Image");
             this.pictureBox2.Location = new Point(3, 0xbc);
             this.pictureBox2.Name = "pictureBox2";
-            this.pictureBox2.Size = new Size(num, num);
+            this.pictureBox2.Size = new Size(legendRowHeight, legendRowHeight);
             this.pictureBox2.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox3.Image = (Image)manager.GetObject("pictureBox3.Image");
             this.pictureBox3.Location = new Point(3, 0xc9);
             this.pictureBox3.Name = "pictureBox3";
-            this.pictureBox3.Size = new Size(num, num);
+            this.pictureBox3.Size = new Size(legendRowHeight, legendRowHeight);
             this.pictureBox3.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox4.Image = (Image)manager.GetObject("pictureBox4.Image");
             this.pictureBox4.Location = new Point(0x90, 0xaf);
             this.pictureBox4.Name = "pictureBox4";
-            this.pictureBox4.Size = new Size(num, num);
+            this.pictureBox4.Size = new Size(legendRowHeight, legendRowHeight);
             this.pictureBox4.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox5.Image = (Image)manager.GetObject("pictureBox5.Image");
             this.pictureBox5.Location = new Point(0x90, 0xbc);
             this.pictureBox5.Name = "pictureBox5";
-            this.pictureBox5.Size = new Size(num, num);
+            this.pictureBox5.Size = new Size(legendRowHeight, legendRowHeight);
             this.pictureBox5.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox6.Image = (Image)manager.GetObject("pictureBox6.Image");
             this.pictureBox6.Location = new Point(0x90, 0xc9);
             this.pictureBox6.Name = "pictureBox6";
-            this.pictureBox6.Size = new Size(num, num);
+            this.pictureBox6.Size = new Size(legendRowHeight, legendRowHeight);
             this.pictureBox6.SizeMode = PictureBoxSizeMode.StretchImage;
-            this.label1.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label1.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label1.ForeColor = Color.White;
             this.label1.Location = new Point(0x12, 0xaf);
             this.label1.Name = "label1";
-            this.label1.Size = new Size(0x34, num);
+            this.label1.Size = new Size(0x34, legendRowHeight);
             this.label1.Text = "GPS";
-            this.label2.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label2.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label2.ForeColor = Color.White;
             this.label2.Location = new Point(0x12, 0xbc);
             this.label2.Name = "label2";
-            this.label2.Size = new Size(0x34, num);
+            this.label2.Size = new Size(0x34, legendRowHeight);
             this.label2.Text = "GLONASS";
-            this.label3.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label3.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label3.ForeColor = Color.White;
             this.label3.Location = new Point(0x12, 0xc9);
             this.label3.Name = "label3";
-            this.label3.Size = new Size(0x34, num);
+            this.label3.Size = new Size(0x34, legendRowHeight);
             this.label3.Text = "GALILEO";
-            this.label4.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label4.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label4.ForeColor = Color.White;
             this.label4.Location = new Point(0x9f, 0xaf);
             this.label4.Name = "label4";
-            this.label4.Size = new Size(0x34, num);
+            this.label4.Size = new Size(0x34, legendRowHeight);
             this.label4.Text = "SBAS";
-            this.label5.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label5.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label5.ForeColor = Color.White;
             this.label5.Location = new Point(0x9f, 0xbc);
             this.label5.Name = "label5";
-            this.label5.Size = new Size(0x34, num);
+            this.label5.Size = new Size(0x34, legendRowHeight);
             this.label5.Text = "BEIDOU";
-            this.label6.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label6.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label6.ForeColor = Color.White;
             this.label6.Location = new Point(0x9f, 0xc9);
             this.label6.Name = "label6";
-            this.label6.Size = new Size(0x34, num);
+            this.label6.Size = new Size(0x34, legendRowHeight);
             this.label6.Text = "RTX";
             this.label_pdop.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.label_pdop.Font = new Font("Tahoma", 8f, FontStyle.Regular);
@@ -378,41 +378,41 @@ namespace galnevex
             this.label_pdop.Name = "label_pdop";
             this.label_pdop.Size = new Size(0x4a, 0x12);
             this.label_pdop.Text = "PDOP ";
-            this.label_gpscount.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label_gpscount.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label_gpscount.ForeColor = Color.White;
             this.label_gpscount.Location = new Point(70, 0xaf);
             this.label_gpscount.Name = "label_gpscount";
-            this.label_gpscount.Size = new Size(0x11, num);
+            this.label_gpscount.Size = new Size(0x11, legendRowHeight);
             this.label_gpscount.Text = "0";
-            this.label_gloncount.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label_gloncount.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label_gloncount.ForeColor = Color.White;
             this.label_gloncount.Location = new Point(70, 0xbc);
             this.label_gloncount.Name = "label_gloncount";
-            this.label_gloncount.Size = new Size(0x11, num);
+            this.label_gloncount.Size = new Size(0x11, legendRowHeight);
             this.label_gloncount.Text = "0";
-            this.label_galcount.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label_galcount.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label_galcount.ForeColor = Color.White;
             this.label_galcount.Location = new Point(70, 0xc9);
             this.label_galcount.Name = "label_galcount";
-            this.label_galcount.Size = new Size(0x11, num);
+            this.label_galcount.Size = new Size(0x11, legendRowHeight);
             this.label_galcount.Text = "19";
-            this.label_sbascount.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label_sbascount.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label_sbascount.ForeColor = Color.White;
             this.label_sbascount.Location = new Point(0xd3, 0xaf);
             this.label_sbascount.Name = "label_sbascount";
-            this.label_sbascount.Size = new Size(0x11, num);
+            this.label_sbascount.Size = new Size(0x11, legendRowHeight);
             this.label_sbascount.Text = "0";
-            this.label_beidoocount.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label_beidoocount.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label_beidoocount.ForeColor = Color.White;
             this.label_beidoocount.Location = new Point(0xd3, 0xbc);
             this.label_beidoocount.Name = "label_beidoocount";
-            this.label_beidoocount.Size = new Size(0x11, num);
+            this.label_beidoocount.Size = new Size(0x11, legendRowHeight);
             this.label_beidoocount.Text = "0";
-            this.label_rtxcount.Font = new Font("Tahoma", num2, FontStyle.Regular);
+            this.label_rtxcount.Font = new Font("Tahoma", legendFontSize, FontStyle.Regular);
             this.label_rtxcount.ForeColor = Color.White;
             this.label_rtxcount.Location = new Point(0xd3, 0xc9);
             this.label_rtxcount.Name = "label_rtxcount";
-            this.label_rtxcount.Size = new Size(0x11, num);
+            this.label_rtxcount.Size = new Size(0x11, legendRowHeight);
             this.label_rtxcount.Text = "0";
             base.AutoScaleDimensions = new SizeF(96f, 96f);
             base.AutoScaleMode = AutoScaleMode.Dpi;

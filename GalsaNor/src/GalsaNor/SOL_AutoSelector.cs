@@ -248,9 +248,9 @@ namespace GalsaNor
 				gap = 2;
 			}
 			int buttonNumber = 0;
-			string[] array2 = this.button_texts;
-			for (int j = 0; j < array2.Length; j++) {
-				string text2 = array2[j];
+			string[] captions = this.button_texts;
+			for (int j = 0; j < captions.Length; j++) {
+				string caption = captions[j];
 				SOL_O_RoundRectButtonCol button = new SOL_O_RoundRectButtonCol();
 				button.Size = new System.Drawing.Size(buttonWidth, buttonHeight);
 				button.Location = new System.Drawing.Point(left, nextTop);
@@ -261,7 +261,7 @@ namespace GalsaNor
 				// tell entries apart even when captions repeat.
 				button.Name = buttonNumber.ToString();
 				buttonNumber++;
-				button.Text = text2;
+				button.Text = caption;
 				button.Font = this.Font;
 				button.Sculpted = this.button_sculpted;
 				button.SculptBold = this.button_sculptbold;
