@@ -143,7 +143,6 @@ namespace GalsaNor
 			int totalHeight = 0;
 			array = this.button_texts;
 			for (int j = 0; j < array.Length; j++) {
-				string caption = array[j];
 				totalHeight += topSpacing + buttonHeight;
 				// Counts how many items fit in the owner's height, each taking topSpacing plus
 				// buttonHeight, with a closing gap at the bottom. That count sets how many slot
