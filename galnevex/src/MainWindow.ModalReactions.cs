@@ -1138,9 +1138,10 @@ namespace galnevex
 
 				case GNSSfunc.connectto:		// corrections start/stop
 					{
-						// gpsunit is checked for null here, as when the picker text is
+						// With no receiver this option does nothing, as when the picker text is
 						// set.
-						if (pm_interface.gpsunit != null)
+						if (pm_interface.gpsunit == null)
+							break;
 						if (pm_interface.gpsunit.ConnectedCorr)
 						{
 							// Kill the corrections
