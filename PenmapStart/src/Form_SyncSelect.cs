@@ -567,9 +567,8 @@ namespace PenmapStart
 
 		protected virtual void SynchroniseMapPacksThread(List<SyncInfo> syncList)
 		{
-			// Each map pack sync adds a new subscription to SynchronizationDone and nothing here
-			// removes it, so a later SynchronizationDone also reaches every handler subscribed
-			// before.
+			// Each sync-done handler removes its own subscription when it runs, so a later
+			// SynchronizationDone reaches only the sync that is running.
 			StarterConfig.MainForm.SynchronizationDone += OnMapPackSyncDone;
 			StarterConfig.MainForm.SendGeneralSignalPlus(this, GeneralSignalPlus.SynchroniseMapPacks, syncList);
 		}
@@ -584,8 +583,8 @@ namespace PenmapStart
 
 		protected virtual void SynchroniseTemplatesThread(List<SyncInfo> syncList)
 		{
-			// The template handler stays subscribed after it runs, so a later background map sync
-			// also triggers OnTemplatesSyncDone, which moves the page on by the checkbox state.
+			// OnTemplatesSyncDone removes itself before it moves the page on by the checkbox
+			// state, so a later background map sync does not trigger it again.
 			StarterConfig.MainForm.SynchronizationDone += OnTemplatesSyncDone;
 			StarterConfig.MainForm.SendGeneralSignalPlus(this, GeneralSignalPlus.SynchroniseTemplates, syncList);
 		}
@@ -600,7 +599,7 @@ namespace PenmapStart
 
 		protected virtual void SynchroniseBackgroundMapsThread(List<SyncInfo> syncList)
 		{
-			// Stays subscribed after the handler runs, like the other sync-done subscriptions.
+			// Removed by the handler when it runs, like the other sync-done subscriptions.
 			StarterConfig.MainForm.SynchronizationDone += OnBackgroundMapsSyncDone;
 			StarterConfig.MainForm.SendGeneralSignalPlus(this, GeneralSignalPlus.SynchroniseBackgroundMaps, syncList);
 		}

@@ -23,9 +23,10 @@ namespace PenmapStart
         public string ErrorMessage { get { return Cloud == null ? string.Empty : Cloud.ErrorMessage; } }
 
         /// <summary>
-        /// Opens the share and moves into folder/subfolder1 only on a fresh connection. subfolder2
-        /// is then entered, or created, relative to the current remote folder on every call. Any
-        /// failure returns false with the message in error.
+        /// Opens the share and moves into folder/subfolder1. A connection still open from an
+        /// earlier call stands in that call's subfolder, so it is closed first. subfolder2 is then
+        /// entered, or created, relative to folder/subfolder1. Any failure returns false with the
+        /// message in error.
         /// </summary>
         public bool ConnectToFolders(CloudMode mode, string url, string userid, string password, string folder, string subfolder1, string subfolder2, out string error)
         {
@@ -33,6 +34,7 @@ namespace PenmapStart
             try
             {
                 EnsureCloudIO(mode);
+                if (Cloud.IsConnected) Cloud.Disconnect();
                 if (!Cloud.IsConnected)
                 {
                     if (Cloud.Connect(url, userid, password, folder) != 0)
@@ -161,11 +163,13 @@ namespace PenmapStart
                     {
                         if (cloudIO.Copy(remoteUrl, remoteFileName, true))
                         {
-                            // FTP keeps the .tmp after the copy. Every other mode deletes it once
-                            // the copy succeeds.
+                            // FTP's copy is a rename, which leaves no .tmp behind. Every other
+                            // mode deletes the .tmp once the copy succeeds.
                             if (cloudIO.Cloud != CloudMode.CLOUD_FTP)
                                 cloudIO.Delete(remoteUrl);
                         }
+                        // A copy that fails without throwing has not written the target.
+                        else return false;
                     }
                     catch
                     {
@@ -178,6 +182,7 @@ namespace PenmapStart
                             if (cloudIO.Cloud != CloudMode.CLOUD_FTP)
                                 cloudIO.Delete(remoteUrl);
                         }
+                        else return false;
                     }
                 }
                 return true;

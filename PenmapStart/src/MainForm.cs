@@ -1281,7 +1281,8 @@ namespace PenmapStart
 					{
 						// The cloud connection may have been dropped (PAD.Cloud set to null
 						// elsewhere). It is reconnected and pointed at the project folder before
-						// deleting.
+						// deleting. A dropped cloud object is made anew first.
+						PAD.EnsureCloudIO(StarterConfig.ShareConfig.Mode);
 						if (!PAD.Cloud.IsConnected)
 						{
 							if (PAD.Cloud.Connect(StarterConfig.ShareConfig.URL, StarterConfig.ShareConfig.UserID, StarterConfig.ShareConfig.Password, StarterConfig.ShareConfig.Folder) != 0)
@@ -1298,7 +1299,7 @@ namespace PenmapStart
 					}
 					catch (Exception x)
 					{
-						MessageBox.Show(MapCloudError(PAD.Cloud.ErrorMessage), "Failed to delete from Cloud");
+						MessageBox.Show(MapCloudError(PAD.Cloud != null ? PAD.Cloud.ErrorMessage : x.Message), "Failed to delete from Cloud");
 						primitives.LaunchpadDiagnostic("-- DeleteProjectHelper cloud failed: " + x.Message);
 						return false;
 					}

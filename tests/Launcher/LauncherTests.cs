@@ -141,6 +141,8 @@ namespace Tests.Launcher
                 Assert.True(File.Exists(Path.Combine(fx.CloudProjects, "Alpha.pdt")));
                 Assert.Equal(ProjectInfoControl.SyncState.CloudOnly, Tile(form, "Alpha").Synched);
 
+                // A failed connect of an earlier transfer drops the cloud object.
+                Field<PenmapStart.Launchpad>(form, "PAD").Cloud = null;
                 Answer(Tr("_Delete"), Tr("_starter_at_cloud"), Tr("_Delete"));
                 Tap(Tile(form, "Alpha"));
                 Listed(form);
@@ -347,6 +349,65 @@ namespace Tests.Launcher
                 if (!hadMaps) Directory.Delete(localMaps, true);
                 Directory.Delete(device, true);
                 Directory.Delete(Path.Combine(fx.Projects, "BackgroundMaps"), true);
+            }
+        }
+
+        [Fact]
+        public void On_an_open_FTP_connection_each_sync_list_reads_its_own_folder()
+        {
+            string localMaps = PEFolders.PE_folders.Folder_MapApplicationData + "\\Maps";
+            bool hadMaps = Directory.Exists(localMaps);
+            penmapcore.net.SHAREconfig before = StarterConfig.ShareConfig;
+            using (Tests.PMWDwrap.FtpServer ftp = new Tests.PMWDwrap.FtpServer())
+            {
+                try
+                {
+                    penmapcore.net.SHAREconfig account = new penmapcore.net.SHAREconfig();
+                    account.URL = ftp.Url;
+                    account.UserID = Tests.PMWDwrap.LocalServer.User;
+                    account.Password = Tests.PMWDwrap.LocalServer.Pass;
+                    account.Mode = global::PMWDwrap.CloudMode.CLOUD_FTP;
+                    StarterConfig.ShareConfig = account;
+                    ftp.Folder("Projects/Maps", "m.pack", 300);
+                    ftp.Folder("Projects/BackgroundMaps", "Remote.pbz", 200);
+                    Directory.CreateDirectory(localMaps);
+                    Directory.CreateDirectory(Path.Combine(fx.Projects, "BackgroundMaps"));
+                    PenmapStart.Launchpad pad = new PenmapStart.Launchpad();
+                    Assert.Contains(pad.SyncListMapPacks(), s => s.CloudFileName.EndsWith("m.pack"));
+                    Assert.True(pad.Cloud.IsConnected);
+                    Assert.Contains(pad.SyncListBackgroundMaps(), s => s.CloudFileName.EndsWith("Remote.pbz"));
+                    Assert.False(Directory.Exists(Path.Combine(ftp.Root, "Projects", "Maps", "BackgroundMaps")));
+                    pad.Cloud.Disconnect();
+                }
+                finally
+                {
+                    StarterConfig.ShareConfig = before;
+                    if (!hadMaps) Directory.Delete(localMaps, true);
+                    Directory.Delete(Path.Combine(fx.Projects, "BackgroundMaps"), true);
+                }
+            }
+        }
+
+        [Fact]
+        public void An_upload_whose_final_copy_fails_is_not_verified()
+        {
+            string device = Path.Combine(fx.Projects, "device");
+            Directory.CreateDirectory(device);
+            string tmp = Path.Combine(device, "p.tmp");
+            File.WriteAllBytes(tmp, Tests.PMWDwrap.LocalServer.Bytes(100));
+            File.WriteAllBytes(device + "-x.pdt", Tests.PMWDwrap.LocalServer.Bytes(100));
+            try
+            {
+                PenmapStart.Launchpad pad = new PenmapStart.Launchpad();
+                pad.EnsureCloudIO(global::PMWDwrap.CloudMode.BrimetoMobile);
+                Assert.Equal(0, pad.Cloud.Connect(device, "", "", ""));
+                // The target is named from the raw URL: here in a folder the device lacks.
+                Assert.False(pad.VerifyUpload(tmp, Path.Combine(device, "gone", "p.tmp"), device + "-x.pdt"));
+            }
+            finally
+            {
+                Directory.Delete(device, true);
+                File.Delete(device + "-x.pdt");
             }
         }
 
