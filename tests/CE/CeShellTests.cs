@@ -92,6 +92,13 @@ namespace Tests.CE
         }
 
         [Fact]
+        public void Battery_left_is_the_main_batterys_percentage()
+        {
+            object left = typeof(Tools).Assembly.GetType("GalsaNor.TRIK_Unmanaged").GetMethod("GetBatteryLeftPercentage").Invoke(null, null);
+            Assert.Equal(new Tools().GetBatteryPercent(), (int)(byte)left);
+        }
+
+        [Fact]
         public void PE_folders_reads_free_space_and_special_folders_through_coredll()
         {
             string dir = Path.GetTempPath();

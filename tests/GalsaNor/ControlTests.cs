@@ -220,6 +220,29 @@ namespace Tests.GalsaNorParts
         }
 
         [Fact]
+        public void List_button_takes_its_own_items_back_and_a_list_with_two_slots_pages_to_its_end()
+        {
+            SOL_ListButton button = new SOL_ListButton();
+            button.Bounds = new Rectangle(10, 10, 100, 30);
+            button.Items.AddRange(new string[] { "alpha", "beta" });
+            List<string> items = button.Items;
+            items.Add("gamma");
+            button.Items = items;
+            Assert.Equal(new[] { "alpha", "beta", "gamma" }, button.Items);
+
+            // An owner as high as two items of 40: the list pages one item at a time.
+            Panel owner = new Panel();
+            owner.Size = new Size(240, 100);
+            SOL_List list = null;
+            Thread t = new Thread(() => list = new SOL_List(new string[] { "a", "b", "c", "d" }, -1, owner, button, delegate { }, 0, 0, 320, 24, 8f, Color.Black, 40));
+            t.IsBackground = true;
+            t.Start();
+            Assert.True(t.Join(10000), "the list's paging did not end");
+            Assert.Equal(2, Reflect.Field<int>(list, "visbuttons"));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, Reflect.Field<List<int>>(list, "pagestarts"));
+        }
+
+        [Fact]
         public void Smooth_list_adds_from_any_thread_lays_out_and_reports_taps()
         {
             using (Form f = ShowForm())

@@ -105,7 +105,8 @@ namespace GalsaNor
 		
 		/// <summary>
 		/// Setting copies the values into the existing list and logs each one. A null value leaves
-		/// the list empty.
+		/// the list empty. The values are taken before the list is cleared, as they may be the
+		/// list itself.
 		/// </summary>
 		public List<string> Items
 		{
@@ -115,8 +116,8 @@ namespace GalsaNor
 			}
 			set
 			{
+				List<string> list = value == null ? null : new List<string>(value);
 				this.items.Clear();
-				List<string> list = value;
 				AATools.Report("* --SOL_ListButton List--");
                 if (list == null)
                 {

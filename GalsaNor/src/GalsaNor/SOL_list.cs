@@ -168,9 +168,10 @@ namespace GalsaNor
 				} else {
 					bool done = false;
 					// The first and last pages lose one slot to a single arrow; middle pages lose
-					// two slots, one to each arrow.
+					// two slots, one to each arrow. With only two slots a middle page still moves
+					// on by one item, so the pages come to an end.
 					int edgePageLength = this.visbuttons - 1;
-					int middlePageLength = this.visbuttons - 2;
+					int middlePageLength = Math.Max(1, this.visbuttons - 2);
 					int pageStart = 0;
 					this.pagestarts.Add(0);
 					pageStart += edgePageLength;

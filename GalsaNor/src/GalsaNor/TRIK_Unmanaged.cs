@@ -183,7 +183,7 @@ namespace GalsaNor
             ShowWindow(AppHWnd,SW_MINIMIZE);
         }
         /// <summary>
-        /// Reads the backup battery percent from the older EX structure. The success result of the
+        /// Reads the main battery percent from the older EX structure. The success result of the
         /// call is not checked.
         /// </summary>
         public static byte GetBatteryLeftPercentage()
@@ -191,7 +191,7 @@ namespace GalsaNor
 
             SYSTEM_POWER_STATUS_EX ps = new SYSTEM_POWER_STATUS_EX();
             GetSystemPowerStatusEx(ps, true); 
-            return ps.BackupBatteryLifePercent;
+            return ps.BatteryLifePercent;
 
         } 
         #endregion

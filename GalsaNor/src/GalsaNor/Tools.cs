@@ -151,8 +151,12 @@ namespace GalsaNor
             // ignored, and the whole array is returned.
             byte[] deviceID = new byte[20];
             uint lenDeviceID = 20;
-            // The third argument asks for version 1 of the device ID.
-            TRIK_Unmanaged.GetDeviceUniqueID(appByteArray, lenAppData, 1, deviceID, out lenDeviceID);
+            // The third argument asks for version 1 of the device ID. A failed call (for example
+            // an application string under 8 characters) gives no ID.
+            if (TRIK_Unmanaged.GetDeviceUniqueID(appByteArray, lenAppData, 1, deviceID, out lenDeviceID) != 0)
+            {
+                throw new Exception("Error getting device ID.");
+            }
             return deviceID;
         }
 
