@@ -216,9 +216,9 @@ namespace Privitix.Protocols.Obex
 					while(bytesReceived != 2); 
 
 					m_TimerAbortTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
-					// The bytes are combined low byte first, so 34 12 gives 0x1234. A result above
-					// 32767 wraps to a negative 16-bit value.
-					return unchecked((Int16)(buffer[1] << 8 | buffer[0]));
+					// The bytes arrive in network order, high byte first, so 12 34 gives 0x1234. A
+					// result above 32767 wraps to a negative 16-bit value.
+					return unchecked((Int16)(buffer[0] << 8 | buffer[1]));
 				}
 				catch
 				{

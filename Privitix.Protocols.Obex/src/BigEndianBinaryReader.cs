@@ -215,9 +215,9 @@ namespace Privitix.Protocols.Obex
 				} while ( bytesRead != 2);
 
 				m_TimerAbortTimer.Change( System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite );
-				// You would have thought that BE is BE and LE is LE but NO Frickin NO!! you have to convert.....
+				// The bytes arrive in network order, high byte first.
 				// A value above 32767 wraps to a negative 16-bit value.
-				return unchecked((Int16)( (shortbuffer[1] << 8) | shortbuffer[0] ));
+				return unchecked((Int16)( (shortbuffer[0] << 8) | shortbuffer[1] ));
 
 			}
 			catch

@@ -46,6 +46,23 @@ namespace Tests.Obex
 		}
 
 		[Fact]
+		public void GetPath_refused_by_the_server_keeps_the_connection_and_reads_a_listing_without_declaration()
+		{
+			using (ObexRig rig = new ObexRig(ObexServiceType.ObexFTP)) {
+				Directory.CreateDirectory(Path.Combine(rig.Root, "sub"));
+				rig.Browser.Connect(rig.Session.Stream);
+				rig.Browser.SetPath("sub");
+				Directory.Delete(Path.Combine(rig.Root, "sub"));
+				ObexException e = Assert.Throws<ObexException>(() => rig.Browser.GetPath());
+				Assert.Equal(ObexErrorCode.NotFound, e.ErrorCode);
+				Assert.True(rig.Browser.Connected);
+				// Another server's listing may start at once with its folder-listing tag.
+				Tests.Reflect.Call(rig.Browser, "m_extractFileFolder", "<folder-listing version=\"1.0\"><file name=\"a.txt\" size=\"3\"/></folder-listing>");
+				Assert.Equal("a.txt", rig.Browser.Items[0].Name);
+			}
+		}
+
+		[Fact]
 		public void GetPath_keeps_characters_split_between_packets_whole()
 		{
 			using (ObexRig rig = new ObexRig(ObexServiceType.ObexFTP)) {

@@ -2794,6 +2794,13 @@ namespace Privitix.Protocols.Obex.FTPClient
                     else
                         m_handleAsynchronousError(ErrorCode.Timeout, null);
                 }
+                catch (ObexException exc)
+                {
+                    if (synchronous)
+                        throw;
+                    else
+                        m_handleAsynchronousError(exc.ErrorCode, null);
+                }
                 catch (Exception exc)
                 {
                     this.ConnectionError = true;
@@ -3980,14 +3987,15 @@ namespace Privitix.Protocols.Obex.FTPClient
 
                     // Everything between the end of the first tag, normally the XML declaration,
                     // and the folder-listing start tag is removed. That drops any DOCTYPE before
-                    // parsing. Both the versioned start tag and the plain one are tried.
+                    // parsing. Both the versioned start tag and the plain one are tried. A listing
+                    // that starts with its start tag has nothing before it to remove.
                     int closebrace = xmlData.IndexOf(">");
                     int begintag = xmlData.IndexOf("<folder-listing version=\"1.0\">");
 
                     if (begintag == -1)
                         begintag = xmlData.IndexOf("<folder-listing>");
 
-                    if ((closebrace != -1) && (begintag != -1))
+                    if ((closebrace != -1) && (begintag > closebrace))
                     {
                         xmlData = xmlData.Remove(
                             closebrace + 1, 
