@@ -295,6 +295,9 @@ namespace PenmapStart
             {
                 // Without arguments this lists the folder that ConnectToFolders entered.
                 fciab = Cloud.ListProperties();
+                // The projects' jobs take an open connection as standing in the projects folder,
+                // so it is not left open in this one.
+                Cloud.Disconnect();
             }
             catch (Exception ex)
             {
@@ -427,6 +430,7 @@ namespace PenmapStart
             try
             {
                 fciab = Cloud.ListProperties();
+                Cloud.Disconnect();
             }
             catch (Exception ex)
             {
@@ -542,6 +546,7 @@ namespace PenmapStart
             try
             {
                 fciab = Cloud.ListProperties();
+                Cloud.Disconnect();
             }
             catch (Exception ex)
             {

@@ -353,7 +353,7 @@ namespace Tests.Launcher
         }
 
         [Fact]
-        public void On_an_open_FTP_connection_each_sync_list_reads_its_own_folder()
+        public void Over_FTP_each_sync_list_reads_its_own_folder_and_leaves_no_connection_in_it()
         {
             string localMaps = PEFolders.PE_folders.Folder_MapApplicationData + "\\Maps";
             bool hadMaps = Directory.Exists(localMaps);
@@ -374,7 +374,10 @@ namespace Tests.Launcher
                     Directory.CreateDirectory(Path.Combine(fx.Projects, "BackgroundMaps"));
                     PenmapStart.Launchpad pad = new PenmapStart.Launchpad();
                     Assert.Contains(pad.SyncListMapPacks(), s => s.CloudFileName.EndsWith("m.pack"));
-                    Assert.True(pad.Cloud.IsConnected);
+                    // The list leaves no connection open in its folder; one still open in a
+                    // subfolder is not listed from.
+                    Assert.False(pad.Cloud.IsConnected);
+                    Assert.Equal(0, pad.Cloud.Connect(ftp.Url, Tests.PMWDwrap.LocalServer.User, Tests.PMWDwrap.LocalServer.Pass, "/Projects/Maps"));
                     Assert.Contains(pad.SyncListBackgroundMaps(), s => s.CloudFileName.EndsWith("Remote.pbz"));
                     Assert.False(Directory.Exists(Path.Combine(ftp.Root, "Projects", "Maps", "BackgroundMaps")));
                     pad.Cloud.Disconnect();
