@@ -23,10 +23,10 @@ namespace PenmapStart
         public string ErrorMessage { get { return Cloud == null ? string.Empty : Cloud.ErrorMessage; } }
 
         /// <summary>
-        /// Opens the share and moves into folder/subfolder1. A connection still open from an
-        /// earlier call stands in that call's subfolder, so it is closed first. subfolder2 is then
-        /// entered, or created, relative to folder/subfolder1. Any failure returns false with the
-        /// message in error.
+        /// Opens the share and moves into folder/subfolder1. A connection still open from another
+        /// job may stand in another folder, so it is closed first. subfolder2 is then entered, or
+        /// created, relative to folder/subfolder1. Any failure returns false with the message in
+        /// error.
         /// </summary>
         public bool ConnectToFolders(CloudMode mode, string url, string userid, string password, string folder, string subfolder1, string subfolder2, out string error)
         {
