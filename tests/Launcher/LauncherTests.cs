@@ -398,19 +398,19 @@ namespace Tests.Launcher
             Directory.CreateDirectory(device);
             string tmp = Path.Combine(device, "p.tmp");
             File.WriteAllBytes(tmp, Tests.PMWDwrap.LocalServer.Bytes(100));
-            File.WriteAllBytes(device + "-x.pdt", Tests.PMWDwrap.LocalServer.Bytes(100));
+            string local = Path.Combine(device, "x.pdt");
+            File.WriteAllBytes(local, Tests.PMWDwrap.LocalServer.Bytes(100));
             try
             {
                 PenmapStart.Launchpad pad = new PenmapStart.Launchpad();
                 pad.EnsureCloudIO(global::PMWDwrap.CloudMode.BrimetoMobile);
                 Assert.Equal(0, pad.Cloud.Connect(device, "", "", ""));
                 // The target is named from the raw URL: here in a folder the device lacks.
-                Assert.False(pad.VerifyUpload(tmp, Path.Combine(device, "gone", "p.tmp"), device + "-x.pdt"));
+                Assert.False(pad.VerifyUpload(tmp, Path.Combine(device, "gone", "p.tmp"), local));
             }
             finally
             {
                 Directory.Delete(device, true);
-                File.Delete(device + "-x.pdt");
             }
         }
 

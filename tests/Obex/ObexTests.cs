@@ -57,7 +57,7 @@ namespace Tests.Obex
 				Assert.Equal(ObexErrorCode.NotFound, e.ErrorCode);
 				Assert.True(rig.Browser.Connected);
 				// Another server's listing may start at once with its folder-listing tag.
-				Tests.Reflect.Call(rig.Browser, "m_extractFileFolder", "<folder-listing version=\"1.0\"><file name=\"a.txt\" size=\"3\"/></folder-listing>");
+				Reflect.Call(rig.Browser, "m_extractFileFolder", "<folder-listing version=\"1.0\"><file name=\"a.txt\" size=\"3\"/></folder-listing>");
 				Assert.Equal("a.txt", rig.Browser.Items[0].Name);
 			}
 		}
